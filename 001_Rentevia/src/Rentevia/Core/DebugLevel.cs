@@ -1,0 +1,10 @@
+namespace Rentevia.Core
+{
+    /// <summary>
+    /// Level of log detail.
+    /// </summary>
+    public enum DebugLevel
+    {
+        Debug, Default
+    }
+}

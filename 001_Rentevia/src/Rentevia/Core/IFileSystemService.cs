@@ -1,0 +1,57 @@
+using Rentevia.Core.IO;
+using System;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Rentevia.Core
+{
+    /// <summary>
+    /// Operations on the mounted virtual drive. Paths are virtual unless the name says plain.
+    /// </summary>
+    public interface IFileSystemService
+    {
+        bool IsVolumeMounted { get; }
+        void MountVolume();
+        void UnmountVolume();
+        /// <summary>
+        /// If verifyAccess is set, the check fails when the user cannot unlock the file.
+        /// </summary>
+        Dictionary<string, IKeyHolder> GetPermissionIds(string virtualPath, bool verifyAccess);
+        /// <summary>
+        /// Encrypts the file key again so that only the given holders can open the file.
+        /// </summary>
+        void SetPermissions(string virtualPath, List<IKeyHolder> permissionKeyHolders);
+
+        /// <summary>
+        /// Source and destination are absolute virtual paths. Progress is reported in bytes.
+        /// </summary>
+        void EncryptFile(string absoluteVirtualSourcePath, string absoluteVirtualDestinationPath, IProgress<ByteProgress> progress, CancellationToken cancellationToken);
+        void DecryptFile(string absoluteVirtualSourcePath, string absoluteVirtualDestinationPath, IProgress<ByteProgress> progress, CancellationToken cancellationToken);
+
+        void EncryptFilename(string virtualPath);
+        void DecryptFilename(string virtualPath);
+
+        /// <summary>
+        /// Converts between plain and virtual paths, and the two methods are inverses.
+        /// </summary>
+        string GetPlainPath(string file);
+        string GetVirtualPath(string file);
+
+        bool IsEncryptedItem(string path);
+        bool IsFileNameEncrypted(string path);
+
+        /// <summary>
+        /// False when the operation would do nothing, for example encrypting an item that is
+        /// already encrypted.
+        /// </summary>
+        bool IsCryptOperationReasonable(string virtualPath, bool encrypt);
+
+        void CreateEncryptedDirectory(string absoluteVirtualPath);
+        void CreatePlaintextDirectory(string absoluteVirtualPath);
+        void DeleteItem(string absoluteVirtualPath);
+        /// <summary>
+        /// Copies only directory properties, not the contents.
+        /// </summary>
+        void CopyDirectoryProperties(string absoluteVirtualSourcePath, string absoluteVirtualDestinationPath);
+    }
+}

@@ -1,0 +1,10 @@
+namespace Rentevia.Core.States.Protection
+{
+    /// <summary>
+    /// App lock state. Initial comes before the first check.
+    /// </summary>
+    public enum ProtectionState
+    {
+        Initial, Protected, Released
+    }
+}

@@ -1,0 +1,42 @@
+using Rentevia.Core.KeyServer;
+using Rentevia.Core.UserManagement.Domain;
+using Fenvivia.Common.Cryptography;
+using System.Collections.Generic;
+using System.Threading;
+
+namespace Rentevia.Core.UserManagement
+{
+    /// <summary>
+    /// Manages the current user against the key server.
+    /// </summary>
+    public interface IUserManagementService
+    {
+        IUser CurrentUser { get; }
+        IKeyServer KeyServer { get; }
+
+        /// <summary>
+        /// Returns whether the user changed.
+        /// </summary>
+        bool RefreshUser(CancellationToken cancellationToke);
+        IKeyHolder GetKeyHolder(string id, CancellationToken cancellationToken);
+        /// <summary>
+        /// Returns a group only when the holders need a shared one, and null otherwise.
+        /// </summary>
+        IGroup CreateAdhocGroupForKeyHoldersIfRequired(List<IKeyHolder> keyHolders, CancellationToken cancellationToken);
+
+        GroupMembership GetGroupMembership(string id, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// Admin mode unlocks the organization using its passphrase.
+        /// </summary>
+        void EnableAdminMode(string passphrase, CancellationToken cancellationToken);
+        void Migrate(IAesKey passphraseKey, CancellationToken cancellationToken);
+        void DisableAdminMode();
+
+        /// <summary>
+        /// Must be called before the other members are used. Reset clears the state.
+        /// </summary>
+        void Initialize(IKeyServer keyServer, CancellationToken cancellationToken);
+        void Reset();
+    }
+}

@@ -1,0 +1,14 @@
+using System;
+
+namespace Rentevia.Desktop
+{
+    public class CBFSCreateStorageException : CBFSVolumeException
+    {
+        /// <summary>
+        /// Wraps the failure raised while creating the virtual drive storage.
+        /// </summary>
+        public CBFSCreateStorageException(Exception innerException) : base(innerException)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace Rentevia.UI.ViewModels
+{
+	public class ManagePermissionNavigationArgs : SecNavigationEventArgs
+	{
+		public static ManagePermissionNavigationArgs Create(string virtualPath)
+		{
+			// The destination is the ManagePermissions target's integer value written as a string.
+			return new ManagePermissionNavigationArgs($@"{(int)Target.ManagePermissions}", virtualPath);
+		}
+
+		/// <summary>
+		/// Private so instances come only from Create, which fixes the destination.
+		/// </summary>
+		private ManagePermissionNavigationArgs(string destination,string virtualPath) : base(destination)
+		{
+			this.VirtualPath = virtualPath;
+		}
+
+		public string VirtualPath { get; set; }
+	}
+}

@@ -1,0 +1,8 @@
+namespace Rentevia.Core.IEncryption.IKeys
+{
+
+    public interface IRsaPrivateKey : IRsaKey
+    {
+        IRsaPublicKey GetPublicKey();
+    }
+}

@@ -1,0 +1,127 @@
+namespace Rentevia.Core.KeyServer
+{
+    /// <summary>
+    /// Holds the endpoints and app credentials for one key-server deployment; instances are built
+    /// only inside this class, so callers reach them through Current.
+    /// </summary>
+    public class ApplicationServer
+    {
+        /// <summary>
+        /// Fields are hidden from the debugger so the credentials and endpoints do not show up in
+        /// watch windows.
+        /// </summary>
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string host;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string cookieDomain;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string appUrl;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string apiUrl;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string clientId;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string clientSecret;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string whisplyUrl;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string whisplyClientId;
+
+        private ApplicationServer(string host, string cookieDomain, string appUrl, string apiUrl, string clientId, string clientSecret, string whisplyUrl, string whisplyClientId)
+        {
+            this.host = host;
+            this.cookieDomain = cookieDomain;
+            this.appUrl = appUrl;
+            this.apiUrl = apiUrl;
+            this.clientId = clientId;
+            this.clientSecret = clientSecret;
+            this.whisplyUrl = whisplyUrl;
+            this.whisplyClientId = whisplyClientId;
+        }
+
+        /// <summary>
+        /// Each value comes from p.es with its own argument; the order of the calls must match the
+        /// constructor's parameter order, since all eight are plain strings and a swap would still
+        /// compile.
+        /// </summary>
+        private static readonly ApplicationServer productionServer = new ApplicationServer(p.es(1621398857), p.es(1621398902), p.es(1621398808), p.es(1621398845), p.es(1621398737), p.es(1621398760), p.es(1621398707), p.es(1621398618));
+
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private static readonly ApplicationServer currentServer = productionServer;
+
+        /// <summary>
+        /// Every caller shares this single instance, so all requests go to the same endpoints.
+        /// </summary>
+        public static ApplicationServer Current
+        {
+            get
+            {
+                return currentServer;
+            }
+        }
+
+        public string Host
+        {
+            get
+            {
+                return host;
+            }
+        }
+
+        public string CookieDomain
+        {
+            get
+            {
+                return cookieDomain;
+            }
+        }
+
+        public string AppUrl
+        {
+            get
+            {
+                return appUrl;
+            }
+        }
+
+        public string ApiUrl
+        {
+            get
+            {
+                return apiUrl;
+            }
+        }
+
+        public string ClientId
+        {
+            get
+            {
+                return clientId;
+            }
+        }
+
+        public string ClientSecret
+        {
+            get
+            {
+                return clientSecret;
+            }
+        }
+
+        public string WhisplyUrl
+        {
+            get
+            {
+                return whisplyUrl;
+            }
+        }
+
+        public string WhisplyClientId
+        {
+            get
+            {
+                return whisplyClientId;
+            }
+        }
+    }
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Supplies a reader for the state of an entry.
+/// </summary>
+internal interface IEntryProvider
+{
+    IStateReader GetStateReader();
+}

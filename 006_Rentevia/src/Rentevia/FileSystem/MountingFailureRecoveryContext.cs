@@ -1,0 +1,11 @@
+namespace Rentevia.FileSystem
+{
+    public class MountingFailureRecoveryContext
+    {
+        public bool ShouldRetry
+        {
+            get;
+            set;
+        }
+    }
+}

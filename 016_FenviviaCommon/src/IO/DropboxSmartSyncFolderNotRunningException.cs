@@ -1,0 +1,28 @@
+namespace Fenvivia.Common.IO
+{
+    /// <summary>
+    /// Has no message argument. Message always returns the localized text.
+    /// </summary>
+    public class DropboxSmartSyncFolderNotRunningException : DropboxSmartSyncDownloadFailedException
+    {
+        #region Constructors
+
+        public DropboxSmartSyncFolderNotRunningException()
+        {
+        }
+
+        #endregion
+
+        #region Public Override Properties
+
+        public override string Message
+        {
+            get
+            {
+                return RenteviaServer.Localization.L.Core.DropboxSmartSyncFolderNotRunningException;
+            }
+        }
+
+        #endregion
+    }
+}

@@ -1,0 +1,11 @@
+namespace Fenvivia.Common.Storage.DirectoryOperations
+{
+    /// <summary>
+    /// Stage a directory operation is in.
+    /// </summary>
+    public enum DirectoryOperationPhase
+    {
+        Preparing,
+        Executing
+    }
+}

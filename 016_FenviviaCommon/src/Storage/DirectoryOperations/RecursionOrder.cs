@@ -1,0 +1,11 @@
+namespace Fenvivia.Common.Storage.DirectoryOperations
+{
+    /// <summary>
+    /// Parents before children, or children before parents.
+    /// </summary>
+    public enum RecursionOrder
+    {
+        TopDown,
+        BottomUp
+    }
+}

@@ -1,0 +1,57 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Fenvivia.Common.Http;
+using Fenvivia.Common.Http.Exceptions;
+using Fenvivia.Common.IO;
+using Fenvivia.Common.Json.Extensions;
+using Fenvivia.Common.Security.Cryptography;
+using Fenvivia.Common.Security.Cryptography.Crc32;
+using Fenvivia.Common.Security.Cryptography.Flickr;
+using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Storage.Enumerations;
+using Fenvivia.Common.Storage.Exceptions;
+using Fenvivia.Common.Storage.Implementation.Utilities;
+using Fenvivia.Common.Storage.Utilities;
+using Fenvivia.Common.Tasks.Extensions;
+using Fenvivia.Common.Xml;
+
+namespace Fenvivia.Common.Storage.Implementation.WebDAV.Gmx
+{
+    /// <summary>
+    /// Operator for GMX. It reuses the WebDAV base and only declares which operations are
+    /// permitted.
+    /// </summary>
+    public class GmxStorageOperator : AbstractWebDAVStorageOperator
+    {
+        /// <summary>
+        /// Whitelist of permitted operations. Anything not listed, including enum members added
+        /// later, is refused.
+        /// </summary>
+        private readonly List<StorageOperations> _allowedOperations = new List<StorageOperations>
+        {
+            StorageOperations.CheckOnlineConnected,
+            StorageOperations.CopyFolder,
+            StorageOperations.CopyFile,
+            StorageOperations.MoveFile,
+            StorageOperations.MoveFolder,
+            StorageOperations.RenameFile,
+            StorageOperations.RenameFolder
+        };
+
+        public GmxStorageOperator(GmxStorageAuthenticator authenticator) : base(authenticator) { }
+
+        public override string RootName => "GmxStorage";
+
+        /// <summary>
+        /// The result comes only from the list above and involves no request to the server.
+        /// </summary>
+        public override bool IsOperationAllowed(StorageOperations operation)
+        {
+            var allowed = _allowedOperations.Contains(operation);
+            return allowed;
+        }
+    }
+}

@@ -1,0 +1,54 @@
+using System.Threading;
+using Newtonsoft.Json;
+using Fenvivia.Common.Http;
+using Fenvivia.Common.Http.Validation;
+using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Storage.Enumerations;
+using Fenvivia.Common.Storage.EventBus;
+using Fenvivia.Common.Storage.EventBus.Events;
+using Fenvivia.Common.Storage.Exceptions;
+using Fenvivia.Common.Xml;
+
+namespace Fenvivia.Common.Storage.Implementation.WebDAV.GrauData
+{
+    /// <summary>
+    /// Connector for a GrauData server whose address the user enters, together with user name and
+    /// password.
+    /// </summary>
+    public class GrauDataStorageAuthenticator : AbstractWebDAVStorageAuthenticator
+    {
+        /// <summary>
+        /// Not serialized. It is created on first access and reused, so it is rebuilt lazily after
+        /// deserialization.
+        /// </summary>
+        [JsonIgnore]
+        public override IStorageOperator Operator => _operator ?? (_operator = new GrauDataStorageOperator(this));
+
+        protected internal override void AddAuthorization(HttpRequest request)
+        {
+            // Sends user name and password with the Basic scheme on every request.
+            request.HttpAuthorization = new HttpAuthorization(Username, Password,
+                HttpAuthorization.HttpAuthorizationType.Basic);
+        }
+
+        public override void Init(CancellationToken cancellationToken)
+        {
+            // Requests credentials through the event bus. The callback raises either success or
+            // error, never both.
+            StorageEventBus.Instance.OnServerUserPasswordInputCredentials(new ServerUserPasswordInputCredentialsArgs(
+                AuthenticatorType.GrauData,
+                (server, username, password) =>
+                {
+                    var authenticated = InternalAuthenticate(server, username, password);
+                    if (authenticated)
+                    {
+                        OnAuthenticationSuccess();
+                    }
+                    else
+                    {
+                        OnAuthenticationError(new CloudStorageAuthException("Could not Authenticate"));
+                    }
+                }));
+        }
+    }
+}
