@@ -1,0 +1,25 @@
+namespace Rentevia.UI.WPF.BCApp
+{
+    /// <summary>
+    /// Creates every service of the desktop program once, at start, in the order their
+    /// constructors need, and hands them out. Each area creates its services in its own part.
+    /// </summary>
+    public static partial class ServicesHolder
+    {
+        public static bool Initialized { get; private set; }
+
+        public static void Initialize()
+        {
+            InitializeCore();
+            InitializeDesktop();
+            InitializeUserInterface();
+            Initialized = true;
+        }
+
+        static partial void InitializeCore();
+
+        static partial void InitializeDesktop();
+
+        static partial void InitializeUserInterface();
+    }
+}
