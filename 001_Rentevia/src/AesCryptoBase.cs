@@ -8,13 +8,13 @@ using Fenvivia.Common.Cryptography;
 internal abstract class AesCryptoBase : CryptoProviderBase, ISecAesCryptoServiceProvider
 {
     private byte[] iv;
-    protected readonly IAesKey key;
+    protected readonly IAesKey Key;
     protected readonly CipherMode cipherMode;
     protected readonly PaddingMode paddingMode;
 
     public AesCryptoBase(IAesKey key, CipherMode mode = CipherMode.CBC, PaddingMode padding = PaddingMode.PKCS7)
     {
-        this.key = key;
+        this.Key = key;
         this.cipherMode = mode;
         this.paddingMode = padding;
     }
@@ -82,7 +82,7 @@ internal abstract class AesCryptoBase : CryptoProviderBase, ISecAesCryptoService
 
     public override byte[] GetMac(byte[] data)
     {
-        return HashUtils.ComputeHash(HMAC.SHA256, data, key.ForHashing);
+        return HashUtils.ComputeHash(HMAC.SHA256, data, Key.ForHashing);
     }
 
     public abstract int Crypt(byte[] input, int inputOffset, byte[] output, int outputOffset, int length, CryptoStreamMode mode);

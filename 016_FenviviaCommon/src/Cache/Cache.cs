@@ -1,4 +1,5 @@
 using Fenvivia.Common.Logging;
+using CacheUpdateReason = CacheEvictionReason;
 
 namespace Fenvivia.Common.Cache
 {
@@ -11,7 +12,7 @@ namespace Fenvivia.Common.Cache
     /// Base implementation of a timeout cache
     /// </summary>
     /// <typeparam name="TValue">Type of the stored value</typeparam>
-    public abstract class Cache<TValue> : ILoggable, IResettable
+    public abstract class Cache<TValue> : ILoggable, IResettable, ICacheStore
     {
         private readonly Log _logger;
 

@@ -1,4 +1,5 @@
 using Fenvivia.Common.Logging;
+using CacheUpdateReason = CacheEvictionReason;
 
 namespace Fenvivia.Common.Cache
 {

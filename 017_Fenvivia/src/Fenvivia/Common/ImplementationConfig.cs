@@ -25,10 +25,10 @@ namespace Fenvivia.Common
 			CryptoServiceProviderFactory.Implementation = new CryptoServiceProviderFactoryImpl();
 			RSAUtils.Implementation = new RsaParameterConverter();
 			Cryptography.Random.Implementation = new SecureRandomSource();
-			HashUtils.Implementation = new HashUtilsImpl();
+			HashUtils.Implementation = new HashUtils2();
 			Helpers.AsyncHelpers.Implementation = new SyncAsyncRunner();
 			DispatcherHelper.Implementation = new UiDispatcherHelper();
-			ProtectedData.Implementation = new ProtectedDataImpl();
+			ProtectedData.Implementation = new DpapiProtector();
 			Console.Implementation = new NullConsole();
 			EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
 			Launcher.Implementation = new WebsiteLauncher();

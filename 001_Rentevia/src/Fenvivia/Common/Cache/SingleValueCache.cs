@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenvivia.Common.Cache.Events;
 using Fenvivia.Common.Logging;
 
 namespace Fenvivia.Common.Cache
@@ -69,7 +68,7 @@ namespace Fenvivia.Common.Cache
                 if (IsExpired(_value, 1d))
                 {
                     _value = null;
-                    OnCacheEvicted(() => string.Empty, CacheEvictionReason.EvictedExpiration);
+                    LogUpdate(() => string.Empty, CacheEvictionReason.EvictedExpiration);
                     value = default(TValue);
                     return false;
                 }
@@ -113,7 +112,7 @@ namespace Fenvivia.Common.Cache
                 Log(() => $"[SingleValueCache] Removing all values");
                 _value = null;
                 // Reset raises a Reset eviction notice, unlike Remove, which only logs.
-                OnCacheEvicted(() => string.Empty, CacheEvictionReason.Reset);
+                LogUpdate(() => string.Empty, CacheEvictionReason.Reset);
             }
         }
 

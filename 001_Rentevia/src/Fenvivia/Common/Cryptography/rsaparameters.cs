@@ -4,11 +4,11 @@ namespace Fenvivia.Common.Cryptography
 {
     public struct RSAParameters
     {
-        public byte[] PrivateExponent;
+        public byte[] D;
 
-        public byte[] PrimeExponentP;
+        public byte[] DP;
 
-        public byte[] PrimeExponentQ;
+        public byte[] DQ;
 
         public byte[] Exponent;
 
@@ -16,9 +16,9 @@ namespace Fenvivia.Common.Cryptography
 
         public byte[] Modulus;
 
-        public byte[] PrimeP;
+        public byte[] P;
 
-        public byte[] PrimeQ;
+        public byte[] Q;
 
         /// <summary>
         /// Compares each part by content, not by reference, so separate copies of one key are
@@ -26,12 +26,12 @@ namespace Fenvivia.Common.Cryptography
         /// </summary>
         public bool Equals(RSAParameters other)
         {
-            return ByteArraysEqual(PrivateExponent, other.PrivateExponent) && ByteArraysEqual(PrimeExponentP, other.PrimeExponentP) && ByteArraysEqual(PrimeExponentQ, other.PrimeExponentQ) && ByteArraysEqual(Exponent, other.Exponent) && ByteArraysEqual(InverseQ, other.InverseQ) && ByteArraysEqual(Modulus, other.Modulus) && ByteArraysEqual(PrimeP, other.PrimeP) && ByteArraysEqual(PrimeQ, other.PrimeQ);
+            return ByteArraysEqual(D, other.D) && ByteArraysEqual(DP, other.DP) && ByteArraysEqual(DQ, other.DQ) && ByteArraysEqual(Exponent, other.Exponent) && ByteArraysEqual(InverseQ, other.InverseQ) && ByteArraysEqual(Modulus, other.Modulus) && ByteArraysEqual(P, other.P) && ByteArraysEqual(Q, other.Q);
         }
 
         public override int GetHashCode()
         {
-            return (((((((PrivateExponent != null ? PrivateExponent.GetHashCode() : 0) * 397 ^ (PrimeExponentP != null ? PrimeExponentP.GetHashCode() : 0)) * 397 ^ (PrimeExponentQ != null ? PrimeExponentQ.GetHashCode() : 0)) * 397 ^ (Exponent != null ? Exponent.GetHashCode() : 0)) * 397 ^ (InverseQ != null ? InverseQ.GetHashCode() : 0)) * 397 ^ (Modulus != null ? Modulus.GetHashCode() : 0)) * 397 ^ (PrimeP != null ? PrimeP.GetHashCode() : 0)) * 397 ^ (PrimeQ != null ? PrimeQ.GetHashCode() : 0);
+            return (((((((D != null ? D.GetHashCode() : 0) * 397 ^ (DP != null ? DP.GetHashCode() : 0)) * 397 ^ (DQ != null ? DQ.GetHashCode() : 0)) * 397 ^ (Exponent != null ? Exponent.GetHashCode() : 0)) * 397 ^ (InverseQ != null ? InverseQ.GetHashCode() : 0)) * 397 ^ (Modulus != null ? Modulus.GetHashCode() : 0)) * 397 ^ (P != null ? P.GetHashCode() : 0)) * 397 ^ (Q != null ? Q.GetHashCode() : 0);
         }
 
         public override bool Equals(object obj)

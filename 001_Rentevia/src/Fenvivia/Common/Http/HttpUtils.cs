@@ -20,6 +20,10 @@ namespace Fenvivia.Common.Http
     /// </summary>
     public static class HttpUtils
     {
+        /// <summary>
+        /// Logged in place of a download URL; log masking leaves text that starts with it as it is.
+        /// </summary>
+        public const string LogDownloadUrlPlaceholder = "<download url>";
 
         /// <summary>
         /// Simple UrlEncoder.

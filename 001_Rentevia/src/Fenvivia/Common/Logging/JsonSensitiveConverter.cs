@@ -5,7 +5,6 @@ namespace Fenvivia.Common.Logging
     using System.Reflection;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Converters;
-    using Fenvivia.Common.Security.Obfuscation;
 
     /// <summary>
     /// Returns 'obfuscated' json values for any object it is asked to write.

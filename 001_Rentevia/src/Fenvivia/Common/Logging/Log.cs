@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using System.Threading;
 using Newtonsoft.Json;
@@ -62,6 +64,13 @@ namespace Fenvivia.Common.Logging
             ReferenceLoopHandling = ReferenceLoopHandling.Ignore
         };
 
+        private static readonly JsonSerializerSettings ObfuscatedSerializerSettings = new JsonSerializerSettings
+        {
+            NullValueHandling = NullValueHandling.Include,
+            DefaultValueHandling = DefaultValueHandling.Include,
+            ReferenceLoopHandling = ReferenceLoopHandling.Ignore
+        }.ObfuscationAware();
+
         public bool IsEnabled => Enabled;
 
         public void Verbose(string message, params object[] args) => Write(LogFileEntryType.Verbose, message, args);
@@ -114,7 +123,18 @@ namespace Fenvivia.Common.Logging
 
         public static string ExceptionToString(Exception exception) => exception?.ToString() ?? "null";
 
-        public static string SerializeDataObfuscated(object data) => JsonConvert.SerializeObject(data, SerializerSettings);
+        /// <summary>
+        /// Members marked [Sensitive] are written masked.
+        /// </summary>
+        public static string SerializeDataObfuscated(object data) => JsonConvert.SerializeObject(data, ObfuscatedSerializerSettings);
+
+        /// <summary>
+        /// A copy of the parameters in which the values of the given keys are masked.
+        /// </summary>
+        public static Dictionary<string, string> Obfuscate(Dictionary<string, string> parameters, string[] keysToObfuscate)
+        {
+            return parameters.ToDictionary(p => p.Key, p => keysToObfuscate.Contains(p.Key, StringComparer.OrdinalIgnoreCase) ? p.Value.ToObfuscatedString() : p.Value);
+        }
 
         private void Write(LogFileEntryType type, string message, object[] args)
         {

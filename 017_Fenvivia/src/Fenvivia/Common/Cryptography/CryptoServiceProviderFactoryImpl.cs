@@ -12,13 +12,13 @@ namespace Fenvivia.Common.Cryptography
 
 		public override ISecRsaCryptoServiceProvider CreateRsaCryptoServiceProvider(IRsaKey key)
 		{
-			return new SecRsaCryptoServiceProvider(key);
+			return new RsaCipher(key);
 		}
 
 
 		public override void InvalidateRsaCache()
 		{
-			SecRsaCryptoServiceProvider.InvalidateCache();
+			RsaCipher.InvalidateCache();
 		}
 
 

@@ -5,7 +5,7 @@ using SymmetricAlgorithm = System.Security.Cryptography.SymmetricAlgorithm;
 
 namespace Fenvivia.Common.Cryptography
 {
-	internal class SecAesCryptoServiceProvider : SecAesCryptoServiceProviderBase
+	internal class SecAesCryptoServiceProvider : AesCryptoBase
 	{
 		#region Fields
 
@@ -41,7 +41,7 @@ namespace Fenvivia.Common.Cryptography
 					var cfbEngine = new Org.BouncyCastle.Crypto.BufferedBlockCipher(
 						new Org.BouncyCastle.Crypto.Modes.CfbBlockCipher(
 							new Org.BouncyCastle.Crypto.Engines.AesFastEngine(),
-							FeedbackSize));
+							128));
 
 					if (streamMode == CryptoStreamMode.Write)
 					{

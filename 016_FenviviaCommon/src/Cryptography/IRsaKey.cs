@@ -1,0 +1,7 @@
+namespace Fenvivia.Common.Cryptography
+{
+    public interface IRsaKey
+    {
+        RSAParameters Parameters { get; set; }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Fenvivia.Common
+{
+    public interface IResettable
+    {
+        void Reset();
+    }
+}
