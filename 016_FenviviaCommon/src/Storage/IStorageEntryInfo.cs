@@ -1,5 +1,4 @@
 using System;
-using Rentevia.Core.Services.Storage;
 using Rentevia.Core.Annotations;
 using Fenvivia.Common.IO;
 

@@ -8,5 +8,9 @@ namespace Fenvivia.Common.Storage.Declaration
     public abstract class AbstractStorageService
     {
         public abstract string FindProcessWhoLocksFile(string path);
+
+        public abstract IStorageOperator GetLocalStorage();
+
+        public abstract IStorageOperator GetTempStorage();
     }
 }

@@ -21,7 +21,7 @@ namespace Fenvivia.Common
 			ApiKeys.Keys = apiKeys;
 			HttpClientFactory.Implementation = new HttpClientFactoryImpl();
 			UploadHttpClientFactory.Implementation = new UploadHttpClientFactoryImpl();
-			StorageService.Implementation = new LockingProcessLocator();
+			StorageService.Implementation = new StorageServiceImpl();
 			CryptoServiceProviderFactory.Implementation = new CryptoServiceProviderFactoryImpl();
 			RSAUtils.Implementation = new RsaParameterConverter();
 			Cryptography.Random.Implementation = new SecureRandomSource();

@@ -6,12 +6,28 @@ using System.Net.Http;
 using Fenvivia.Common;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage;
+using Fenvivia.Common.Storage.Declaration;
 
 namespace Fenvivia.Common.Storage
 {
     public static class StorageService
     {
+        /// <summary>
+        /// Set at start (ImplementationConfig.Configure); it gives the local storage operators.
+        /// </summary>
+        public static AbstractStorageService Implementation { get; set; }
+
         #region Public Methods
+
+        public static IStorageOperator GetLocalStorage()
+        {
+            return Implementation.GetLocalStorage();
+        }
+
+        public static IStorageOperator GetTempStorage()
+        {
+            return Implementation.GetTempStorage();
+        }
 
         /// <summary>
         /// Returns the main window title of the first process holding the file, which is empty for
@@ -27,7 +43,7 @@ namespace Fenvivia.Common.Storage
             var session    = Guid.NewGuid().ToString();
             var processIds = new List<Process>();
 
-            var result = RestartManagerNative.RmStartSession(out var handle, 0, session);
+            var result = Net4.Storage.RestartManager.RmStartSession(out var handle, 0, session);
             if (result != success)
             {
                 throw new Exception("Error launching Restart Manager session");
@@ -40,21 +56,21 @@ namespace Fenvivia.Common.Storage
                 uint   pnProcInfo    = 0;
                 uint   lpdwRebootReasons = 0;
                 var files          = new[] { path };
-                result = RestartManagerNative.RmRegisterResources(handle, (UInt32) files.Length, files, 0, null, 0, null);
+                result = Net4.Storage.RestartManager.RmRegisterResources(handle, (UInt32) files.Length, files, 0, null, 0, null);
                 if (result != success)
                 {
                     throw new Exception("Error registering resources to Restart Manager");
                 }
 
-                result = RestartManagerNative.RmGetList(handle, out UInt32 pnProcInfoNeeded, ref pnProcInfo, null, ref lpdwRebootReasons);
+                result = Net4.Storage.RestartManager.RmGetList(handle, out UInt32 pnProcInfoNeeded, ref pnProcInfo, null, ref lpdwRebootReasons);
                 // A plain success here means no process holds the file. The list stays empty and
                 // ends in the "No process" exception.
                 if (result == errorMoreData)
                 {
-                    var processInfo = new RestartManagerNative.RmProcessInfo[pnProcInfoNeeded];
+                    var processInfo = new Net4.Storage.RestartManager.RM_PROCESS_INFO[pnProcInfoNeeded];
                     pnProcInfo = pnProcInfoNeeded;
 
-                    result = RestartManagerNative.RmGetList(handle, out pnProcInfoNeeded, ref pnProcInfo, processInfo, ref lpdwRebootReasons);
+                    result = Net4.Storage.RestartManager.RmGetList(handle, out pnProcInfoNeeded, ref pnProcInfo, processInfo, ref lpdwRebootReasons);
 
                     if (result == success)
                     {
@@ -93,7 +109,7 @@ namespace Fenvivia.Common.Storage
             finally
             {
                 // Runs after any throw too, so a failed lookup never leaves the session open.
-                RestartManagerNative.RmEndSession(handle);
+                Net4.Storage.RestartManager.RmEndSession(handle);
             }            
          }
 

@@ -10,14 +10,17 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
 	/// <summary>
 	///     Abstract base class for enumerables performing a bulk operation on a filesystem.
 	///
-	///     The items will be enumerated on instantiation.
+	///     The items will be enumerated once, when the snapshot is created.
 	/// </summary>
-	public abstract class AbstractFilesystemSnapshotEnumerable : AbstractFilesystemEnumerable
+	public abstract class AbstractFilesystemSnapshotEnumerable<T> : AbstractFilesystemEnumerable<T>, ISnapshotable<T>
+		where T : StorageEntryInfoWithRootItem, new()
 	{
-		private readonly IList<StorageEntryInfoWithRootItem> _enumeratedItems;
-		private readonly BulkOperationProgress<StorageEntryInfoWithRootItem> _progress;
+		private IList<T> _enumeratedItems;
+		private readonly BulkOperationProgress<T> _progress;
+		private readonly IProgress<BulkOperationProgress<T>> _progressReceiver;
+		private readonly CancellationToken _cancellationToken;
 
-		protected readonly IList<StorageEntryInfoWithRootItem> RootItems;
+		protected readonly IList<T> RootItems;
 
 		/// <param name="storage">The filesystem configuration</param>
 		/// <param name="rootItemIds">The ids of the root items</param>
@@ -36,32 +39,40 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
 		protected AbstractFilesystemSnapshotEnumerable(LocalStorageOperator storage,
 			IList<string> rootItemIds,
 			RecursiveEnumerableContext context,
-			IProgress<BulkOperationProgress<StorageEntryInfoWithRootItem>> progress,
+			IProgress<BulkOperationProgress<T>> progress,
 			CancellationToken cancellationToken) : base(storage, context)
 		{
-			_enumeratedItems = new List<StorageEntryInfoWithRootItem>();
-			RootItems = new List<StorageEntryInfoWithRootItem>();
+			RootItems = new List<T>();
 			foreach (var id in rootItemIds)
 			{
-				RootItems.Add(new StorageEntryInfoWithRootItem(Storage.GetItemInfo(id), null));
+				RootItems.Add((T) Activator.CreateInstance(typeof(T), new object[] {Storage.GetStorageEntryInfoFromPath(id), null}));
 			}
 
-			_progress = new BulkOperationProgress<StorageEntryInfoWithRootItem>();
+			_progress = new BulkOperationProgress<T>();
+			_progressReceiver = progress;
+			_cancellationToken = cancellationToken;
+		}
 
-			// The whole tree is walked here, in the constructor. Cancelling throws out of the
-			// constructor, so no half-filled instance is ever returned.
-			WalkThroughRootItems(entry =>
+		public bool SnapshotCreated => _enumeratedItems != null;
+
+		/// <summary>
+		/// The whole tree is walked here, once. The walk runs after construction, so the overrides
+		/// below may use the fields of derived classes.
+		/// </summary>
+		public void CreateSnapshot()
+		{
+			var enumeratedItems = new List<T>();
+			WalkThroughRootItems(walkedEntry =>
 			{
-				cancellationToken.ThrowIfCancellationRequested();
-				// && binds tighter than ||. Skipped entries are left out of both the list and the
-				// totals.
-				if (entry.IsRootItem && Context.ExcludeRoot ||
-					entry.IsDirectory && Context.ExcludeDirectories)
+				_cancellationToken.ThrowIfCancellationRequested();
+				var entry = TransformItem(walkedEntry);
+				// Skipped entries are left out of both the list and the totals.
+				if (SkipEnumerationForItem(entry) || !Context.IsItemApplicable(entry))
 				{
 					return;
 				}
 
-				_enumeratedItems.Add(entry);
+				enumeratedItems.Add(entry);
 				// The total is the sum of FileSize over the kept entries, e.g. files of 100 and
 				// 250 give 350.
 				_progress.TotalAtomicOperationsCount += entry.FileSize;
@@ -69,22 +80,53 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
 
 				// A clone is reported rather than _progress itself, which keeps changing as the
 				// walk continues.
-				progress?.Report(_progress.Clone());
+				_progressReceiver?.Report(_progress.Clone());
 			},
-				cancellationToken);
+				_cancellationToken);
+			_enumeratedItems = enumeratedItems;
 		}
 
-		public override long TotalAtomicOperationsCount => _progress.TotalAtomicOperationsCount;
+		public IList<T> GetSnapshot()
+		{
+			return _enumeratedItems;
+		}
 
-		public override long TotalItemCount => _progress.TotalItemCount;
+		public override long Count
+		{
+			get
+			{
+				if (!SnapshotCreated)
+				{
+					CreateSnapshot();
+				}
 
+				return _enumeratedItems.Count;
+			}
+		}
 
-		protected abstract void WalkThroughRootItems(Action<StorageEntryInfoWithRootItem> action,
+		protected abstract void WalkThroughRootItems(Action<T> action,
 			CancellationToken cancellationToken);
 
-
-		public override IEnumerator<StorageEntryInfoWithRootItem> GetEnumerator()
+		/// <summary>
+		/// Lets a derived class complete each walked item before it is filtered and kept.
+		/// </summary>
+		protected virtual T TransformItem(T item)
 		{
+			return item;
+		}
+
+		protected virtual bool SkipEnumerationForItem(T item)
+		{
+			return false;
+		}
+
+		public override IEnumerator<T> GetEnumerator()
+		{
+			if (!SnapshotCreated)
+			{
+				CreateSnapshot();
+			}
+
 			// Every enumerator replays the same list, so enumerating again does not walk the
 			// filesystem again.
 			return new AbstractFilesystemSnapshotEnumerator(this);
@@ -92,19 +134,19 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
 
 
 		public class
-			AbstractFilesystemSnapshotEnumerator : IEnumerator<StorageEntryInfoWithRootItem>,
+			AbstractFilesystemSnapshotEnumerator : IEnumerator<T>,
 				IDisposable
 		{
-			private readonly AbstractFilesystemSnapshotEnumerable _enumerable;
+			private readonly AbstractFilesystemSnapshotEnumerable<T> _enumerable;
 			private int _currentPosition = -1;
 
 			public AbstractFilesystemSnapshotEnumerator(
-				AbstractFilesystemSnapshotEnumerable enumerable)
+				AbstractFilesystemSnapshotEnumerable<T> enumerable)
 			{
 				_enumerable = enumerable;
 			}
 
-			public StorageEntryInfoWithRootItem Current => _enumerable._enumeratedItems[_currentPosition];
+			public T Current => _enumerable._enumeratedItems[_currentPosition];
 
 			object IEnumerator.Current => Current;
 

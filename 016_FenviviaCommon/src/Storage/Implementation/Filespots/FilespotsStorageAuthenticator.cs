@@ -9,7 +9,6 @@ using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.Exceptions;
 using System.Threading;
 using System.Collections.Generic;
-using Fenvivia.Common.Helpers.Observer;
 using Fenvivia.Common.IO;
 
 namespace Fenvivia.Common.Storage.Implementation.Filespots

@@ -4,7 +4,6 @@ using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Storage.Configuration;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.EventBus;
 using Fenvivia.Common.Storage.EventBus.Events;

@@ -1,6 +1,6 @@
 using Alphaleonis.Win32.Filesystem;
 using Fenvivia.Common.Storage.Settings;
-using Path = Fenvivia.Common.Storage.Helper.Path;
+using Path = System.IO.Path;
 
 namespace Fenvivia.Common.Storage
 {

@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Net;
 using System.Threading;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Http.Exceptions;
+using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.Exceptions;
 
 namespace Fenvivia.Common.Storage.Declaration
@@ -156,7 +158,29 @@ namespace Fenvivia.Common.Storage.Declaration
             throw new CloudStorageException("Resource could not be fetched.", request, response);
         }
 
-        public abstract StorageEntryInfo GetStorageEntryInfoFromPath(string path, CancellationToken cancellationToken);
-        public abstract string GetPublicLink(string id, CancellationToken cancellationToken);
+        public virtual StorageEntryInfo GetStorageEntryInfoFromPath(string path, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual string GetPublicLink(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+
+        /// <summary>
+        /// A provider overrides the operations it offers and lists them in IsOperationAllowed; the
+        /// others are refused.
+        /// </summary>
+        public virtual bool IsOperationAllowed(StorageOperations operation) { return false; }
+        public virtual void Upload(string existingId, string parentId, string fileToUploadPath, IProgress<long> progress, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void Download(IStorageEntryInfo file, string targetPath, IProgress<long> progress, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual bool FileExists(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual bool DirectoryExists(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void CopyFile(string id, string targetParentId, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void CopyFile(string id, string targetParentId, string desiredName, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void CopyDirectory(string id, string targetParentId, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void MoveFile(string id, string targetParentId, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void MoveDirectory(string id, string targetParentId, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void RenameFile(string id, string name, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void RenameDirectory(string id, string name, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void DeleteFile(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual void DeleteDirectory(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual string CreateDirectory(string parentId, string name, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual StorageEntryInfo GetMetadata(string id, CancellationToken cancellationToken) { throw new NotSupportedException(); }
+        public virtual List<StorageEntryInfo> GetChildrenInfo(string parentId, CancellationToken cancellationToken) { throw new NotSupportedException(); }
     }
 }

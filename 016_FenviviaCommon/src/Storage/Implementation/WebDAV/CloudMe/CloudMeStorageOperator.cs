@@ -7,17 +7,9 @@ using Newtonsoft.Json.Linq;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Http.Exceptions;
 using Fenvivia.Common.IO;
-using Fenvivia.Common.Json.Extensions;
-using Fenvivia.Common.Security.Cryptography;
-using Fenvivia.Common.Security.Cryptography.Crc32;
-using Fenvivia.Common.Security.Cryptography.Flickr;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.Exceptions;
-using Fenvivia.Common.Storage.Implementation.Utilities;
-using Fenvivia.Common.Storage.Utilities;
-using Fenvivia.Common.Tasks.Extensions;
-using Fenvivia.Common.Xml;
 
 namespace Fenvivia.Common.Storage.Implementation.WebDAV.CloudMe
 {

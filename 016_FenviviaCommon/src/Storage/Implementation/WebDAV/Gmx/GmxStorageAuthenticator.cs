@@ -1,7 +1,6 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;

@@ -1,13 +1,11 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;
 using Fenvivia.Common.Storage.EventBus.Events;
 using Fenvivia.Common.Storage.Exceptions;
-using Fenvivia.Common.Xml;
 
 namespace Fenvivia.Common.Storage.Implementation.WebDAV.GrauData
 {

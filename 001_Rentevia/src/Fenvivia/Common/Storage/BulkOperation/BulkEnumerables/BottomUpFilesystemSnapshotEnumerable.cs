@@ -65,7 +65,7 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
                     foreach (StorageEntryInfo child in this.Storage.GetChildrenInfo(item.Id))
                     {
                         var childItem = (T)Activator.CreateInstance(typeof(T), new object[] { child, root });
-                        ((StorageEntryInfoWithRootItem)childItem).Finish(item.Depth + 1);
+                        ((StorageEntryInfoWithRootItem)childItem).SetDepth(item.Depth + 1);
 
                         // Entries below the limit are never pushed, so neither they nor their
                         // contents are visited.

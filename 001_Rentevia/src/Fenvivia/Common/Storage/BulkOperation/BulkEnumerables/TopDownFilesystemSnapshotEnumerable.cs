@@ -57,7 +57,7 @@ namespace Fenvivia.Common.Storage.BulkOperation.BulkEnumerables
                     foreach (StorageEntryInfo child in this.Storage.GetChildrenInfo(item.Id))
                     {
                         var childItem = (T)Activator.CreateInstance(typeof(T), new object[] { child, currentRoot });
-                        ((StorageEntryInfoWithRootItem)childItem).Finish(item.Depth + 1);
+                        ((StorageEntryInfoWithRootItem)childItem).SetDepth(item.Depth + 1);
 
                         // A directory past the limit is never pushed, so its contents are never
                         // read.

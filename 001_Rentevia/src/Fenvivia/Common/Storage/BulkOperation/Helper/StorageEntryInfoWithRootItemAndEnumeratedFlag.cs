@@ -1,4 +1,3 @@
-using Rentevia.Assets.Common.Extensions;
 using System;
 
 namespace Fenvivia.Common.Storage.BulkOperation.Helper

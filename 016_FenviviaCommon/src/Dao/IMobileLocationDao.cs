@@ -1,0 +1,9 @@
+namespace Fenvivia.Common.Dao
+{
+    /// <summary>
+    /// Stores the linked cloud accounts (mobile locations).
+    /// </summary>
+    public interface IMobileLocationDao
+    {
+    }
+}

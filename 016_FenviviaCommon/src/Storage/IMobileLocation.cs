@@ -1,0 +1,9 @@
+namespace Fenvivia.Common.Storage
+{
+    /// <summary>
+    /// A linked cloud storage account.
+    /// </summary>
+    public interface IMobileLocation
+    {
+    }
+}
