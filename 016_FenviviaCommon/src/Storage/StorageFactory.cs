@@ -12,6 +12,7 @@ using Fenvivia.Common.Storage.Implementation.WebDAV.Gmx;
 using Fenvivia.Common.Storage.Implementation.WebDAV.GrauData;
 using Fenvivia.Common.Storage.Implementation.WebDAV.Strato;
 using Fenvivia.Common.Storage.Implementation.WebDAV.Livedrive;
+using Fenvivia.Common.Storage.Implementation.OneDrive;
 using Fenvivia.Common.Storage.Implementation.OneDriveBusiness;
 using Fenvivia.Common.Storage.Implementation.SugarSync;
 using Fenvivia.Common.Storage.Implementation.SkyDrive;

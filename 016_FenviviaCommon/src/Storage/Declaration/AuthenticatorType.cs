@@ -29,5 +29,7 @@ namespace Fenvivia.Common.Storage.Declaration
         SugarSync,
         WebDavAdvanced,
         Yandex,
+        Cubby,
+        Filespots,
     }
 };

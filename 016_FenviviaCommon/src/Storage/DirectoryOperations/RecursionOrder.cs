@@ -5,7 +5,7 @@ namespace Fenvivia.Common.Storage.DirectoryOperations
     /// </summary>
     public enum RecursionOrder
     {
-        TopDown,
+        PreOrder,
         BottomUp
     }
 }

@@ -10,5 +10,9 @@ namespace Fenvivia.Common.Storage.Exceptions
         public CloudStorageAuthException(string message) : base(message)
         {
         }
+
+        public CloudStorageAuthException(EventMessageState state) : this(state.ToString())
+        {
+        }
     }
 }

@@ -7,6 +7,7 @@ using Fenvivia.Common;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Storage.EventBus;
 
 namespace Fenvivia.Common.Storage
 {
@@ -16,6 +17,11 @@ namespace Fenvivia.Common.Storage
         /// Set at start (ImplementationConfig.Configure); it gives the local storage operators.
         /// </summary>
         public static AbstractStorageService Implementation { get; set; }
+
+        /// <summary>
+        /// Where the older providers ask the user for sign-in data; by default the StorageEventBus.
+        /// </summary>
+        public static IStorageAuthCredentialsDelegate StorageAuthCredentialsDelegate { get; set; } = new StorageEventBusCredentialsDelegate();
 
         #region Public Methods
 

@@ -131,7 +131,7 @@ namespace Fenvivia.Common.Storage.Implementation.Copy
             OnAuthenticationSuccess();
         }
 
-        public override AuthenticatorType Type => AuthenticatorType.Copy;
+        public AuthenticatorType Type => AuthenticatorType.Copy;
 
         /// <summary>
         /// Created on first use and then reused; JsonIgnore keeps it out of the saved state.

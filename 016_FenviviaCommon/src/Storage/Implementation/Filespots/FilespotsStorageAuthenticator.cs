@@ -58,7 +58,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
         /// Gets the IAuthenticator type.
         /// </summary>
         [JsonProperty("authenticatorId")]
-        public override AuthenticatorType Type => AuthenticatorType.Filespots;
+        public AuthenticatorType Type => AuthenticatorType.Filespots;
 
         /// <summary>
         /// Gets the IStorageOperator.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Rentevia.Core.Annotations;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Http.Exceptions;

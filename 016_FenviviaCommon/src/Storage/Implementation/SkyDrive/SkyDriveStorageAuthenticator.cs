@@ -42,7 +42,7 @@ namespace Fenvivia.Common.Storage.Implementation.SkyDrive
             set { accessToken = value; }
         }
 
-        public override AuthenticatorType Type => AuthenticatorType.SkyDrive;
+        public AuthenticatorType Type => AuthenticatorType.SkyDrive;
 
         /// <summary>
         /// Created on first use and then reused. The property is left out of the JSON so that

@@ -170,19 +170,6 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         }
 
         /// <summary>
-        /// The providers' sign-in checks, without a pinned certificate or with one.
-        /// </summary>
-        protected bool InternalAuthenticate(string baseUrl, string username, string password)
-        {
-            return TryAuthenticate(baseUrl, username, password, null);
-        }
-
-        protected bool TestAuthenticationCredentials(string baseUrl, string username, string password, string certificateThumbprint)
-        {
-            return TryAuthenticate(baseUrl, username, password, certificateThumbprint);
-        }
-
-        /// <summary>
         /// Re-runs initialisation rather than renewing a token, since WebDAV keeps sending the same
         /// credentials.
         /// </summary>

@@ -14,6 +14,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
         public const string SMARTDRIVE_ROOT_URL_PREFIX = "";
         public const string STOREGATE_PREFIX_TEST_URL = "";
+        public const string CUBBY_URL_PREFIX = "";
         public const string STRATO_URL_PREFIX = "";
         public const string YANDEX_URL_PREFIX = "";
     }

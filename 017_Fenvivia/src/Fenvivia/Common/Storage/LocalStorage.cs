@@ -18,7 +18,7 @@ namespace Fenvivia.Common.Storage
         {
         }
 
-        public void Download(StorageEntryInfo info, string targetPath, IProgress<long> progress, CancellationToken cancellationToken)
+        public void Download(IStorageEntryInfo info, string targetPath, IProgress<long> progress, CancellationToken cancellationToken)
         {
         }
 
@@ -45,10 +45,10 @@ namespace Fenvivia.Common.Storage
         /// The file must already exist (FileMode.Open); the returned stream wraps the file stream,
         /// reports to progress and observes the token.
         /// </summary>
-        public CountingOutputStream Open(string id, IProgress<long> progress, CancellationToken cancellationToken)
+        public IO.CountingOutputStream Open(string id, IProgress<long> progress, CancellationToken cancellationToken)
         {
             var fs = Open(id, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, FileOptions.None);
-            return new CountingOutputStream(fs, progress, cancellationToken);
+            return new IO.CountingOutputStream(fs, progress, cancellationToken);
         }
 
         public string ReadAllText(string id)
@@ -188,6 +188,25 @@ namespace Fenvivia.Common.Storage
 
         }
 
+        /// <summary>
+        /// Ids are local paths, so an entry is looked up by its path.
+        /// </summary>
+        public StorageEntryInfo GetMetadata(string id, CancellationToken cancellationToken)
+        {
+            var fileSystemEntryInfo = File.GetFileSystemEntryInfo(id);
+            return new StorageEntryInfo(Path.GetDirectoryName(id), id, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, GetAttributes(id));
+        }
+
+        public StorageEntryInfo GetStorageEntryInfoFromPath(string path, CancellationToken cancellationToken)
+        {
+            return GetMetadata(path, cancellationToken);
+        }
+
+        public string GetPublicLink(string id, CancellationToken cancellationToken)
+        {
+            throw new System.NotImplementedException();
+        }
+
         public StorageAccountInfo GetAccountInfo(CancellationToken cancellationToken)
         {
             throw new System.NotImplementedException();
@@ -196,7 +215,7 @@ namespace Fenvivia.Common.Storage
         /// <summary>
         /// The special folder serves as its own parent id in the returned entry.
         /// </summary>
-        public StorageEntryInfo GetSpecialFolder(SpecialFolder folder)
+        public StorageEntryInfo GetSpecialFolder(System.Environment.SpecialFolder folder)
         {
             var folderPath = System.Environment.GetFolderPath(folder);
             var fileSystemEntryInfo = File.GetFileSystemEntryInfo(folderPath);

@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using Fenvivia.Common.Http;
+using Fenvivia.Common.Storage.Exceptions;
 
 namespace Fenvivia.Common.Storage.Declaration
 {
@@ -77,6 +78,14 @@ namespace Fenvivia.Common.Storage.Declaration
         protected virtual void OnAuthenticationError(Exception error)
         {
             AuthCompletionDelegate.OnAuthenticationError(error);
+        }
+
+        /// <summary>
+        /// Reports a failed sign-in that has no exception of its own.
+        /// </summary>
+        protected void OnAuthenticationError()
+        {
+            OnAuthenticationError(new CloudStorageAuthException("Could not Authenticate"));
         }
 
         protected virtual void OnAuthenticationCancelled()

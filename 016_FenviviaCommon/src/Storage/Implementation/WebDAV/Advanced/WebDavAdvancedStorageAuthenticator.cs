@@ -42,7 +42,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Advanced
                 AuthenticatorType.WebDavAdvanced,
                 (username, password, server) =>
                 {
-                    var authenticated = InternalAuthenticate(username, password, server);
+                    var authenticated = TryAuthenticate(username, password, server, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

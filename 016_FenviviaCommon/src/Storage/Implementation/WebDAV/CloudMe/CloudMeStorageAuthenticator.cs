@@ -30,7 +30,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.CloudMe
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.CloudMe,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://" + username, username, password);
+                    var authenticated = TryAuthenticate("https://" + username, username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

@@ -35,7 +35,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Gmx
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.Gmx,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://mediacenter.gmx.net", username, password);
+                    var authenticated = TryAuthenticate("https://mediacenter.gmx.net", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

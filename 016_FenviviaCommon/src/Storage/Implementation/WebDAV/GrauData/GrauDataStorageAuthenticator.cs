@@ -37,7 +37,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.GrauData
                 AuthenticatorType.GrauData,
                 (server, username, password) =>
                 {
-                    var authenticated = InternalAuthenticate(server, username, password);
+                    var authenticated = TryAuthenticate(server, username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

@@ -35,7 +35,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Livedrive
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.Livedrive,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://webdav.livedrive.com", username, password);
+                    var authenticated = TryAuthenticate("https://webdav.livedrive.com", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

@@ -36,7 +36,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.MagentaCloud
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.MagentaCloud,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://magentacloud.de", username, password);
+                    var authenticated = TryAuthenticate("https://magentacloud.de", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

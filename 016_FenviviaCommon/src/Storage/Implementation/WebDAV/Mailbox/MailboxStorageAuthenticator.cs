@@ -35,7 +35,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Mailbox
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.Mailbox,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://webdav.mailbox.org", username, password);
+                    var authenticated = TryAuthenticate("https://webdav.mailbox.org", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();

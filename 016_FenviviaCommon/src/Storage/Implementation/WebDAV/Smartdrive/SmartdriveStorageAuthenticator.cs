@@ -43,7 +43,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Smartdrive
         {
             // The address is the same for every user, so only the credentials themselves decide
             // the outcome.
-            bool success = TestAuthenticationCredentials(Constants.SMARTDRIVE_ROOT_URL_PREFIX, username, password, null);
+            bool success = TryAuthenticate(Constants.SMARTDRIVE_ROOT_URL_PREFIX, username, password, null);
             if (success)
             {
                 OnAuthenticationSuccess();

@@ -37,7 +37,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Storegate
         {
             // The username is appended to the test address, so a name "alice" checks the prefix
             // followed by "alice"; an empty username checks the bare prefix.
-            bool success = TestAuthenticationCredentials(Constants.STOREGATE_PREFIX_TEST_URL + username, username, password, null);
+            bool success = TryAuthenticate(Constants.STOREGATE_PREFIX_TEST_URL + username, username, password, null);
             if (success)
             {
                 OnAuthenticationSuccess();

@@ -38,7 +38,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Strato
         {
             // Checks the entered credentials against the fixed provider address; a failed check
             // raises an authentication error rather than throwing.
-            bool success = TestAuthenticationCredentials(Constants.STRATO_URL_PREFIX, username, password, null);
+            bool success = TryAuthenticate(Constants.STRATO_URL_PREFIX, username, password, null);
             if (success)
             {
                 OnAuthenticationSuccess();

@@ -16,7 +16,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.TelekomCloud
         {
         }
 
-        public override AuthenticatorType Type
+        public AuthenticatorType Type
         {
             get { return AuthenticatorType.TelekomCloud; }
         }
@@ -45,7 +45,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.TelekomCloud
         {
             // Connect is given a fixed server address and a null fourth argument; either success
             // or error is raised afterwards.
-            if (Connect("https://webdav.mediencenter.t-online.de/", username, password, null))
+            if (TryAuthenticate("https://webdav.mediencenter.t-online.de/", username, password, null))
             {
                 OnAuthenticationSuccess();
             }

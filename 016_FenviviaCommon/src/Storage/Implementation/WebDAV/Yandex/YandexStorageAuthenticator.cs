@@ -37,7 +37,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Yandex
         {
             // A failed check leads to the error handler with AUTHENTICATION_FAILED instead of an
             // exception thrown to the caller.
-            bool success = TestAuthenticationCredentials(Constants.YANDEX_URL_PREFIX, username, password, null);
+            bool success = TryAuthenticate(Constants.YANDEX_URL_PREFIX, username, password, null);
             if (success)
             {
                 OnAuthenticationSuccess();

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Fenvivia.Common.Extensions;
 
 namespace Fenvivia.Common.Storage.Implementation.Microsoft
 {

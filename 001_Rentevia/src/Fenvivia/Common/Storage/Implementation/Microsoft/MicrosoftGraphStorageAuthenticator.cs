@@ -1,4 +1,5 @@
 using Newtonsoft.Json;
+using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage.Declaration;
@@ -10,7 +11,6 @@ using Fenvivia.Common.Storage.EventBus.Events;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenvivia.Common.Extensions;
 using System.Threading;
 
 namespace Fenvivia.Common.Storage.Implementation.Microsoft
@@ -44,16 +44,16 @@ namespace Fenvivia.Common.Storage.Implementation.Microsoft
         [JsonIgnore]
         private readonly Dictionary<string, string> compatibleScopes = new Dictionary<string, string>
             {
-                ["client_id"] = Rentevia.UI.WPF.ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[0],
-                ["client_secret"] = Rentevia.UI.WPF.ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[1],
+                ["client_id"] = ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[0],
+                ["client_secret"] = ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[1],
                 ["redirect_uri"] = Constants.RedirectUri
             };
 
         [JsonIgnore]
         private readonly Dictionary<string, string> incompatibleScopes = new Dictionary<string, string>
             {
-                ["client_id"] = Rentevia.UI.WPF.ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[2],
-                ["client_secret"] = Rentevia.UI.WPF.ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[3],
+                ["client_id"] = ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[2],
+                ["client_secret"] = ApiKeys.GetKey(typeof(MicrosoftGraphStorageAuthenticator))[3],
                 ["redirect_uri"] = Constants.RedirectUri
             };
 

@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.IO;

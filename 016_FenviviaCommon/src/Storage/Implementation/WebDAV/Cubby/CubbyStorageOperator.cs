@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using Fenvivia.Common.Storage.Enumerations;
+
+namespace Fenvivia.Common.Storage.Implementation.WebDAV.Cubby
+{
+    /// <summary>
+    /// Operator for Cubby. It reuses the WebDAV base and only declares which operations are
+    /// permitted.
+    /// </summary>
+    public class CubbyStorageOperator : AbstractWebDAVStorageOperator
+    {
+        private readonly List<StorageOperations> _allowedOperations = new List<StorageOperations>
+        {
+            StorageOperations.CheckOnlineConnected,
+            StorageOperations.CopyFolder,
+            StorageOperations.CopyFile,
+            StorageOperations.MoveFile,
+            StorageOperations.MoveFolder,
+            StorageOperations.RenameFile,
+            StorageOperations.RenameFolder
+        };
+
+        public CubbyStorageOperator(CubbyStorageAuthenticator authenticator) : base(authenticator) { }
+
+        public override string RootName => "CubbyStorage";
+
+        public override bool IsOperationAllowed(StorageOperations operation)
+        {
+            return _allowedOperations.Contains(operation);
+        }
+    }
+}
