@@ -1,7 +1,6 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;
@@ -37,7 +36,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.MagentaCloud
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.MagentaCloud,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://magentacloud.de", username, password);
+                    var authenticated = TryAuthenticate("https://magentacloud.de", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();
