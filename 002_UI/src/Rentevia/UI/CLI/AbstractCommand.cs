@@ -18,7 +18,7 @@ namespace Rentevia.UI.CLI
         /// <summary>
         /// Default poll interval is one second; subclasses may lengthen it before Run.
         /// </summary>
-        protected AbstractCommand( string args, Messenger messenger)
+        protected AbstractCommand( string args, PipeClient messenger)
         {
             Messenger = messenger;
             Semaphore = new ManualResetEvent(false);
@@ -39,8 +39,8 @@ namespace Rentevia.UI.CLI
             {
                 // A messenger failure is treated as the app not running, so callers never see the
                 // exception.
-                try { return Messenger.IsRenteviaStarted; }
-                catch (MessengerException) { return false; }
+                try { return Messenger.IsServerAvailable(); }
+                catch (PipeException) { return false; }
             }
         }
 
@@ -49,13 +49,17 @@ namespace Rentevia.UI.CLI
         #region General
 
         /// <summary>
-        /// Launches the app with the raw arguments, then waits in slices of SemaphoreTimeSpan;
-        /// between slices IsFinished decides whether to stop early. A set semaphore always yields
-        /// Completed.
+        /// Hands the raw arguments to the running app over its pipe (the reply is received like
+        /// any other message), or launches the app with them, then waits in slices of
+        /// SemaphoreTimeSpan; between slices IsFinished decides whether to stop early. A set
+        /// semaphore always yields Completed.
         /// </summary>
         public virtual CommandState Run()
         {
-            Process.Start(RenteviaPath, this.Args);
+            if (IsBcStarted)
+                Receive(RenteviaPipeAppClient.Instance.Send(this.Args));
+            else
+                Process.Start(RenteviaPath, this.Args);
             while (!this.Semaphore.WaitOne(this.SemaphoreTimeSpan))
             {
                 CommandState isFinished = IsFinished();
@@ -89,7 +93,7 @@ namespace Rentevia.UI.CLI
 
         #region Messenger
 
-        protected Messenger Messenger { get; }
+        protected PipeClient Messenger { get; }
 
         #endregion
 

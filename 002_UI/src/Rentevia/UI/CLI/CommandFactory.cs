@@ -7,13 +7,13 @@ namespace Rentevia.UI.CLI
 
     public static class CommandFactory
     {
-        private static Messenger _messenger;
+        private static PipeClient _messenger;
 
         public static AbstractCommand Create( string args)
         {
             // One messenger is created lazily and shared by every command, so all commands use the
             // same CLI-to-app pipe.
-            if (_messenger == null) { _messenger = new Messenger(PipeType.CliToWPF); }
+            if (_messenger == null) { _messenger = RenteviaPipeSignalClient.Instance; }
 
             var commands = new[] { "q", "quit" };
 
@@ -23,9 +23,14 @@ namespace Rentevia.UI.CLI
             {
                 return new TerminateCommand(args, _messenger);
             }
-            if (!String.IsNullOrEmpty(args) && args.Trim() == "start")
+            // The first word decides, as the reply pipe's option follows it.
+            if (!String.IsNullOrEmpty(args) && args.Trim().Split(' ').First() == "start")
             {
                 return new StartCommand(args, _messenger);
+            }
+            if (!String.IsNullOrEmpty(args) && new[] { "sign-in", "signin" }.Contains(args.Trim().Split(' ').First()))
+            {
+                return new SignInCommunicatorCommand(args, _messenger);
             }
 
             return new DefaultCommand(args, _messenger);

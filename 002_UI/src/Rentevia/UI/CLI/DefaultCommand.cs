@@ -11,7 +11,7 @@ namespace Rentevia.UI.CLI
         /// </summary>
         private volatile CommandState _state;
         
-        public DefaultCommand( String args, Messenger messenger) : base(args, messenger)
+        public DefaultCommand( String args, PipeClient messenger) : base(args, messenger)
         {
             _state = CommandState.Running;
         }
@@ -40,18 +40,20 @@ namespace Rentevia.UI.CLI
             {
                 Messenger.Send(Signals.Create(Signal.CheckIsBusy));
             }
-            catch (MessengerException) { _state = CommandState.Aborted; }
+            catch (PipeException) { _state = CommandState.Aborted; }
 
             return _state;
         }
 
+        protected CommandState State
+        {
+            get { return _state; }
+            set { _state = value; }
+        }
+
         public override void Receive( String responseMessage)
         {
-            if (Signals.IsSignal(responseMessage, Signal.AbortCommand))
-            {
-                Console.WriteLine("\nPress CTRL+C again to terminate Rentevia-CLI if in interactive mode.");
-                _state = CommandState.Aborted;
-            }
+            HandleReceiveAbortAndBusy(responseMessage);
 
             // End of command carries the exit code and releases the waiting Run loop.
             if (Signals.IsSignal(responseMessage, Signal.EOC))
@@ -63,6 +65,18 @@ namespace Rentevia.UI.CLI
                 
                 // End of Command
                 Semaphore.Set();
+            }
+
+			// Every message, including signals, is echoed to the console.
+			Console.Write(responseMessage);
+        }
+
+        protected void HandleReceiveAbortAndBusy( String responseMessage)
+        {
+            if (Signals.IsSignal(responseMessage, Signal.AbortCommand))
+            {
+                Console.WriteLine("\nPress CTRL+C again to terminate Rentevia-CLI if in interactive mode.");
+                _state = CommandState.Aborted;
             }
 
             // A busy reply without the false marker still completes the command, leaving the exit
@@ -80,9 +94,6 @@ namespace Rentevia.UI.CLI
                     _state = CommandState.Completed;
                 }
             }
-
-			// Every message, including signals, is echoed to the console.
-			Console.Write(responseMessage);
         }
     }
 }

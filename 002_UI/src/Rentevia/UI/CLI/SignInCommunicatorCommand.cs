@@ -10,7 +10,7 @@ namespace Rentevia.UI.CLI
     /// Two-phase sign-in: first the end-of-command reply, then a signed-in signal; the wait
     /// completes only after the second unless the first reports a failure.
     /// </summary>
-    public class SignInCommunicatorCommand : DefaultCommunicatorCommand
+    public class SignInCommunicatorCommand : DefaultCommand
     {
         #region Fields
         private readonly ConcurrentBag<string> _log = new ConcurrentBag<string>();
@@ -18,8 +18,8 @@ namespace Rentevia.UI.CLI
         private SignInState _stateMachineState;
         #endregion
         #region Constructor
-        public SignInCommunicatorCommand(string args) :
-            base(args)
+        public SignInCommunicatorCommand(string args, PipeClient messenger) :
+            base(args, messenger)
         {
             // Sign-in waits for a separate confirmation, so the wait is bounded at ten seconds.
             SemaphoreTimeSpan = TimeSpan.FromSeconds(10.0);

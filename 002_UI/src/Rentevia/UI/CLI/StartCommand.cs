@@ -7,7 +7,7 @@ namespace Rentevia.UI.CLI
 
     public class StartCommand : AbstractCommand
     {
-        public StartCommand( String args, Messenger messenger) : base(args, messenger)
+        public StartCommand( String args, PipeClient messenger) : base(args, messenger)
         {
             // Startup may take long, so each wait slice is a minute; IsFinished still ends the
             // wait once the app reports started.

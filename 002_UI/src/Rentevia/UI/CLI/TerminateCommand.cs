@@ -9,7 +9,7 @@ namespace Rentevia.UI.CLI
 
     public class TerminateCommand : AbstractCommand
     {
-        public TerminateCommand(String args, Messenger messenger) : base(args, messenger) {}
+        public TerminateCommand(String args, PipeClient messenger) : base(args, messenger) {}
 
         public override Boolean CanCloseCli => IsFinished() != CommandState.Running;
 

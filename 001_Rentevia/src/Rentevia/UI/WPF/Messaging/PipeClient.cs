@@ -35,7 +35,7 @@ namespace Rentevia.UI.WPF.Messaging
             // Copied to a managed string before the native buffer is released.
             var marshaledString = Marshal.PtrToStringUni(sendResponse);
 
-            MessengerDll.pipe_delete(out var temp);
+            MessengerDll.pipe_delete(out sendResponse);
 
             return marshaledString;
         }

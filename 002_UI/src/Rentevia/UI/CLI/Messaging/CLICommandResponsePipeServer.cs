@@ -10,9 +10,9 @@ namespace Rentevia.UI.CLI.Messaging
     /// </summary>
     public class CLICommandResponsePipeServer : AbstractPipeServer
     {
-        private AbstractCommunicatorCommand _command;
+        private AbstractCommand _command;
 
-        public CLICommandResponsePipeServer(string pipeName, AbstractCommunicatorCommand command)
+        public CLICommandResponsePipeServer(string pipeName, AbstractCommand command)
             : base(pipeName, 1)
         {
             _command = command;

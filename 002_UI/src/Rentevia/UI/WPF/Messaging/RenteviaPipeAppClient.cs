@@ -1,8 +1,10 @@
+using Rentevia.UI.WPF.BCApp;
+
 namespace Rentevia.UI.WPF.Messaging
 {
     /// <summary>
-    /// Client for the "Rentevia_App" pipe. The shared instance is created on first access and
-    /// reused afterwards.
+    /// Client for the app pipe that RenteviaPipeAppServer serves. The shared instance is created
+    /// on first access and reused afterwards.
     /// </summary>
     public class RenteviaPipeAppClient : PipeClient
     {
@@ -12,7 +14,7 @@ namespace Rentevia.UI.WPF.Messaging
         public static RenteviaPipeAppClient Instance => _instance ?? (_instance = new RenteviaPipeAppClient());
 
         private RenteviaPipeAppClient()
-            : base("Rentevia_App")
+            : base(HashHelper.HashString(@"E71BDB8D-A674-454F-885E-3E15BD0DF23C::App"))
         {
         }
     }

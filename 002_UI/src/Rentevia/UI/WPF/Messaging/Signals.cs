@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Rentevia.UI.WPF.BCApp;
 
 namespace Rentevia.UI.WPF.Messaging
 {
@@ -69,7 +70,8 @@ namespace Rentevia.UI.WPF.Messaging
     }
 
     /// <summary>
-    /// Client for the "Rentevia_Signal" pipe. The shared instance is created on first access.
+    /// Client for the signal pipe that RenteviaPipeSignalServer serves. The shared instance is
+    /// created on first access.
     /// </summary>
     public class RenteviaPipeSignalClient : PipeClient
     {
@@ -79,7 +81,7 @@ namespace Rentevia.UI.WPF.Messaging
         public static RenteviaPipeSignalClient Instance => _instance ?? (_instance = new RenteviaPipeSignalClient());
 
         private RenteviaPipeSignalClient()
-            : base("Rentevia_Signal")
+            : base(HashHelper.HashString(@"E71BDB8D-A674-454F-885E-3E15BD0DF23C::Signal"))
         {
         }
     }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using ManyConsole.Internal;
-using NDesk.Options;
+using Mono.Options;
 using Fenvivia.Common.Logging;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.BcUserAvailableCommands

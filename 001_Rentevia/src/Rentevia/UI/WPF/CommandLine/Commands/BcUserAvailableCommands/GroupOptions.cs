@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
-using NDesk.Options;
+using Mono.Options;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.BcUserAvailableCommands
 {
