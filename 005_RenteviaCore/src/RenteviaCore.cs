@@ -90,7 +90,7 @@ namespace Rentevia.Core
             // This polls every 15 seconds. It only acts while the latest state is Session and no
             // refresh is running. WithLatestFrom emits nothing until State has produced a value.
             Observable.Interval(TimeSpan.FromSeconds(15))
-                .WithLatestFrom(State, (_, state) => state.State)
+                .WithLatestFrom(State, (_, state) => state.AsEnum)
                 .Where(x => x == RenteviaCoreState.CoreState.Session)
                 .Where(AppRefreshUserActionPredicate)
                 .SubscribeOn(TaskPoolScheduler.Default)
@@ -105,7 +105,7 @@ namespace Rentevia.Core
             // This Idle branch and the one below use opposite checks of AttemptToLoadSession, so
             // for a given Idle exactly one of them acts. Settings that are missing lead to
             // RequireCredentialsState. Complete settings lead to a session load.
-            State.Where(x => x.State == RenteviaCoreState.CoreState.Idle)
+            State.Where(x => x.AsEnum == RenteviaCoreState.CoreState.Idle)
                 .Where(_ => CheckLocalCredentialsActionPredicate())
                 .Select(x => new RequireCredentialsState())
                 .Subscribe(_stateObserver)
@@ -113,7 +113,7 @@ namespace Rentevia.Core
 
             // The order matters here. Busy is pushed synchronously before the hop to the task
             // pool, so the UI sees Busy before the slower credential check and session load start.
-            State.Where(x => x.State == RenteviaCoreState.CoreState.Idle)
+            State.Where(x => x.AsEnum == RenteviaCoreState.CoreState.Idle)
                 .Where(_ => CheckLocalCredentialsActionPFunc())
                 .Do(UserWillChange)
                 .ObserveOn(TaskPoolScheduler.Default)
@@ -236,7 +236,7 @@ namespace Rentevia.Core
 
         IObservable<UserCredentials> ProvideCredentials(AuthenticationResult authenticationResult)
         {
-            return Observable.Create<UserCredentials>(observer => authenticationResult.Provide(observer));
+            return Observable.Create<UserCredentials>(observer => Provide(authenticationResult, observer));
         }
 
         /// <summary>
@@ -258,7 +258,7 @@ namespace Rentevia.Core
                 RenteviaCore.LOCAL_ACCOUNT_EMAIL
                 );
 
-            var keyTuple = EncryptionService.CreateKeys(passphrase, salt, 10000, cancellationToken);
+            var keyTuple = EncryptionService.CreateKeys(EncryptionService.GetAesKey(passphrase, salt, 10000), cancellationToken);
 
             var publicKey = keyTuple.PublicKey.AsString();
             var privateKey = keyTuple.EncryptedPrivateKey.Value;
@@ -427,7 +427,7 @@ namespace Rentevia.Core
             Log.RefreshUser.Info("__Start RenteviaCore.RefreshUser__");
             try
             {
-                var result = UserManagementService.RefreshUser();
+                var result = UserManagementService.RefreshUser(CancellationToken.None);
 
                 // A false result skips the user-change notifications and policy updates. The
                 // connection is still reported as Online.
@@ -501,6 +501,7 @@ namespace Rentevia.Core
             UserManagementService.CurrentUser.UserWillChange = null;
             UserManagementService.CurrentUser.UserDidChange = null;
 
+            UserManagementService.Reset();
             UserManagementService = null;
 
             action();

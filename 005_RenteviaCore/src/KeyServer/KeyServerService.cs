@@ -96,6 +96,20 @@ namespace Rentevia.Core.KeyServer
             return keyServer;
         }
 
+        /// <summary>
+        /// <see cref="VerifyLocalKeyFile"/> reads a key file and tells whose it is.
+        /// </summary>
+        /// <param name="localKeyFilePath">localKeyFilePath of the key file.</param>
+        /// <returns>The email of the account in the key file and its path.</returns>
+        /// <exception cref="InvalidKeyFileException">The file is no key file.</exception>
+        public KeyFileVerification VerifyLocalKeyFile(string localKeyFilePath)
+        {
+            var keyServer = new LocalKeyServer(localKeyFilePath);
+            keyServer.Load();
+
+            return new KeyFileVerification(keyServer.Email, localKeyFilePath);
+        }
+
         #region Cleanup
 
         /// <see cref="IKeyServerService.InvalidateKeyServer" />

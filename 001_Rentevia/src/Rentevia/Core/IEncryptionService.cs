@@ -66,6 +66,10 @@ namespace Rentevia.Core
         /// </summary>
         byte[] CreateProtectionSalt();
         string GetProtectionHash(string password, byte[] salt, int kdfIterations);
+        /// <summary>
+        /// The hash of the password that the key server keeps; it depends on the email too.
+        /// </summary>
+        string GetPasswordHash(string password, string email);
 
         /// <summary>
         /// Creates a key pair protected by aesKey. This is cancellable because RSA key generation

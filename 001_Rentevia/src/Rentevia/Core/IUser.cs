@@ -72,6 +72,13 @@ namespace Rentevia.Core
         /// Checks the key without unlocking, so a wrong passphrase can be rejected first.
         /// </summary>
         bool IsValidPassphraseKey(IAesKey passphraseKey, CancellationToken cancellationToken);
+        bool IsValidPassphrase(string passphrase, CancellationToken cancellationToken);
+
+        /// <summary>
+        /// Locks the keys that hang on the passphrase with the new one; the caller sends them to
+        /// the key server.
+        /// </summary>
+        void ChangePassphrase(string newPassphrase, CancellationToken cancellationToken);
         IAesKey GetPassphraseKey(string passphrase);
 
         /// <summary>

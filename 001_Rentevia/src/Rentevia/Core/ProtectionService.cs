@@ -54,18 +54,18 @@ namespace Rentevia.Core
 
 			// On activation after release, the app locks only if protection is enabled and the
 			// stored protection time has passed.
-			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Activated).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Released).Select(a => DateTime.Now).Where(IsProtectionDue).Select(a => Map(a)).Subscribe(stateSubject);
+			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Resume).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Released).Select(a => DateTime.Now).Where(IsProtectionDue).Select(a => Map(a)).Subscribe(stateSubject);
 			// At launch from Initial, the app releases straight away when protection is not due,
 			// for example when it is disabled.
-			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Launched).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Initial).Select(a => DateTime.Now).Where(IsProtectionNotDue).Select(MapToReleased).Subscribe(stateSubject);
+			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Start).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Initial).Select(a => DateTime.Now).Where(IsProtectionNotDue).Select(MapToReleased).Subscribe(stateSubject);
 
 			// Deactivation while released stores now plus the configured delay; with FiveMinutes,
 			// leaving at 10:00:00 makes protection due after 10:05:00.
-			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Deactivated).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Released).Select(a => Map(a)).Subscribe(a => StoreProtectionTime(a));
+			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Suspend).WithLatestFrom(stateSubject, (a, b) => b).Where(a => a.State == ProtectionState.Released).Select(a => Map(a)).Subscribe(a => StoreProtectionTime(a));
 
 			// A lock request stores the current time and publishes Protected at once.
-			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.LockRequested).Select(a => Delay.Immediately).Do(StoreDelayedProtectionTime).Select(MapToProtected).Subscribe(stateSubject);
-			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.ProtectionEnabled).Select(a => Map(a)).Do(StoreDelayedReleaseTime).Select(MapDelayToReleased).Subscribe(stateSubject);
+			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.Protect).Select(a => Delay.Immediately).Do(StoreDelayedProtectionTime).Select(MapToProtected).Subscribe(stateSubject);
+			lifecycleService.Lifecycle.Where(a => a == LifecycleService.Event.NewUserUnlocked).Select(a => Map(a)).Do(StoreDelayedReleaseTime).Select(MapDelayToReleased).Subscribe(stateSubject);
 			// Keeps CurrentState in step with every state published, including the pending one.
 			stateSubject.Subscribe(a => Store(a));
 		}

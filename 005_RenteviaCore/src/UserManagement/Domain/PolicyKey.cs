@@ -88,6 +88,11 @@ namespace Rentevia.Core.UserManagement.Domain
 		public static readonly PolicyKey ShareSecurePublicLinkDisabled = new PolicyKey("domain.policy.share_secure_public_link_disabled");
 
 		/// <summary>
+		/// Locations whose business name matches this pattern need a business plan.
+		/// </summary>
+		public static readonly PolicyKey BusinessNameBlocklist = new PolicyKey("domain.policy.business_name_blocklist");
+
+		/// <summary>
 		/// Contains all predefined values
 		/// </summary>
 		private static readonly List<PolicyKey> _predefinedPolicyKeys = ReflectionUtils.GetEnumerableOfEnumClassValues<PolicyKey>().ToList();

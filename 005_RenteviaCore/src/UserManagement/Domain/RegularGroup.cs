@@ -83,7 +83,7 @@ namespace Rentevia.Core.UserManagement.Domain
 
 			// Base data are merged first; the cast requires otherGroup to be a RegularGroup and
 			// throws InvalidCastException otherwise.
-			this.AbstractGroupMerge((AbstractGroup)otherGroup, cancellationToken);
+			base.Merge((AbstractGroup)otherGroup, cancellationToken);
 			// The backing field is written directly, so no change notifications are raised during
 			// a merge.
 			this._name = ((RegularGroup)otherGroup).Name;

@@ -18,6 +18,10 @@ namespace Rentevia.Core.UserManagement
         /// Returns whether the user changed.
         /// </summary>
         bool RefreshUser(CancellationToken cancellationToke);
+        /// <summary>
+        /// Sets the current user's new passphrase, locally and on the key server.
+        /// </summary>
+        void ChangeUserPassphrase(string newPassphrase, CancellationToken cancellationToken);
         IKeyHolder GetKeyHolder(string id, CancellationToken cancellationToken);
         /// <summary>
         /// Returns a group only when the holders need a shared one, and null otherwise.

@@ -135,6 +135,40 @@ namespace Rentevia.Core.UserManagement
 		}
 
 		/// <summary>
+		/// Locks the user's keys with the new passphrase and sends them with the new password hash
+		/// to the key server. On any failure the old keys are put back.
+		/// </summary>
+		public void ChangeUserPassphrase(string newPassphrase, CancellationToken cancellationToken)
+		{
+			Log.Core.Info("Change passphrase of the current user");
+			IEncryptedRsaPrivateKey oldPrivateKey = CurrentUser.EncryptedPrivateKey;
+			string oldPrivateKeyValue = oldPrivateKey.Value;
+			IEncryptedAesKey oldOrganizationKey = CurrentUser.EncryptedOrganizationKey;
+			string oldWrappingKeyValue = CurrentUser.EncryptedWrappingKey?.Value;
+			try
+			{
+				CurrentUser.ChangePassphrase(newPassphrase, cancellationToken);
+				KeyServerObject diffUser = KeyServerObject.Create()
+					.Add(FieldNames.Password, encryptionService.GetPasswordHash(newPassphrase, CurrentUser.Email))
+					.Add(FieldNames.EncryptedPrivateKey, CurrentUser.EncryptedPrivateKey.Value)
+					.Add(FieldNames.EncryptedOrganizationKey, CurrentUser.EncryptedOrganizationKey?.Value)
+					.Add(FieldNames.EncryptedWrappingKey, CurrentUser.EncryptedWrappingKey?.Value);
+				KeyServer.UpdateUser(CurrentUser.Id, diffUser, cancellationToken);
+			}
+			catch (Exception)
+			{
+				oldPrivateKey.Value = oldPrivateKeyValue;
+				CurrentUser.EncryptedPrivateKey = oldPrivateKey;
+				CurrentUser.EncryptedOrganizationKey = oldOrganizationKey;
+				if (CurrentUser.EncryptedWrappingKey != null)
+				{
+					CurrentUser.EncryptedWrappingKey.Value = oldWrappingKeyValue;
+				}
+				throw;
+			}
+		}
+
+		/// <summary>
 		/// Looks in the current user's own key holders first and asks the key server only on a
 		/// miss. Any holder that is not a user is cast to a group, so an unexpected type throws
 		/// InvalidCastException.

@@ -1,4 +1,5 @@
 using System;
+using Rentevia.Core.Authentication;
 
 namespace Rentevia.Core.States.Core
 {
@@ -20,5 +21,32 @@ namespace Rentevia.Core.States.Core
 
         public string LocalKeyfilePath { get { return _localKeyfilePath; } }
         public Exception Exception { get { return _exception; } }
+
+        /// <summary>
+        /// The error to show: for the key file when there is one, else for the key server.
+        /// </summary>
+        public AuthenticationError ErrorReason
+        {
+            get
+            {
+                if (_exception == null)
+                {
+                    return null;
+                }
+                return _localKeyfilePath != null ? new RenteviaLocalAuthenticationError(_localKeyfilePath, _exception) : (AuthenticationError)new RenteviaAuthenticationError(_exception);
+            }
+        }
+
+        /// <summary>
+        /// The credentials to ask for: the passphrase of the key file when there is one, else a
+        /// key server sign-in.
+        /// </summary>
+        public AuthenticationRequest Request
+        {
+            get
+            {
+                return _localKeyfilePath != null ? new RenteviaLocalAuthenticationRequest(_localKeyfilePath) : (AuthenticationRequest)new RenteviaAuthenticationRequest();
+            }
+        }
     }
 }

@@ -64,13 +64,13 @@ namespace Rentevia.Core.UserManagement.Domain
 
         public bool IsMemberOwner(IGroupMember member)
         {
-            return Members.Any(m => m.MemberId == member.Id && m.Role == GroupMembershipRole.OWNER);
+            return Members.Any(m => m.KeyHolderId == member.Id && m.Type == GroupMembershipType.OWNER.ToString());
         }
 
         public bool IsAnotherMemberOwner(IGroupMember member)
         {
             // True only if some owner has a different id from the given member.
-            return Members.Any(m => m.MemberId != member.Id && m.Role == GroupMembershipRole.OWNER);
+            return Members.Any(m => m.KeyHolderId != member.Id && m.Type == GroupMembershipType.OWNER.ToString());
         }
 
         internal void Merge(AbstractGroup otherGroup, CancellationToken cancellationToken)

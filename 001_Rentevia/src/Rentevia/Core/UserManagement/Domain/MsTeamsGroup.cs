@@ -26,7 +26,7 @@ namespace Rentevia.Core.UserManagement.Domain
 			Log.RefreshUser.Info("Sync MS Teams group " + Id, null);
 			// The cast throws InvalidCastException unless the other group derives from
 			// AbstractGroup.
-			MergeGroup((AbstractGroup)otherGroup, cancellationToken);
+			base.Merge((AbstractGroup)otherGroup, cancellationToken);
 		}
 
 		public override string ToString()
