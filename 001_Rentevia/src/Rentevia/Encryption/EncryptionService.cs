@@ -18,7 +18,7 @@ using Rentevia.Desktop.IO;
 
 namespace Rentevia.Encryption
 {
-	public class EncryptionService : IEncryptionService
+	public partial class EncryptionService : IEncryptionService
 	{
 		#region Constructor & Static Initialization
 
