@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 
 
-internal static partial class RestartManager {
+internal static partial class RestartManagerNative {
 
     // RmStartSession:
     // ppSessionHandle   NOT OPTIONAL 
@@ -40,7 +40,7 @@ internal static partial class RestartManager {
     // 3. RmGetList updates that value to indicate the number of items returned.
     [DllImport("rstrtmgr.dll")]
     public static extern int RmGetList(uint dwSessionHandle, out uint pnProcInfoNeeded,
-    ref uint pnProcInfo, [In, Out] RM_PROCESS_INFO[] rgAffectedApps, ref uint lpdwRebootReasons);
+    ref uint pnProcInfo, [In, Out] RmProcessInfo[] rgAffectedApps, ref uint lpdwRebootReasons);
 
     /// <summary>
     /// Identifies a process by id and start time, because ids can be reused.
@@ -58,7 +58,7 @@ internal static partial class RestartManager {
     /// Unicode charset is needed so the fixed strings match the native wide-character layout.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-    public struct RM_PROCESS_INFO {
+    public struct RmProcessInfo {
         public RM_UNIQUE_PROCESS Process;
         /// <summary>
         /// Fixed to 256 characters in the native struct. Longer names are cut.
@@ -70,7 +70,7 @@ internal static partial class RestartManager {
         /// </summary>
         [MarshalAs(UnmanagedType.ByValTStr, SizeConst = 64)]
         public string strServiceShortName;
-        public RM_APP_TYPE ApplicationType;
+        public RestartManager.ApplicationType ApplicationType;
         /// <summary>
         /// Bit flags for status, not a count.
         /// </summary>

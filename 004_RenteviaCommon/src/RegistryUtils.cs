@@ -5,6 +5,7 @@ using Microsoft.Win32;
 using System.Collections.Generic;
 using System.Reflection;
 using Rentevia.Resources;
+using EnvironmentUtils = Fenvivia.Common.Helpers.EnvironmentUtils;
 
 namespace Rentevia.Common
 {

@@ -8,6 +8,7 @@ using System.Text;
 using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
+using CancellationTokenExtensions = Fenvivia.Common.CancellationTokenExtensions;
 namespace Rentevia.Common
 {
     public static class Repeat

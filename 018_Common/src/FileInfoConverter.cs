@@ -14,14 +14,14 @@ internal static class FileInfoConverter
     {
         var result = new IOFenvivia.FileSystemEntryInfo
         {
-            Attributes = source.Attributes,
-            Created = source.Created,
+            Attributes = (IOFenvivia.FileAttributes)source.Attributes,
+            Created = source.CreationTime,
             FileName = source.FileName,
             FileSize = source.FileSize,
-            ReparsePointTag = source.ReparsePointTag,
+            ReparsePointTag = (IOFenvivia.ReparsePointTag)source.ReparsePointTag,
             FullPath = source.FullPath,
-            LastAccessed = source.LastAccessed,
-            LastModified = source.LastModified
+            LastAccessed = source.LastAccessTime,
+            LastModified = source.LastWriteTime
         };
         return result;
     }

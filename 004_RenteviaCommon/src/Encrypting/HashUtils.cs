@@ -1,4 +1,5 @@
 using System.Security.Cryptography;
+using EnvironmentUtils = Fenvivia.Common.Helpers.EnvironmentUtils;
 
 namespace Rentevia.Common.Encrypting
 {

@@ -36,7 +36,7 @@ namespace Fenvivia.Common.Helpers
         private readonly string _format;
         private readonly char _frameChar;
         private readonly string _nullValue;
-        private readonly string _rowFormatBottom = "{{0,{0}}}";
+        private readonly string _rowFormatBottom = "{0} {1} {0}\n";
         private readonly char _separatorChar;
         private readonly string _trueValue;
         private readonly string _listTopic;
@@ -293,7 +293,7 @@ namespace Fenvivia.Common.Helpers
             }
         }
 
-        private sealed class SeparatorWithTitle : Separator
+        private sealed partial class SeparatorWithTitle : Separator
         {
             private readonly string _title;
             public SeparatorWithTitle(char separatorChar, string title) : base(separatorChar)

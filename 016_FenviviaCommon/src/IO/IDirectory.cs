@@ -9,6 +9,11 @@ namespace Fenvivia.Common.IO
     /// </summary>
     public interface IDirectory
     {
+        /// <summary>
+        /// True only for an existing directory; a file at the path gives false.
+        /// </summary>
+        bool Exists(string path);
+
         /// <exception cref="UnauthorizedAccessException"></exception>
         /// <exception cref="SharingViolationException"></exception>
         /// <exception cref="FileNotFoundException"></exception>

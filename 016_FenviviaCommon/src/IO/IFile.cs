@@ -10,6 +10,11 @@ namespace Fenvivia.Common.IO
     /// </summary>
     public interface IFile
     {
+        /// <summary>
+        /// True only for an existing file; a directory at the path gives false.
+        /// </summary>
+        bool Exists(string path);
+
         /// <exception cref="FileNotFoundException"></exception>
         /// <exception cref="UnauthorizedAccessException"></exception>
         FileAttributes GetAttributes(string path);

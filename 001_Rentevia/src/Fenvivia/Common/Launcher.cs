@@ -11,6 +11,11 @@ namespace Fenvivia.Common
     public static class Launcher
     {
         /// <summary>
+        /// The platform's launcher, set at program start.
+        /// </summary>
+        public static AbstractLauncher Implementation { get; set; }
+
+        /// <summary>
         /// Opens the specified request in the user's default browser.
         /// </summary>
         /// <param name="uri">Request</param>
@@ -22,7 +27,7 @@ namespace Fenvivia.Common
             try
             {
                 // The string goes to the shell, which picks the handler from the URI scheme.
-                System.Diagnostics.Process.Start(uri);
+                Implementation.LaunchWebsite(uri);
             }
             catch (Exception exception)
             {

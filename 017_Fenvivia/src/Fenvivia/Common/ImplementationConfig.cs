@@ -1,7 +1,9 @@
 using System.Collections.Generic;
+using Fenvivia.Common.Collections;
 using Fenvivia.Common.Cryptography;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
+using Fenvivia.Common.IO;
 using Fenvivia.Common.Net4.Helpers;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.Declaration;
@@ -33,8 +35,8 @@ namespace Fenvivia.Common
 			EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
 			Launcher.Implementation = new WebsiteLauncher();
 			SSLVerifierHelper.Implementation = new SSLVerifierHelperImpl();
-			IO.Directory.Implementation = new CacheInvalidatingDirectory();
-			IO.File.Implementation = new CachingFileSystem();
+			IO.Directory.Implementation = new CacheAwareDirectoryImpl();
+			IO.File.Implementation = new CacheAwareFileImpl();
 			IO.ExceptionConverter.Implementation = new ExceptionConverterImpl();
 			Collections.CollectionFactory.Implementation = new CollectionFactoryImpl();
 			IO.DirectoryWatcherFactory.Implementation = new DirectoryWatcherFactoryImpl();

@@ -31,6 +31,27 @@ namespace Fenvivia.Common.Helpers
         private static readonly bool _is64BitOperatingSystem = Environment.Is64BitOperatingSystem;
         private static readonly int _processorCount = Environment.ProcessorCount;
 
+        /// <summary>
+        /// The platform part, set at program start; the members below it forward there.
+        /// </summary>
+        public static IEnvironmentUtils Implementation { get; set; }
+
+        public static bool BelowVista => Implementation.BelowVista;
+
+        public static bool IsVista => Implementation.IsVista;
+
+        public static bool BelowSeven => Implementation.BelowSeven;
+
+        public static bool BelowEight => Implementation.BelowEight;
+
+        public static bool BelowTen => Implementation.BelowTen;
+
+        public static CultureInfo GetCurrentCulture() => Implementation.GetCurrentCulture();
+
+        public static string GetEntryAssemblyExeFile() => Implementation.GetEntryAssemblyExeFile();
+
+        public static List<string> GetLegacyHardwareIds() => Implementation.GetLegacyHardwareIds();
+
         public static string MachineName => Environment.MachineName;
 
         public static bool EqualsEleven => _equalsEleven;

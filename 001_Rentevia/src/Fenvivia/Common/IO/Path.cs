@@ -11,6 +11,11 @@ namespace Fenvivia.Common.IO
 {
     public static class Path
     {
+        /// <summary>
+        /// The platform part (IPath), set at program start.
+        /// </summary>
+        public static IPath Implementation { get; set; }
+
         public static readonly char DirectorySeparatorChar = '\\';
 
         public static readonly char AltDirectorySeparatorChar = '/';
@@ -441,6 +446,15 @@ namespace Fenvivia.Common.IO
                    childPath.CaseInsensitiveStartsWith(EnsureEndingPathSeparator(parentPath));
         }
 
+        /// <summary>
+        /// Compares the start of the path with the prefix as both are written, without making them
+        /// uniform first; letter case is ignored.
+        /// </summary>
+        public static bool StartsWithRaw(string path, string prefix)
+        {
+            return path.CaseInsensitiveStartsWith(prefix);
+        }
+
         public static bool HaveSameOrigin(string pathA, string pathB)
         {
             return IsParentOrEqual(pathA, pathB) || IsParentOrEqual(pathB, pathA);
@@ -489,16 +503,7 @@ namespace Fenvivia.Common.IO
 
         public static bool IsNetworkDrive(string path)
         {
-            try
-            {
-                // Any failure, such as an invalid drive, is treated as a network drive, so the
-                // caller takes the more cautious path.
-                return IsUncDrive(path) || new System.IO.DriveInfo(path).DriveType == System.IO.DriveType.Network;
-            }
-            catch (Exception)
-            {
-                return true;
-            }
+            return Implementation.IsNetworkDrive(path);
         }
 
         public static bool IsDriveRoot(string path)
@@ -544,19 +549,12 @@ namespace Fenvivia.Common.IO
 
         public static string CreateTempDirectory()
         {
-            // Retries while the GUID-named folder exists, so the created folder is always new.
-            var temp = Path.Combine(System.IO.Path.GetTempPath(), Strings.RenteviaTempDirectory + Guid.NewGuid());
-            while (Directory.Exists(temp))
-                temp = Path.Combine(System.IO.Path.GetTempPath(), Strings.RenteviaTempDirectory + Guid.NewGuid());
-
-            Directory.Create(temp);
-
-            return temp;
+            return Implementation.CreateTempDirectory();
         }
 
         public static string CreateTempFile()
         {
-            return System.IO.Path.GetTempFileName();
+            return Implementation.CreateTempFile();
         }
 
         /// <summary>
@@ -565,15 +563,7 @@ namespace Fenvivia.Common.IO
         /// </summary>
         public static string GetTempFilePath()
         {
-            var path = Path.Combine(System.IO.Path.GetTempPath(),
-                Strings.RenteviaTempDirectory + System.IO.Path.GetRandomFileName());
-            while (File.Exists(path))
-            {
-                path = Path.Combine(System.IO.Path.GetTempPath(),
-                    Strings.RenteviaTempDirectory + System.IO.Path.GetRandomFileName());
-            }
-
-            return path;
+            return Implementation.GetTempFilePath();
         }
 
         public static bool HasParent(string path)

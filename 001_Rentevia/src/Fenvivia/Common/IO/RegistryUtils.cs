@@ -5,7 +5,7 @@ using Fenvivia.Common.Logging;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Path = Fenvivia.Common.Path;
+using Path = Fenvivia.Common.IO.Path;
 using static Rentevia.Assets.Strings.SecStrings;
 using static Fenvivia.Common.Logging.Log;
 

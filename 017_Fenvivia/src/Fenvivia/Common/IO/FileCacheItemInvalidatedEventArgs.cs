@@ -9,10 +9,10 @@ namespace Fenvivia.Common.IO
 	public class FileCacheItemInvalidatedEventArgs : EventArgs
 	{
 		public FileCacheItemInvalidatedReason Reason;
-		public bool IsDirectory;
+		public bool? IsDirectory;
 		public string[] PhysicalPaths;
 
-		public FileCacheItemInvalidatedEventArgs(FileCacheItemInvalidatedReason reason, bool isDirectory, string[] physicalPaths)
+		public FileCacheItemInvalidatedEventArgs(FileCacheItemInvalidatedReason reason, bool? isDirectory, string[] physicalPaths)
 		{
 			Reason = reason;
 			IsDirectory = isDirectory;

@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 using Alphaleonis.Win32.Filesystem;
 
@@ -10,17 +12,17 @@ namespace Fenvivia.Common.IO
 	{
 		public virtual FileAttributes GetAttributes(string path)
 		{
-			return Alphaleonis.Win32.Filesystem.File.GetAttributes(path);
+			return (FileAttributes)Alphaleonis.Win32.Filesystem.File.GetAttributes(path);
 		}
 
 		public virtual void SetAttributes(string path, FileAttributes value)
 		{
-			Alphaleonis.Win32.Filesystem.File.SetAttributes(path, value);
+			Alphaleonis.Win32.Filesystem.File.SetAttributes(path, (System.IO.FileAttributes)value);
 		}
 
 		public virtual void Copy(string existingPath, string destinationPath, CopyOptions options, bool preserveDates)
 		{
-			Alphaleonis.Win32.Filesystem.File.Copy(existingPath, destinationPath, options, preserveDates);
+			Alphaleonis.Win32.Filesystem.File.Copy(existingPath, destinationPath, (Alphaleonis.Win32.Filesystem.CopyOptions)options, preserveDates);
 		}
 
 		public virtual void Delete(string path, bool ignoreReadOnly)
@@ -43,7 +45,7 @@ namespace Fenvivia.Common.IO
 		{
 			try
 			{
-				return FileSystemEntryConverter.Convert(Alphaleonis.Win32.Filesystem.File.GetFileSystemEntryInfo(path));
+				return Alphaleonis.Win32.Filesystem.File.GetFileSystemEntryInfo(path).ToCommonEntryInfo();
 			}
 			catch (System.IO.DirectoryNotFoundException)
 			{
@@ -68,35 +70,47 @@ namespace Fenvivia.Common.IO
 		public virtual void SetFileTime(FileStream stream, DateTime creationTime, DateTime lastAccessTime, DateTime lastWriteTime)
 		{
 			// DateTime.MinValue is passed as 0, which leaves that timestamp unchanged.
-			long creationHandle = creationTime == DateTime.MinValue ? 0L : creationTime.ToFileTime();
-			long lastAccessHandle = lastAccessTime == DateTime.MinValue ? 0L : lastAccessTime.ToFileTime();
-			long lastWriteHandle = lastWriteTime == DateTime.MinValue ? 0L : lastWriteTime.ToFileTime();
-			using (var creationMemory = Alphaleonis.Win32.SafeGlobalMemoryBufferHandle.CreateFromLong(creationHandle))
-			using (var lastAccessMemory = Alphaleonis.Win32.SafeGlobalMemoryBufferHandle.CreateFromLong(lastAccessHandle))
-			using (var lastWriteMemory = Alphaleonis.Win32.SafeGlobalMemoryBufferHandle.CreateFromLong(lastWriteHandle))
-			{
-				// Only works on a FileStreamImpl; any other stream fails the cast.
-				if (!Alphaleonis.Win32.Filesystem.NativeMethods.SetFileTime(((FileStreamImpl)stream).GetSafeFileHandle(), creationMemory, lastAccessMemory, lastWriteMemory))
-				{
-					Alphaleonis.Win32.NativeError.ThrowException();
-				}
-			}
+			long creationHandle = FileHelper.ToFileTime(creationTime);
+			long lastAccessHandle = FileHelper.ToFileTime(lastAccessTime);
+			long lastWriteHandle = FileHelper.ToFileTime(lastWriteTime);
+			// Only works on a FileStreamImpl; any other stream fails the cast.
+			FileHelper.SetFileTimeUsingFileHandle(((FileStreamImpl)stream).GetSafeFileHandle(), creationHandle, lastAccessHandle, lastWriteHandle);
+		}
+
+		public virtual void SetAttributesAndFileTime(FileStream stream, FileAttributes attributes, DateTime creationTime, DateTime lastAccessTime, DateTime lastWriteTime)
+		{
+			FileHelper.SetAttributesAndFileTimeUsingFileHandle(((FileStreamImpl)stream).GetSafeFileHandle(), attributes, FileHelper.ToFileTime(creationTime), FileHelper.ToFileTime(lastAccessTime), FileHelper.ToFileTime(lastWriteTime));
+		}
+
+		public virtual void Delete(FileStream stream)
+		{
+			FileHelper.DeleteFileUsingHandle(((FileStreamImpl)stream).GetSafeFileHandle());
+		}
+
+		public virtual List<AlternateDataStreamInfo> GetAlternateDataStreamInfos(string path)
+		{
+			return Alphaleonis.Win32.Filesystem.File.EnumerateAlternateDataStreams(path).Select(info => info.ToCommonStreamInfo()).ToList();
 		}
 
 		public virtual FileStream Open(string path, FileMode mode, FileSystemRights rights, FileShare share, FileFlags flags, FileAttributes attributes)
 		{
+			return new FileStreamImpl(InternalOpen(path, mode, rights, share, flags, attributes));
+		}
+
+		protected virtual System.IO.FileStream InternalOpen(string path, FileMode mode, FileSystemRights rights, FileShare share, FileFlags flags, FileAttributes attributes)
+		{
 			// Flags and attributes are combined into one FileOptions bit set as the layer expects.
 			FileOptions options = (FileOptions)flags | (FileOptions)attributes;
-			return new FileStreamImpl(Alphaleonis.Win32.Filesystem.File.Open(path, mode, rights, share, options));
+			return Alphaleonis.Win32.Filesystem.File.Open(path, (System.IO.FileMode)mode, (System.Security.AccessControl.FileSystemRights)rights, (System.IO.FileShare)share, 4096, (System.IO.FileOptions)options);
 		}
 
 		public virtual void Move(string sourcePath, string destinationPath, MoveFileOptions options)
 		{
-			Alphaleonis.Win32.Filesystem.File.Move(sourcePath, destinationPath, options);
+			Alphaleonis.Win32.Filesystem.File.Move(sourcePath, destinationPath, (MoveOptions)options);
 		}
 
 		public virtual void Move(FileStream stream, string destinationPath) {
-			FileHelper.MoveFileUsingHandle(((FileStreamImpl)stream).GetSafeFileHandle(), Alphaleonis.Win32.Filesystem.Path.GetCorrectPath(destinationPath));
+			FileHelper.MoveFileUsingHandle(((FileStreamImpl)stream).GetSafeFileHandle(), Alphaleonis.Win32.Filesystem.Path.GetFullPath(destinationPath));
 		}
 	}
 }

@@ -4,8 +4,6 @@ using System.IO;
 using Alphaleonis.Win32;
 using Alphaleonis.Win32.Filesystem;
 
-using FileStream = System.IO.FileStream;
-using NativeMethods = Alphaleonis.Win32.Filesystem.NativeMethods;
 
 namespace Fenvivia.Common.IO
 {
@@ -15,9 +13,9 @@ namespace Fenvivia.Common.IO
 	/// </summary>
 	public class FileStreamImpl : FileStream
 	{
-		protected readonly Stream InnerStream;
+		protected readonly System.IO.Stream InnerStream;
 
-		public FileStreamImpl(Stream innerStream)
+		public FileStreamImpl(System.IO.Stream innerStream)
 		{
 			InnerStream = innerStream;
 		}
@@ -38,7 +36,7 @@ namespace Fenvivia.Common.IO
 			{
 				((System.IO.FileStream)InnerStream).Flush(true);
 				// AFStream.Flush is not public, so we use the FileHandle directly
-				NativeMethods.FlushFileBuffers(this.GetSafeFileHandle());
+				FileHelper.FlushFileBuffersUsingFileHandle(this.GetSafeFileHandle());
 			}
 			else
 			{
@@ -61,7 +59,7 @@ namespace Fenvivia.Common.IO
 			throw new NotImplementedException("FileStreamImpl can only be based on System.IO.FileStream");
 		}
 		
-		public override long Seek(long offset, SeekOrigin origin)
+		public override long Seek(long offset, System.IO.SeekOrigin origin)
 		{
 			return InnerStream.Seek(offset, origin);
 		}
@@ -69,12 +67,12 @@ namespace Fenvivia.Common.IO
 		public override void SetLength(long value)
 		{
 			// this is needed as an intermediate step before setting infos...
-			InnerStream.Seek(value, SeekOrigin.Begin);
+			InnerStream.Seek(value, System.IO.SeekOrigin.Begin);
 			// The file is cut or extended at the current position, so the seek to the new length
 			// must come first.
 			if (!FileHelper.SetEndOfFileUsingFileHandle(this.GetSafeFileHandle()))
 			{
-				NativeError.ThrowException();
+				FileHelper.ThrowLastError();
 			}
 		}
 

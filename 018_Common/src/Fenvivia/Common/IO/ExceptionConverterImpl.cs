@@ -2,11 +2,11 @@ using System;
 using System.IO;
 using Alphaleonis.Win32.Filesystem;
 using Rentevia.Core.Annotations;
-using AlreadyExistsException = Fenvivia.Common.AlreadyExistsException;
+using AlreadyExistsException = Fenvivia.Common.IO.AlreadyExistsException;
 using FileNotFoundException = Fenvivia.Common.FileNotFoundException;
 using IOException = Fenvivia.Common.IOException;
-using NotSameDeviceException = Fenvivia.Common.NotSameDeviceException;
-using SharingViolationException = Fenvivia.Common.SharingViolationException;
+using NotSameDeviceException = Fenvivia.Common.IO.NotSameDeviceException;
+using SharingViolationException = Fenvivia.Common.IO.SharingViolationException;
 
 namespace Fenvivia.Common.IO
 {
@@ -39,13 +39,13 @@ namespace Fenvivia.Common.IO
             }
             else if (e is System.IO.DirectoryNotFoundException)
             {
-                return new Common.DirectoryNotFoundException(e.Message, e);
+                return new DirectoryNotFoundException(e.Message, e);
             }
-            else if (e is Alphaleonis.Win32.Filesystem.SharingViolationException)
+            else if (e is System.IO.IOException && e.HResult == unchecked((int) 0x80070020)) // ERROR_SHARING_VIOLATION
             {
                 return new SharingViolationException(e.Message, e);
             }
-            else if (e is Alphaleonis.Win32.Filesystem.NotSameDeviceException)
+            else if (e is System.IO.IOException && e.HResult == unchecked((int) 0x80070011)) // ERROR_NOT_SAME_DEVICE
             {
                 return new NotSameDeviceException(e.Message, e);
             }

@@ -102,7 +102,7 @@ namespace Fenvivia.Common.IO
                     return FileCacheItemInvalidatedReason.ItemCreated;
                 case FileSystemItemChangedType.Deleted:
                     return FileCacheItemInvalidatedReason.ItemDeleted;
-                case FileSystemItemChangedType.Moved:
+                case FileSystemItemChangedType.Renamed:
                     return FileCacheItemInvalidatedReason.ItemMoved;
                 default:
                     return FileCacheItemInvalidatedReason.ItemChanged;

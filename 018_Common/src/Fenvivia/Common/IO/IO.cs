@@ -45,7 +45,7 @@ namespace Fenvivia.Common.IO
     /// Receives notice when cached file entries become stale, either one item at a time with its
     /// reason, or the whole cache at once.
     /// </summary>
-    public interface IFileCacheDelegate
+    public interface IFileCacheDelegate : IFileCacheHelperDelegate
     {
         /// <summary>
         /// Called when an item was invalidated in the cache.

@@ -6,9 +6,9 @@ namespace Fenvivia.Common
     /// Blocks until the token is cancelled or the timeout elapses; true means cancellation was
     /// signalled, false means the time ran out.
     /// </summary>
-    static class Blockding
+    static class CancellationTokenExtensions
     {
-        public static bool Wait(this System.Threading.CancellationToken cToken, TimeSpan timeout)
+        public static bool WaitFor(this System.Threading.CancellationToken cToken, TimeSpan timeout)
         {
             var waitHandle = cToken.WaitHandle;
             var ret = waitHandle.WaitOne(timeout);

@@ -1,0 +1,55 @@
+using System;
+using System.Threading;
+
+internal sealed partial class SyncAsyncRunner
+{
+    private sealed partial class MessagePumpContext
+    {
+        /// <summary>
+        /// Kept for the loop, which throws it after the callback that failed.
+        /// </summary>
+        public void SetException(Exception exception)
+        {
+            _exception = exception;
+        }
+
+        /// <summary>
+        /// Queued like any callback, so everything posted before it still runs.
+        /// </summary>
+        public void EndMessageLoop()
+        {
+            Post(_ => _done = true, null);
+        }
+
+        /// <summary>
+        /// Runs the queued callbacks on the calling thread until EndMessageLoop's callback has run;
+        /// waits for the worker event while the queue is empty.
+        /// </summary>
+        public void BeginMessageLoop()
+        {
+            while (!_done)
+            {
+                Tuple<SendOrPostCallback, object> callback = null;
+                lock (_queue)
+                {
+                    if (_queue.Count > 0)
+                    {
+                        callback = _queue.Dequeue();
+                    }
+                }
+
+                if (callback == null)
+                {
+                    _workerEvent.WaitOne();
+                    continue;
+                }
+
+                callback.Item1(callback.Item2);
+                if (_exception != null)
+                {
+                    throw new AggregateException("RunSync threw an exception.", _exception);
+                }
+            }
+        }
+    }
+}

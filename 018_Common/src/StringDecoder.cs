@@ -1,0 +1,9 @@
+// Resolver of the strings that the code keeps hidden behind numbers. The decoding is not part of
+// the project here: every number resolves to no text.
+internal static class StringDecoder
+{
+    public static string it(int id)
+    {
+        return string.Empty;
+    }
+}
