@@ -3,22 +3,27 @@ using System;
 namespace Fenvivia.Common.IO
 {
     /// <summary>
-    /// File attributes with the values Windows uses (FILE_ATTRIBUTE_*).
+    /// The values match the native file attribute constants, including the cloud placeholder
+    /// states (Pinned, Unpinned, RecallOnOpen, RecallOnDataAccess) that System.IO.FileAttributes
+    /// does not name.
     /// </summary>
     [Flags]
-    public enum FileAttributes
+    public enum FileAttributes : uint
     {
-        None = 0,
-        ReadOnly = 0x1,
-        Hidden = 0x2,
-        System = 0x4,
-        Directory = 0x10,
-        Archive = 0x20,
-        Normal = 0x80,
-        ReparsePoint = 0x400,
-        Offline = 0x1000,
-        NotContentIndexed = 0x2000,
-        Encrypted = 0x4000,
-        Unpinned = 0x100000
+        None = 0x0,
+        ReadOnly = 0x0000_0001,
+        Hidden = 0x0000_0002,
+        System = 0x0000_0004,
+        Directory = 0x0000_0010,
+        Normal = 0x0000_0080,
+        ReparsePoint = 0x0000_0400,
+        Compressed = 0x0000_0800,
+        Offline = 0x0000_1000,
+        NotContentIndexed = 0x0000_2000,
+        Encrypted = 0x0000_4000,
+        RecallOnOpen = 0x0004_0000,
+        Pinned = 0x0008_0000,
+        Unpinned = 0x0010_0000,
+        RecallOnDataAccess = 0x0040_0000,
     }
 }
