@@ -15,13 +15,41 @@ namespace Rentevia.Common
         {
             var instances = AppDomain.CurrentDomain.GetAssemblies()
                 .Where(a => !a.IsDynamic)
-                .SelectMany(a => a.ExportedTypes
+                .SelectMany(a => GetLoadableExportedTypes(a)
                     .Select(t => t.GetTypeInfo())
-                    .Where(t => t.IsClass && !t.IsAbstract && (t.IsSubclassOf(typeof(T)) || typeof(T).GetTypeInfo().IsAssignableFrom(t)))
+                    .Where(t => IsLoadable(() => t.IsClass && !t.IsAbstract && (t.IsSubclassOf(typeof(T)) || typeof(T).GetTypeInfo().IsAssignableFrom(t))))
                     .Select(t => (T)Activator.CreateInstance(t.AsType(), constructorArgs))
                     .ToList());
 
             return instances;
+        }
+
+        /// <summary>
+        /// Where some types can't be loaded (types built on WPF, under a runtime without it), only
+        /// the others are looked at.
+        /// </summary>
+        private static IEnumerable<Type> GetLoadableExportedTypes(Assembly assembly)
+        {
+            try
+            {
+                return assembly.ExportedTypes;
+            }
+            catch (ReflectionTypeLoadException e)
+            {
+                return e.Types.Where(t => t != null && t.IsVisible);
+            }
+        }
+
+        private static bool IsLoadable(Func<bool> check)
+        {
+            try
+            {
+                return check();
+            }
+            catch (TypeLoadException)
+            {
+                return false;
+            }
         }
 
         /// <summary>
