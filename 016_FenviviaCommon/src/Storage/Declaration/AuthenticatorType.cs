@@ -31,5 +31,7 @@ namespace Fenvivia.Common.Storage.Declaration
         Yandex,
         Cubby,
         Filespots,
+        SkyDrive,
+        Copy,
     }
 };

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using CopyJson;
 using Newtonsoft.Json;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;

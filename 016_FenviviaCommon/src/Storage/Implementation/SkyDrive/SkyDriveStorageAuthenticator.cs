@@ -5,7 +5,6 @@ using Newtonsoft.Json;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Storage.Declaration;
-using Fenvivia.Common.Storage.Implementation.GDrive;
 
 namespace Fenvivia.Common.Storage.Implementation.SkyDrive
 {

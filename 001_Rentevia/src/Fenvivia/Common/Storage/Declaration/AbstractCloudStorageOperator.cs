@@ -49,7 +49,7 @@ namespace Fenvivia.Common.Storage.Declaration
         /// Returns the storage operators root id. If no root directory was set <c>null</c>
         /// is returned.
         /// </summary>
-        public abstract string RootId { get; set; }
+        public virtual string RootId { get; set; }
 
         /// <summary>
         /// Returns the storage operators root name. If no root directory was set <c>null</c>
