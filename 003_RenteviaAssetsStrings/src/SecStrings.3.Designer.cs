@@ -2,6 +2,7 @@ namespace Rentevia.Assets.Strings
 {
     public partial class SecStrings
     {
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.cs, 001_Rentevia/src/Rentevia/Assets/Strings/SecStrings+static.cs)
         public static string DESC_ValidTo_COLON
         {
             get
@@ -100,6 +101,7 @@ namespace Rentevia.Assets.Strings
                 return result;
             }
         }
+        #endif
 
         public static string DESC_XIsNotRunning
         {
@@ -110,6 +112,7 @@ namespace Rentevia.Assets.Strings
             }
         }
 
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings+static.cs)
         public static string DESC_XWillBeModified
         {
             get
@@ -703,6 +706,7 @@ namespace Rentevia.Assets.Strings
                 return result;
             }
         }
+        #endif
 
         public static string LAB_AutoEncryptFile
         {
@@ -713,6 +717,7 @@ namespace Rentevia.Assets.Strings
             }
         }
 
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings+static.cs)
         public static string LAB_Back
         {
             get
@@ -1441,5 +1446,6 @@ namespace Rentevia.Assets.Strings
                 return result;
             }
         }
+        #endif
     }
 }

@@ -1,6 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.4.Designer.cs)
         public static string LAB_PolicyRestriction {
             get {
                 string temp = ResourceManager.GetString("LAB_PolicyRestriction", resourceCulture);
@@ -875,6 +876,7 @@ namespace Rentevia.Assets.Strings {
                 return temp;
             }
         }
+        #endif
         
         public static string Lab_RestrictionsOfALocalAccount {
             get {

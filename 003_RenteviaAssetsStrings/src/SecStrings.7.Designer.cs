@@ -1,6 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
         public static string MSG_DownloadXBeforeRenaming {
             get {
                 string value = ResourceManager.GetString("MSG_DownloadXBeforeRenaming", resourceCulture);
@@ -497,6 +498,7 @@ namespace Rentevia.Assets.Strings {
                 return value;
             }
         }
+        #endif
         
         public static string MSG_FailedToMountDrive {
             get {
@@ -505,6 +507,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
         public static string MSG_FailedToMoveXRetry {
             get {
                 string value = ResourceManager.GetString("MSG_FailedToMoveXRetry", resourceCulture);
@@ -707,6 +710,7 @@ namespace Rentevia.Assets.Strings {
                 return value;
             }
         }
+        #endif
         
         public static string MSG_FilesWithXExtensionNotAllowedInBCDriveClickToOpenOriginalLocation {
             get {
@@ -715,6 +719,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
         public static string MSG_FilesXExistOnlyAsLinkCannotSaveEncryptInBc {
             get {
                 string value = ResourceManager.GetString("MSG_FilesXExistOnlyAsLinkCannotSaveEncryptInBc", resourceCulture);
@@ -889,5 +894,6 @@ namespace Rentevia.Assets.Strings {
                 return value;
             }
         }
+        #endif
     }
 }

@@ -2,6 +2,7 @@ using System.Resources;
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
         public static string MSG_FolderXContainsFilesToUploadSkipOrOverwrite {
             get {
                 return ResourceManager.GetString(KeyDerivation.Decode(""), resourceCulture);
@@ -229,6 +230,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(KeyDerivation.Decode(""), resourceCulture);
             }
         }
+        #endif
         
         public static string MSG_IfForgetPasswordLoseAccessToEncFiles {
             get {

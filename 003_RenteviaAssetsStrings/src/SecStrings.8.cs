@@ -703,11 +703,13 @@ namespace Rentevia.Assets.Strings {
                 return l;
             }
         }
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.8.Designer.cs)
         public static string MSG_ProvidedServerRespondedNoWebdavCompatible {
             get {
                 string l = ResourceManager.GetString(KeyDerivation.c(""), resourceCulture);
                 return l;
             }
         }
+        #endif
     }
 }

@@ -651,6 +651,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.9.Designer.cs)
         /// <summary>
         ///   Looks up a localized string similar to You don&apos;t have access to this item..
         /// </summary>
@@ -1050,5 +1051,6 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("TEXT_EncryptionSuccessMessage", resourceCulture);
             }
         }
+        #endif
     }
 }

@@ -10,10 +10,13 @@ namespace Rentevia.Assets.Strings {
     // class via a tool like ResGen or Visual Studio.
     // To add or remove a member, edit your .ResX file then rerun ResGen
     // with the /str option, or rebuild your VS project.
+    #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.Designer.cs)
     [global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.Resources.Tools.StronglyTypedResourceBuilder", "4.0.0.0")]
     [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
     [global::System.Runtime.CompilerServices.CompilerGeneratedAttribute()]
+    #endif
     public partial class SecStrings {
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.Designer.cs)
         
         private static global::System.Resources.ResourceManager resourceManager;
         
@@ -861,6 +864,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("BUSY_WaitingToUpload", resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Looks up a localized string similar to [{CYAN}{ITEM}{/CYAN}] is being uploaded...
@@ -872,6 +876,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.Designer.cs)
         /// <summary>
         ///   Looks up a localized string similar to [{CYAN}{ITEM}{/CYAN}] are being uploaded...
         ///Please wait....
@@ -1309,5 +1314,6 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("DESC_ConvertToOnline", resourceCulture);
             }
         }
+        #endif
     }
 }

@@ -1,6 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.Designer.cs)
         public static string DESC_CopiedToClipboard {
             get {
                 return ResourceManager.GetString("DESC_CopiedToClipboard", resourceCulture);
@@ -156,6 +157,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("DESC_DoNotShowTutorialAgain", resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_DownloadedXFile {
             get {
@@ -169,6 +171,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.Designer.cs)
         public static string DESC_DoYouHaveMoreQuestions {
             get {
                 return ResourceManager.GetString("DESC_DoYouHaveMoreQuestions", resourceCulture);
@@ -396,6 +399,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("DESC_ErrorAccessingTheCloudProvider", resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_ErrorOccurredDuringAutomaticCamera {
             get {

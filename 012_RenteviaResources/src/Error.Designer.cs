@@ -257,6 +257,12 @@ namespace Rentevia.Resources {
             }
         }
         
+        public static string FileSystemException_MountAsPnp_Message {
+            get {
+                return ResourceManager.GetString("FileSystemException_MountAsPnp_Message", resourceCulture);
+            }
+        }
+        
         public static string FileSystemException_MountTimed_Message {
             get {
                 return ResourceManager.GetString("FileSystemException_MountTimed_Message", resourceCulture);
@@ -506,6 +512,12 @@ namespace Rentevia.Resources {
         public static string TooManyDevicesException {
             get {
                 return ResourceManager.GetString("TooManyDevicesException", resourceCulture);
+            }
+        }
+        
+        public static string TooManyInvalidRequestsException {
+            get {
+                return ResourceManager.GetString("TooManyInvalidRequestsException", resourceCulture);
             }
         }
         

@@ -1,6 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.cs, 003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string Lab_RestrictionsOfALocalAccount {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695567503), resourceCulture);
@@ -204,6 +205,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695566302), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_SelectFolder {
             get {
@@ -211,6 +213,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_SelectItems {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695566094), resourceCulture);
@@ -390,6 +393,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565025), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_SharingForbidden {
             get {
@@ -403,6 +407,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_Shortly {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695564829), resourceCulture);
@@ -552,6 +557,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565743), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_Sign {
             get {
@@ -559,6 +565,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_SignIn {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565772), resourceCulture);
@@ -582,6 +589,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565586), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_SignOutExit {
             get {
@@ -589,6 +597,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_Site {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565626), resourceCulture);
@@ -756,6 +765,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695564441), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_SpiderOak {
             get {
@@ -763,6 +773,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_StarRenteviacom {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695564489), resourceCulture);
@@ -882,6 +893,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695571130), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_SystemExtensionsDisabled {
             get {
@@ -889,6 +901,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_SystemInstabilityDetected {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695570950), resourceCulture);
@@ -996,6 +1009,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695571674), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_TooManyWrongSignInAttempts {
             get {
@@ -1003,6 +1017,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
         public static string LAB_TotalSpace_COLON {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695571489), resourceCulture);
@@ -1206,6 +1221,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695570592), resourceCulture);
             }
         }
+        #endif
         
         public static string LAB_Unlink {
             get {

@@ -17,6 +17,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die The provided url could not be found. Please check the parameters and try again. ähnelt.
         /// </summary>
@@ -241,6 +242,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695674481), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Please do not remove the drive letter assignment while Rentevia is shutting down. Once Rentevia has completed the shut down process you can remove the drive letter assignment by clicking the DRIVE button. ähnelt.
@@ -251,6 +253,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die The group owner cannot be removed from the group. ähnelt.
         /// </summary>
@@ -322,6 +325,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695675040), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Rentevia will require re-authentication when launching the application. ähnelt.
@@ -350,6 +354,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Please try again, possibly with a different Network or contact your Cloud administrator for support. ähnelt.
         /// </summary>
@@ -439,6 +444,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695665330), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die You do not have permissions to share this item. After you have placed the item in a shared folder please try again. ähnelt.
@@ -449,6 +455,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die You do not have permissions to share this item. Your administrator has disabled file sharing in your cloud provider. ähnelt.
         /// </summary>
@@ -601,6 +608,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695666110), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Spotlight is temporarily unavailable due to incompatibility with non-local files. If possible, disable iCloud Drive. ähnelt.
@@ -620,6 +628,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Storage permission activated. ähnelt.
         /// </summary>
@@ -961,6 +970,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695663363), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die This operation is limited to {0}. ähnelt.
@@ -971,6 +981,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs, 003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die This operation is limited to {0} elements, proceed with {1} elements? ähnelt.
         /// </summary>
@@ -1564,6 +1575,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695668228), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die WebView runtime not installed. ähnelt.
@@ -1583,6 +1595,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die We found {0} files with outdated format, continue to update these files? ähnelt.
         /// </summary>
@@ -1753,6 +1766,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695667357), resourceCulture);
             }
         }
+        #endif
         
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die {0} is disabled ähnelt.
@@ -1763,6 +1777,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Parent folder &apos;{0}&apos; hides other items with the same encrypted name &apos;{1}&apos;, please click here to resolve this issue: {2} ähnelt.
         /// </summary>
@@ -1861,5 +1876,6 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695667900), resourceCulture);
             }
         }
+        #endif
     }
 }

@@ -1,6 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs)
         /// <summary>
         /// Every property in this class follows one pattern: the integer goes to
         /// ResourceKeyResolver.aof, and whatever key it returns is looked up with
@@ -123,6 +124,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695599258), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_FilesMicrosoftTeamsCannotDecrypted {
             get {
@@ -130,6 +132,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs)
         public static string DESC_FilesWithExtensionXGreaterThanXCannotPreviewed {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695599328), resourceCulture);
@@ -183,6 +186,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695599589), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_GoogleDriveVolumeNotFound {
             get {
@@ -190,6 +194,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs)
         public static string DESC_GrantAccessToFollowingGroup {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695599394), resourceCulture);
@@ -237,6 +242,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597623), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_HidriveDoesNotSupportFNELonger70Chars {
             get {
@@ -244,6 +250,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs)
         public static string DESC_HttpConnectionsNotAvailable {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597961), resourceCulture);
@@ -267,6 +274,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597845), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_InstallationMustCompletedUseRentevia {
             get {
@@ -274,6 +282,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs)
         public static string DESC_InsufficientPermissionsStorage {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597950), resourceCulture);
@@ -416,6 +425,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695596615), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_LearnMoreAppProtection {
             get {
@@ -423,6 +433,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs, 003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_LearnMoreBcZeroKnowledgeProvider {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695596929), resourceCulture);
@@ -522,6 +533,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597451), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_MicrosoftTeamsCannelCannotModified {
             get {
@@ -547,6 +559,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_MinimumLengthX {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597417), resourceCulture);
@@ -576,6 +589,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603941), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_NextMagentaCloudMigration {
             get {
@@ -583,6 +597,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_NoAccessToTheRequestedResource {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603759), resourceCulture);
@@ -822,6 +837,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603068), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_PressCancelAuthProblems {
             get {
@@ -829,6 +845,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_PressToBrowse {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603391), resourceCulture);
@@ -876,6 +893,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603650), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_RecycleBinTemporarilyDisabledWindows11 {
             get {
@@ -883,6 +901,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_ReenterPIN {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603473), resourceCulture);
@@ -1048,6 +1067,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695602583), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_SetSecurityLevelToReducedSecurity {
             get {
@@ -1055,11 +1075,13 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_SHA1Thumbprint_COLON {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695602679), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_ShortenFilenameTryAgain {
             get {
@@ -1067,6 +1089,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
         public static string DESC_SignUpForBcAccountOnLocalKeyServer {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695602480), resourceCulture);
@@ -1322,6 +1345,7 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695591816), resourceCulture);
             }
         }
+        #endif
         
         public static string DESC_ValidTo_COLON {
             get {
