@@ -53,6 +53,12 @@ namespace Rentevia.Resources {
             }
         }
         
+        public static string AesKeyNotBase64Encoded {
+            get {
+                return ResourceManager.GetString("AesKeyNotBase64Encoded", resourceCulture);
+            }
+        }
+        
         public static string AuthRequired {
             get {
                 return ResourceManager.GetString("AuthRequired", resourceCulture);
@@ -440,6 +446,12 @@ namespace Rentevia.Resources {
         public static string InvalidGrant {
             get {
                 return ResourceManager.GetString("InvalidGrant", resourceCulture);
+            }
+        }
+        
+        public static string InvalidPemFormatException {
+            get {
+                return ResourceManager.GetString("InvalidPemFormatException", resourceCulture);
             }
         }
         

@@ -49,6 +49,36 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
+        public static string SecInfoErrorUrlEncoded {
+            get {
+                return ResourceManager.GetString("SecInfoErrorUrlEncoded", resourceCulture);
+            }
+        }
+        
+        public static string SecInfoInformationUrlEncoded {
+            get {
+                return ResourceManager.GetString("SecInfoInformationUrlEncoded", resourceCulture);
+            }
+        }
+        
+        public static string SecInfoSuccessUrlEncoded {
+            get {
+                return ResourceManager.GetString("SecInfoSuccessUrlEncoded", resourceCulture);
+            }
+        }
+        
+        public static string SecInfoTipUrlEncoded {
+            get {
+                return ResourceManager.GetString("SecInfoTipUrlEncoded", resourceCulture);
+            }
+        }
+        
+        public static string SecInfoWarningUrlEncoded {
+            get {
+                return ResourceManager.GetString("SecInfoWarningUrlEncoded", resourceCulture);
+            }
+        }
+        
         public static string Url_AdvancedLearnMore {
             get {
                 return ResourceManager.GetString("Url_AdvancedLearnMore", resourceCulture);
@@ -190,6 +220,12 @@ namespace Rentevia.Assets.Strings {
         public static string Url_ShareLearnMore {
             get {
                 return ResourceManager.GetString("Url_ShareLearnMore", resourceCulture);
+            }
+        }
+        
+        public static string Url_Troubleshoot {
+            get {
+                return ResourceManager.GetString("Url_Troubleshoot", resourceCulture);
             }
         }
         
