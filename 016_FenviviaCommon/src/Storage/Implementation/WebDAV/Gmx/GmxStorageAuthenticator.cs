@@ -1,7 +1,6 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;
@@ -36,7 +35,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Gmx
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.Gmx,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://mediacenter.gmx.net", username, password);
+                    var authenticated = TryAuthenticate("https://mediacenter.gmx.net", username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();
