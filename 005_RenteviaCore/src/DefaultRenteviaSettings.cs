@@ -336,8 +336,8 @@ namespace Rentevia.Core
             // during load.
             _analyticsSettings = SettingsStorage.Load<AnalyticsSettings>();
 
-            var keyServerSettingsHasUser = GetSettingsInstances().Any(x => x is KeyServerSettings);
-            if(keyServerSettingsHasUser)
+            var anySettingsMissing = GetSettingsInstances().Any(x => x == null);
+            if(anySettingsMissing)
             {
                 throw new NullReferenceException();
             }

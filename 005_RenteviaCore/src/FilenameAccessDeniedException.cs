@@ -1,6 +1,6 @@
 namespace Rentevia.Core
 {
-    public class FilenameAccessDeniedException : Fenvivia.Common.SecInternalException
+    public class FilenameAccessDeniedException : SecInternalException
     {
         public FilenameAccessDeniedException()
             : base()

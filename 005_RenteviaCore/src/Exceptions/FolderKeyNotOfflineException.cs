@@ -1,6 +1,5 @@
 using Rentevia.Assets.Strings;
 
-using Fenvivia.Common.Crypto;
 
 namespace Rentevia.Core.Exceptions
 {

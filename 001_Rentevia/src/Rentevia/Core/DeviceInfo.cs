@@ -1,4 +1,3 @@
-using Rentevia.Core.Localization;
 using Fenvivia.Common.Cache;
 using Fenvivia.Common.Helpers;
 using System.Threading.Tasks;

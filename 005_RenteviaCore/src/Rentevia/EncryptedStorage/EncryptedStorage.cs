@@ -8,7 +8,6 @@ using Rentevia.Core.UserManagement;
 using Fenvivia.Common;
 using Fenvivia.Common.Cryptography;
 using Fenvivia.Common.Dao;
-using Fenvivia.Common.JsonSettings;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.Declaration;

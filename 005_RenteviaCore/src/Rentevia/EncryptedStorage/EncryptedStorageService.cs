@@ -4,7 +4,7 @@ using Rentevia.Core;
 using Rentevia.Core.UserManagement;
 using Fenvivia.Common.Dao;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Log;
+using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.Declaration;
 

@@ -134,6 +134,17 @@ namespace Rentevia.Core.UserManagement.Domain
 		/// <param name="passphrase">The `String` passphrase to unlock.</param>
 		/// <param name="cancellationToken">The cancellation token.</param>
 		/// <exception cref="WrongPassphraseException">Throws if a wrong password is provided.</exception>
+		/// <summary>
+		/// Unlocks one user of the organization with its key for the organization, which the
+		/// organization's private key (unlocked before) opens.
+		/// </summary>
+		public void UnlockUser(IUser user, CancellationToken cancellationToken)
+		{
+			var rsaCrypto = this.EncryptionService.GetRsaCryptoProvider(this.EncryptedPrivateKey);
+			user.EncryptedOrganizationKey.Unlock(rsaCrypto, cancellationToken);
+			user.Unlock(user.EncryptedOrganizationKey, cancellationToken);
+		}
+
 		public void Unlock(string passphrase, CancellationToken cancellationToken)
 		{
 			ISecAesCryptoServiceProvider aesCrypto = this.EncryptionService.GetAesCryptoProvider(passphrase, this._saltBytes, this._iterations);

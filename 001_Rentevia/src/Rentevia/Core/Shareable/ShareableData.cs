@@ -1,4 +1,3 @@
-using Rentevia.Core.Streaming.Json;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Serialization;
 using Fenvivia.Common.Storage.Declaration;
