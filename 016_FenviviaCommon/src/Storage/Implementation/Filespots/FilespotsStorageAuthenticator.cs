@@ -9,7 +9,6 @@ using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.Exceptions;
 using System.Threading;
 using System.Collections.Generic;
-using Fenvivia.Common.Helpers.Observer;
 using Fenvivia.Common.IO;
 
 namespace Fenvivia.Common.Storage.Implementation.Filespots
@@ -59,7 +58,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
         /// Gets the IAuthenticator type.
         /// </summary>
         [JsonProperty("authenticatorId")]
-        public override AuthenticatorType Type => AuthenticatorType.Filespots;
+        public AuthenticatorType Type => AuthenticatorType.Filespots;
 
         /// <summary>
         /// Gets the IStorageOperator.

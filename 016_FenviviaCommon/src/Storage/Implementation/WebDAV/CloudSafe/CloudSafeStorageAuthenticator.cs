@@ -1,7 +1,6 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;
@@ -38,7 +37,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.CloudSafe
                 AuthenticatorType.CloudSafe,
                 (server, username, password) =>
                 {
-                    var authenticated = InternalAuthenticate(server, username, password);
+                    var authenticated = TryAuthenticate(server, username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();
