@@ -29,7 +29,7 @@ namespace Fenvivia.Common
 			Cryptography.Random.Implementation = new SecureRandomSource();
 			HashUtils.Implementation = new HashUtils2();
 			Helpers.AsyncHelpers.Implementation = new SyncAsyncRunner();
-			DispatcherHelper.Implementation = new UiDispatcherHelper();
+			DispatcherHelper.Implementation = new WpfDispatcherHelper();
 			ProtectedData.Implementation = new DpapiProtector();
 			Console.Implementation = new NullConsole();
 			EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
