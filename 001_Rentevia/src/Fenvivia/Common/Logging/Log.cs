@@ -81,6 +81,20 @@ namespace Fenvivia.Common.Logging
 
         public void Error(string message, params object[] args) => Write(LogFileEntryType.Error, message, args);
 
+        /// <summary>
+        /// The message and the data are only built when logging is on; the data is stored beside
+        /// the message, masked.
+        /// </summary>
+        public void Info(Func<string> message, params Func<object>[] data)
+        {
+            if (!IsEnabled)
+            {
+                return;
+            }
+
+            WriteWithData(LogFileEntryType.Info, message(), data?.Select(d => d()).ToArray());
+        }
+
         public void Info(Exception exception) => Write(LogFileEntryType.Info, ExceptionToString(exception), null);
 
         public void Warn(Exception exception) => Write(LogFileEntryType.Warn, ExceptionToString(exception), null);
