@@ -9,6 +9,7 @@ using Fenvivia.Common.Assertions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
+using Console = System.Console;
 using Path = Fenvivia.Common.IO.Path;
 
 namespace Rentevia.UI.CLI
