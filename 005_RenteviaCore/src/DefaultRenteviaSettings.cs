@@ -9,6 +9,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reflection;
 using Rentevia.Core.Location;
+using Rentevia.Session;
 using Fenvivia.Common;
 using Fenvivia.Common.Cache;
 using Fenvivia.Common.Helpers;

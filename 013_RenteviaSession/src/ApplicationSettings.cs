@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.Linq.Expressions;
 using System.Security.Cryptography;
@@ -6,8 +7,8 @@ using Rentevia.Common;
 using Rentevia.Core;
 using Rentevia.Core.IEncryption.IKeys;
 using Rentevia.Core.ISessions.ISettings;
-using Rentevia.Session.Properties;
 using Rentevia.Session.Settings;
+using Fenvivia.Common.Cryptography;
 using Newtonsoft.Json;
 using Convert = System.Convert;
 
@@ -15,9 +16,9 @@ namespace Rentevia.Session
 {
     /// <summary>
     /// User preferences stored as JSON. StartWithWindows is not serialized; it lives in the
-    /// registry.
+    /// registry. The program stores it through SettingsStorage as its application settings.
     /// </summary>
-    public class ApplicationSettings : ObservablePersitanceObject<ApplicationSettings>, IApplicationSettings
+    public class ApplicationSettings : ObservablePersitanceObject<ApplicationSettings>, Core.ISessions.ISettings.IApplicationSettings, Core.IApplicationSettings
     {
         #region Private Members
 
@@ -32,12 +33,40 @@ namespace Rentevia.Session
         string _userEmail;
         string _passphraseKeyString;
 
+        string _hardwareId;
+        int _sessionStarts;
+        string _currentVersion;
+        string _previousVersion;
+        bool _showInAppNews;
+        bool _autoDetectRemovableDrives;
+        bool _autoDetectNetworkDrives;
+        bool _bitdefenderIncompatibilityAcknowledged;
+        int _businessProviderUpgradeRequiredCount;
+        string _customData;
+        List<string> _customCertificateThumbprints;
+
         #endregion
 
         #region Constructor
 
         public ApplicationSettings()
         {
+            Init();
+        }
+
+        /// <summary>
+        /// The defaults of a new installation; loading overwrites them with the stored values.
+        /// </summary>
+        void Init()
+        {
+            AdvancedSettingsVisible = Defaults.AdvancedSettingsVisible;
+            CheckForUpdates = Defaults.CheckForUpdates;
+            CollectUsageData = Defaults.CollectUsageData;
+            ShowInAppNews = Defaults.ShowInAppNews;
+            AutoDetectRemovableDrives = Defaults.AutoDetectRemovableDrives;
+            AutoDetectNetworkDrives = Defaults.AutoDetectNetworkDrives;
+            Culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            CustomCertificateThumbprints = new List<string>();
         }
 
         #endregion
@@ -149,6 +178,108 @@ namespace Rentevia.Session
             {
                 Set(() => CollectUsageData, ref _collectUsageData, value);
             }
+        }
+
+        [JsonProperty("hardwareId")]
+        public string HardwareId
+        {
+            get { return _hardwareId; }
+            set { Set(() => HardwareId, ref _hardwareId, value); }
+        }
+
+        [JsonProperty("sessionStarts")]
+        public int SessionStarts
+        {
+            get { return _sessionStarts; }
+            set { Set(() => SessionStarts, ref _sessionStarts, value); }
+        }
+
+        [JsonProperty("currentVersion")]
+        public string CurrentVersion
+        {
+            get { return _currentVersion; }
+            set { Set(() => CurrentVersion, ref _currentVersion, value); }
+        }
+
+        [JsonProperty("previousVersion")]
+        public string PreviousVersion
+        {
+            get { return _previousVersion; }
+            set { Set(() => PreviousVersion, ref _previousVersion, value); }
+        }
+
+        [JsonProperty("showInAppNews")]
+        public bool ShowInAppNews
+        {
+            get { return _showInAppNews; }
+            set { Set(() => ShowInAppNews, ref _showInAppNews, value); }
+        }
+
+        [JsonProperty("autoDetectRemovableDrives")]
+        public bool AutoDetectRemovableDrives
+        {
+            get { return _autoDetectRemovableDrives; }
+            set { Set(() => AutoDetectRemovableDrives, ref _autoDetectRemovableDrives, value); }
+        }
+
+        [JsonProperty("autoDetectNetworkDrives")]
+        public bool AutoDetectNetworkDrives
+        {
+            get { return _autoDetectNetworkDrives; }
+            set { Set(() => AutoDetectNetworkDrives, ref _autoDetectNetworkDrives, value); }
+        }
+
+        [JsonProperty("bitdefenderIncompatibilityAcknowledged")]
+        public bool BitdefenderIncompatibilityAcknowledged
+        {
+            get { return _bitdefenderIncompatibilityAcknowledged; }
+            set { Set(() => BitdefenderIncompatibilityAcknowledged, ref _bitdefenderIncompatibilityAcknowledged, value); }
+        }
+
+        [JsonProperty("businessProviderUpgradeRequiredCount")]
+        public int BusinessProviderUpgradeRequiredCount
+        {
+            get { return _businessProviderUpgradeRequiredCount; }
+            set { Set(() => BusinessProviderUpgradeRequiredCount, ref _businessProviderUpgradeRequiredCount, value); }
+        }
+
+        [JsonProperty("customData")]
+        public string CustomData
+        {
+            get { return _customData; }
+            set { Set(() => CustomData, ref _customData, value); }
+        }
+
+        /// <summary>
+        /// Loading adds the stored thumbprints to the list the constructor made.
+        /// </summary>
+        [JsonProperty("customCertificateThumbprints")]
+        public List<string> CustomCertificateThumbprints
+        {
+            get { return _customCertificateThumbprints; }
+            set { Set(() => CustomCertificateThumbprints, ref _customCertificateThumbprints, value); }
+        }
+
+        #endregion
+
+        #region ISettings Members
+
+        public string Id
+        {
+            get { return "ApplicationSettings"; }
+        }
+
+        public bool Encrypted
+        {
+            get { return false; }
+        }
+
+        /// <summary>
+        /// Back to the defaults; the user, the stored passphrase and the hardware id stay.
+        /// </summary>
+        public void Reset()
+        {
+            Init();
         }
 
         #endregion

@@ -21,7 +21,7 @@ namespace Rentevia.Core.IKeyServer
         /// <summary>
         /// Settings is abstract, so each concrete server decides how it stores them.
         /// </summary>
-        public abstract IKeyServerSettings Settings { get; set; }
+        public abstract ISessions.ISettings.IKeyServerSettings Settings { get; set; }
 
         public abstract Task<IKeyServerOrganization> GetOrganization(string organizationId,
             CancellationToken cancellationToken);

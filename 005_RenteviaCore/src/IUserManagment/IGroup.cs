@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using Rentevia.Core.IEncryption.IKeys;
+using Fenvivia.Common.Cryptography;
+using Fenvivia.Common.Cryptography.Interfaces;
 
 namespace Rentevia.Core.IUserManagment
 {

@@ -1,5 +1,6 @@
 using System;
 using Rentevia.Core.IEncryption.IKeys;
+using Fenvivia.Common.Cryptography.Interfaces;
 
 namespace Rentevia.Core.IUserManagment
 {

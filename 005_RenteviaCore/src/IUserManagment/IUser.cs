@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using Rentevia.Core.IEncryption.IKeys;
+using Fenvivia.Common.Cryptography;
+using Fenvivia.Common.Cryptography.Interfaces;
 using System.Security;
 using System.Threading;
 

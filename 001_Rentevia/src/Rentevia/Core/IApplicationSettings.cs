@@ -1,5 +1,7 @@
 using Fenvivia.Common.Storage.Settings;
+using System.Collections.Generic;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace Rentevia.Core
 {
@@ -29,5 +31,8 @@ namespace Rentevia.Core
         /// This is a counter, so it can keep track of how many times the user has been told.
         /// </summary>
         int BusinessProviderUpgradeRequiredCount { get; set; }
+        CultureInfo Culture { get; set; }
+        string CustomData { get; set; }
+        List<string> CustomCertificateThumbprints { get; }
     }
 }

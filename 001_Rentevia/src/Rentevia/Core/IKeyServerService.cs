@@ -12,7 +12,7 @@ namespace Rentevia.Core
         /// <summary>
         /// When tryOffline is set, cached data may be used if the server cannot be reached.
         /// </summary>
-        IKeyServer GetKeyServer(UserCredentials userCredentials, IKeyServerSettings settings, bool tryOffline);
+        KeyServer.IKeyServer GetKeyServer(UserCredentials userCredentials, IKeyServerSettings settings, bool tryOffline);
         /// <summary>
         /// Account creation without a network connection, backed by the given key file.
         /// </summary>
@@ -21,6 +21,6 @@ namespace Rentevia.Core
         /// Reads a key file and tells whose it is.
         /// </summary>
         KeyFileVerification VerifyLocalKeyFile(string localKeyFilePath);
-        void InvalidateKeyServer(IKeyServer keyServer, CancellationToken cancellationToken);
+        void InvalidateKeyServer(KeyServer.IKeyServer keyServer, CancellationToken cancellationToken);
     }
 }

@@ -12,7 +12,7 @@ namespace Rentevia.Core.IEncryption.IHeaders
     /// </summary>
     public interface IHeader
     {
-        IAesKey FileKey { get; set; }
+        Fenvivia.Common.Cryptography.IAesKey FileKey { get; set; }
 
         List<IEncryptedAesKeyWithKeyHolderAndType> EncryptedFileKeys { get; set; }
 

@@ -1,3 +1,5 @@
+using Fenvivia.Common.Cryptography.Interfaces;
+
 namespace Rentevia.Core.IEncryption.IKeys
 {
 

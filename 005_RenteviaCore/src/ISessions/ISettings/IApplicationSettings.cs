@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using Rentevia.Core.IEncryption.IKeys;
+using Fenvivia.Common.Cryptography;
 
 namespace Rentevia.Core.ISessions.ISettings
 {

@@ -12,7 +12,7 @@ namespace Rentevia.Core.UserManagement
     public interface IUserManagementService
     {
         IUser CurrentUser { get; }
-        IKeyServer KeyServer { get; }
+        KeyServer.IKeyServer KeyServer { get; }
 
         /// <summary>
         /// Returns whether the user changed.
@@ -40,7 +40,7 @@ namespace Rentevia.Core.UserManagement
         /// <summary>
         /// Must be called before the other members are used. Reset clears the state.
         /// </summary>
-        void Initialize(IKeyServer keyServer, CancellationToken cancellationToken);
+        void Initialize(KeyServer.IKeyServer keyServer, CancellationToken cancellationToken);
         void Reset();
     }
 }

@@ -25,7 +25,7 @@ namespace Rentevia.Core.UserManagement
 
 		private IUser user;
 
-		private IKeyServer keyServer;
+		private KeyServer.IKeyServer keyServer;
 
 		[Obsolete("Only ServicesHolder is allowed to create the Service")]
 		public UserManagementService()
@@ -44,7 +44,7 @@ namespace Rentevia.Core.UserManagement
 			}
 		}
 
-		public IKeyServer KeyServer
+		public KeyServer.IKeyServer KeyServer
 		{
 			get
 			{
@@ -52,12 +52,12 @@ namespace Rentevia.Core.UserManagement
 			}
 		}
 
-		private void SetKeyServer(IKeyServer keyServer)
+		private void SetKeyServer(KeyServer.IKeyServer keyServer)
 		{
 			this.keyServer = keyServer;
 		}
 
-		public void Initialize(IKeyServer keyServer, CancellationToken cancellationToken)
+		public void Initialize(KeyServer.IKeyServer keyServer, CancellationToken cancellationToken)
 		{
 			SetKeyServer(keyServer);
 			Log.Core.Info("Loading user...");

@@ -17,6 +17,6 @@ namespace Rentevia.Core.UserManagement.Migrations
         /// <summary>
         /// Needs the passphrase key to encrypt keys again.
         /// </summary>
-        void Execute(IUser user, IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken);
+        void Execute(IUser user, KeyServer.IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken);
     }
 }

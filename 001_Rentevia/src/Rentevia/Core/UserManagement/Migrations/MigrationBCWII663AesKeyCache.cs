@@ -47,7 +47,7 @@ namespace Rentevia.Core.UserManagement.Migrations
             return false;
         }
 
-        public void Execute(IUser user, IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken)
+        public void Execute(IUser user, KeyServer.IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken)
         {
             // The user pass must come first: the group pass reads the user's GROUP_MEMBERSHIP key,
             // which the user pass creates when it is missing.
@@ -55,7 +55,7 @@ namespace Rentevia.Core.UserManagement.Migrations
             UpdateEncryptedGroupMembershipKeyCache(user, keyServer, cancellationToken);
         }
 
-        private void UpdateEncryptedUserKeyCache(IUser user, IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken)
+        private void UpdateEncryptedUserKeyCache(IUser user, KeyServer.IKeyServer keyServer, IAesKey passphraseKey, CancellationToken cancellationToken)
         {
             if (user.EncryptedWrappingKey == null)
             {
@@ -83,7 +83,7 @@ namespace Rentevia.Core.UserManagement.Migrations
             }
         }
 
-        private void UpdateEncryptedGroupMembershipKeyCache(IGroupMember groupMember, IKeyServer keyServer, CancellationToken cancellationToken)
+        private void UpdateEncryptedGroupMembershipKeyCache(IGroupMember groupMember, KeyServer.IKeyServer keyServer, CancellationToken cancellationToken)
         {
             // For the user this is the key created in the user pass. For a group it is the key
             // created below, before the recursive call.
