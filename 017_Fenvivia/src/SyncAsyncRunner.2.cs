@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.ExceptionServices;
 using System.Threading;
 
 internal sealed partial class SyncAsyncRunner
@@ -6,7 +7,8 @@ internal sealed partial class SyncAsyncRunner
     private sealed partial class MessagePumpContext
     {
         /// <summary>
-        /// Kept for the loop, which throws it after the callback that failed.
+        /// Kept for the loop, which throws it after the callback that failed, as it is (callers
+        /// such as HttpClient tell failures apart by their type).
         /// </summary>
         public void SetException(Exception exception)
         {
@@ -47,7 +49,7 @@ internal sealed partial class SyncAsyncRunner
                 callback.Item1(callback.Item2);
                 if (_exception != null)
                 {
-                    throw new AggregateException("RunSync threw an exception.", _exception);
+                    ExceptionDispatchInfo.Capture(_exception).Throw();
                 }
             }
         }
