@@ -302,15 +302,15 @@ internal sealed class EgnyteStorageOperator : AbstractCloudStorageOperator
         // Folder paths get a trailing "/" so they can be passed back as parentId. Size and dates
         // are left at zero and default.
         childrenInfos.Add(new StorageEntryInfo(
-          rootOrParentId: parentId,
-          path: (parentId + childFolder.Name) + "/",
-          name: childFolder.Name,
-          size: 0,
+          parentId: parentId,
+          id: (parentId + childFolder.Name) + "/",
+          fileName: childFolder.Name,
+          fileSize: 0,
           created: default(DateTime),
-          modified: default(DateTime),
-          accessed: default(DateTime),
+          lastModified: default(DateTime),
+          lastAccessed: default(DateTime),
           isDirectory: true,
-          fileAttributes: FileAttributes.Directory));
+          attributes: FileAttributes.Directory));
       }
     }
 
@@ -321,15 +321,15 @@ internal sealed class EgnyteStorageOperator : AbstractCloudStorageOperator
         // Only the last-modified value is read here, so it fills all three timestamps.
         var lastModifiedAndLocal = DateTimeHelper.SafeParse(childFile.LastModified);
         childrenInfos.Add(new StorageEntryInfo(
-          rootOrParentId: parentId,
-          path: (parentId + childFile.Name),
-          name: childFile.Name,
-          size: childFile.Size,
+          parentId: parentId,
+          id: (parentId + childFile.Name),
+          fileName: childFile.Name,
+          fileSize: childFile.Size,
           created: lastModifiedAndLocal,
-          modified: lastModifiedAndLocal,
-          accessed: lastModifiedAndLocal,
+          lastModified: lastModifiedAndLocal,
+          lastAccessed: lastModifiedAndLocal,
           isDirectory: false,
-          fileAttributes: FileAttributes.None));
+          attributes: FileAttributes.None));
       }
     }
 

@@ -30,6 +30,7 @@ namespace Fenvivia.Common.Storage.Declaration
         WebDavAdvanced,
         Yandex,
         Cubby,
+        TelekomCloud,
         Filespots,
         SkyDrive,
         Copy,

@@ -30,7 +30,7 @@ namespace Fenvivia.Common.Http
             // The file is opened only when the request is built, so a missing or locked file fails
             // then, not in the constructor. ReadWrite rights are requested, so read-only files
             // cannot be sent. Other processes may still read it while it is open.
-            var input = Common.IO.File.Open(this.FilePath, Common.IO.FileMode.Open, Common.IO.FileSystemRights.ReadWrite, Common.IO.FileShare.Read, Common.IO.FileFlags.None, Common.IO.FileAttributes.None);
+            Common.IO.Stream input = Common.IO.File.Open(this.FilePath, Common.IO.FileMode.Open, Common.IO.FileSystemRights.ReadWrite, Common.IO.FileShare.Read, Common.IO.FileFlags.None, Common.IO.FileAttributes.None);
             // Like ByteArrayContent, the stream is wrapped only when progress is reported.
             if (progress != null) {
                 input = new Common.IO.CountingOutputStream(input, progress, cancellationToken);

@@ -124,7 +124,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
             httpJsonRequest.AddHeader("Content-Type", "application/json");
             this.Authenticator.AddAuthorization(httpJsonRequest);
             //Json file transmission
-            string response = this.Execute(httpJsonRequest, cancellationToken).Content.ContentString;
+            string response = ((StringContent) this.Execute(httpJsonRequest, cancellationToken).Content).ContentString;
 
             // Step one of three: the service replies with an upload id in Result. That id names
             // the multipart upload and later binds the upload to a workspace path.
@@ -144,13 +144,13 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
             // survive. For "a.txt" the value is "=?UTF-8?B?YS50eHQ=?=".
             fileContent.AddHeader("Content-Disposition", "form-data; name=\"file\"; filename=\"" + fsBase64Encode(fileToUploadName) + "\"");
 
-            MultipartFormDataContent multiParts = new MultipartFormDataContent();
+            MultipartContent multiParts = new MultipartContent();
             multiParts.AddContent(idContent);
             multiParts.AddContent(fileContent);
 
             httpUploadRequest.Content = multiParts;
 
-            string informationAboutFile = this.Execute(httpUploadRequest, cancellationToken).Content.ContentString;
+            string informationAboutFile = ((StringContent) this.Execute(httpUploadRequest, cancellationToken).Content).ContentString;
 
             UploadTransmission transmission = JsonConvert.DeserializeObject<UploadTransmission>(informationAboutFile);
 
@@ -165,7 +165,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
 
                 this.Authenticator.AddAuthorization(httpJsonRequest);
                 //Get information about the file in same parent as the uploaded file
-                string information = this.Execute(httpJsonRequest, cancellationToken).Content.ContentString;
+                string information = ((StringContent) this.Execute(httpJsonRequest, cancellationToken).Content).ContentString;
 
                 ResourceList list = JsonConvert.DeserializeObject<ResourceList>(information);
 
@@ -260,7 +260,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
                 this.Authenticator.AddAuthorization(httpRequest);
                 // is only 200 OK if this file exist
 
-                string fileInfo = this.Execute(httpRequest, cancellationToken).Content.ContentString;
+                string fileInfo = ((StringContent) this.Execute(httpRequest, cancellationToken).Content).ContentString;
 
                 // The file endpoint serves both files and folders; the folder flag decides which
                 // of FileExists and DirectoryExists returns true.
@@ -290,7 +290,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
                 this.Authenticator.AddAuthorization(httpRequest);
                 // is only 200 OK if this file exist
 
-                string fileInfo = this.Execute(httpRequest, cancellationToken).Content.ContentString;
+                string fileInfo = ((StringContent) this.Execute(httpRequest, cancellationToken).Content).ContentString;
 
                 Resource resource = JsonConvert.DeserializeObject<Resource>(fileInfo);
 
@@ -405,7 +405,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
             httpRequest.AddHeader("Content-Type", "application/json");
             this.Authenticator.AddAuthorization(httpRequest);
 
-            string createdFolder = this.Execute(httpRequest, cancellationToken).Content.ContentString;
+            string createdFolder = ((StringContent) this.Execute(httpRequest, cancellationToken).Content).ContentString;
 
             CreatedFolder folder = JsonConvert.DeserializeObject<CreatedFolder>(createdFolder);
 
@@ -426,7 +426,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
             // Here the time query sits before the folder path instead of at the end of the URL.
             var httpRequest = new HttpRequest(HttpMethod.GET, "1/file/server/" + this.ServerId + "/ws/" + this.WorkspaceId + "/path/" + this.GenerateCurrentTimeInTicks() + "/" + this.GetPath(parentId));
             Authenticator.AddAuthorization(httpRequest);
-            string resourceList = this.Execute(httpRequest, cancellationToken).Content.ContentString;
+            string resourceList = ((StringContent) this.Execute(httpRequest, cancellationToken).Content).ContentString;
             ResourceList list = JsonConvert.DeserializeObject<ResourceList>(resourceList);
 
             // Checked after the response so a cancelled call returns no partial list.
@@ -465,7 +465,7 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
 
             this.Authenticator.AddAuthorization(httpRequest);
 
-            string userInfo = this.Execute(httpRequest, cancellationToken).Content.ContentString;
+            string userInfo = ((StringContent) this.Execute(httpRequest, cancellationToken).Content).ContentString;
 
             User user = JsonConvert.DeserializeObject<User>(userInfo);
 

@@ -7,6 +7,7 @@ using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Storage.Implementation.OneDrive.Json;
 using Fenvivia.Common.Storage.EventBus;
 using Fenvivia.Common.Storage.EventBus.Events;
 using Fenvivia.Common.Storage.Exceptions;

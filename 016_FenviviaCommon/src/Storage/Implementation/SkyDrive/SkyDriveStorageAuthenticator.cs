@@ -5,6 +5,7 @@ using Newtonsoft.Json;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Storage.Implementation.OneDrive.Json;
 
 namespace Fenvivia.Common.Storage.Implementation.SkyDrive
 {
@@ -22,6 +23,11 @@ namespace Fenvivia.Common.Storage.Implementation.SkyDrive
         /// </summary>
         private static readonly string ClientId = ApiKeys.GetKey(typeof(SkyDriveStorageAuthenticator))[0];
         private static readonly string ClientSecret = ApiKeys.GetKey(typeof(SkyDriveStorageAuthenticator))[1];
+
+        /// <summary>
+        /// The operator's REST address; it is not given in the source.
+        /// </summary>
+        public const string SKYDRIVE_REST_API = "";
 
         private string refreshToken;
         private string accessToken;

@@ -38,7 +38,7 @@ namespace Fenvivia.Common.Storage
 
         public Stream Open(string id, FileMode mode, FileAccess access, FileShare share, FileOptions options)
         {
-            return File.Open(id, mode, access, share, options);
+            return new FileStream(id, mode, access, share, 4096, options);
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Fenvivia.Common.Storage
         public IO.CountingOutputStream Open(string id, IProgress<long> progress, CancellationToken cancellationToken)
         {
             var fs = Open(id, FileMode.Open, FileAccess.ReadWrite, FileShare.ReadWrite, FileOptions.None);
-            return new IO.CountingOutputStream(fs, progress, cancellationToken);
+            return new IO.CountingOutputStream(new IO.FileStreamImpl(fs), progress, cancellationToken);
         }
 
         public string ReadAllText(string id)
@@ -178,10 +178,10 @@ namespace Fenvivia.Common.Storage
         public System.Collections.Generic.List<StorageEntryInfo> GetChildrenInfo(string parentId, CancellationToken cancellationToken)
         {
             System.Collections.Generic.List<StorageEntryInfo> children = new System.Collections.Generic.List<StorageEntryInfo>();
-            var fileSystemEntries = Directory.GetFullFileSystemEntries(parentId);
+            var fileSystemEntries = IO.Directory.GetFileSystemEntryInfos(parentId);
             foreach (var fileSystemEntryInfo in fileSystemEntries)
             {
-                children.Add(new StorageEntryInfo(parentId, fileSystemEntryInfo.FullPath, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, GetAttributes(fileSystemEntryInfo.FullPath)));
+                children.Add(new StorageEntryInfo(parentId, fileSystemEntryInfo.FullPath, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, fileSystemEntryInfo.Attributes));
             }
             return children;
 
@@ -193,8 +193,8 @@ namespace Fenvivia.Common.Storage
         /// </summary>
         public StorageEntryInfo GetMetadata(string id, CancellationToken cancellationToken)
         {
-            var fileSystemEntryInfo = File.GetFileSystemEntryInfo(id);
-            return new StorageEntryInfo(Path.GetDirectoryName(id), id, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, GetAttributes(id));
+            var fileSystemEntryInfo = IO.File.GetFileSystemEntryInfo(id);
+            return new StorageEntryInfo(Path.GetDirectoryName(id), id, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, fileSystemEntryInfo.Attributes);
         }
 
         public StorageEntryInfo GetStorageEntryInfoFromPath(string path, CancellationToken cancellationToken)
@@ -218,9 +218,9 @@ namespace Fenvivia.Common.Storage
         public StorageEntryInfo GetSpecialFolder(System.Environment.SpecialFolder folder)
         {
             var folderPath = System.Environment.GetFolderPath(folder);
-            var fileSystemEntryInfo = File.GetFileSystemEntryInfo(folderPath);
+            var fileSystemEntryInfo = IO.File.GetFileSystemEntryInfo(folderPath);
 
-            return new StorageEntryInfo(folderPath, folderPath, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, GetAttributes(folderPath));
+            return new StorageEntryInfo(folderPath, folderPath, fileSystemEntryInfo.FileName, fileSystemEntryInfo.FileSize, fileSystemEntryInfo.Created, fileSystemEntryInfo.LastAccessed, fileSystemEntryInfo.LastModified, fileSystemEntryInfo.IsDirectory, fileSystemEntryInfo.Attributes);
         }
         #endregion
         /// <summary>

@@ -53,7 +53,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.CloudMe
         /// </summary>
         public override void CopyDirectory(string id, string targetParentId, CancellationToken cancellationToken)
         {
-            InternalCopyDirectory(id, targetParentId, cancellationToken);
+            copyRecursive(id, targetParentId, cancellationToken);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.Storegate
         /// </summary>
         public override void CopyDirectory(string id, string targetParentId, CancellationToken cancellationToken)
         {
-            CopyDirectoryRecursively(id, targetParentId, cancellationToken);
+            copyRecursive(id, targetParentId, cancellationToken);
         }
     }
 }

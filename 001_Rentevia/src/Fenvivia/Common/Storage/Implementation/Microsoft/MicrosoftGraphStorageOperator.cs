@@ -91,7 +91,7 @@ namespace Fenvivia.Common.Storage.Implementation.Microsoft
             var driveItemList = JsonConvert.DeserializeObject<DriveItemList>(((StringContent) response.Content).ContentString);
 
             // Distinct drops drive ids listed more than once.
-            return driveItemList.Values.Select(s => s.Id).Distinct().ToArray();
+            return driveItemList.Values.Select(s => s.RemoteItem.ParentReference.DriveId).Distinct().ToArray();
         }
 
         /* -------------------------------------------------------------- */

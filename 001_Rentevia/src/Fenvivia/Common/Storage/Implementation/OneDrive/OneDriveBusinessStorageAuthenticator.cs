@@ -63,7 +63,7 @@ namespace Fenvivia.Common.Storage.Implementation.OneDrive
 				HttpRequest request = new HttpRequest(HttpMethod.POST, OneDriveBusinessUris.TokenEndpoint);
 				request.AddHeader(HttpConstants.ContentType, HttpConstants.ContentApplicationWwwFormUrlencoded);
 
-				IDictionary<string, string> refreshParameters = new Dictionary<string, string>
+				Dictionary<string, string> refreshParameters = new Dictionary<string, string>
 					{
 						{ AuthParameters.ClientId, clientId },
 						{ AuthParameters.ClientSecret, clientSecret },
@@ -207,7 +207,7 @@ namespace Fenvivia.Common.Storage.Implementation.OneDrive
 			HttpRequest request = new HttpRequest(HttpMethod.POST, OneDriveBusinessUris.TokenEndpoint);
 			request.AddHeader(HttpConstants.ContentType, HttpConstants.ContentApplicationWwwFormUrlencoded);
 
-			IDictionary<string, string> tokenParameters = new Dictionary<string, string>
+			Dictionary<string, string> tokenParameters = new Dictionary<string, string>
 					{
 						{ AuthParameters.Code, accessToken },
 						{ AuthParameters.ClientId, clientId },
@@ -240,7 +240,7 @@ namespace Fenvivia.Common.Storage.Implementation.OneDrive
 			HttpRequest request = new HttpRequest(HttpMethod.POST, OneDriveBusinessUris.TokenEndpoint);
 			request.AddHeader(HttpConstants.ContentType, HttpConstants.ContentApplicationWwwFormUrlencoded);
 
-			IDictionary<string, string> refreshParameters = new Dictionary<string, string>
+			Dictionary<string, string> refreshParameters = new Dictionary<string, string>
 					{
 						{ AuthParameters.ClientId, clientId },
 						{ AuthParameters.ClientSecret, clientSecret },

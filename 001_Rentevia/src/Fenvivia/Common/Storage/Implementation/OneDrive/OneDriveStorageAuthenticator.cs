@@ -48,7 +48,7 @@ namespace Fenvivia.Common.Storage.Implementation.OneDrive
 				HttpRequest request = new HttpRequest(HttpMethod.POST, OneDriveUris.TokenEndpoint);
 				request.AddHeader(HttpConstants.ContentType, HttpConstants.ContentApplicationWwwFormUrlencoded);
 
-				IDictionary<string, string> refreshParameters = new Dictionary<string, string>
+				Dictionary<string, string> refreshParameters = new Dictionary<string, string>
 					{
 						{ AuthParameters.ClientId, clientId },
 						{ AuthParameters.ClientSecret, clientSecret },
@@ -156,7 +156,7 @@ namespace Fenvivia.Common.Storage.Implementation.OneDrive
 			try
 			{
 				HttpRequest request = new HttpRequest(HttpMethod.POST, OneDriveUris.TokenEndpoint);
-				IDictionary<string, string> tokenParameters = new Dictionary<string, string>
+				Dictionary<string, string> tokenParameters = new Dictionary<string, string>
 					{
 						{ AuthParameters.Code, code },
 						{ AuthParameters.ClientId, clientId },
