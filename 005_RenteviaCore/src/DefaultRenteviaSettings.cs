@@ -9,6 +9,7 @@ using System.Reactive.Disposables;
 using System.Reactive.Linq;
 using System.Reflection;
 using Rentevia.Core.Location;
+using Rentevia.Session;
 using Fenvivia.Common;
 using Fenvivia.Common.Cache;
 using Fenvivia.Common.Helpers;
@@ -336,8 +337,8 @@ namespace Rentevia.Core
             // during load.
             _analyticsSettings = SettingsStorage.Load<AnalyticsSettings>();
 
-            var keyServerSettingsHasUser = GetSettingsInstances().Any(x => x is KeyServerSettings);
-            if(keyServerSettingsHasUser)
+            var anySettingsMissing = GetSettingsInstances().Any(x => x == null);
+            if(anySettingsMissing)
             {
                 throw new NullReferenceException();
             }

@@ -53,6 +53,12 @@ namespace Rentevia.Resources {
             }
         }
         
+        public static string AesKeyNotBase64Encoded {
+            get {
+                return ResourceManager.GetString("AesKeyNotBase64Encoded", resourceCulture);
+            }
+        }
+        
         public static string AuthRequired {
             get {
                 return ResourceManager.GetString("AuthRequired", resourceCulture);
@@ -257,6 +263,12 @@ namespace Rentevia.Resources {
             }
         }
         
+        public static string FileSystemException_MountAsPnp_Message {
+            get {
+                return ResourceManager.GetString("FileSystemException_MountAsPnp_Message", resourceCulture);
+            }
+        }
+        
         public static string FileSystemException_MountTimed_Message {
             get {
                 return ResourceManager.GetString("FileSystemException_MountTimed_Message", resourceCulture);
@@ -437,6 +449,12 @@ namespace Rentevia.Resources {
             }
         }
         
+        public static string InvalidPemFormatException {
+            get {
+                return ResourceManager.GetString("InvalidPemFormatException", resourceCulture);
+            }
+        }
+        
         public static string KeyExpired {
             get {
                 return ResourceManager.GetString("KeyExpired", resourceCulture);
@@ -506,6 +524,12 @@ namespace Rentevia.Resources {
         public static string TooManyDevicesException {
             get {
                 return ResourceManager.GetString("TooManyDevicesException", resourceCulture);
+            }
+        }
+        
+        public static string TooManyInvalidRequestsException {
+            get {
+                return ResourceManager.GetString("TooManyInvalidRequestsException", resourceCulture);
             }
         }
         

@@ -36,7 +36,7 @@ namespace Fenvivia.Common.Helpers
         private readonly string _format;
         private readonly char _frameChar;
         private readonly string _nullValue;
-        private readonly string _rowFormatBottom = "{{0,{0}}}";
+        private readonly string _rowFormatBottom = "{0} {1} {0}\n";
         private readonly char _separatorChar;
         private readonly string _trueValue;
         private readonly string _listTopic;
@@ -176,7 +176,7 @@ namespace Fenvivia.Common.Helpers
             // frame padding.
             if (!string.IsNullOrEmpty(listTopic))
                 listTopic = '-' + listTopic.Trim() + '-';
-            sb.AppendFormat("{0} {1} {0}", Repeat(_frameChar, (width - listTopic.Length)/2 - 1), listTopic);
+            sb.AppendFormat("{0} {1} {0}", Repeat(_frameChar, (width - 1 - listTopic.Length)/2 - 1), listTopic);
 
             // This pads the topic line with frame characters until it is width - 1 characters
             // long.
@@ -293,7 +293,7 @@ namespace Fenvivia.Common.Helpers
             }
         }
 
-        private sealed class SeparatorWithTitle : Separator
+        private sealed partial class SeparatorWithTitle : Separator
         {
             private readonly string _title;
             public SeparatorWithTitle(char separatorChar, string title) : base(separatorChar)
