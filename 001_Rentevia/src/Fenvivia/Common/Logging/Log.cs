@@ -97,17 +97,6 @@ namespace Fenvivia.Common.Logging
 
         public void Info(Exception exception) => Write(LogFileEntryType.Info, ExceptionToString(exception), null);
 
-        /// <summary>
-        /// The message and the data are only built when logging is on.
-        /// </summary>
-        public void Info(Func<string> message, Func<object> data = null)
-        {
-            if (IsEnabled)
-            {
-                WriteWithData(LogFileEntryType.Info, message(), data == null ? null : new[] { data() });
-            }
-        }
-
         public void Warn(Exception exception) => Write(LogFileEntryType.Warn, ExceptionToString(exception), null);
 
         public void Error(Exception exception) => Write(LogFileEntryType.Error, ExceptionToString(exception), null);

@@ -49,7 +49,7 @@ namespace Fenvivia.Common.Storage
             var session    = Guid.NewGuid().ToString();
             var processIds = new List<Process>();
 
-            var result = Net4.Storage.RestartManager.RmStartSession(out var handle, 0, session);
+            var result = RestartManagerNative.RmStartSession(out var handle, 0, session);
             if (result != success)
             {
                 throw new Exception("Error launching Restart Manager session");
@@ -62,21 +62,21 @@ namespace Fenvivia.Common.Storage
                 uint   pnProcInfo    = 0;
                 uint   lpdwRebootReasons = 0;
                 var files          = new[] { path };
-                result = Net4.Storage.RestartManager.RmRegisterResources(handle, (UInt32) files.Length, files, 0, null, 0, null);
+                result = RestartManagerNative.RmRegisterResources(handle, (UInt32) files.Length, files, 0, null, 0, null);
                 if (result != success)
                 {
                     throw new Exception("Error registering resources to Restart Manager");
                 }
 
-                result = Net4.Storage.RestartManager.RmGetList(handle, out UInt32 pnProcInfoNeeded, ref pnProcInfo, null, ref lpdwRebootReasons);
+                result = RestartManagerNative.RmGetList(handle, out UInt32 pnProcInfoNeeded, ref pnProcInfo, null, ref lpdwRebootReasons);
                 // A plain success here means no process holds the file. The list stays empty and
                 // ends in the "No process" exception.
                 if (result == errorMoreData)
                 {
-                    var processInfo = new Net4.Storage.RestartManager.RM_PROCESS_INFO[pnProcInfoNeeded];
+                    var processInfo = new RestartManagerNative.RmProcessInfo[pnProcInfoNeeded];
                     pnProcInfo = pnProcInfoNeeded;
 
-                    result = Net4.Storage.RestartManager.RmGetList(handle, out pnProcInfoNeeded, ref pnProcInfo, processInfo, ref lpdwRebootReasons);
+                    result = RestartManagerNative.RmGetList(handle, out pnProcInfoNeeded, ref pnProcInfo, processInfo, ref lpdwRebootReasons);
 
                     if (result == success)
                     {
@@ -115,7 +115,7 @@ namespace Fenvivia.Common.Storage
             finally
             {
                 // Runs after any throw too, so a failed lookup never leaves the session open.
-                Net4.Storage.RestartManager.RmEndSession(handle);
+                RestartManagerNative.RmEndSession(handle);
             }            
          }
 
