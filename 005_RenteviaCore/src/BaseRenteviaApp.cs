@@ -17,7 +17,6 @@ using Rentevia.Core.Dao;
 using Rentevia.Core.Location.EventBus;
 using Rentevia.Core.Location.EventBus.Events;
 using System.Collections.Generic;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Storage.EventBus.Events;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;

@@ -2,7 +2,6 @@ namespace Rentevia.Core.Authentication
 {
     using Fenvivia.Common.Logging;
     using System.Diagnostics;
-    using Fenvivia.Common.Extensions;
 
     public class RenteviaCreateLocalAuthenticationResult : AuthenticationResult
     {

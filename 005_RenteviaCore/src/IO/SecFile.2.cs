@@ -8,7 +8,6 @@ using System.Threading.Tasks;
 using Rentevia.Core.Events;
 using Rentevia.Encryption;
 using Fenvivia.Common;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Serialization;

@@ -49,7 +49,7 @@ namespace Rentevia.Core
             // delegate.
             Disposable.Add(coreDelegate.RenteviaConnectionStateChanged
                 .DistinctUntilChanged()
-                .Log(@"RenteviaConnectionStateChanged", logBeforeAction: false)
+                .Log(@"RenteviaConnectionStateChanged")
                 .Subscribe(OnRenteviaConnectionStateChanged));
 
             // This handler is never detached in Dispose, so the event bus keeps this instance
@@ -151,7 +151,7 @@ namespace Rentevia.Core
         /// </summary>
         protected MobileLocation CreateMobileLocation(AuthenticatorType storageType, CancellationTokenSource cts)
         {
-            var mobileLocation = MobileLocation.Create(storageType.GetDisplayName(), storageType);
+            var mobileLocation = MobileLocation.Create(AuthenticatorTypeHelper.GetDisplayName(storageType), storageType);
 
             if (!Delegate.IsAccountLinkingAllowed(storageType))
             {
@@ -177,7 +177,7 @@ namespace Rentevia.Core
                         signal.Set();
                         break;
                     case AuthEventType.FailedWithError:
-                        error = new Exception(e.Error);
+                        error = e.Error;
                         signal.Set();
                         break;
                     default:

@@ -1,4 +1,3 @@
-using Fenvivia.Common.Exception;
 
 namespace Rentevia.Core
 {

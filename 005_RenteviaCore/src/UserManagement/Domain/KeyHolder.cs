@@ -14,7 +14,6 @@ namespace Rentevia.Core.UserManagement.Domain
 	using Fenvivia.Common.Analytics;
 	using Fenvivia.Common.Cryptography;
 	using Fenvivia.Common.Cryptography.Interfaces;
-	using Fenvivia.Common.Extensions;
 	using Fenvivia.Common.Logging;
 
 	/// <summary>

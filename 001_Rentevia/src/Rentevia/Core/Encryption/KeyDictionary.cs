@@ -1,6 +1,5 @@
 using Rentevia.UI.WPF;
 using Fenvivia.Common.Cryptography.Interfaces;
-using Fenvivia.Common.Exception;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,3 @@
-using Fenvivia.Common.Exception;
 using Rentevia.Assets.Strings;
 
 namespace Rentevia.Core.Exceptions

@@ -84,7 +84,7 @@ namespace Rentevia.Core.UserManagement
 		{
 			// Groups are requested here because the user object is built with its group
 			// memberships; AssertCompleteness checks the loaded data against the server response.
-			KeyServerUser keyServerUser = KeyServer.GetUser(includeGroups: true, cancellationToken);
+			KeyServerUser keyServerUser = KeyServer.GetUser(true, cancellationToken);
 			cancellationToken.ThrowIfCancellationRequested();
 			User user = new User(keyServerUser, encryptionService);
 			user.AssertCompleteness(keyServerUser);
