@@ -39,7 +39,7 @@ namespace Rentevia.Core
                 // runs reuse the stored value even if the hardware changes.
                 if(string.IsNullOrWhiteSpace(DefaultRenteviaSettings.Instance.ApplicationSettings.HardwareId))
                 {
-                    DefaultRenteviaSettings.Instance.ApplicationSettings.HardwareId = Memoizer.Execute("HardwareId", () => EnvironmentUtils.GetHardwareId());
+                    DefaultRenteviaSettings.Instance.ApplicationSettings.HardwareId = Memoizer.Execute<string>("HardwareId", () => EnvironmentUtils.GetHardwareId());
                 }
 
                 var hardwareId = DefaultRenteviaSettings.Instance.ApplicationSettings.HardwareId;
@@ -55,7 +55,7 @@ namespace Rentevia.Core
                 var cacheKey = "LegacyHardwareIds";
 
                 // Memoized under a fixed key, so every instance shares one list.
-                var deviceHardwareIds = Memoizer.Execute(cacheKey, () => EnvironmentUtils.GetLegacyHardwareIds());
+                var deviceHardwareIds = Memoizer.Execute<List<string>>(cacheKey, () => EnvironmentUtils.GetLegacyHardwareIds());
 
                 return deviceHardwareIds;
             }

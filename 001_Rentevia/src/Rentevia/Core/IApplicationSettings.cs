@@ -29,5 +29,7 @@ namespace Rentevia.Core
         /// This is a counter, so it can keep track of how many times the user has been told.
         /// </summary>
         int BusinessProviderUpgradeRequiredCount { get; set; }
+        System.Globalization.CultureInfo Culture { get; set; }
+        string CustomData { get; set; }
     }
 }
