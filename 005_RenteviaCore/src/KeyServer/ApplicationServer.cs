@@ -26,8 +26,14 @@ namespace Rentevia.Core.KeyServer
         private readonly string whisplyUrl;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private readonly string whisplyClientId;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string analyticsUrl;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string analyticsSecret;
+        [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
+        private readonly string msTeamsAppId;
 
-        private ApplicationServer(string host, string cookieDomain, string appUrl, string apiUrl, string clientId, string clientSecret, string whisplyUrl, string whisplyClientId)
+        private ApplicationServer(string host, string cookieDomain, string appUrl, string apiUrl, string clientId, string clientSecret, string whisplyUrl, string whisplyClientId, string analyticsUrl, string analyticsSecret, string msTeamsAppId)
         {
             this.host = host;
             this.cookieDomain = cookieDomain;
@@ -37,14 +43,17 @@ namespace Rentevia.Core.KeyServer
             this.clientSecret = clientSecret;
             this.whisplyUrl = whisplyUrl;
             this.whisplyClientId = whisplyClientId;
+            this.analyticsUrl = analyticsUrl;
+            this.analyticsSecret = analyticsSecret;
+            this.msTeamsAppId = msTeamsAppId;
         }
 
         /// <summary>
         /// Each value comes from p.es with its own argument; the order of the calls must match the
-        /// constructor's parameter order, since all eight are plain strings and a swap would still
+        /// constructor's parameter order, since all eleven are plain strings and a swap would still
         /// compile.
         /// </summary>
-        private static readonly ApplicationServer productionServer = new ApplicationServer(p.es(1621398857), p.es(1621398902), p.es(1621398808), p.es(1621398845), p.es(1621398737), p.es(1621398760), p.es(1621398707), p.es(1621398618));
+        private static readonly ApplicationServer productionServer = new ApplicationServer(p.es(1621398857), p.es(1621398902), p.es(1621398808), p.es(1621398845), p.es(1621398737), p.es(1621398760), p.es(1621398707), p.es(1621398618), p.es(1621398583), p.es(1621398541), p.es(1621398502));
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private static readonly ApplicationServer currentServer = productionServer;
@@ -121,6 +130,30 @@ namespace Rentevia.Core.KeyServer
             get
             {
                 return whisplyClientId;
+            }
+        }
+
+        public string AnalyticsUrl
+        {
+            get
+            {
+                return analyticsUrl;
+            }
+        }
+
+        public string AnalyticsSecret
+        {
+            get
+            {
+                return analyticsSecret;
+            }
+        }
+
+        public string MSTeamsAppId
+        {
+            get
+            {
+                return msTeamsAppId;
             }
         }
     }

@@ -2,9 +2,7 @@ using System;
 using System.Linq;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
-using RestSharp;
 using System.IO;
-using RestSharp.Deserializers;
 
 namespace Rentevia.KeyServer.Api
 {

@@ -7,7 +7,6 @@ using Rentevia.Core.Annotations;
 using Rentevia.Core.KeyServer.Json;
 using Rentevia.Resources;
 using Fenvivia.Common;
-using Fenvivia.Common.Exceptions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Http.Exceptions;
@@ -64,7 +63,7 @@ namespace Rentevia.Core.KeyServer.Api
             var structure = KeyServerEndpoint.Organizations;
             var fields = Api.Structure.Groups;
             var options = new Dictionary<string, string> { { Api.Query.Options, structure + "/" + fields } };
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, KeyServerEndpoint.Users, idOrEmail, options);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, KeyServerEndpoint.Users, idOrEmail, options);
             var httpResponse = Execute(httpRequest, preferCache, cancellationToken);
             bool cached;
             var clientState = httpResponse.Headers[ApiHeaderKey.ClientStateResponse];
@@ -114,7 +113,7 @@ namespace Rentevia.Core.KeyServer.Api
         /// </summary>
         private string GetClientState(CancellationToken cancellationToken, out bool cached)
         {
-            const HttpMethod httpMethod = HttpMethod.Get;
+            const HttpMethod httpMethod = HttpMethod.GET;
 
             var httpRequest = CreateHttpRequest(httpMethod, KeyServerEndpoint.Canary);
 
@@ -126,7 +125,7 @@ namespace Rentevia.Core.KeyServer.Api
 
         public void UpdateUser(string id, KeyServerObject diffUser, CancellationToken cancellationToken)
         {
-            var httpRequest = CreateHttpRequest(HttpMethod.Patch, KeyServerEndpoint.Users, id, null, diffUser);
+            var httpRequest = CreateHttpRequest(HttpMethod.PATCH, KeyServerEndpoint.Users, id, null, diffUser);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -134,7 +133,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, KeyServerEndpoint.KeyHolder, idOrEmail);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, KeyServerEndpoint.KeyHolder, idOrEmail);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -171,7 +170,7 @@ namespace Rentevia.Core.KeyServer.Api
             var structure = Api.Structure.Users;
             var fields = Api.Structure.Options;
             var options = new Dictionary<string, string> { { Api.Query.Options, structure + "/" + fields } };
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, KeyServerEndpoint.Groups, id, options);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, KeyServerEndpoint.Groups, id, options);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -188,7 +187,7 @@ namespace Rentevia.Core.KeyServer.Api
             var fields = Api.Structure.Options;
             var options = new Dictionary<string, string> { { Api.Query.Options, structure + "/" + fields } };
             var dictionaryRepresentation = group.GetDictionaryRepresentation(false);
-            var httpRequest = CreateHttpRequest(HttpMethod.Post, KeyServerEndpoint.Groups, null, options, dictionaryRepresentation);
+            var httpRequest = CreateHttpRequest(HttpMethod.POST, KeyServerEndpoint.Groups, null, options, dictionaryRepresentation);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -201,7 +200,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Patch, KeyServerEndpoint.Groups, id, null, diffGroup);
+            var httpRequest = CreateHttpRequest(HttpMethod.PATCH, KeyServerEndpoint.Groups, id, null, diffGroup);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -209,7 +208,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Delete, KeyServerEndpoint.Groups, id);
+            var httpRequest = CreateHttpRequest(HttpMethod.DELETE, KeyServerEndpoint.Groups, id);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -218,7 +217,7 @@ namespace Rentevia.Core.KeyServer.Api
             // HttpRequest
 
             var options = new Dictionary<string, string> { { Api.Query.Options, KeyServerEndpoint.KeyHolder } };
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, KeyServerEndpoint.Memberships, id, options);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, KeyServerEndpoint.Memberships, id, options);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -232,7 +231,7 @@ namespace Rentevia.Core.KeyServer.Api
             // HttpRequest
 
             var dictionaryRepresentation = groupMembership.GetDictionaryRepresentation(false);
-            var httpRequest = CreateHttpRequest(HttpMethod.Post, KeyServerEndpoint.Memberships, null, null, dictionaryRepresentation);
+            var httpRequest = CreateHttpRequest(HttpMethod.POST, KeyServerEndpoint.Memberships, null, null, dictionaryRepresentation);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -245,7 +244,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Patch, KeyServerEndpoint.Memberships, id, null, diffGroupMembership);
+            var httpRequest = CreateHttpRequest(HttpMethod.PATCH, KeyServerEndpoint.Memberships, id, null, diffGroupMembership);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -253,7 +252,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Delete, KeyServerEndpoint.Memberships, id);
+            var httpRequest = CreateHttpRequest(HttpMethod.DELETE, KeyServerEndpoint.Memberships, id);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -261,7 +260,7 @@ namespace Rentevia.Core.KeyServer.Api
         {
             // HttpRequest
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, KeyServerEndpoint.Organizations, id);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, KeyServerEndpoint.Organizations, id);
             var result = ExecuteAndParse(httpRequest, cancellationToken);
 
             // convert
@@ -273,7 +272,7 @@ namespace Rentevia.Core.KeyServer.Api
         public void Invite(KeyServerInvitation invitation, CancellationToken cancellationToken)
         {
             var dictionaryRepresentation = invitation.GetDictionaryRepresentation(false);
-            var httpRequest = CreateHttpRequest(HttpMethod.Post, KeyServerEndpoint.Invitations, null, null, dictionaryRepresentation);
+            var httpRequest = CreateHttpRequest(HttpMethod.POST, KeyServerEndpoint.Invitations, null, null, dictionaryRepresentation);
             Execute(httpRequest, cancellationToken);
         }
 
@@ -293,7 +292,7 @@ namespace Rentevia.Core.KeyServer.Api
                 {AuthorizeQuery.ClientId, _whisplyClientId}
             };
 
-            var httpRequest = CreateHttpRequest(HttpMethod.Get, _authorizeUrl, urlParameters);
+            var httpRequest = CreateHttpRequest(HttpMethod.GET, _authorizeUrl, urlParameters);
             // The redirect must not be followed, because the code is read from the Location header
             // of the 302 reply itself.
             httpRequest.AllowAutoRedirect = false;

@@ -26,6 +26,11 @@ namespace Fenvivia.Common.Http
         public const string LogDownloadUrlPlaceholder = "<download url>";
 
         /// <summary>
+        /// Path of the page an authorization redirects back to, relative to the service's URL.
+        /// </summary>
+        public const string CallbackPath = "callback";
+
+        /// <summary>
         /// Simple UrlEncoder.
         /// For HTML encoding, use System.Net.WebUtility's Encode function.
         /// </summary>

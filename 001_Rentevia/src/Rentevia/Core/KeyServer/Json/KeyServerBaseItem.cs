@@ -13,6 +13,11 @@ namespace Rentevia.Core.KeyServer.Json
         public const string ID_JSON_KEY = "id";
         public const string HREF_JSON_KEY = "href";
         public const string REF_ID_JSON_KEY = "$id";
+        /// <summary>
+        /// Key under which a nested item names the instance it stands for; items register under
+        /// their "$id", so it is the same key.
+        /// </summary>
+        public const string INSTANCE_HASH_CODE_NAME = REF_ID_JSON_KEY;
 
         private readonly int? _referenceId;
 

@@ -18,6 +18,10 @@ namespace Rentevia.Core.KeyServer.Json
         public const string PRIVATE_KEY_JSON_KEY = "privateKey";
         public const string PUBLIC_KEY_JSON_KEY = "publicKey";
         public const string WRAPPING_KEY_JSON_KEY = "wrappingKey";
+        /// <summary>
+        /// Part of the type of every key holder that is a user.
+        /// </summary>
+        public const string USER_KEY_CONTAINS_IDENTIFIER = "user";
 
         public string PublicKey { get; set; }
         public string EncryptedPrivateKey { get; set; }
