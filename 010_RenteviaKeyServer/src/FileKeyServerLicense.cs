@@ -1,6 +1,6 @@
 namespace Rentevia.KeyServer
 {
-    using Rentevia.Common.Encrypting;
+    using Fenvivia.Common.Helpers;
     using Rentevia.Core.IKeyServer;
     using Newtonsoft.Json;
     using Newtonsoft.Json.Linq;
@@ -42,7 +42,7 @@ namespace Rentevia.KeyServer
 
             // The signature covers the decoded license bytes, so the payload must not be parsed or
             // trusted before this passes.
-            if (CipherUtils.verifyRSAData(licenseData, signatureData) == false)
+            if (SignatureVerifier.VerifyRsaData(licenseData, signatureData) == false)
             {
                 throw new Exception("Invalid license signature");
             }
