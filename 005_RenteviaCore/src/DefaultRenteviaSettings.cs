@@ -285,7 +285,7 @@ namespace Rentevia.Core
             CacheFactory.ResetCaches();
             SetupListeners();
             NotifySettingsResetted(ResetType.Reset);
-            Log.Settings.Info(Log.Info(() => Resources.SettingsWereSuccessfullyCleared));
+            Log.Settings.Info(() => Resources.SettingsWereSuccessfullyCleared);
         }
 
         /// <summary>
@@ -300,7 +300,7 @@ namespace Rentevia.Core
 
             CacheFactory.ResetCaches();
             NotifySettingsResetted(ResetType.ResetUser);
-            Log.Settings.Info(Log.Info(() => Resources.SettingsWereSuccessfullyCleared, () => Resources.User));
+            Log.Settings.Info(() => Resources.SettingsWereSuccessfullyCleared, () => Resources.User);
         }
 
         /// <summary>
@@ -314,7 +314,7 @@ namespace Rentevia.Core
             }
 
             NotifySettingsResetted(ResetType.ResetSession);
-            Log.Settings.Info(Log.Info(() => Resources.SettingsWereSuccessfullyCleared, () => Resources.Session));
+            Log.Settings.Info(() => Resources.SettingsWereSuccessfullyCleared, () => Resources.Session);
         }
 
         private void LoadAllSettings()

@@ -1,3 +1,4 @@
+using System.Linq;
 using Newtonsoft.Json;
 
 namespace Rentevia.Core
@@ -44,6 +45,15 @@ namespace Rentevia.Core
 			{
 				_keySize = value;
 			}
+		}
+
+		/// <summary>
+		/// Reads the short form of the settings, e.g. "AES256": the name, then the key size.
+		/// </summary>
+		public static explicit operator EncryptionAlgorithm(string value)
+		{
+			var name = new string(value.TakeWhile(char.IsLetter).ToArray());
+			return new EncryptionAlgorithm(name, int.Parse(value.Substring(name.Length)));
 		}
 
 		protected bool Equals(EncryptionAlgorithm other)
