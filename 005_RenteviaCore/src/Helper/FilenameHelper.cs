@@ -1,6 +1,7 @@
 namespace Rentevia.Core.Helper
 {
     using Rentevia.Core.Annotations;
+    using Rentevia.Common.IO;
 
     using Fenvivia.Common.IO;
 

@@ -5,6 +5,7 @@ namespace Rentevia.Core.IO
 
     using Helper;
 
+    using Fenvivia.Common;
     using Fenvivia.Common.IO;
 
     using Annotations;
@@ -132,7 +133,7 @@ namespace Rentevia.Core.IO
                 File.Move(inputFileStream, tempInputPath);
 
                 // Replace the original indiscriminately with our properly encrypted data
-                File.Move(tempOutputPath, path, MoveFileOptions.Replace);
+                File.Move(tempOutputPath, path, MoveFileOptions.ReplaceExisting);
 
                 // Temporary input file is not needed anymore
                 inputFileStream.Close(); // Close temporary file stream.
@@ -162,7 +163,7 @@ namespace Rentevia.Core.IO
                         }
                         else // All the data has been moved.
                         {
-                            File.Move(tempInputPath, path, MoveFileOptions.Replace); // Restore the data from the temporary location.
+                            File.Move(tempInputPath, path, MoveFileOptions.ReplaceExisting); // Restore the data from the temporary location.
                         }
                     }
 

@@ -2,6 +2,8 @@ using System;
 using System.Threading;
 using System.Threading.Tasks;
 using Rentevia.Core.Helper;
+using Rentevia.Desktop.IO;
+using Rentevia.Desktop.Locations;
 using Rentevia.Encryption;
 using Fenvivia.Common.IO;
 
@@ -86,7 +88,7 @@ namespace Rentevia.Core.IO
             {
                 try
                 {
-                    return new SecFile(path, fileMode, fileSystemRights, fileShare, _core);
+                    return new SecFile(path, DesktopLocationManager.Instance.GetValidDesktopLocationForPhysicalPath(path), fileMode, fileSystemRights, fileShare);
                 }
                 catch (SharingViolationException)
                 {
@@ -127,7 +129,7 @@ namespace Rentevia.Core.IO
             // CreateNew with FileShare.None makes this fail if the folder already exists. The
             // returned path may differ from the input when filename encryption encodes the name.
             using (var directory = new SecDirectory(physicalDestinationPath, FileMode.CreateNew, FileSystemRights.Read | FileSystemRights.Write | FileSystemRights.Synchronize,
-                                  FileShare.None, createEncrypted, _core))
+                                  FileShare.None, createEncrypted))
             {
                 return directory.FullPath;
             }
@@ -159,7 +161,7 @@ namespace Rentevia.Core.IO
                 _core.EncryptionService.DecodeName(virtualFilename, _core.CurrentUser);
             }
 
-            using (var item = SecItem.Get(path, FileMode.Open, FileSystemRights.Read | FileSystemRights.Write | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.None, FileFlags.WriteThrough, FileAttributes.Normal, _core))
+            using (var item = SecItem.Get(path, FileMode.Open, FileSystemRights.Read | FileSystemRights.Write | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.None, FileFlags.WriteThrough, FileAttributes.Normal))
             {
                 item.ChangeFilenameEncryption(encrypt);
 
@@ -178,7 +180,7 @@ namespace Rentevia.Core.IO
         /// <param name="accessKeyHolder">The Key (Datastractures of KeyHolders) to add as permission</param>
         public string SetPermissions(string targetItem, System.Collections.Generic.List<IKeyHolder> accessKeyHolder)
         {
-            using (var item = SecItem.Get(targetItem, FileMode.Open, FileSystemRights.Read | FileSystemRights.Write | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWrite, FileFlags.WriteThrough, FileAttributes.Normal, _core))
+            using (var item = SecItem.Get(targetItem, FileMode.Open, FileSystemRights.Read | FileSystemRights.Write | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWrite, FileFlags.WriteThrough, FileAttributes.Normal))
             {
                 // Key holders are only changed on encrypted items; plain items are returned
                 // unchanged.

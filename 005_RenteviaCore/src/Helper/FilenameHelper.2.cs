@@ -1,0 +1,31 @@
+namespace Rentevia.Core.Helper
+{
+    /// <summary>
+    /// The affixes of encrypted names.
+    /// </summary>
+    public static partial class FilenameHelper
+    {
+        /// <summary>
+        /// The extension of the folder header file (FolderKey.bch).
+        /// </summary>
+        public const string HeaderExtension = ".bch";
+
+        /// <summary>
+        /// Marks a name as the program's own; its length is RenteviaPrefixLength.
+        /// </summary>
+        public const string Prefix = "bc";
+
+        public const string PrefixUpper = "BC";
+
+        /// <summary>
+        /// Put in front of names that the sync clients must not upload; its length is
+        /// RenteviaExcludedPrefixLength.
+        /// </summary>
+        public const string ExcludeFromSyncPrefix = "~" + Prefix;
+
+        /// <summary>
+        /// The copies a sync client makes of a file changed in two places at once.
+        /// </summary>
+        public const string ConflictFileCheckRegex = @"\(.*conflict.*\)";
+    }
+}
