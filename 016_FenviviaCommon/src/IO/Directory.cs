@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace Fenvivia.Common.IO
@@ -80,6 +81,17 @@ namespace Fenvivia.Common.IO
         public static FileSystemEntryInfo[] GetFileSystemEntryInfos(string path)
         {
             return Implementation.GetFileSystemEntryInfos(path);
+        }
+
+        /// <summary>
+        /// Lists one folder, or with recursive also everything below it.
+        /// </summary>
+        public static FileSystemEntryInfo[] GetFileSystemEntryInfos(string path, bool recursive)
+        {
+            var entries = GetFileSystemEntryInfos(path);
+            return recursive
+                ? entries.Concat(entries.Where(entry => entry.IsDirectory).SelectMany(entry => GetFileSystemEntryInfos(entry.FullPath, true))).ToArray()
+                : entries;
         }
 
         public static void Move(string sourcePath, string destinationPath)
