@@ -8,7 +8,6 @@ namespace Fenvivia.Common.Http
 		/// </summary>
 		public static readonly string MultipartBoundary = "---04b87436b21d49b1806eaf717b8b5244";
 		public static readonly string ContentType = "Content-Type";
-		public static readonly string Authorization = "Authorization";
 		public static readonly string ContentEncoding = "Content-Encoding";
 		public static readonly string ContentDisposition = "Content-Disposition";
 		public static readonly string Accept = "Accept";
