@@ -33,6 +33,5 @@ namespace Fenvivia.Common.Storage.Declaration
         TelekomCloud,
         Filespots,
         SkyDrive,
-        Copy,
     }
 };
