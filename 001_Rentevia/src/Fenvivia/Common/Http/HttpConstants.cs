@@ -8,11 +8,13 @@ namespace Fenvivia.Common.Http
 		/// </summary>
 		public static readonly string MultipartBoundary = "---04b87436b21d49b1806eaf717b8b5244";
 		public static readonly string ContentType = "Content-Type";
+		public static readonly string Authorization = "Authorization";
 		public static readonly string ContentEncoding = "Content-Encoding";
 		public static readonly string ContentDisposition = "Content-Disposition";
 		public static readonly string Accept = "Accept";
 		public static readonly string AcceptLanguage = "Accept-Language";
 		public static readonly string UserAgent = "User-Agent";
+		public static readonly string AuthorizationBearer = "Bearer ";
 		public static readonly string ContentApplicationOctetStream = "application/octet-stream";
 		public static readonly string ContentApplicationXml = "application/xml";
 		public static readonly string ContentApplicationJson = "application/json";
