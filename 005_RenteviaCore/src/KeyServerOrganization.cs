@@ -92,13 +92,13 @@ namespace Rentevia.Core
             var dictionary = new Dictionary<string, object>();
             if (localKeyServer)
             {
-                dictionary[Id_JSON_KEY] = this.Id;
+                dictionary[ID_JSON_KEY] = this.Id;
                 dictionary[NAME_JSON_KEY] = this.Name;
                 dictionary[PUBLIC_KEY_JSON_KEY] = this.PublicKey;
-                dictionary[ENCRYPTED_PRIVATE_KEY_JSON_KEY] = this.EncryptedPrivateKey;
-                dictionary[ENCRYPTED_AES_KEY_JSON_KEY] = this.EncryptedAesKey;
-                dictionary[ENCRYPTED_WRAPPING_KEY_JSON_KEY] = this.EncryptedWrappingKey;
-                dictionary[ENCRYPTED_KEYS_JSON_KEY] = this.EncryptedKeys;
+                dictionary[CoreConstants.ENCRYPTED_PRIVATE_KEY_JSON_KEY] = this.EncryptedPrivateKey;
+                dictionary[CoreConstants.ENCRYPTED_AES_KEY_JSON_KEY] = this.EncryptedAesKey;
+                dictionary[CoreConstants.ENCRYPTED_WRAPPING_KEY_JSON_KEY] = this.EncryptedWrappingKey;
+                dictionary[CoreConstants.ENCRYPTED_KEYS_JSON_KEY] = this.EncryptedKeys;
                 dictionary[SALT_JSON_KEY] = this.Salt;
                 dictionary[KDF_ITERATIONS_JSON_KEY] = this.KdfIterations;
             }

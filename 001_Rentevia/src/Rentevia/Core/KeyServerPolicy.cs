@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Fenvivia.Common;
 
 namespace Rentevia.Core
 {
@@ -31,6 +32,13 @@ namespace Rentevia.Core
         {
             Key = key;
             Value = value;
+        }
+
+        /// <summary>
+        /// Reads a policy as the key server sends it, an object with "key" and "value".
+        /// </summary>
+        public KeyServerPolicy(Dictionary<string, object> dictionary) : this((string)dictionary.Get("key"), (string)dictionary.Get("value"))
+        {
         }
 
         #endregion Constructors

@@ -14,6 +14,7 @@ namespace Rentevia.Core.KeyServer.Json
         public const string HASH_JSON_KEY = "hash";
         public const string NAME_JSON_KEY = "name";
         public const string TYPE_JSON_KEY = "type";
+        public const string MS_TEAMS_TYPE = "msteams";
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private string groupName;
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
@@ -154,6 +155,29 @@ namespace Rentevia.Core.KeyServer.Json
         }
 
         /// <summary>
+        /// Ad-hoc groups are the ones named by the hash of their members' ids; other groups carry
+        /// no hash.
+        /// </summary>
+        public bool IsAdHoc
+        {
+            get
+            {
+                return Hash != null;
+            }
+        }
+
+        /// <summary>
+        /// Groups that mirror a Microsoft Teams team; the key server gives them their own type.
+        /// </summary>
+        public bool IsMsTeams
+        {
+            get
+            {
+                return object.Equals(KeyServerGroup.MS_TEAMS_TYPE, Type);
+            }
+        }
+
+        /// <summary>
         /// Members are written only when not talking to a local key server. Null fields are
         /// stripped, so a group with no wrapping key sends no "wrappingKey" entry at all.
         /// </summary>
@@ -173,7 +197,7 @@ namespace Rentevia.Core.KeyServer.Json
             {
                 // Each member is written by its own GetDictionaryRepresentation, with no local
                 // flag passed down.
-                List<Dictionary<string, object>> membersDictionaryList = Members.Select(entry => entry.GetDictionaryRepresentation()).ToList();
+                List<Dictionary<string, object>> membersDictionaryList = Members.Select(entry => entry.GetDictionaryRepresentation(false)).ToList();
                 dictionary[KeyServerGroup.GROUP_MEMBERS_JSON_KEY] = membersDictionaryList;
             }
 

@@ -14,6 +14,11 @@ namespace Rentevia.Core.KeyServer.Json
         public const string ORGANIZATION_JSON_KEY = @"organization";
 
         /// <summary>
+        /// ORGANIZATION_ID_JSON_KEY = "organizationId"
+        /// </summary>
+        public const string ORGANIZATION_ID_JSON_KEY = @"organizationId";
+
+        /// <summary>
         /// Initializes a new <see cref="KeyServerOrganizationMemberKeyHolder"/>.
         /// </summary>
         protected KeyServerOrganizationMemberKeyHolder()
