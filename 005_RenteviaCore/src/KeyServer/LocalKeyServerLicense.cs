@@ -25,8 +25,8 @@ namespace Rentevia.Core.KeyServer
         {
             // The key and IV must stay as they are, or licences stored earlier can no longer be
             // decrypted.
-            var secAesKey = Encryption.EncryptionService.Instance.GetAesKey(Convert.FromBase64String("IGhQn2jShZvzW0KhMGI+qW=="));
-            Crypto = Encryption.EncryptionService.Instance.GetAesCryptoProvider(secAesKey, Convert.FromBase64String("bTXbeIVsGXeqWhCyP4F1ug=="));
+            var secAesKey = Rentevia.Encryption.EncryptionService.Instance.GetAesKey(Convert.FromBase64String("IGhQn2jShZvzW0KhMGI+qW=="));
+            Crypto = Rentevia.Encryption.EncryptionService.Instance.GetAesCryptoProvider(secAesKey, Convert.FromBase64String("bTXbeIVsGXeqWhCyP4F1ug=="));
         }
 
         private readonly string _rawLicense;

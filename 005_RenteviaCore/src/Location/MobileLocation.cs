@@ -148,6 +148,14 @@ namespace Rentevia.Core.Location
         }
 
         /// <summary>
+        /// Removes what is kept for this location beside its entry: its sign-in data.
+        /// </summary>
+        public void DoCleanOnDelete()
+        {
+            (this.mobileLocationInfoDao ?? new MobileLocationInfoDao()).Clear(this);
+        }
+
+        /// <summary>
         /// Unsupported storage types throw ArgumentException from GetAuthenticator.
         /// </summary>
         public static MobileLocation Create([NotNull] string displayName, AuthenticatorType storageType)

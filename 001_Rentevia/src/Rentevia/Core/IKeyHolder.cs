@@ -18,5 +18,9 @@ namespace Rentevia.Core
         IEncryptedAesKey EncryptedWrappingKey { get; set; }
         KeyDictionary EncryptedKeys { get; set; }
         bool Unlocked { get; }
+        /// <summary>
+        /// A short text of the holder for the log.
+        /// </summary>
+        string Description { get; }
     }
 }

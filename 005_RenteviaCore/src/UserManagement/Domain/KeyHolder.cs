@@ -192,6 +192,11 @@ namespace Rentevia.Core.UserManagement.Domain
 			}
 		}
 
+		/// <summary>
+		/// A short text of this holder for the log: its kind and id.
+		/// </summary>
+		public string Description => this.ToString();
+
 		public bool Unlocked
 		{
 			get
