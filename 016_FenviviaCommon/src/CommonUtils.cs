@@ -7,7 +7,7 @@ namespace Fenvivia.Common
         /// <summary>
         /// A new array with length bytes of source from offset on.
         /// </summary>
-        public static byte[] CopyByteArrayTo(byte[] source, int offset, int length)
+        public static byte[] CopyByteArrayTo(this byte[] source, int offset, int length)
         {
             var result = new byte[length];
             Buffer.BlockCopy(source, offset, result, 0, length);

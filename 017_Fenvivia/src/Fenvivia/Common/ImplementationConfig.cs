@@ -15,6 +15,11 @@ namespace Fenvivia.Common
 	public static class ImplementationConfig
 	{
 		/// <summary>
+		/// Raised at the end of Configure, once logging and the other services can be used.
+		/// </summary>
+		public static event System.EventHandler Initialized;
+
+		/// <summary>
 		/// Must run at startup before these services are used; each assignment replaces the current
 		/// implementation.
 		/// </summary>
@@ -45,6 +50,8 @@ namespace Fenvivia.Common
 			// HttpClientFactory is set a second time here, replacing the instance from above with
 			// a new one.
 			HttpClientFactory.Implementation = new HttpClientFactoryImpl();
+
+			Initialized?.Invoke(null, System.EventArgs.Empty);
 		}
 	}
 }

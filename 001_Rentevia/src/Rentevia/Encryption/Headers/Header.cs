@@ -101,7 +101,7 @@ namespace Rentevia.Encryption.Headers
                 {
                     // A key holder has to be unlocked before its private key can decrypt the
                     // wrapped file key.
-                    user.UnlockKeyHolder(keyHolder);
+                    user.UnlockKeyHolder(keyHolder, System.Threading.CancellationToken.None);
                 }
 
                 try

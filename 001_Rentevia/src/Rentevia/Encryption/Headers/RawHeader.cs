@@ -35,7 +35,7 @@ namespace Rentevia.Encryption.Headers
         /// <summary>
         /// 4 + 4 + 4 + 4 + 32 = 48; ReadRawBytes reads exactly this many bytes.
         /// </summary>
-        public static int NumTotalBytes => 48;
+        public const int NumTotalBytes = 48;
 
         public RawHeader(Stream stream, bool resetPosition = true)
         {

@@ -1,0 +1,52 @@
+using System.Collections.Generic;
+
+namespace Rentevia
+{
+    /// <summary>
+    /// The settings of the program's .config file; NetConfiguration reads them.
+    /// </summary>
+    public abstract class AbstractConfiguration
+    {
+        public abstract bool EncryptByDefault { get; }
+
+        public abstract bool UseCache { get; }
+
+        public abstract bool VerifyHeaderMac { get; }
+
+        public abstract bool DisableFilenameEncryptionIntegrity { get; }
+
+        public abstract int CallbackTimeout { get; }
+
+        public abstract bool AlternateDataStreamSupport { get; }
+
+        public abstract IList<string> EncryptDialogIncludedProcesses { get; }
+
+        public abstract Dictionary<string, IList<string>> IconHandlersSync { get; }
+
+        public abstract Dictionary<string, IList<string>> IconHandlersFail { get; }
+
+        public abstract Dictionary<string, IList<string>> ContextMenuHandlers { get; }
+
+        public abstract bool CreateLogOnCrash { get; }
+
+        public abstract bool OneDriveBusinessForceLegacyName { get; }
+
+        public abstract IList<string> ProcessNamesPreventingShutdownOnSessionEnd { get; }
+
+        public abstract bool EnableHighPerformanceMode { get; }
+
+        public abstract bool DisableAutomaticUpdates { get; }
+
+        public abstract IList<string> AdditionalDriveInterceptors { get; }
+
+        public abstract bool DisableExplorerQuickAccess { get; }
+
+        public abstract string CustomSettingsPath { get; }
+
+        public abstract bool ForceSoftwareRendering { get; }
+
+        public abstract IDictionary<string, string> CefCommandLineParameters { get; }
+
+        public abstract Dictionary<string, string> All { get; }
+    }
+}
