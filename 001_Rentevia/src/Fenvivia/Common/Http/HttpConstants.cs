@@ -14,7 +14,6 @@ namespace Fenvivia.Common.Http
 		public static readonly string Accept = "Accept";
 		public static readonly string AcceptLanguage = "Accept-Language";
 		public static readonly string UserAgent = "User-Agent";
-		public static readonly string Authorization = "Authorization";
 		public static readonly string AuthorizationBearer = "Bearer ";
 		public static readonly string ContentApplicationOctetStream = "application/octet-stream";
 		public static readonly string ContentApplicationXml = "application/xml";
