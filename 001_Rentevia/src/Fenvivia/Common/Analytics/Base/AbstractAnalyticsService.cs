@@ -41,7 +41,7 @@ namespace Fenvivia.Common.Analytics.Base
             _environmentToken = environmentToken;
 
             _path = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.Analytics), "events"); 
-            _httpClient = new HttpClient(httpProxy: null, usePinning: false);
+            _httpClient = new HttpClient();
 
             _lock = new object();
             _cancellationTokenSource = new CancellationTokenSource();
@@ -52,9 +52,9 @@ namespace Fenvivia.Common.Analytics.Base
             }
             _key = null;
 
-            _entryPoint = EntryPoint.Create(receiver: null,
-                getSendingPossible: () => _analyticsSettings.UserEnabled,
-                ct: _cancellationTokenSource.Token);
+            _entryPoint = EntryPoint.Create(pipeChainFactory: null,
+                didUserEnableAnalytics: () => _analyticsSettings.UserEnabled,
+                cancellationToken: _cancellationTokenSource.Token);
             Activity.EntryPoint = _entryPoint;
         }
 

@@ -84,5 +84,18 @@ namespace Fenvivia.Common.Analytics.Config
             _receiver = new SecAnalyticsOperator(client, url, authToken, environmentToken);
             Log.Analytics.Info("SecAnalyticsOperator added", null);
         }
+
+        /// <summary>
+        /// Wraps the endpoint in the stages from the last added to the first, so the first stage
+        /// added receives the activities first.
+        /// </summary>
+        public IReceiver<Activity> CreatePipeChain()
+        {
+            var receiver = _receiver;
+            for (var i = _pipeList.Count - 1; i >= 0; i--)
+                receiver = _pipeList[i](receiver);
+            Log.Analytics.Info("PipeChain created", null);
+            return receiver as IReceiver<Activity> ?? throw new PipeChainOutOfOrderException(typeof(IReceiver<Activity>), receiver?.GetType());
+        }
     }
 }

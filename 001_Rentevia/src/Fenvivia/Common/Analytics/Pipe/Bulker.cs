@@ -20,7 +20,7 @@ namespace Fenvivia.Common.Analytics.Pipe
             DataProcessedEventHandler += (a, b) =>
             {
                 // After TryAgainLater or Error the buffer keeps its items, so they are retried.
-                if (b.StatusCode == AnalyticsStatusCode.Ok || b.StatusCode == AnalyticsStatusCode.CannotProcess)
+                if (b.StatusCode == AnalyticsStatusCode.Processed || b.StatusCode == AnalyticsStatusCode.CannotProcess)
                     _buffer.RemoveFirst(b.ElementsProcessed);
             };
         }

@@ -11,12 +11,15 @@ namespace Rentevia.UI.WPF.BCApp
         public static void Initialize()
         {
             InitializeCore();
+            InitializeAnalytics();
             InitializeDesktop();
             InitializeUserInterface();
             Initialized = true;
         }
 
         static partial void InitializeCore();
+
+        static partial void InitializeAnalytics();
 
         static partial void InitializeDesktop();
 
