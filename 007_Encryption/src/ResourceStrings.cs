@@ -8,4 +8,12 @@ internal static class ResourceStrings
     {
         return string.Empty;
     }
+
+    /// <summary>
+    /// The same table as the desktop part reads it (negative numbers); no text either.
+    /// </summary>
+    internal static string Lookup(int id)
+    {
+        return string.Empty;
+    }
 }

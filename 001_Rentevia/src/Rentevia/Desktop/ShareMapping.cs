@@ -140,7 +140,7 @@ namespace Rentevia.Desktop
                 {
                     var folders = Directory.GetFileSystemEntryInfos(remainingSite.Value, false)
                         .Where(x => x.IsDirectory)
-                        .Select(x => new SharePointPath(x.FullPath, remainingSite.AccountName, remainingSite.Cid))
+                        .Select(x => new SharePointPath(remainingSite.Cid, remainingSite.AccountName, remainingSite.TenantName, x.FullPath))
                         .ToArray();
 
                     foreach (var folder in FilterValidPaths(folders))

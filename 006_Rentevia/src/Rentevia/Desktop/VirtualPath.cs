@@ -41,7 +41,9 @@ namespace Rentevia.Desktop
         /// <summary>
         /// This is converted again on every access and is not cached.
         /// </summary>
-        public override PhysicalPath Physical => GetConverterService().ToPhysicalPath(this);
+        public override PhysicalPath Physical => Converter().ToPhysicalPath(this);
+
+        public override PathDescriptor Parent => Converter().ToVirtualPath(Path.GetDirectoryName(Absolute));
 
         public override string ToString()
         {

@@ -10,7 +10,6 @@ using Fenvivia.Common.Cache;
 using Fenvivia.Common.Storage.BulkOperation;
 using Fenvivia.Common.Storage.BulkOperation.BulkEnumerables;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
-using Fenvivia.Common.Storage.JobExecutor;
 
 namespace Rentevia.Desktop.BulkOperation
 {

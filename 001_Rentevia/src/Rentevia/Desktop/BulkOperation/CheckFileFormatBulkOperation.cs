@@ -11,7 +11,6 @@ using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.BulkOperation;
 using Fenvivia.Common.Storage.BulkOperation.BulkEnumerables;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
-using Fenvivia.Common.Storage.JobExecutor;
 
 namespace Rentevia.Desktop.BulkOperation
 {

@@ -10,12 +10,10 @@ using System.Runtime.ExceptionServices;
 using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
-using Rentevia.Desktop.OnDemand;
-using Rentevia.Desktop.Helper;
 using Rentevia.Desktop.Locations;
 using Fenvivia.Common.IO;
 
-using VirtualPath = Rentevia.Core.VirtualPath;
+using VirtualPath = Rentevia.Desktop.VirtualPath;
 
 namespace Rentevia.Desktop.BulkOperation
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
-using Fenvivia.Common.IO.FileSystem;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.BulkOperation;
 using Fenvivia.Common.Storage.BulkOperation.BulkEnumerables;

@@ -3,7 +3,6 @@ using Rentevia.Core;
 using Rentevia.Encryption;
 using Rentevia.UI.WPF;
 using Fenvivia.Common.IO;
-using Fenvivia.Common.IO.FileSystem;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.BulkOperation;
 using Fenvivia.Common.Storage.BulkOperation.BulkEnumerables;
@@ -11,7 +10,7 @@ using Fenvivia.Common.Storage.BulkOperation.Helper;
 using System;
 using System.Text;
 using System.Threading;
-using static Rentevia.Desktop.IO.FileModificationHelper;
+using static Rentevia.Core.IO.FileModificationHelper;
 
 namespace Rentevia.Desktop.BulkOperation
 {

@@ -13,7 +13,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using System.Threading;
-using static Rentevia.Desktop.IO.FileModificationHelper;
+using Native;
 
 namespace Rentevia.Desktop.BulkOperation
 {

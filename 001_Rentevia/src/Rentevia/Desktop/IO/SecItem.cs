@@ -1,5 +1,4 @@
 using Rentevia.Core;
-using Rentevia.Core.Extensions.Logging;
 using Rentevia.Core.IO;
 using Rentevia.UI.WPF;
 using Fenvivia.Common.Cryptography;

@@ -1,4 +1,3 @@
-using Rentevia.Core.Extensions.Logging;
 using Rentevia.Desktop.IO;
 using Microsoft.Win32;
 using Fenvivia.Common.Logging;

@@ -282,11 +282,11 @@ namespace Rentevia.Desktop.Locations
             Log.ProviderDetection.Warn("DesktopLocationManager LocationMissing", matcher);
             if (matcher.AllProviderPaths == true)
             {
-                LocationMissing?.Invoke(this, new LocationMissingEventArgs(providerLoader.GetDisplayName()));
+                LocationMissing?.Invoke(this, new LocationMissingEventArgs(providerLoader));
             }
             else
             {
-                LocationMissing?.Invoke(this, new LocationMissingEventArgs(matcher.Pattern, providerLoader.GetDisplayName()));
+                LocationMissing?.Invoke(this, new LocationMissingEventArgs(matcher.Pattern, providerLoader));
             }
         }
 

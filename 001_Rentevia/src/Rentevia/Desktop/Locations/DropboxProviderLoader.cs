@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
 using System.Text.RegularExpressions;
-using Rentevia.Common.Ipc;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.FileSystem;
 using Fenvivia.Common;
-using Fenvivia.Common.Drawing;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage;
 using Rentevia.Common.IO;
 using Rentevia.Assets.Strings;
-using Rentevia.Desktop.Handler;
 using Rentevia.Desktop.IO;
-using Rentevia.Desktop.ViewModel;
 using Fenvivia.Common.Serialization;
 
 namespace Rentevia.Desktop.Locations
@@ -36,7 +32,7 @@ namespace Rentevia.Desktop.Locations
 
         public override Priority ActivationPriority => Priority.VeryHigh;
 
-        public override Declaration.AuthenticatorType StorageType => Declaration.AuthenticatorType.Dropbox;
+        public override Fenvivia.Common.Storage.Declaration.AuthenticatorType StorageType => Fenvivia.Common.Storage.Declaration.AuthenticatorType.Dropbox;
 
         public override bool SyncStatusEnabled => true;
 

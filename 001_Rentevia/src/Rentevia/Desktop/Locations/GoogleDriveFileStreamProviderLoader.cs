@@ -192,7 +192,7 @@ namespace Rentevia.Desktop.Locations
             {
                 var knownGoogleDriveAccountIds = SQLiteQueryHelper.Get(ConfigPath, (databasePath, conn) => conn.Query<Root>($"SELECT {SecStrings.Key.UserId} FROM {SecStrings.Key.AccountTable}"), Log.ProviderDetection, SQLiteQueryHelper.OpenMode.OpenOrCopy);
 
-                googleDriveAccountIds = knownGoogleDriveAccountIds.Select(id => id.UserId).ToArray();
+                googleDriveAccountIds = knownGoogleDriveAccountIds.Select(id => id.AccountId).ToArray();
             }
 
             using (var key = Microsoft.Win32.Registry.CurrentUser.OpenSubKey(SecStrings.Key.ProGoogleRegistry))

@@ -124,7 +124,7 @@ namespace Rentevia.Desktop.Locations
             var result = new List<string>();
             if (Path.IsEqual(databasePath, ConfigPath))
             {
-                result.AddRange(conn.Query<Root>($"SELECT {SecStrings.Key.MountPoint} FROM {SecStrings.Key.MountPointsTable}").Select(mp => mp.MountPoint));
+                result.AddRange(conn.Query<Root>($"SELECT {SecStrings.Key.MountPoint} FROM {SecStrings.Key.MountPointsTable}").Select(mp => mp.Path));
             }
             else
             {

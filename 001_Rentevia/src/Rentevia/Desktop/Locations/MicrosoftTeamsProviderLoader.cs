@@ -27,6 +27,8 @@ namespace Rentevia.Desktop.Locations
 
         private readonly ConcurrentDictionary<SharePointPath, MicrosoftTeamsAppWrapper> sharePointApps = new ConcurrentDictionary<SharePointPath, MicrosoftTeamsAppWrapper>();
 
+        private static MicrosoftTeamsAppWrapper InitializeMicrosoftTeamsAppWrapper(SharePointPath sharePointPath) => new MicrosoftTeamsAppWrapper(sharePointPath);
+
         private readonly bool detectionCanBeTimeConsuming = true;
 
         public MicrosoftTeamsProviderLoader()

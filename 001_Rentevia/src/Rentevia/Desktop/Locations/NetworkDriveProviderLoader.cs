@@ -9,8 +9,6 @@ using DirectoryInfo = System.IO.DirectoryInfo;
 using Directory = Fenvivia.Common.IO.Directory;
 using Path = Fenvivia.Common.IO.Path;
 using File = Fenvivia.Common.IO.File;
-using FileInfo = Fenvivia.Common.IO.FileInfo;
-using FileSystemInfo = Fenvivia.Common.IO.FileSystemInfo;
 using FileAttributes = System.IO.FileAttributes;
 using Fenvivia.Common;
 using Fenvivia.Common.Logging;

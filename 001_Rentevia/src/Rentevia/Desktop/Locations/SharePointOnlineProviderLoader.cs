@@ -5,22 +5,12 @@ using Fenvivia.Common.IO;
 using Microsoft.Win32;
 using System.Diagnostics;
 using System.Text.RegularExpressions;
-using Fenvivia.Common.Accounts;
-using Rentevia.Desktop.UI.GuiElements.DialogControls;
 using System.Windows.Threading;
-using Rentevia.Common.TinySharePoint;
-using Rentevia.Common.TinyOneDriveToken;
-using Rentevia.Common.TinyOneDrive;
-using Rentevia.Desktop.UI.GuiElements.CompositeControls.ProviderSubstitution;
-using Rentevia.Common.TinyOneDrive.Misc;
-using Fenvivia.Common.Mounting;
-using Fenvivia.Common.Mounting.Common.Destination;
 using System.Security.Cryptography;
 using Rentevia.Assets.Strings;
 using Rentevia.Desktop.Locations.ProviderLoader;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Storage.Declaration;
-using Fenvivia.Common.Storage.Graph;
 
 namespace Rentevia.Desktop.Locations
 {

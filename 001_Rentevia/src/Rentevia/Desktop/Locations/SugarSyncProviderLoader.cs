@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.IO;
 using Microsoft.Win32;
 using Path = Fenvivia.Common.IO.Path;

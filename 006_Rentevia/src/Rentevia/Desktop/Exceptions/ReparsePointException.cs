@@ -1,4 +1,4 @@
-using Fenvivia.Common.IO;
+using Fenvivia.Common;
 
 namespace Rentevia.Desktop.Exceptions
 {

@@ -108,7 +108,57 @@ namespace Rentevia.Desktop.Locations
         /// </summary>
         bool IsNetworkLocation { get; }
 
+        /// <summary>
+        /// Gets or sets the name the location is shown with
+        /// </summary>
+        string DisplayName { get; set; }
+
+        /// <summary>
+        /// Gets whether the physical path existed when it was last checked
+        /// </summary>
+        bool CachedPathExists { get; }
+
+        /// <summary>
+        /// Gets why the location was disabled automatically
+        /// </summary>
+        AutoDisableReason AutoDisableReason { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the location's file system supports the modern file API
+        /// </summary>
+        bool ModernFileApiSupported { get; }
+
+        /// <summary>
+        /// Gets a value indicating whether the provider reports a synchronisation status
+        /// </summary>
+        bool SupportsSynchronisation { get; }
+
+        /// <summary>
+        /// Gets or sets a value indicating whether linking the location to a mobile location failed to authenticate
+        /// </summary>
+        bool HasAuthFailure { get; set; }
+
         #region Methods
+
+        /// <summary>
+        /// Checks whether the location is enabled and its path exists
+        /// </summary>
+        bool IsValid();
+
+        /// <summary>
+        /// Enables the location, reconnecting its network path first when it is missing
+        /// </summary>
+        void EnableOrReconnect();
+
+        /// <summary>
+        /// Starts watching the location once the manager has set it up
+        /// </summary>
+        void RaiseLocationInitialized();
+
+        /// <summary>
+        /// Updates the values that could not be read while the path was missing
+        /// </summary>
+        void UpdateMissingRestriction();
 
         /// <summary>
         /// Checks whether the location exists or not
@@ -129,7 +179,7 @@ namespace Rentevia.Desktop.Locations
         /// <summary>
         /// Disables the location automatically
         /// </summary>
-        void AutoDisable();
+        void AutoDisable(AutoDisableReason reason);
 
         /// <summary>
         /// Disables the location manually

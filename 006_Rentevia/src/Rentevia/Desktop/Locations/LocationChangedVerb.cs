@@ -11,6 +11,7 @@ namespace Rentevia.Desktop.Locations
       Disabled,
       Enabled,
       AutoDisabled,
-      AutoEnabled
+      AutoEnabled,
+      Updated
   } 
 }

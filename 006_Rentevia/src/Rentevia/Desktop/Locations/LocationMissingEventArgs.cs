@@ -31,5 +31,8 @@ namespace Rentevia.Desktop.Locations
 
         [CanBeNull]
         public AbstractProviderLoader Provider => _provider;
+
+        [CanBeNull]
+        public string ProviderName => _provider?.GetDisplayName();
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Logging;
 using SQLite;
 using Fenvivia.Common.IO;

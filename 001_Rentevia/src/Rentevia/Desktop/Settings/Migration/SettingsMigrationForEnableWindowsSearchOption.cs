@@ -10,6 +10,8 @@ namespace Rentevia.Desktop.Settings.Migration
         private static readonly string[] _windowSearchShellExtensionRegKeys = new string[] { @"Software\Classes\CLSID\{8d072a3a-d1c6-4b68-86b7-dba99c0fc567}", @"Software\Classes\.bch\ShellEx", @"Software\Classes\.bdoc\ShellEx" };
         private Dictionary<string, object> _settings;
 
+        public int ExecutionIndex => 3;
+
         public bool IsRequired()
         {
             // IsRequired also loads the settings into _settings, so Run must follow it on the same

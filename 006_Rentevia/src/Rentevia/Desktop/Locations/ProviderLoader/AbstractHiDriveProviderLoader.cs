@@ -4,7 +4,7 @@ using System.Linq;
 using Rentevia.Core.Annotations;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
-using SQLite.Net;
+using SQLite;
 
 namespace Rentevia.Desktop.Locations.ProviderLoader
 {

@@ -5,14 +5,14 @@ using Rentevia.Core.Annotations;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.Net45.Helpers;
-using SQLite.Net;
+using SQLiteConnection = SQLite.SQLiteConnection;
 
 namespace Rentevia.Desktop.Locations.ProviderLoader
 {
     public abstract class AbstractSQLiteProviderLoader : AbstractProviderLoader
     {
         [CanBeNull]
-        protected abstract List<string> ReadPathFromDatabaseConnection([NotNull] SQLiteConnection conn);
+        protected abstract List<string> ReadPathFromDatabaseConnection(string databasePath, [NotNull] SQLiteConnection conn);
 
         protected AbstractSQLiteProviderLoader()
         {

@@ -3,7 +3,7 @@ using Rentevia.Core.Annotations;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
-using SQLite.Net;
+using SQLite;
 
 namespace Rentevia.Desktop.Locations.ProviderLoader
 {
@@ -66,7 +66,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         /// Reads the single default sync folder; a missing row or a folder that no longer exists
         /// both give null rather than an empty list.
         /// </summary>
-        protected override List<string> ReadPathFromDatabaseConnection(SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLiteConnection conn)
         {
             var path = conn.ExecuteScalar<string>("SELECT DefaultPath FROM ProfileInfoV2");
 

@@ -36,7 +36,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
             return TryGetPathFromDatabase(dbPath, out List<string> paths) ? paths : null;
         }
 
-        protected override List<string> ReadPathFromDatabaseConnection(SQLite.Net.SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLite.SQLiteConnection conn)
         {
             // The scalar takes the first column of the matching row, so that column must hold the
             // path.

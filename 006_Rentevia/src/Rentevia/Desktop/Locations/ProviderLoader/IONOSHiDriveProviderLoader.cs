@@ -3,7 +3,7 @@ using Rentevia.Core.Annotations;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
-using SQLite.Net;
+using SQLite;
 
 namespace Rentevia.Desktop.Locations.ProviderLoader
 {
@@ -42,7 +42,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         /// <summary>
         /// One default folder per profile; null when missing or deleted on disk.
         /// </summary>
-        protected override List<string> ReadPathFromDatabaseConnection(SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLiteConnection conn)
         {
             var path = conn.ExecuteScalar<string>("SELECT DefaultPath FROM ProfileInfoV2");
 

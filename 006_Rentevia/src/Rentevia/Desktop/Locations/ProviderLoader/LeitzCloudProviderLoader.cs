@@ -42,7 +42,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
             return TryGetPathFromDatabase(dbPath, out var paths) ? paths : null;
         }
 
-        protected override List<string> ReadPathFromDatabaseConnection(SQLite.Net.SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLite.SQLiteConnection conn)
         {
             // Null when the setting is absent or the folder has been removed.
             var path = conn.ExecuteScalar<string>("SELECT value FROM sqlar_setting WHERE key = 'FolderPath'");

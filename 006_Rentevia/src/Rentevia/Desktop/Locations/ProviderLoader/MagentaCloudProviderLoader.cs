@@ -42,7 +42,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         /// <summary>
         /// Only the default path is read, so at most one location is returned.
         /// </summary>
-        protected override List<string> ReadPathFromDatabaseConnection(SQLite.Net.SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLite.SQLiteConnection conn)
         {
             var path = conn.ExecuteScalar<string>("SELECT DefaultPath FROM ProfileInfoV2");
 

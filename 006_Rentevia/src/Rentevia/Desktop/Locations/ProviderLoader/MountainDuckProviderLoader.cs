@@ -6,7 +6,6 @@ using System.Xml.Linq;
 using Rentevia.Common.IO;
 using Rentevia.Core.Annotations;
 using Fenvivia.Common;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;

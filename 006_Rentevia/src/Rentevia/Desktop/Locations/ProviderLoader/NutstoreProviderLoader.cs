@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Rentevia.Core.Annotations;
 using Fenvivia.Common.Cache;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
@@ -56,7 +55,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
             return base.GetName(path);
         }
 
-        protected override List<string> ReadPathFromDatabaseConnection(SQLite.Net.SQLiteConnection conn)
+        protected override List<string> ReadPathFromDatabaseConnection(string databasePath, SQLite.SQLiteConnection conn)
         {
             // Any table whose name starts with quota_json_ is read.
             var tables = conn.TableNames().Where(t => t.StartsWith("quota_json_")).ToArray();
