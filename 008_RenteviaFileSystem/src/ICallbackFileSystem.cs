@@ -1,33 +1,26 @@
-using System.Collections.Generic;
-using System.IO;
-using Rentevia.Common.IO;
-using Rentevia.Core.IUserManagment;
-
 namespace Rentevia.FileSystem
 {
     /// <summary>
     /// Contract for a virtual encrypted drive: storage creation and mounting, mount points, caching
-    /// and threading settings, key holders, and change notification.
+    /// settings, and change notification.
     /// </summary>
     public interface ICallbackFileSystem
     {
         bool Active { get; }
-        bool CallAllOpenCloseCallbacks { get; set; }
-        bool CaseSensitiveFileNames { get; set; }
+        bool FireAllOpenCloseEvents { get; set; }
+        bool UseCaseSensitiveFileNames { get; set; }
         bool FileCacheEnabled { get; set; }
-        bool MetaDataCacheEnabled { get; set; }
-        bool NonexistentFilesCacheEnabled { get; set; }
-        bool SerializeCallbacks { get; set; }
+        bool MetadataCacheEnabled { get; set; }
+        bool NonExistentFilesCacheEnabled { get; set; }
+        bool SerializeEvents { get; set; }
         int StorageCharacteristics { get; set; }
         bool StoragePresent { get; }
-        uint ThreadPoolSize { get; set; }
-        int GetMountingPointCount();
-        void AddMountingPoint(string mountingPoint, uint flags, object authenticationId);
+        void AddMountingPoint(string mountingPoint, int flags, long authenticationId);
         void CreateStorage();
         /// <summary>
-        /// The index refers to the list whose size GetMountingPointCount reports.
+        /// The index refers to the driver's list of mounting points.
         /// </summary>
-        void DeleteMountingPoint(int index);
+        void RemoveMountingPoint(int index, string mountingPoint, int flags, long authenticationId);
         /// <summary>
         /// The forceUnmount flag is passed per call, so a caller chooses each time whether open
         /// handles may block removal.
@@ -35,10 +28,7 @@ namespace Rentevia.FileSystem
         void DeleteStorage(bool forceUnmount);
         void MountMedia(int timeout);
         void UnmountMedia(bool forceUnmount);
-        bool NotifyDirectoryChange(string filename, WatcherChangeTypes changeType, bool wait);
-        void SetKeyHolders(List<IKeyHolder> keyHolders);
-        void InvalidateCache(string path);
+        bool NotifyDirectoryChange(string filename, int action, bool wait);
         string GetPath(string path);
-        event FileSystemNotificationHandler FileSystemNotificationOccurred;
     }
 }

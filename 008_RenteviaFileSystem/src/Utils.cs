@@ -1,15 +1,16 @@
 using System;
 using System.Security.Principal;
 using System.Runtime.InteropServices;
-using Rentevia.Common;
-using TokenElevationType = Rentevia.Common.NativeMethods.TokenElevationType;
-using TokenInformationClass = Rentevia.Common.NativeMethods.TokenInformationClass;
 using System.Linq;
 using System.Collections.Generic;
-using Rentevia.Core.ISessions;
 using System.Text;
 using System.Text.RegularExpressions;
-using Rentevia.Core.IEncryption.IHeaders;
+using Rentevia.Core;
+using Rentevia.Desktop.Locations;
+using Fenvivia.Common.Helpers;
+using Path = Fenvivia.Common.IO.Path;
+using TokenElevationType = Rentevia.FileSystem.Utils.NativeMethods.TokenElevationType;
+using TokenInformationClass = Rentevia.FileSystem.Utils.NativeMethods.TokenInformationClass;
 
 namespace Rentevia.FileSystem
 {
@@ -60,9 +61,9 @@ namespace Rentevia.FileSystem
         /// Formats the LUID as hex high and low parts without padding. For example, HighPart 0 and
         /// LowPart 0x3E7 give "0:3E7".
         /// </summary>
-        public static string ToHumanReadableString(this CallbackFS.LUID luid)
+        public static string ToHumanReadableString(this long luid)
         {
-            return luid.HighPart.ToString("X") + ":" + luid.LowPart.ToString("X");
+            return (luid >> 32).ToString("X") + ":" + (luid & 0xFFFFFFFF).ToString("X");
         }
 
         /// <summary>
@@ -76,32 +77,50 @@ namespace Rentevia.FileSystem
 
         public static class AuthIdHelper
         {
-            public static CallbackFS.LUID GetCurrentUserAuthenticationId()
+            public static long GetCurrentUserAuthenticationId()
             {
                 var authToken = GetCurrentUserToken();
                 var authStats = GetTokenStatistics(authToken);
-                return new CallbackFS.LUID
+                return authStats.AuthenticationId.ToLong();
+            }
+
+            public static SecurityIdentifier GetCurrentUserSecurityIdentifier()
+            {
+                return WindowsIdentity.GetCurrent().User;
+            }
+
+            public static SecurityIdentifier GetUserSecurityIdentifier(IntPtr token)
+            {
+                using (var identity = new WindowsIdentity(token))
                 {
-                    LowPart = authStats.AuthenticationId.LowPart,
-                    HighPart = authStats.AuthenticationId.HighPart
-                };
+                    return identity.User;
+                }
+            }
+
+            /// <summary>The account name of the user, or null when it isn't known.</summary>
+            public static string GetUserName(SecurityIdentifier securityIdentifier)
+            {
+                try
+                {
+                    return securityIdentifier?.Translate(typeof(NTAccount)).Value;
+                }
+                catch (IdentityNotMappedException)
+                {
+                    return securityIdentifier.Value;
+                }
             }
 
             /// <summary>
             /// Reads the logon id of the token linked to the current one. For a split-token admin
             /// running unelevated, this is the other half of the pair.
             /// </summary>
-            public static CallbackFS.LUID GetElevatedUserAuthenticationId()
+            public static long GetElevatedUserAuthenticationId()
             {
                 var authToken = GetCurrentUserToken();
                 var elevatedAuthToken = GetLinkedToken(authToken);
                 var elevatedAuthState = GetTokenStatistics(elevatedAuthToken);
 
-                return new CallbackFS.LUID
-                {
-                    LowPart = elevatedAuthState.AuthenticationId.LowPart,
-                    HighPart = elevatedAuthState.AuthenticationId.HighPart
-                };
+                return elevatedAuthState.AuthenticationId.ToLong();
             }
 
             public static IntPtr GetCurrentUserToken()
@@ -115,7 +134,7 @@ namespace Rentevia.FileSystem
             /// </summary>
             public static bool HasElevatedUser()
             {
-                if (Rentevia.Common.EnvironmentUtils.BelowVista)
+                if (EnvironmentUtils.BelowVista)
                 {
                     return false;
                 }
@@ -248,11 +267,11 @@ namespace Rentevia.FileSystem
             /// Maps each drive type to its StorageCharacteristics value as an int. A drive type
             /// that has no entry here cannot be looked up.
             /// </summary>
-            public static Dictionary<ISettings.CombinedDriveType, int> StorageTypeCharacteristics = new Dictionary<ISettings.CombinedDriveType, int>()
+            public static Dictionary<CombinedDriveType, int> StorageTypeCharacteristics = new Dictionary<CombinedDriveType, int>()
             {
-                { ISettings.CombinedDriveType.INVALID, (int)StorageCharacteristics.CBFS_STORAGE_DEFAULT },
-                { ISettings.CombinedDriveType.NETWORK_DRIVE, (int)StorageCharacteristics.CBFS_STORAGE_DEFAULT },
-                { ISettings.CombinedDriveType.REMOVABLE_DISK, (int)StorageCharacteristics.CBFS_REMOVABLE_MEDIA }
+                { CombinedDriveType.Fixed, (int)StorageCharacteristics.CBFS_STORAGE_DEFAULT },
+                { CombinedDriveType.Network, (int)StorageCharacteristics.CBFS_STORAGE_DEFAULT },
+                { CombinedDriveType.Removable, (int)StorageCharacteristics.CBFS_REMOVABLE_MEDIA }
             };
 
             /// <summary>
@@ -260,7 +279,7 @@ namespace Rentevia.FileSystem
             /// StorageTypeCharacteristics. Every value other than removable media is reported as
             /// FILE_DEVICE_SECURE_OPEN.
             /// </summary>
-            public static string GetHumanReadableStorageCharacteristics(ISettings.CombinedDriveType type)
+            public static string GetHumanReadableStorageCharacteristics(CombinedDriveType type)
             {
                 var storageCharacteristics = (StorageCharacteristics)StorageTypeCharacteristics[type];
                 if (storageCharacteristics == StorageCharacteristics.CBFS_REMOVABLE_MEDIA)
@@ -272,44 +291,53 @@ namespace Rentevia.FileSystem
             }
 
             /// <summary>
-            /// Returns an OR of MountFlags bits. Storage types other than NETWORK_DRIVE and INVALID
-            /// add no flag of their own, so a removable disk gets at most CBFS_SYMLINK_LOCAL.
+            /// Returns an OR of MountFlags bits. Storage types other than Network and Fixed add no
+            /// flag of their own, so a removable disk gets at most STGMP_LOCAL.
             /// </summary>
-            public static uint CalcValidMountPointFlags(ISettings.CombinedDriveType storageType, bool mountGlobal, bool useRecycleBin)
+            public static MountFlags CalcValidMountPointFlags(CombinedDriveType storageType, bool mountGlobal, bool useRecycleBin)
             {
                 uint mountFlags = 0;
 
-                // CBFS_SYMLINK_LOCAL is a undocumented flag that we discovered based on experimental researches.
+                // STGMP_LOCAL is a undocumented flag that we discovered based on experimental researches.
                 // It automaticly copies created symlinks to the Local drive list.
                 // Apparently it only works then the user is not elevated.
                 if (!mountGlobal)
                 {
-                    mountFlags = mountFlags.JoinMountFlag(MountFlags.CBFS_SYMLINK_LOCAL);
+                    mountFlags = mountFlags.JoinMountFlag(MountFlags.STGMP_LOCAL);
                 }
 
                 switch (storageType)
                 {
-                    case ISettings.CombinedDriveType.NETWORK_DRIVE:
-                        mountFlags = mountFlags.JoinMountFlag(MountFlags.CBFS_SYMLINK_NETWORK);
+                    case CombinedDriveType.Network:
+                        mountFlags = mountFlags.JoinMountFlag(MountFlags.STGMP_NETWORK);
                         break;
 
-                    case ISettings.CombinedDriveType.INVALID:
-                        // CBFS_SYMLINK_MOUNT_MANAGER is added only when the storage type is
-                        // INVALID, the recycle bin is wanted and the mount is global. All three
-                        // must hold.
+                    case CombinedDriveType.Fixed:
+                        // STGMP_MOUNT_MANAGER is added only when the storage type is Fixed, the
+                        // recycle bin is wanted and the mount is global. All three must hold.
                         if (useRecycleBin)
                         {
                             if (mountGlobal)
                             {
-                                // mounting with CBFS_SYMLINK_MOUNT_MANAGER and within a impersonated context crashes explorer if it mounts on a already used mountpoint.
+                                // mounting with STGMP_MOUNT_MANAGER and within a impersonated context crashes explorer if it mounts on a already used mountpoint.
                                 // mountpoints are driveletters and therefore invalidate this option for network and removable disks.
-                                mountFlags = mountFlags.JoinMountFlag(MountFlags.CBFS_SYMLINK_MOUNT_MANAGER);
+                                mountFlags = mountFlags.JoinMountFlag(MountFlags.STGMP_MOUNT_MANAGER);
                             }
                         }
                         break;
                 }
 
-                return mountFlags;
+                return (MountFlags)mountFlags;
+            }
+
+            /// <summary>
+            /// The mounting point of the drive letter; a network mount carries the label as its
+            /// share name ("X:;;label").
+            /// </summary>
+            public static string GetMountPoint(char driveLetter, MountFlags mountFlags, string label)
+            {
+                var mountPoint = driveLetter + ":";
+                return mountFlags.HasFlag(MountFlags.STGMP_NETWORK) ? mountPoint + ";;" + label : mountPoint;
             }
 
             /// <summary>
@@ -319,19 +347,19 @@ namespace Rentevia.FileSystem
             public static string GetHumanReadableMountPoints(uint mountFlags)
             {
                 var mountPoints = new StringBuilder();
-                if ((mountFlags & (uint)MountFlags.CBFS_SYMLINK_MOUNT_MANAGER) == (uint)MountFlags.CBFS_SYMLINK_MOUNT_MANAGER)
+                if ((mountFlags & (uint)MountFlags.STGMP_MOUNT_MANAGER) == (uint)MountFlags.STGMP_MOUNT_MANAGER)
                 {
                     mountPoints.Append("DRIVE_MOUNT_POINT_RECYCLE_BIN ");
                 }
-                if ((mountFlags & (uint)MountFlags.CBFS_SYMLINK_NETWORK) == (uint)MountFlags.CBFS_SYMLINK_NETWORK)
+                if ((mountFlags & (uint)MountFlags.STGMP_NETWORK) == (uint)MountFlags.STGMP_NETWORK)
                 {
                     mountPoints.Append("DRIVE_MOUNT_POINT_NETWORK ");
                 }
-                if ((mountFlags & (uint)MountFlags.CBFS_SYMLINK_SIMPLE) == (uint)MountFlags.CBFS_SYMLINK_SIMPLE)
+                if ((mountFlags & (uint)MountFlags.STGMP_SIMPLE) == (uint)MountFlags.STGMP_SIMPLE)
                 {
                     mountPoints.Append("DRIVE_MOUNT_POINT ");
                 }
-                if ((mountFlags & (uint)MountFlags.CBFS_SYMLINK_LOCAL) == (uint)MountFlags.CBFS_SYMLINK_LOCAL)
+                if ((mountFlags & (uint)MountFlags.STGMP_LOCAL) == (uint)MountFlags.STGMP_LOCAL)
                 {
                     mountPoints.Append("DRIVE_MOUNT_POINT_ELEVATED ");
                 }
@@ -356,29 +384,43 @@ namespace Rentevia.FileSystem
                 /// <summary>
                 /// This flag is to mount simply at the specified mount point 
                 /// </summary>
-                CBFS_SYMLINK_SIMPLE = 0x00010000,
+                STGMP_SIMPLE = 0x00010000,
 
                 /// <summary>
                 /// Uses the MOUNTMGR interface to mount the file system as a drive 
                 /// letter shared at the system level.
                 /// This flag is only valid on Windows XP and up.
                 /// If the order in which the drives appear in the drive list is relevant for the user
-                /// CBFS_SYMLINK_MOUNT_MANAGER also has to be specified to mount the drive symlink in the
+                /// STGMP_MOUNT_MANAGER also has to be specified to mount the drive symlink in the
                 /// shell folder containing the removable devices together with the other driveletters.
                 /// (Only for Windows Vista and 7)
                 /// </summary>
-                CBFS_SYMLINK_MOUNT_MANAGER = 0x00020000,
+                STGMP_MOUNT_MANAGER = 0x00020000,
 
                 /// <summary>
                 /// Uses the WNet interface to create a symlink to the file system.
                 /// This flag is only valid on Windows Vista and up, does not work on removable devices.
                 /// </summary>
-                CBFS_SYMLINK_NETWORK = 0x00040000,
+                STGMP_NETWORK = 0x00040000,
 
-                /* CBFS_SYMLINK_LOCAL is a undocumented flag that we discovered based on experimental researches.
+                /* STGMP_LOCAL is a undocumented flag that we discovered based on experimental researches.
                     * It automaticly copies created symlinks to the Local drive list.
                     * Apparently it only works then the user is not elevated. */
-                CBFS_SYMLINK_LOCAL = 0x10000000
+                STGMP_LOCAL = 0x10000000
+            }
+
+            /// <summary>
+            /// What changed on the drive, as the driver is told of it.
+            /// </summary>
+            public enum CBNotifyFileAction
+            {
+                CBFS_NOTIFY_FLAG_ADDED = 1,
+                CBFS_NOTIFY_FLAG_REMOVED = 2,
+                CBFS_NOTIFY_FLAG_MODIFIED = 3,
+                CBFS_NOTIFY_FLAG_RENAMED_FILE_NAME = 4,
+                CBFS_NOTIFY_FLAG_RENAMED_DIR_NAME = 5,
+                CBFS_NOTIFY_FLAG_METADATA_MODIFIED = 6,
+                CBFS_NOTIFY_FLAG_MODIFIED_NOT_INVALIDATE = 7
             }
         }
 
@@ -455,7 +497,7 @@ namespace Rentevia.FileSystem
             /// <param name="header"></param>
             public static void SetHeader(string virtualPath, IHeader header)
             {
-                string fileName = FileSystemUtils.GetFileName(virtualPath);
+                string fileName = Path.GetFileName(virtualPath);
 
                 // A header is cached if the file name matches any of the rename, delete, cut or
                 // catch-all pattern groups below. The results are OR-ed, so one match is enough.
@@ -478,24 +520,24 @@ namespace Rentevia.FileSystem
                     prependedFileHeader = header;
                     // Only the directory is stored. GetHeader matches on directory, not on the
                     // full file name, because the target name differs from the source.
-                    prependedFilePath = FileSystemUtils.GetDirectoryName(virtualPath);
+                    prependedFilePath = Path.GetDirectoryName(virtualPath);
                 }
             }
 
             /// <summary>
             /// This method returns the cached header only there is an windows explorer like cut and paste operation ongoing.
             /// </summary>
-            public static IHeader GetHeader(CallbackFS.CallbackFileSystem sender, string virtualPath)
+            public static IHeader GetHeader(callback.CBFSConnect.Cbfs sender, string virtualPath)
             {
                 IHeader header = null;
 
                 // The cached header is handed out only when the path lies in the same directory
                 // that SetHeader recorded; a file in any other directory gets null and leaves the
                 // cache as it is.
-                if ((prependedFileHeader != null) && (prependedFilePath == FileSystemUtils.GetDirectoryName(virtualPath)))
+                if ((prependedFileHeader != null) && (prependedFilePath == Path.GetDirectoryName(virtualPath)))
                 {
                     string originatorExecutable = null;
-                    string fileName = FileSystemUtils.GetFileName(virtualPath);
+                    string fileName = Path.GetFileName(virtualPath);
 
                     // explorer
                     var deleteSelfBackupDiscriminator = new List<string>() {}
@@ -506,7 +548,7 @@ namespace Rentevia.FileSystem
                     // matched.
                     if ((header == null) && deleteSelfBackupDiscriminator.Any(discriminator => Regex.IsMatch(fileName, discriminator, RegexOptions.IgnoreCase)))
                     {
-                        originatorExecutable = SecCallbackFileSystem.GetOriginatorProcessName(sender);
+                        originatorExecutable = Path.GetFileName(sender.GetOriginatorProcessName());
                         // The process name is lower-cased before the compare, so "EXPLORER.EXE"
                         // matches as well.
                         if (new string[] { @"explorer.exe" }.Any(m => originatorExecutable.ToLower() == m))
@@ -521,7 +563,7 @@ namespace Rentevia.FileSystem
 
                     if ((header == null) && deleteSelfBackupDiscriminatorEverything.Any(discriminator => Regex.IsMatch(fileName, discriminator, RegexOptions.IgnoreCase)))
                     {
-                        originatorExecutable = SecCallbackFileSystem.GetOriginatorProcessName(sender);
+                        originatorExecutable = Path.GetFileName(sender.GetOriginatorProcessName());
                         if (new string[] { @"everything.exe" }.Any(m => originatorExecutable.ToLower() == m))
                         {
                             header = prependedFileHeader;
@@ -534,7 +576,7 @@ namespace Rentevia.FileSystem
 
                     if (header == null && allVirtualFileDiscriminator.Any(m => Regex.IsMatch(fileName, m, RegexOptions.IgnoreCase)))
                     {
-                        originatorExecutable = SecCallbackFileSystem.GetOriginatorProcessName(sender);
+                        originatorExecutable = Path.GetFileName(sender.GetOriginatorProcessName());
                         if (new string[] { @"excel.exe" }.Any(m => originatorExecutable.ToLower() == m))
                         {
                             header = prependedFileHeader;
@@ -547,7 +589,7 @@ namespace Rentevia.FileSystem
 
                     if (header == null && renameDiscriminator.Any(m => Regex.IsMatch(fileName, m, RegexOptions.IgnoreCase)))
                     {
-                        originatorExecutable = SecCallbackFileSystem.GetOriginatorProcessName(sender);
+                        originatorExecutable = Path.GetFileName(sender.GetOriginatorProcessName());
                         if (new string[] { @"winword.exe" }.Any(m => originatorExecutable.ToLower() == m))
                         {
                             header = prependedFileHeader;
@@ -560,7 +602,7 @@ namespace Rentevia.FileSystem
 
                     if (header == null && cutDiscriminator.Any(m => Regex.IsMatch(fileName, m, RegexOptions.IgnoreCase)))
                     {
-                        originatorExecutable = SecCallbackFileSystem.GetOriginatorProcessName(sender);
+                        originatorExecutable = Path.GetFileName(sender.GetOriginatorProcessName());
                         if (new string[] { @"powerpnt.exe" }.Any(m => originatorExecutable.ToLower() == m))
                         {
                             header = prependedFileHeader;
@@ -590,6 +632,63 @@ namespace Rentevia.FileSystem
                     .Select(m => @"Name:" + slash + m)
                     .ToArray();
             }
+        }
+            /// <summary>
+        /// The advapi32 calls that read a user's logon session (LUID), linked token and elevation.
+        /// </summary>
+        public static class NativeMethods
+        {
+            public enum TokenInformationClass
+            {
+                TokenStatistics = 10,
+                TokenElevationType = 18,
+                TokenLinkedToken = 19
+            }
+
+            public enum TokenElevationType
+            {
+                TokenElevationTypeDefault = 1,
+                TokenElevationTypeFull = 2,
+                TokenElevationTypeLimited = 3
+            }
+
+            [StructLayout(LayoutKind.Sequential)]
+            public struct Luid
+            {
+                public uint LowPart;
+                public int HighPart;
+
+                public long ToLong() => ((long)HighPart << 32) | LowPart;
+            }
+
+            [StructLayout(LayoutKind.Sequential)]
+            public struct TokenLinkedToken
+            {
+                public IntPtr LinkedToken;
+            }
+
+            [StructLayout(LayoutKind.Sequential)]
+            public struct TokenStatistics
+            {
+                public Luid TokenId;
+                public Luid AuthenticationId;
+                public long ExpirationTime;
+                public int TokenType;
+                public int ImpersonationLevel;
+                public uint DynamicCharged;
+                public uint DynamicAvailable;
+                public uint GroupCount;
+                public uint PrivilegeCount;
+                public Luid ModifiedId;
+            }
+
+            [DllImport("advapi32.dll", SetLastError = true)]
+            public static extern bool GetTokenInformation(IntPtr tokenHandle, TokenInformationClass tokenInformationClass, IntPtr tokenInformation, uint tokenInformationLength, out uint returnLength);
+        }
+
+        private static class R
+        {
+            public const string CUnableToGetPrincipal = "Unable to get the principal of the current user.";
         }
     }
 }

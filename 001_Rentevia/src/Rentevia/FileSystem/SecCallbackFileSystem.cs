@@ -17,8 +17,9 @@ using System.Linq;
 using System.Runtime.InteropServices;
 using System.Security.Principal;
 using System.Threading;
-using Utils;
-using Utils.Cbfs;
+using AuthIdHelper = Rentevia.FileSystem.Utils.AuthIdHelper;
+using CBNotifyFileAction = Rentevia.FileSystem.Utils.Cbfs.CBNotifyFileAction;
+using OpCode = Rentevia.FileSystem.Callback;
 using FileAccess = Fenvivia.Common.IO.FileSystemRights;
 
 namespace Rentevia.FileSystem
@@ -273,7 +274,7 @@ namespace Rentevia.FileSystem
             {
                 e.ResultCode = PerformAndReturn(new CbfsEventParams(Sender, OpCode.GetVolumeLabel, null), delegate
                 {
-                    volumeLabel = _currentFileSystem.GetVolumeLabel();
+                    _currentFileSystem.GetVolumeLabel(ref volumeLabel);
                 }, delegate
                 {
                     return string.Format("Request for volume label succeeded, volume label: \"{0}\"", volumeLabel);
@@ -300,7 +301,7 @@ namespace Rentevia.FileSystem
             {
                 e.ResultCode = PerformAndReturn(new CbfsEventParams(Sender, OpCode.GetVolumeId, null), delegate
                 {
-                    volumeId = _currentFileSystem.GetVolumeId();
+                    _currentFileSystem.GetVolumeId(ref volumeId);
                 }, delegate
                 {
                     return string.Format("Request for volume id succeeded, volume id: {0}", volumeId);
@@ -312,7 +313,7 @@ namespace Rentevia.FileSystem
 
         private void OnSecEjected(object Sender, CbfsEjectedEventArgs e)
         {
-            e.ResultCode = PerformAndReturn(new CbfsEventParams(Sender, OpCode.Ejected, null), delegate
+            e.ResultCode = PerformAndReturn(new CbfsEventParams(Sender, OpCode.OnEjectStorage, null), delegate
             {
                 _currentFileSystem.Ejected();
             });
@@ -320,7 +321,7 @@ namespace Rentevia.FileSystem
 
         private void OnSecCreateFile(object Sender, CbfsCreateFileEventArgs e)
         {
-            var eventParams = new CbfsEventParams(Sender, OpCode.CreateFile, e.FileName)
+            var eventParams = new CbfsEventParams(Sender, OpCode.OpenFile, e.FileName)
                 .WithFileContext(e.FileContext)
                 .WithHandleContext(e.HandleContext, e.HandleInfo);
 
@@ -332,7 +333,7 @@ namespace Rentevia.FileSystem
 
         private void OnSecOpenFile(object Sender, CbfsOpenFileEventArgs e)
         {
-            var eventParams = new CbfsEventParams(Sender, OpCode.CreateFile, e.FileName)
+            var eventParams = new CbfsEventParams(Sender, OpCode.OpenFile, e.FileName)
                 .WithFileContext(e.FileContext)
                 .WithHandleContext(e.HandleContext, e.HandleInfo);
 
@@ -405,10 +406,10 @@ namespace Rentevia.FileSystem
 
             return PerformAndReturn(eventParams, delegate
             {
-                // CreateFile returns the handle context for this open. It replaces the one in
-                // eventParams so the caller's GetUpdatedHandleContext passes it back to the
+                // OpenFile stores the file's and the handle's contexts in the info objects of
+                // eventParams, so the caller's GetUpdatedHandleContext passes them back to the
                 // driver.
-                eventParams.ReplaceHandleContextWithUpdated(_currentFileSystem.CreateFile(eventParams.GetCbfsFileInfo(), mode, desiredAccess, desiredFileAttributes, desiredFileFlags, desiredShare));
+                _currentFileSystem.OpenFile(eventStr, fileName, desiredAccess, desiredFileFlags, desiredFileAttributes, desiredShare, eventParams.GetCbfsFileInfo(), eventParams.GetCbfsHandleInfo(), mode);
             }, delegate
             {
                 return string.Format(
@@ -424,7 +425,7 @@ namespace Rentevia.FileSystem
                 .WithFileContext(e.FileContext)
                 .WithHandleContext(e.HandleContext, e.HandleInfo);
 
-            e.ResultCode = PerformAndReturn(eventParams, delegate { _currentFileSystem.CloseFile(eventParams.GetCbfsFileInfo()); });
+            e.ResultCode = PerformAndReturn(eventParams, delegate { _currentFileSystem.CloseFile(eventParams.GetCbfsFileInfo(), eventParams.GetCbfsHandleInfo()); });
         }
 
         private void OnSecCleanupFile(object Sender, CbfsCleanupFileEventArgs e)
@@ -433,7 +434,7 @@ namespace Rentevia.FileSystem
                 .WithFileContext(e.FileContext)
                 .WithHandleContext(e.HandleContext, e.HandleInfo);
 
-            e.ResultCode = PerformAndReturn(eventParams, delegate { _currentFileSystem.CleanupFile(eventParams.GetCbfsFileInfo()); });
+            e.ResultCode = PerformAndReturn(eventParams, delegate { _currentFileSystem.CleanupFile(eventParams.GetCbfsFileInfo(), eventParams.GetCbfsHandleInfo()); });
         }
 
         private void OnSecReadFile(object Sender, CbfsReadFileEventArgs e)
@@ -656,7 +657,7 @@ namespace Rentevia.FileSystem
                 }
 
                 _currentFileSystem.EnumerateDirectory(eventParams.GetCbfsFileInfo(), eventParams.GetCbfsHandleInfo(), eventParams.GetCbfsFileInfoForEnumeration(), eventName, e.Mask, e.Restart, ref searchResultFound, ref filename, ref shortFilename, ref creationTime,
-                    ref lastAccessTime, ref lastWriteTime, ref changeTime, ref size, ref allocationSize, ref fileId, ref attributes, ref hasReparsePoint, ref onDemandState);
+                    ref lastAccessTime, ref lastWriteTime, ref size, ref allocationSize, ref fileId, ref attributes, ref hasReparsePoint, ref onDemandState);
             }, delegate
             {
                 return
@@ -820,7 +821,7 @@ namespace Rentevia.FileSystem
         // kommt wenn dateischreiben in allocationsize / kapazität reinreicht oder die datei kleiner wird
         private void OnSecSetFileSize(object Sender, CbfsSetFileSizeEventArgs e)
         {
-            var eventParams = new CbfsEventParams(Sender, OpCode.SetFileSize, e.FileName)
+            var eventParams = new CbfsEventParams(Sender, OpCode.SetEndOfFile, e.FileName)
                 .WithFileContext(e.FileContext)
                 .WithHandleContext(e.HandleContext, e.HandleInfo);
 
@@ -1025,7 +1026,7 @@ namespace Rentevia.FileSystem
             var errorCode = 1u; // invalid function
             try
             {
-                errorCode = Fenvivia.Common.NativeMethods.GetCodeFromException(exception);
+                errorCode = Fenvivia.Common.Net45.Helpers.NativeMethods.GetCodeFromException(exception);
             }
             catch (Exception)
             {
@@ -1256,7 +1257,7 @@ namespace Rentevia.FileSystem
             // write-only reopen does not collide with them. Each is reopened in the finally block
             // with its original mode, rights, share, flags and attributes.
             var openFiles = ((FileContext)CbfsContext.GetContextFromIntPtr(eventParams.GetCbfsFileInfo().UserContext))
-                            .Handles.Select(handle => handle.File)
+                            .Handles.Select(handle => handle.SecFile)
                             .Where(x => x != null)
                             .ToList();
 

@@ -1,6 +1,6 @@
 using System;
-using System.Threading.Tasks;
 using Rentevia.Core;
+using Rentevia.Core.UserManagement;
 using Rentevia.Desktop;
 using Rentevia.Desktop.Locations;
 
@@ -8,22 +8,21 @@ namespace Rentevia.FileSystem
 {
     /// <summary>
     /// Callbacks from the file system to the desktop app. The failure handlers get a completion
-    /// action that receives the recovery context.
+    /// action that receives the recovery context; a failed mount also gets the attempts so far.
     /// </summary>
     public interface IRenteviaDesktopDelegate : IRenteviaBaseDelegate, IRenteviaCoreDelegate, IFileSystemDelegate
     {
-        void OnMountFailed(Exception exception, Action<MountingFailureRecoveryContext> completionHandler);
+        void OnMountFailed(Exception exception, int mountAttempts, Action<MountingFailureRecoveryContext> completionHandler);
 
         void OnUnmountVolumeFailed(Exception exception, Action<MountingFailureRecoveryContext> completionHandler);
 
         void OnNoLocationDefined();
 
-        /// <summary>
-        /// Async so that session teardown can be awaited.
-        /// </summary>
-        Task OnSessionEnd();
+        void OnSessionEnd();
 
-        Task OnSessionStarted();
+        void OnSessionStarted();
+
+        void OnBusinessProviderUpgradeRequired(Plan plan, IDesktopLocation location);
 
         void OnRemountRequired(LocationChangedEventArgs eventArgs);
 

@@ -2,9 +2,7 @@ using Rentevia.Assets.Strings;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;
-using Rentevia.Desktop.Windows.FileSystem;
 using Rentevia.Encryption;
-using Rentevia.FileSystem.Cbfs;
 using System;
 using System.Linq;
 using BC_FileAttributes = Fenvivia.Common.IO.FileAttributes;
@@ -45,7 +43,7 @@ namespace Rentevia.FileSystem.Filter
 
             // desktop.ini is always passed through, so folder customisation files are never
             // blocked or rewritten.
-            if (fileName == Fenvivia.Common.Constants.DESKTOP_INI)
+            if (fileName == Constants.DESKTOP_INI)
             {
                 base.OpenFile(processName, fileName, desiredAccess, flags, attributes, shareMode, fileInfo, handleInfo, mode);
                 return;
@@ -131,7 +129,7 @@ namespace Rentevia.FileSystem.Filter
                 return;
             }
 
-            if (fileName == Fenvivia.Common.Constants.DESKTOP_INI)
+            if (fileName == Constants.DESKTOP_INI)
             {
                 return;
             }
@@ -181,7 +179,7 @@ namespace Rentevia.FileSystem.Filter
                 return;
             }
 
-            if (fileInfo.FileName == Fenvivia.Common.Constants.DESKTOP_INI)
+            if (fileInfo.FileName == Constants.DESKTOP_INI)
             {
                 return;
             }

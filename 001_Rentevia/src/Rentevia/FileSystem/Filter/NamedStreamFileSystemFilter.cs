@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rentevia.Desktop.IO;
-using Rentevia.FileSystem.Cbfs;
 using Fenvivia.Common.IO;
 using BC_FileAttributes = Fenvivia.Common.IO.FileAttributes;
 using FileStream = Fenvivia.Common.IO.FileStream;
@@ -327,7 +326,7 @@ namespace Rentevia.FileSystem.Filter
 
         public override void EnumerateNamedStreams(CBFileInfo fileInfo, CBHandleInfo handleInfo, CBEnumerationInfo enumerationInfo, ref string streamName, ref long streamSize, ref long streamAllocationSize, ref bool namedStreamFound)
         {
-            if (fileInfo.FileName == Fenvivia.Common.Constants.DESKTOP_INI)
+            if (fileInfo.FileName == Constants.DESKTOP_INI)
             {
                 namedStreamFound = false;
                 return;
@@ -353,7 +352,7 @@ namespace Rentevia.FileSystem.Filter
                     {
                         continue;
                     }
-                    streamName = string.Concat(Fenvivia.Common.Constants.NAMED_STREAM_SEPARATOR, info.StreamName);
+                    streamName = string.Concat(Constants.NAMED_STREAM_SEPARATOR, info.StreamName);
                     streamSize = info.StreamSize;
                     // The allocation size is reported equal to the stream size, since no real
                     // allocation size is read here.
@@ -428,7 +427,7 @@ namespace Rentevia.FileSystem.Filter
                 lastWriteTime = DateTime.UtcNow;
                 allocationSize = resultInfo.StreamSize;
                 size = resultInfo.StreamSize;
-                realFileName = string.Concat(Fenvivia.Common.Constants.NAMED_STREAM_SEPARATOR, resultInfo.StreamName);
+                realFileName = string.Concat(Constants.NAMED_STREAM_SEPARATOR, resultInfo.StreamName);
             }
             catch (Exception)
             {
@@ -444,7 +443,7 @@ namespace Rentevia.FileSystem.Filter
         {
             // desktop.ini is never treated as a named stream, even when it matches the stream
             // pattern.
-            return fileName != null && fileName != Fenvivia.Common.Constants.DESKTOP_INI && Path.IsNamedStreamName(fileName);
+            return fileName != null && fileName != Constants.DESKTOP_INI && Path.IsNamedStreamName(fileName);
         }
 
         private static bool IsNamedStream(CBFileInfo fileInfo)
@@ -489,7 +488,7 @@ namespace Rentevia.FileSystem.Filter
             // Split on ':' expects exactly one separator, as in "a.txt:s" giving "a.txt" and "s".
             // Any text after a second colon is dropped.
             var pathParts = fileName.Split(':');
-            return GetPath(pathParts[0]) + Fenvivia.Common.Constants.NAMED_STREAM_SEPARATOR + pathParts[1];
+            return GetPath(pathParts[0]) + Constants.NAMED_STREAM_SEPARATOR + pathParts[1];
         }
 
         private string GetContainingAlternateStreamPath(string fileName)
