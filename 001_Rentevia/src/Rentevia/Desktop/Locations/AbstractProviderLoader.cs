@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Rentevia.Common;
 using Rentevia.Desktop.IO;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
@@ -109,9 +110,7 @@ namespace Rentevia.Desktop.Locations
             {
                 if (providers == null)
                 {
-                    providers = typeof(AbstractProviderLoader).Assembly.GetTypes()
-                        .Where(t => t.IsClass && !t.IsAbstract && typeof(AbstractProviderLoader).IsAssignableFrom(t) && t.GetConstructor(Type.EmptyTypes) != null)
-                        .Select(t => (AbstractProviderLoader)Activator.CreateInstance(t))
+                    providers = ReflectionUtils.GetInstancesOfType<AbstractProviderLoader>()
                         .OrderByDescending(p => p.ActivationPriority)
                         .ToList();
                 }
