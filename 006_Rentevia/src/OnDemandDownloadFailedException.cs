@@ -5,6 +5,7 @@ using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;
 using Fenvivia.Common.IO;
+using Fenvivia.Common.Net45.Helpers;
 
 public abstract class OnDemandDownloadFailedException : OnDemandException
 {

@@ -1,26 +1,28 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Rentevia.Core;
 using Rentevia.Core.Helper;
+using Rentevia.Core.IO;
 using Rentevia.Core.UserManagement.Domain;
 using Rentevia.Encryption;
 using Fenvivia.Common;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 
-namespace Rentevia.Core.IO
+namespace Rentevia.Desktop.IO
 {
     public sealed class SecDirectory : SecItem
     {
         public SecDirectory(string path, FileMode mode, FileSystemRights rights, FileShare shareMode,
-            bool createEncrypted, RenteviaCore core)
-            : this(path, mode, rights, shareMode, FileAttributes.Normal, createEncrypted, false, true, core)
+            bool createEncrypted)
+            : this(path, mode, rights, shareMode, FileAttributes.Normal, createEncrypted, false, true)
         {
         }
 
         public SecDirectory(string path, FileMode mode, FileSystemRights rights, FileShare shareMode,
-            FileAttributes attributes, bool createEncrypted, bool dirExists, bool verifyAccess, RenteviaCore core)
-            : base(path, mode, core)
+            FileAttributes attributes, bool createEncrypted, bool dirExists, bool verifyAccess)
+            : base(path, mode)
         {
             // Create and CreateNew build a new folder on disk (or only write its header when
             // dirExists is true); every other mode opens an existing folder and may read its
@@ -35,36 +37,36 @@ namespace Rentevia.Core.IO
                     // read and unlocked; a child of an encrypted folder inherits the parent's
                     // filename setting and derives its header from the parent header.
                     using (var plainParent = new SecDirectory(Path.GetDirectoryName(path), FileMode.Open, FileSystemRights.ReadData,
-                        FileShare.ReadWriteDelete, FileAttributes.Normal, createEncrypted, true, true, core))
+                        FileShare.ReadWriteDelete, FileAttributes.Normal, createEncrypted, true, true))
                     {
                         if (plainParent.IsEncrypted)
                         {
                             createFilenameEncrypted = plainParent.HasEncryptedFilename;
-                            Header = Core.EncryptionService.CreateHeader(Core.CurrentUser, plainParent.Header, true);
+                            Header = EncryptionService.CreateHeader(UserManagementService.CurrentUser, plainParent.Header, true);
                         }
                         else
                         {
-                            Header = Core.EncryptionService.CreateHeader(Core.CurrentUser);
+                            Header = EncryptionService.CreateHeader(UserManagementService.CurrentUser);
                         }
                     }
 
                     // Policies are applied after the parent and user settings, and Required is
                     // checked last, so it wins when both policies are present.
-                    if (Core.CurrentUser.HasPolicy(PolicyKey.FilenameEncryptionForbidden))
+                    if (UserManagementService.CurrentUser.HasPolicy(PolicyKey.FilenameEncryptionForbidden))
                     {
                         createFilenameEncrypted = false;
                     }
 
-                    if (Core.CurrentUser.HasPolicy(PolicyKey.FilenameEncryptionRequired))
+                    if (UserManagementService.CurrentUser.HasPolicy(PolicyKey.FilenameEncryptionRequired))
                     {
                         createFilenameEncrypted = true;
                     }
 
                     // The name is only encoded once; an already encrypted name is kept, and the
                     // path is rebuilt so that the folder is created under the encoded name.
-                    if (createFilenameEncrypted && !EncryptionService.IsEncryptedFilename(_filename, Core.EncryptionService))
+                    if (createFilenameEncrypted && !EncryptionService.IsEncryptedFilename(_filename))
                     {
-                        _filename = Core.EncryptionService.EncodeName(_filename, Core.CurrentUser, Header);
+                        _filename = EncryptionService.EncodeName(_filename, UserManagementService.CurrentUser, Header);
                         _fullPath = Path.Combine(DirPath, _filename);
                     }
 
@@ -131,7 +133,7 @@ namespace Rentevia.Core.IO
 
                 using (var headerStream = Open(TransformIoPath(), FileMode.Open, FileSystemRights.Read | FileSystemRights.Synchronize))
                 {
-                    Header = Core.EncryptionService.GetHeader(TransformIoPath(), headerStream);
+                    Header = EncryptionService.GetHeader(TransformIoPath(), headerStream);
                 }
 
                 try
@@ -159,7 +161,7 @@ namespace Rentevia.Core.IO
                         // inner try, which ends the search with that exception.
                         using (var childHeaderStream = Open(childHeaderPath, FileMode.Open, FileSystemRights.Read | FileSystemRights.Synchronize))
                         {
-                            Header = Core.EncryptionService.GetHeader(childHeaderPath, childHeaderStream);
+                            Header = EncryptionService.GetHeader(childHeaderPath, childHeaderStream);
                         }
 
                         try
@@ -219,11 +221,11 @@ namespace Rentevia.Core.IO
                 VirtualFilename = _filename;
 
                 //Decrypt filename, but don't fail if it is for some reason encrypted but can't be decrypted
-                if (Core.EncryptionService.IsEncryptedString(VirtualFilename))
+                if (EncryptionService.IsEncryptedString(VirtualFilename))
                 {
                     try
                     {
-                        VirtualFilename = Core.EncryptionService.DecodeName(VirtualFilename, Core.CurrentUser);
+                        VirtualFilename = EncryptionService.DecodeName(VirtualFilename, UserManagementService.CurrentUser);
                     }
                     catch (Exception e)
                     {
@@ -239,7 +241,7 @@ namespace Rentevia.Core.IO
         {
             // Nothing is written or renamed when the header reports that no key holder change is
             // required.
-            if (!Header.SetKeyHoldersRequired(keyHolders, Core.CurrentUser)) return;
+            if (!Header.SetKeyHoldersRequired(keyHolders, UserManagementService.CurrentUser)) return;
 
             base.SetKeyHolders(keyHolders);
 
@@ -283,7 +285,7 @@ namespace Rentevia.Core.IO
                 {
                     // The new folder gets a fresh header: derived from the parent when encrypting,
                     // or none when createEncrypted is false.
-                    using (var newDir = new SecDirectory(newPath, FileMode.Create, FileSystemRights.ReadData, FileShare.ReadWriteDelete, FileAttributes.Normal, isEncrypted, false, true, Core))
+                    using (var newDir = new SecDirectory(newPath, FileMode.Create, FileSystemRights.ReadData, FileShare.ReadWriteDelete, FileAttributes.Normal, isEncrypted, false, true))
                     {
                         if (recursive)
                         {
@@ -297,7 +299,7 @@ namespace Rentevia.Core.IO
 
                                 try
                                 {
-                                    using (var item = SecItem.Get(child.FullPath, FileMode.Open, FileSystemRights.Read | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWriteDelete, FileFlags.None, FileAttributes.Normal, Core))
+                                    using (var item = SecItem.Get(child.FullPath, FileMode.Open, FileSystemRights.Read | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWriteDelete, FileFlags.None, FileAttributes.Normal))
                                     {
                                         //The file encryption switches determine the nature of the operation
                                         item.Crypt(Path.Combine(newDir.FullPath, item.Filename), forceEncrypt, forceDecrypt, delayDelete, recursive, null, progress, cancellationToken);
@@ -351,7 +353,7 @@ namespace Rentevia.Core.IO
                             {
                                 try
                                 {
-                                    using (var item = SecItem.Get(child.FullPath, FileMode.Open, FileSystemRights.Read | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWriteDelete, FileFlags.None, FileAttributes.Normal, Core))
+                                    using (var item = SecItem.Get(child.FullPath, FileMode.Open, FileSystemRights.Read | FileSystemRights.Delete | FileSystemRights.Synchronize, FileShare.ReadWriteDelete, FileFlags.None, FileAttributes.Normal))
                                     {
                                         item.Crypt(Path.Combine(newPath, item.Filename), forceEncrypt, forceDecrypt, delayDelete, recursive, null, progress, cancellationToken);
                                     }

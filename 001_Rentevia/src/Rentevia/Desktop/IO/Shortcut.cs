@@ -116,7 +116,7 @@ namespace Rentevia.Desktop.IO
                 }
                 catch (Exception ex)
                 {
-                    var code = Fenvivia.Common.NativeMethods.GetCodeFromException(ex);
+                    var code = Fenvivia.Common.Net45.Helpers.NativeMethods.GetCodeFromException(ex);
 
                     if (code == (uint)Win32ErrorCode.SHARING_VIOLATION)
                     {

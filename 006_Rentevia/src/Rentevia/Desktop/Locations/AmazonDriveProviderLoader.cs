@@ -44,7 +44,7 @@ namespace Rentevia.Desktop.Locations
 
                 // Only the first entry whose name matches the GUID pattern is used; any later
                 // matches are ignored.
-                var indexFile = Directory.GetFileSystemEntryInfos(appDataPath, false).Where(i => Guid.IsMatch(i.Name)).FirstOrDefault(i => i.IsDirectory)?.FullPath;
+                var indexFile = Directory.GetFileSystemEntryInfos(appDataPath, false).Where(i => Guid.IsMatch(i.FileName)).FirstOrDefault(i => i.IsDirectory)?.FullPath;
                 if (!File.Exists(indexFile))
                 {
                     Log.Settings.Warn($"no index file found for '{Name}'");

@@ -18,7 +18,7 @@ namespace Rentevia.Desktop.Locations
 
         public override bool RemoveWhenNotExisting => false;
 
-        public override AuthenticatorType StorageType => AuthenticatorType.LiveDrive;
+        public override AuthenticatorType StorageType => AuthenticatorType.Livedrive;
 
         public override bool SyncStatusEnabled => true;
 

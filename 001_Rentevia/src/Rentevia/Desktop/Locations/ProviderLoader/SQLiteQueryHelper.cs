@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using SQLite;
 using Fenvivia.Common.Logging;
 
@@ -61,6 +62,14 @@ namespace Fenvivia.Common.Net45.Helpers
                     // the copy stays in the temporary folder
                 }
             }
+        }
+
+        /// <summary>
+        /// The names of the database's tables.
+        /// </summary>
+        public static List<string> TableNames(this SQLiteConnection connection)
+        {
+            return connection.QueryScalars<string>("SELECT name FROM sqlite_master WHERE type = 'table'");
         }
 
         private static T Query<T>(string databasePath, string openPath, Func<string, SQLiteConnection, T> query)

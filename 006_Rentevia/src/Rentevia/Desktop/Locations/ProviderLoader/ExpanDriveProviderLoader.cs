@@ -29,7 +29,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
             var firstNetworkDriveLabel = DriveUtils.GetVolumeLabel(path, System.IO.DriveType.Network);
 
             // Add drive letter
-            var name = $"{(firstNetworkDriveLabel ?? string.Empty).ReplaceInvalidFilenameChars('-')} ({path[0]})";
+            var name = $"{Fenvivia.Common.IO.Path.ReplaceInvalidFilenameChars(firstNetworkDriveLabel ?? string.Empty, '-')} ({path[0]})";
             return name;
         }
 

@@ -51,7 +51,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         private bool TryGetPathFromExistingDatabase(string dbPath, out List<string> o_lastValidPaths)
         {
             var backupDbPath = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.ApplicationData), "Strato HiDrive", "Sync", "HiDrive.sqlite");
-            var backupDbPath1 = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.LocalFolder), "Strato HiDrive", "Sync", "HiDrive.sqlite");
+            var backupDbPath1 = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.LocalApplicationData), "Strato HiDrive", "Sync", "HiDrive.sqlite");
 
             if (!File.Exists(backupDbPath) && !File.Exists(backupDbPath1))
             {

@@ -30,7 +30,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
 
         public override List<string> GetPaths()
         {
-            var docPath = Directory.GetSpecialDirectory(SpecialFolder.LocalFolder);
+            var docPath = Directory.GetSpecialDirectory(SpecialFolder.LocalApplicationData);
             var dirPath = Path.Combine(docPath, "Leitz Cloud", "config");
 
             // The first entry whose name starts with the prefix is used; if none matches, dbPath

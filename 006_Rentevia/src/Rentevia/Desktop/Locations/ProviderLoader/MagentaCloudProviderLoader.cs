@@ -25,7 +25,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         public override List<string> GetPaths()
         {
             var appDataDatabasePath = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.ApplicationData), "magentacloud", "MagentaCloud", "notesdb.sqlite");
-            var localAppDataDatabasePath = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.LocalFolder), "magentacloud", "MagentaCloud", "notesdb.sqlite");
+            var localAppDataDatabasePath = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.LocalApplicationData), "magentacloud", "MagentaCloud", "notesdb.sqlite");
 
             // Since MagentaCloud deletes its path from the database, if the database is not there, the user never worked with MagentaCloud
             if (!File.Exists(appDataDatabasePath) && !File.Exists(localAppDataDatabasePath))

@@ -82,7 +82,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
 
                     var docElements = doc.Descendants("dict")
                         .SelectMany(e => e.Elements("key").Zip(e.Elements("string"), (key, value) => new KeyValueTuple<XElement, XElement>(key, value)))
-                        .SafeToDictionary(t => t.m1.Value, t => t.m2.Value, null);
+                        .SafeToDictionary(t => t.Key.Value, t => t.Value.Value, null);
 
                     if (!docElements.TryGetValue("Default Path", out var path))
                     {

@@ -83,7 +83,7 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
                 // no directory
                 // no top level directory
                 // directory does not exist
-                if (path == null || path.Contains(Path.Separator) || !Directory.Exists(path))
+                if (path == null || path.Contains(Path.DirectorySeparatorChar.ToString()) || !Directory.Exists(path))
                 {
                     continue;
                 }

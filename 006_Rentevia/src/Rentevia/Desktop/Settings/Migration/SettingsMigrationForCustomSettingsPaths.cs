@@ -2,7 +2,7 @@ using System.IO;
 using Rentevia.Core.Annotations;
 using Microsoft.Win32;
 using Fenvivia.Common.IO;
-using Fenvivia.Common.Net45.Helpers;
+using Fenvivia.Common.Net4.Helpers;
 using Path = Fenvivia.Common.IO.Path;
 
 namespace Rentevia.Desktop.Settings.Migration

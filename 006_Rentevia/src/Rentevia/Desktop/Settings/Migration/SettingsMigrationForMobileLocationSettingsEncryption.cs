@@ -14,7 +14,7 @@ namespace Rentevia.Desktop.Settings.Migration
 
 		private static string GetOldFile()
 		{
-			return Path.Combine(Fenvivia.Common.IO.Directory.GetSpecialDirectory(SpecialFolder.LocalAppData), $"{ResourceStrings.Lookup(-1056253129)}.txt");
+			return Path.Combine(Fenvivia.Common.IO.Directory.GetSpecialDirectory(SpecialFolder.LocalApplicationData), $"{ResourceStrings.Lookup(-1056253129)}.txt");
 		}
 
 		public bool IsRequired()

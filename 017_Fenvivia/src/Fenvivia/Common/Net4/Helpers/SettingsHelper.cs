@@ -44,6 +44,17 @@ namespace Fenvivia.Common.Net4.Helpers
 			}
 		}
 
+		/// <summary>
+		/// Takes over a custom settings folder from an older version; none given keeps the default.
+		/// </summary>
+		public static void SetCustom(string path)
+		{
+			if (path != null)
+			{
+				TrySaveSettingsPathInRegistry(path);
+			}
+		}
+
 		public static bool TrySaveSettingsPathInRegistry(string path)
 		{
 			// A path that already ends with the folder name is stored as its parent, matching how
