@@ -37,9 +37,8 @@ namespace Rentevia.FileSystem
             var fileSystemEntryInfos = new List<FileSystemEntryInfo>();
 
             var regex = FileSystemUtils.ConvertFileMaskToRegex(mask);
-            // Lists only locations whose mount point starts with 'J', shown as folders of the
-            // root.
-            foreach (var desktopLocation in DesktopLocationManager.Instance.ValidDesktopLocations.Where(x => x.MountPoint[0] == 'J'))
+            // Lists the valid locations, shown as folders of the root.
+            foreach (var desktopLocation in DesktopLocationManager.Instance.ValidDesktopLocations)
             {
                 if (IsFullMask || Regex.IsMatch(desktopLocation.FolderName, regex, RegexOptions.IgnoreCase))
                 {

@@ -297,7 +297,7 @@ namespace Rentevia.FileSystem
             // Any existing hidden link file in the writable root is reused, so the folder keeps a
             // single link marker across attempts instead of gaining a new one each time.
             var linkFileId = Directory.GetFileSystemEntryInfos(desktopLocation.WritableRoot, false)
-                .FirstOrDefault(a => a.IsFile && Regex.IsMatch(a.Filename, @"^.*Rentevia_Secured_Link.*\.dat$"))
+                .FirstOrDefault(a => !a.IsDirectory && Regex.IsMatch(a.FileName, @"^.*Rentevia_Secured_Link.*\.dat$"))
                 ?.FullPath;
 
             if (linkFileId is null)

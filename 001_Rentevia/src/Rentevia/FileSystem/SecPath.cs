@@ -133,27 +133,27 @@ namespace Rentevia.FileSystem
 						if(i + 2 < relativeComponents.Count)
 						{
 							filesystemEntryInfosInDir =
-								filesystemEntryInfosInDir.Where(itemInfo => itemInfo.IsNormalFile == false).ToArray();
+								filesystemEntryInfosInDir.Where(itemInfo => itemInfo.IsDirectory).ToArray();
 						}
 
 						// Directories are listed before files so a directory is preferred when
 						// names differ only in case.
 						var entriesInFolder = new List<FileSystemEntryInfo>();
-						entriesInFolder.AddRange(filesystemEntryInfosInDir.Where(itemInfo => itemInfo.IsNormalFile == false));
-						entriesInFolder.AddRange(filesystemEntryInfosInDir.Where(itemInfo => itemInfo.IsNormalFile));
+						entriesInFolder.AddRange(filesystemEntryInfosInDir.Where(itemInfo => itemInfo.IsDirectory));
+						entriesInFolder.AddRange(filesystemEntryInfosInDir.Where(itemInfo => !itemInfo.IsDirectory));
 
 						var currentVirtualDirPath = currentVirtualPath;
 
 						Parallel.ForEach(entriesInFolder, (itemInfo, loopState) =>
 							{
-								if(string.Equals(itemInfo.Item2, relativeComponents[i], StringComparison.OrdinalIgnoreCase) ==
+								if(string.Equals(itemInfo.FileName, relativeComponents[i], StringComparison.OrdinalIgnoreCase) ==
 								   false)
 								{
 									// if file or directory doesn't match, skip item
 									return;
 								}
 
-								var parentPath = Path.Combine(currentVirtualDirPath, itemInfo.Item2);
+								var parentPath = Path.Combine(currentVirtualDirPath, itemInfo.FileName);
 
 								if(PathComponentCache.GetInstance().TryGetCachedFilename(parentPath, out var journalFilename))
 								{
@@ -173,7 +173,7 @@ namespace Rentevia.FileSystem
 								}
 
 								// matching entry of the physical folder
-								filename = itemInfo.Item2;
+								filename = itemInfo.FileName;
 								isFound  = true;
 								loopState.Stop();
 							}

@@ -11,12 +11,15 @@ namespace Rentevia.UI.WPF.BCApp
         public static void Initialize()
         {
             InitializeCore();
+            InitializeFileSystem();
             InitializeDesktop();
             InitializeUserInterface();
             Initialized = true;
         }
 
         static partial void InitializeCore();
+
+        static partial void InitializeFileSystem();
 
         static partial void InitializeDesktop();
 
