@@ -256,6 +256,12 @@ namespace Rentevia.FileSystem
                    || (processName.CaseInsensitiveEquals("vmount2.exe") && relativePath.CaseInsensitiveEquals(@"\System32\drivers"));
         }
 
+        /// <summary>The folder Windows keeps its own data of a volume in.</summary>
+        public static bool IsSystemVolumeInformation(this string filename)
+        {
+            return filename.CaseInsensitiveEquals("System Volume Information");
+        }
+
         /// <summary>
         /// Adds an unsigned value to a signed one and caps the result at long.MaxValue instead of
         /// wrapping. For example, MaxValue - 5 plus 10 gives MaxValue. It assumes summandA is not
