@@ -11,6 +11,7 @@ namespace Rentevia.UI.WPF.BCApp
         public static void Initialize()
         {
             InitializeCore();
+            InitializeAnalytics();
             InitializeFileSystem();
             InitializeDesktop();
             InitializeUserInterface();
@@ -18,6 +19,8 @@ namespace Rentevia.UI.WPF.BCApp
         }
 
         static partial void InitializeCore();
+
+        static partial void InitializeAnalytics();
 
         static partial void InitializeFileSystem();
 
