@@ -48,5 +48,11 @@ namespace Rentevia
         public abstract IDictionary<string, string> CefCommandLineParameters { get; }
 
         public abstract Dictionary<string, string> All { get; }
+
+        /// <summary>Processes that cannot open a file kept online only; the program names none.</summary>
+        public virtual IList<string> UnableToOpenOnlineOnlyFilesProcesses { get; } = new List<string>();
+
+        /// <summary>Backup programs the drive knows of; the program names none.</summary>
+        public virtual IList<string> SupportedBackupProcesses { get; } = new List<string>();
     }
 }

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+
 namespace Rentevia
 {
     /// <summary>
@@ -10,5 +12,15 @@ namespace Rentevia
         public static bool VerifyHeaderMac => Current.VerifyHeaderMac;
 
         public static bool DisableFilenameEncryptionIntegrity => Current.DisableFilenameEncryptionIntegrity;
+
+        public static bool AlternateDataStreamSupport => Current.AlternateDataStreamSupport;
+
+        public static int CallbackTimeout => Current.CallbackTimeout;
+
+        public static IList<string> EncryptDialogIncludedProcesses => Current.EncryptDialogIncludedProcesses;
+
+        public static IList<string> UnableToOpenOnlineOnlyFilesProcesses => Current.UnableToOpenOnlineOnlyFilesProcesses;
+
+        public static IList<string> SupportedBackupProcesses => Current.SupportedBackupProcesses;
     }
 }
