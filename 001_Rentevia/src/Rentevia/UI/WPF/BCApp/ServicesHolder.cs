@@ -12,6 +12,7 @@ namespace Rentevia.UI.WPF.BCApp
         {
             InitializeCore();
             InitializeAnalytics();
+            InitializeFileSystem();
             InitializeDesktop();
             InitializeUserInterface();
             Initialized = true;
@@ -20,6 +21,8 @@ namespace Rentevia.UI.WPF.BCApp
         static partial void InitializeCore();
 
         static partial void InitializeAnalytics();
+
+        static partial void InitializeFileSystem();
 
         static partial void InitializeDesktop();
 
