@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Rentevia.Common;
-using Common4Dev;
 
 namespace Rentevia.UserInterface
 {

@@ -1,6 +1,5 @@
 using Rentevia.Common;
 using Rentevia.Core.ISessions;
-using Common4Dev;
 using System;
 using System.Collections.Generic;
 using System.Linq;

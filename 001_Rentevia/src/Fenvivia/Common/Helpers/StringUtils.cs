@@ -186,7 +186,7 @@ namespace Fenvivia.Common.Helpers
             return result;
         }
 
-        public static string TrimIfNotNull(string str)
+        public static string TrimIfNotNull(this string str)
         {
             return str?.Trim();
         }

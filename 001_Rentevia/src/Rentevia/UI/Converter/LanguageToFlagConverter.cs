@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Data;
 using Rentevia.UI.WPF;
-using Rentevia.UI.WPF.Models.Settings;
 using System.Globalization;
 
 namespace Rentevia.UI.Converter

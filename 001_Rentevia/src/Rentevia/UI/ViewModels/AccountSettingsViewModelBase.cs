@@ -2,10 +2,9 @@ using System;
 using Rentevia.Assets.Strings;
 using Rentevia.Core;
 using Rentevia.Core.UserManagement;
-using Rentevia.UI.Dialogs.Account;
+using Fenvivia.UI.Assets.Strings;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common.Logging;
-using Fenvivia.UI.Assets.Strings;
 
 namespace Rentevia.UI.ViewModels
 {
@@ -35,7 +34,7 @@ namespace Rentevia.UI.ViewModels
             {
                 // The command parameter is passed straight to EnableAdminMode. A failure is
                 // reported to the user with the unlocking message.
-                await AsyncDialogAction.Run(this, (c) => Core.EnableAdminMode(a), SecStrings.MSG_UnlockingMasterKeyFailed);
+                await AsyncDialogAction.Run(this, (c) => Core.EnableAdminMode(a, c), SecStrings.MSG_UnlockingMasterKeyFailed);
             });
 
             this.deactivateMasterKeyCommand = this.CreateRelayCommand<string>(async (a) =>
@@ -47,7 +46,7 @@ namespace Rentevia.UI.ViewModels
             // This only opens the confirmation dialog. The dialog triggers SignOutAndExitCommand
             // once the user confirms.
             this.requestSignOutAndExitCommand = this.CreateRelayCommand(() => this.ShowDialog(AccountDialog.ConfirmSignOut));
-            this.signOutAndExitCommand = this.CreateRelayCommand(() => Core.DisableAdminMode());
+            this.signOutAndExitCommand = this.CreateRelayCommand(() => WPF.App.LegacyRenteviaApp.SignOutAndExit());
         }
 
         public bool IsAnalyticsEnabled

@@ -1,4 +1,3 @@
-using Rentevia.UI.WPF.Models;
 using Rentevia.UI.WPF.Views;
 
 namespace Rentevia.UI.ViewModels

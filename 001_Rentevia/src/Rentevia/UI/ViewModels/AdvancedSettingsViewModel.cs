@@ -1,13 +1,8 @@
 using Rentevia.Assets.Strings;
-using Rentevia.Assets.Themes;
-using Rentevia.UI.Services;
-using Rentevia.UI.UIServices;
-using Rentevia.UI.UIServices.Free;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
-using Fenvivia.Common.Providers;
 using System;
 using System.ComponentModel;
 using System.Linq;

@@ -3,21 +3,12 @@ using System.Reactive.Linq;
 using Rentevia.Assets;
 using Rentevia.Core;
 using Rentevia.Core.States.Protection;
-using Rentevia.Core.Storages;
 using Rentevia.Core.UserManagement;
 using GalaSoft.MvvmLight.CommandWpf;
 using Ookii.Dialogs.Wpf;
 using Reactive.Bindings;
-using Rentevia.Config.ManagementTools;
 using Fenvivia.Common.Helpers;
-using Fenvivia.Common.Storage.Dropbox;
-using Fenvivia.Common.Storage.GoogleDrive;
-using Fenvivia.Common.Storage.OneDrive;
-using Rentevia.UI.WPF.Converters;
-using Rentevia.Core.Storages.Documents;
 using Rentevia.UI.WPF;
-using Fenvivia.Common.Storage.Yandex;
-using Rentevia.BusinessLogic.UI;
 
 namespace Rentevia.UI.ViewModels
 {
@@ -59,7 +50,7 @@ namespace Rentevia.UI.ViewModels
                 .Subscribe(protectionService.Input);
 
             // Initiates the protection site unlocking for user entered pin
-            PinCode.Where(c => c != null).Select(c => ReleaseRequest.InputResult(c)).Subscribe(protectionService.Input);
+            PinCode.Where(c => c != null).Select(c => ReleaseRequest.InputResult(c, ProtectionService.Method.Passcode)).Subscribe(protectionService.Input);
 
             // True when more than one flag is set: x & (x - 1) clears the lowest bit, e.g. 0b011 &
             // 0b010 = 0b010 (two methods), 0b100 & 0b011 = 0 (one method). Zero methods also
@@ -89,7 +80,7 @@ namespace Rentevia.UI.ViewModels
                 .Where(c => c.MethodSite == ProtectionService.Method.Passphrase) // keep pin unlocking silent, only show error if credentials are wrong
                 .Select(c => c.FailedAttempts.ToString())
                 .Where(error => !string.IsNullOrEmpty(error))
-                .Subscribe(error => OnOperationFailed(new ErrorEventArgs(Strings.SecStrings.LAB_AccessDenied, error)));
+                .Subscribe(error => OnOperationFailed(new ErrorEventArgs(Assets.Strings.SecStrings.LAB_AccessDenied, error)));
         }
 
         #endregion

@@ -15,7 +15,7 @@ namespace Rentevia.UI.ViewModels
         /// Private so instances come only from Create.
         /// </summary>
         private AuthenticateNavigationEventArgs(AuthenticatorType authenticatorType, string uri, Func<string, bool> checkUseRedirectUri, Func<string, string> useRedirectUri, Action<string> onRedirectUriFinished, Action cancel)
-            : base(Strings.SecStrings.IO_Authenticate)
+            : base(Assets.Strings.SecStrings.IO_Authenticate)
         {
             StorageType = authenticatorType;
 

@@ -5,7 +5,6 @@ using System.Reflection;
 using System.Collections.Concurrent;
 using System.Linq.Expressions;
 using System.Linq;
-using Rentevia.Config.ManagementTools;
 using Rentevia.Core;
 using Fenvivia.Common.Helpers;
 

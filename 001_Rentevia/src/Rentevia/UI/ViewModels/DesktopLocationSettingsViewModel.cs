@@ -1,6 +1,5 @@
 using Rentevia.Core;
 using Rentevia.Desktop.Locations;
-using Rentevia.Desktop.ViewModels.DesktopLocations;
 using Rentevia.Assets;
 using GalaSoft.MvvmLight.CommandWpf;
 using Microsoft.Win32;
@@ -134,7 +133,7 @@ namespace Rentevia.UI.ViewModels
                 if (DesktopLocationManager.Instance.ValidDesktopLocations.Contains(location))
                 {
                     location.Disable();
-                    this.DefaultSuccessHandler(string.Format(Strings.SecStrings.MSG_XDisabled, location.DisplayName));
+                    this.DefaultSuccessHandler(string.Format(Assets.Strings.SecStrings.MSG_XDisabled, location.DisplayName));
                 }
             }
 
@@ -232,7 +231,7 @@ namespace Rentevia.UI.ViewModels
             }
             catch (Exception ex)
             {
-                this.DefaultExceptionHandler(Strings.SecStrings.MSG_FolderUnableToAddAsLocation, ex);
+                this.DefaultExceptionHandler(Assets.Strings.SecStrings.MSG_FolderUnableToAddAsLocation, ex);
             }
         }
 
@@ -293,7 +292,7 @@ namespace Rentevia.UI.ViewModels
             }
             catch (Exception ex)
             {
-                this.DefaultExceptionHandler(string.Format(Strings.SecStrings.MSG_RemovingXFailed, viewModel.DesktopLocation.DisplayName), ex);
+                this.DefaultExceptionHandler(string.Format(Assets.Strings.SecStrings.MSG_RemovingXFailed, viewModel.DesktopLocation.DisplayName), ex);
             }
         }
 
@@ -381,7 +380,7 @@ namespace Rentevia.UI.ViewModels
         {
             if (e.Verb == LocationChangedVerb.Removed)
             {
-                DefaultSuccessHandler(string.Format(Strings.SecStrings.MSG_SuccessfullyRemovedX, e.Location.DisplayName + " (" + e.Location.Path + ")"));
+                DefaultSuccessHandler(string.Format(Assets.Strings.SecStrings.MSG_SuccessfullyRemovedX, e.Location.DisplayName + " (" + e.Location.Path + ")"));
                 // The manager may raise this off the UI thread, so collection changes are sent to
                 // the dispatcher. The messages above are shown right away, so they come before the
                 // row changes.
@@ -389,7 +388,7 @@ namespace Rentevia.UI.ViewModels
             }
             else if (e.Verb == LocationChangedVerb.Added)
             {
-                DefaultSuccessHandler(string.Format(Strings.SecStrings.MSG_SuccessfullyAddedNewLocationX, e.Location.DisplayName + " (" + e.Location.Path + ")"));
+                DefaultSuccessHandler(string.Format(Assets.Strings.SecStrings.MSG_SuccessfullyAddedNewLocationX, e.Location.DisplayName + " (" + e.Location.Path + ")"));
                 DispatcherHelper.CheckBeginInvokeOnUI(() => AddLocation(e.Location));
             }
             else if (e.Verb == LocationChangedVerb.Disabled || e.Verb == LocationChangedVerb.Enabled || e.Verb == LocationChangedVerb.AutoDisabled || e.Verb == LocationChangedVerb.AutoEnabled)

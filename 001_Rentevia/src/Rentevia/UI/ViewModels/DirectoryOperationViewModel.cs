@@ -1,8 +1,8 @@
-using Rentevia.Core.Assets.Strings;
+using Rentevia.Assets.Strings;
 using Rentevia.Desktop.Locations;
-using GalaSoft.MvvmLight.Command;
+using GalaSoft.MvvmLight.CommandWpf;
 using System.Linq;
-using Microsoft.Threading.Tasks;
+
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage;
 using Fenvivia.Common.Storage.DirectoryOperations;
@@ -183,7 +183,7 @@ namespace Rentevia.UI.ViewModels
             _operationName = operationName;
             // The progress callback is bound to OnProgress; OnProgress still marshals to the UI
             // thread itself, because the operation runs on a pool thread.
-            _progress = new Microsoft.Progress<DirectoryOperationProgress>(OnProgress);
+            _progress = new Progress<DirectoryOperationProgress>(OnProgress);
 
             DirectoryOperation = directoryOperation;
             // The handler is never detached, so this view model stays reachable for as long as the

@@ -2,7 +2,7 @@ using System;
 using Rentevia.Core;
 using Rentevia.UI.ViewModels;
 using Rentevia.Core.Annotations;
-using Strings = Rentevia.Core.Assets.Strings.SecStrings;
+using Strings = Rentevia.Assets.Strings.SecStrings;
 
 namespace Rentevia.UI.ViewModels
 {

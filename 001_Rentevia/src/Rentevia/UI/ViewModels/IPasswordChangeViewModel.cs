@@ -1,11 +1,4 @@
-using Rentevia.Scapy.HttpClient;
-using Rentevia.UI.Dialog.Wpf.ViewModels;
-using Rentevia.UI.TaggedFile.Wpf.ViewModels;
-using Rentevia.UI.ViewModels._Abstract;
-using Rentevia.UI.WPF.Helpers.Navigation;
-using Rentevia.UI.WPF.Helpers.RemoteFile;
 using GalaSoft.MvvmLight;
-using Fenvivia.Common.Aspects;
 
 namespace Rentevia.UI.ViewModels
 {

@@ -9,7 +9,7 @@ namespace Rentevia.UI.ViewModels
         private string url;
 
         private InAppNewsNavigationArgs(string url)
-            : base(AppConstants.Pages.Main.INAPPNEWS)
+            : base(InAppNews)
         {
             this.Url = url;
         }

@@ -2,8 +2,6 @@ using System;
 using System.Windows;
 using Rentevia.Core;
 using Rentevia.Core.KeyServer;
-using Rentevia.UI.Models;
-using Rentevia.UI.Views.Dialogs;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common.Helpers;
 

@@ -1,7 +1,5 @@
-using Rentevia.UI.WPF.Models;
 using Rentevia.UI.WPF.Views;
 using Fenvivia.Common;
-using Fenvivia.Common.Extensions;
 using Fenvivia.Common.Storage.Declaration;
 
 namespace Rentevia.UI.ViewModels

@@ -4,8 +4,7 @@ namespace Rentevia.UI.ViewModels
 	{
 		public static ManagePermissionNavigationArgs Create(string virtualPath)
 		{
-			// The destination is the ManagePermissions target's integer value written as a string.
-			return new ManagePermissionNavigationArgs($@"{(int)Target.ManagePermissions}", virtualPath);
+			return new ManagePermissionNavigationArgs(ManagePermission, virtualPath);
 		}
 
 		/// <summary>

@@ -1,8 +1,6 @@
 using System;
-using Rentevia.UI.WPF.Models;
 using Rentevia.UI.WPF.Views;
 using Fenvivia.Common;
-using Fenvivia.Common.Extensions;
 
 namespace Rentevia.UI.ViewModels
 {

@@ -7,8 +7,8 @@ using Rentevia.Core.UserManagement;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
-using Strings = Rentevia.Core.Assets.Strings.SecStrings;
-using SurveyStrings = Rentevia.Core.Assets.Strings.Internals;
+using Strings = Rentevia.Assets.Strings.SecStrings;
+using SurveyStrings = Rentevia.Assets.Strings.Internals;
 
 namespace Rentevia.UI.ViewModels
 {

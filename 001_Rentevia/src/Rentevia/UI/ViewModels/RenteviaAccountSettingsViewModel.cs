@@ -2,23 +2,12 @@ using GalaSoft.MvvmLight;
 using System.Net.Http;
 using System.Reactive.Linq;
 using Rentevia.Core;
-using Rentevia.Core.AccountManagingClient;
-using Rentevia.Core.Lifecycle.Sync.States;
 using GalaSoft.MvvmLight.CommandWpf;
-using Rentevia.Config.ManagementTools;
 using Rentevia.FileSystem;
 using System.Windows;
 using Ookii.Dialogs.Wpf;
 using Rentevia.Assets;
-using Fenvivia.Common.Storage.GoogleDrive;
 using Fenvivia.Common.Helpers;
-using Rentevia.Core.UserCore.IIT;
-using Rentevia.Core.TransferMode;
-using Rentevia.Core.AgentApi.Voucher;
-using Rentevia.Core.Devices;
-using Rentevia.Core.States.Sync;
-using Rentevia.Core.GuidedTour;
-using Rentevia.Core.AccountManagingClient.UpgradeAccount;
 
 namespace Rentevia.UI.ViewModels
 {

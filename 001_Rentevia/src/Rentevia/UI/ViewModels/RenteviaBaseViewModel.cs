@@ -1,8 +1,5 @@
 using Rentevia.Core.UserManagement;
 using Rentevia.FileSystem;
-using Rentevia.Core.LoadingScreen;
-using Rentevia.Core.Storages;
-using Rentevia.Config.ManagementTools;
 using Rentevia.Assets;
 using System.Windows;
 using Rentevia.Core;

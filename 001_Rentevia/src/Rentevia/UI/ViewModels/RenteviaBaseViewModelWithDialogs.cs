@@ -3,11 +3,9 @@ namespace Rentevia.UI.ViewModels
 	#region Using Directives
 
 	using Rentevia.UI.Analytics;
-	using Rentevia.UI.Models;
 
 	using GalaSoft.MvvmLight.CommandWpf;
 
-	using Fenvivia.Common.Exceptions;
 	using Fenvivia.Common.Logging;
 
 	using System;

@@ -20,6 +20,10 @@ namespace Rentevia.UI.ViewModels
         public const string SharePublicLinkNotSupported = "SharePublicLinkNotSupported";
         public const string AppProtection = "AppProtection";
         public const string CloseOtherWindows = "CloseOtherWindows";
+        public const string Login = "Login";
+        public const string SignUp = "SignUp";
+        public const string NewPasswordDialog = "NewPasswordDialog";
+        public const string CurrentPassphrase = "CurrentPassphrase";
 
         /// <summary>
         /// Holds the page name and never changes after construction; Is and ToString compare or

@@ -2,11 +2,9 @@ using System;
 using System.Reactive.Linq;
 using Rentevia.Assets.Strings;
 using Rentevia.Core;
-using Rentevia.Core.Fachtools;
 using Rentevia.Core.UserManagement.Domain;
 using Rentevia.UI.WPF;
 using Fenvivia.Common;
-using Fenvivia.Common.WpfApp;
 using GalaSoft.MvvmLight.CommandWpf;
 using Settings = Rentevia.UI.WPF.CurrentSettings;
 

@@ -2,7 +2,7 @@ using System;
 using Rentevia.Core;
 using Rentevia.Core.KeyServer;
 using GalaSoft.MvvmLight.CommandWpf;
-using Strings = Rentevia.Core.Assets.Strings.SecStrings;
+using Strings = Rentevia.Assets.Strings.SecStrings;
 
 namespace Rentevia.UI.ViewModels
 {

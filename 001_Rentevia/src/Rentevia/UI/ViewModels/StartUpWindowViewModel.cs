@@ -1,14 +1,6 @@
 using Rentevia.Core;
-using Fenvivia.Client.Protocol;
-using Fenvivia.Common.Exceptions;
 using Fenvivia.Common.Helpers;
-using Fenvivia.Common.Providers;
-using Fenvivia.Common.Workers;
 using Rentevia.Desktop.Locations;
-using Fenvivia.Common.Sessions;
-using Rentevia.Desktop.Locations.Fuse.Mac;
-using Services;
-using Fenvivia.Client.Systems;
 
 namespace Rentevia.UI.ViewModels
 {

@@ -1,8 +1,6 @@
 using Rentevia.Assets.Strings;
 using GalaSoft.MvvmLight.CommandWpf;
-using Fenvivia.API.Client;
 using Fenvivia.Common.Helpers;
-using Fenvivia.Common.Workers;
 using System;
 
 namespace Rentevia.UI.ViewModels

@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using System.Security;
 using Rentevia.Core;
-using Rentevia.Core.Assets.Strings;
-using Rentevia.UI.WPF.Views.RenteviaWindow;
+using Rentevia.Assets.Strings;
 using Rentevia.UI.WPF.Views.Common;
 using Microsoft.Win32;
 using Ookii.Dialogs.Wpf;
 using Fenvivia.Common.Logging;
-using Assets = Rentevia.UI.WPF.Assets;
 
 namespace Rentevia.UI.WPF.Helper
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Reactive.Linq;
 using Rentevia.Core.Annotations;
-using Rentevia.UI.WPF.WebNativePipe;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 

@@ -70,7 +70,7 @@ namespace Rentevia.UI.WPF.Views
         {
             if (!StringUtils.IsValidEmail(args.Text))
             {
-                args.ValidationErrorText = Rentevia.Core.Assets.Strings.SecStrings.MSG_ProvideValidEmail;
+                args.ValidationErrorText = Rentevia.Assets.Strings.SecStrings.MSG_ProvideValidEmail;
                 args.Valid = false;
             }
             else args.Valid = true;

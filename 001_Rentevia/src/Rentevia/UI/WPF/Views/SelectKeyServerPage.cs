@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms;
-using Rentevia.Core.Assets.Strings;
+using Rentevia.Assets.Strings;
 using Rentevia.UI.ViewModels;
 using Rentevia.UI.WPF.Views.Common;
 using Rentevia.UI.WPF.Views.Interfaces;

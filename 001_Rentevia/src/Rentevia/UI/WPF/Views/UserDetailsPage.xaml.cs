@@ -1,6 +1,6 @@
 namespace Rentevia.UI.WPF.Views
 {
-    using Rentevia.Core.Assets.Strings;
+    using Rentevia.Assets.Strings;
     using Rentevia.UI.SecToolkit;
     using Rentevia.UI.ViewModels;
     using Fenvivia.Common.Helpers;

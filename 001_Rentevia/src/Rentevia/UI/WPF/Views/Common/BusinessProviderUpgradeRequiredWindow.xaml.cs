@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Windows;
 using Rentevia.Assets.Strings;
 using Rentevia.Core.UserManagement;
-using Rentevia.Desktop.Extensions;
 using Rentevia.Desktop.Locations;
 using Rentevia.UI.ViewModels;
 

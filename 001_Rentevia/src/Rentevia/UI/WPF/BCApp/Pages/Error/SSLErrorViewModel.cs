@@ -3,7 +3,6 @@ using System.Security.Cryptography.X509Certificates;
 using Rentevia.Assets;
 using Rentevia.Core.Annotations;
 using Rentevia.Core.Authentication;
-using Rentevia.Core.Http;
 using Rentevia.Core.KeyServer;
 using Rentevia.UI.Analytics;
 using Rentevia.UI.WPF.BCApp.Navigation;

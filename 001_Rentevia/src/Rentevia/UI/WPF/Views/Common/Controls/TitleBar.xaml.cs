@@ -4,7 +4,6 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
 using Rentevia.Assets.Strings;
-using Rentevia.Desktop.Extensions;
 using Rentevia.UI.WPF.Controls;
 using Color = System.Drawing.Color;
 using Control = System.Windows.Controls.Control;

@@ -1,0 +1,7 @@
+namespace Rentevia.UI.WPF.BCApp.Navigation
+{
+    public enum NavigationTarget
+    {
+        Quit
+    }
+}
