@@ -10,5 +10,7 @@ namespace Rentevia
         public static bool VerifyHeaderMac => Current.VerifyHeaderMac;
 
         public static bool DisableFilenameEncryptionIntegrity => Current.DisableFilenameEncryptionIntegrity;
+
+        public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
     }
 }

@@ -70,6 +70,14 @@ namespace Fenvivia.Common.Cache.TimeLimited
             }
         }
 
+        public void Clear()
+        {
+            lock (_items)
+            {
+                _items.Clear();
+            }
+        }
+
         private void Cleanup()
         {
             lock (_items)
