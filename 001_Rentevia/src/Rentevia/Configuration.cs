@@ -22,5 +22,7 @@ namespace Rentevia
         public static IList<string> UnableToOpenOnlineOnlyFilesProcesses => Current.UnableToOpenOnlineOnlyFilesProcesses;
 
         public static IList<string> SupportedBackupProcesses => Current.SupportedBackupProcesses;
+
+        public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
     }
 }
