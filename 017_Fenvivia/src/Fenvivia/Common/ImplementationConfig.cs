@@ -21,14 +21,14 @@ namespace Fenvivia.Common
 			ApiKeys.Keys = apiKeys;
 			HttpClientFactory.Implementation = new HttpClientFactoryImpl();
 			UploadHttpClientFactory.Implementation = new UploadHttpClientFactoryImpl();
-			StorageService.Implementation = new LockingProcessLocator();
+			StorageService.Implementation = new StorageServiceImpl();
 			CryptoServiceProviderFactory.Implementation = new CryptoServiceProviderFactoryImpl();
 			RSAUtils.Implementation = new RsaParameterConverter();
 			Cryptography.Random.Implementation = new SecureRandomSource();
-			HashUtils.Implementation = new HashUtilsImpl();
+			HashUtils.Implementation = new HashUtils2();
 			Helpers.AsyncHelpers.Implementation = new SyncAsyncRunner();
 			DispatcherHelper.Implementation = new UiDispatcherHelper();
-			ProtectedData.Implementation = new ProtectedDataImpl();
+			ProtectedData.Implementation = new DpapiProtector();
 			Console.Implementation = new NullConsole();
 			EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
 			Launcher.Implementation = new WebsiteLauncher();

@@ -1,7 +1,6 @@
 using System.Threading;
 using Newtonsoft.Json;
 using Fenvivia.Common.Http;
-using Fenvivia.Common.Http.Validation;
 using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Enumerations;
 using Fenvivia.Common.Storage.EventBus;
@@ -31,7 +30,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV.CloudMe
             StorageEventBus.Instance.OnUserPasswordInputCredentials(new UserPasswordInputCredentialsArgs(AuthenticatorType.CloudMe,
                 (username, password) =>
                 {
-                    var authenticated = InternalAuthenticate("https://" + username, username, password);
+                    var authenticated = TryAuthenticate("https://" + username, username, password, null);
                     if (authenticated)
                     {
                         OnAuthenticationSuccess();
