@@ -15,6 +15,7 @@ namespace Rentevia.UI.WPF.BCApp
             InitializeFileSystem();
             InitializeDesktop();
             InitializeUserInterface();
+            InitializeCommandLine();
             Initialized = true;
         }
 
@@ -27,5 +28,7 @@ namespace Rentevia.UI.WPF.BCApp
         static partial void InitializeDesktop();
 
         static partial void InitializeUserInterface();
+
+        static partial void InitializeCommandLine();
     }
 }
