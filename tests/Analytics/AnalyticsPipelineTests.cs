@@ -59,8 +59,7 @@ namespace Rentevia.Tests.Analytics
 
             Activity.TrackAlways(new MountActivity());
             Activity.TrackAlways(new ChangeViewActivity("Settings"));
-            for (var i = 0; i < 100 && _server.Activities.Count < 2; i++)
-                Thread.Sleep(50);
+            Assert.True(SpinWait.SpinUntil(() => _server.Activities.Count >= 2, TimeSpan.FromSeconds(60)));
 
             Assert.Equal(new[] { "Mount_Success", "Change_View" }, _server.Activities.Select(a => (string)a["activityName"]));
             var user = _server.Activities[0]["userData"];
@@ -107,7 +106,8 @@ namespace Rentevia.Tests.Analytics
             bulker.Receive(new Activity(new SimpleNamedActivity("second"), false));
             Assert.Single(_server.Answers);
 
-            Thread.Sleep(1200);
+            // The back-off ends when its wait is over: the delay then doubles.
+            Assert.True(SpinWait.SpinUntil(() => backoff.DelayInSeconds == 2, TimeSpan.FromSeconds(60)));
             bulker.Receive(new Activity(new SimpleNamedActivity("third"), false));
             Assert.Equal(new[] { 429, 201 }, _server.Answers);
             Assert.Equal("first", (string)Assert.Single(_server.Activities)["activityName"]);

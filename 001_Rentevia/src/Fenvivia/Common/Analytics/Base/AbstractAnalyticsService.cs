@@ -7,6 +7,7 @@ using Fenvivia.Common.Http;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.ProtocolV4;
+using Constants = Fenvivia.Common.ProtocolV4.Constants;
 using Rentevia.Core;
 using System.Threading;
 using Fenvivia.Common.Analytics.Config;
