@@ -35,6 +35,12 @@ namespace Rentevia
 
         public abstract bool EnableHighPerformanceMode { get; }
 
+        /// <summary>
+        /// Set where many users share one machine (terminal server); options of the drive that
+        /// need a mount for all users are then off.
+        /// </summary>
+        public abstract bool EnableTerminalEnvironmentMode { get; }
+
         public abstract bool DisableAutomaticUpdates { get; }
 
         public abstract IList<string> AdditionalDriveInterceptors { get; }

@@ -10,5 +10,9 @@ namespace Rentevia
         public static bool VerifyHeaderMac => Current.VerifyHeaderMac;
 
         public static bool DisableFilenameEncryptionIntegrity => Current.DisableFilenameEncryptionIntegrity;
+
+        public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
+
+        public static bool EnableTerminalEnvironmentMode => Current.EnableTerminalEnvironmentMode;
     }
 }

@@ -66,6 +66,8 @@ namespace Rentevia.UI
 
 			public override bool EnableHighPerformanceMode { get; } = GetBool("EnableHighPerformanceMode", false);
 
+			public override bool EnableTerminalEnvironmentMode { get; } = GetBool("EnableTerminalEnvironmentMode", false);
+
 			public override bool DisableAutomaticUpdates { get; } = GetBool("DisableAutomaticUpdates", false);
 
 		// NOTE: we force the addition of the default values here because the CLI does not support changing options
