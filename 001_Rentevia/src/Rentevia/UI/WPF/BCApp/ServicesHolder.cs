@@ -12,8 +12,10 @@ namespace Rentevia.UI.WPF.BCApp
         {
             InitializeCore();
             InitializeAnalytics();
+            InitializeFileSystem();
             InitializeDesktop();
             InitializeUserInterface();
+            InitializeCommandLine();
             Initialized = true;
         }
 
@@ -21,8 +23,12 @@ namespace Rentevia.UI.WPF.BCApp
 
         static partial void InitializeAnalytics();
 
+        static partial void InitializeFileSystem();
+
         static partial void InitializeDesktop();
 
         static partial void InitializeUserInterface();
+
+        static partial void InitializeCommandLine();
     }
 }
