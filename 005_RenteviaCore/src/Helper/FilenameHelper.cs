@@ -180,7 +180,7 @@ namespace Rentevia.Core.Helper
             return name.CaseInsensitiveEndsWith(HeaderExtension) ||
                     name.StartsWith(Prefix) ||
                     name.StartsWith(PrefixUpper) ||
-                    IOUtils.IsIgnorableFilename(name) ||
+                    Rentevia.Common.IO.IOUtils.IsIgnorableFilename(name) ||
                     (attributes.HasValue &&
                      ((attributes.Value & FileAttributes.NotContentIndexed) == FileAttributes.NotContentIndexed) &&
                      Regex.IsMatch(name, ConflictFileCheckRegex, RegexOptions.IgnoreCase));

@@ -9,5 +9,6 @@ namespace Rentevia.Core
     public interface IEncryptedAesKeyWithKeyHolder : IEncryptedAesKey, ICopyable
     {
         string KeyHolderId { get; set; }
+        string FingerPrint { get; }
     }
 }

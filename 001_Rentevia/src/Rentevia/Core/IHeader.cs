@@ -33,8 +33,18 @@ namespace Rentevia.Core
         /// <summary>
         /// The mac goes with an encrypted filename, so that tampering can be detected.
         /// </summary>
-        void SetFilename(bool encrypted, string filename, string mac);
+        void SetFilename(bool encrypted, string filename, string mac = null);
         uint GetLength();
+        /// <summary>
+        /// The encrypted data behind the header that the stream holds now.
+        /// </summary>
+        byte[] GetContentCipher(FileStream stream);
+        void SetRandomPadding(int minLength);
+        void SetPadding(int length);
+        /// <summary>
+        /// Writes the header, then the encrypted data and its padding behind it.
+        /// </summary>
+        void WriteWithContentCipher(FileStream stream, byte[] contentCipher, byte[] padding);
         uint GetOverhead();
         bool AreOverlappingBytesSupported();
         /// <summary>

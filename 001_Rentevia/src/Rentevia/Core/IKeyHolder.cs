@@ -22,5 +22,6 @@ namespace Rentevia.Core
         /// A short text of the holder for the log.
         /// </summary>
         string Description { get; }
+        string FingerPrint { get; }
     }
 }

@@ -197,6 +197,11 @@ namespace Rentevia.Core.UserManagement.Domain
 		/// </summary>
 		public string Description => this.ToString();
 
+		/// <summary>
+		/// What the log shows of this holder to match it with the holders of a file's keys: its id.
+		/// </summary>
+		public string FingerPrint => this.Id;
+
 		public bool Unlocked
 		{
 			get

@@ -33,5 +33,9 @@ namespace Fenvivia.Common.Storage.Declaration
         TelekomCloud,
         Filespots,
         SkyDrive,
+        GoogleDriveApp,
+        OneDriveCompanyAccount,
+        MicrosoftTeams,
+        MicrosoftGroup,
     }
 };

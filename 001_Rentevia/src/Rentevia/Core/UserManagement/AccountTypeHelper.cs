@@ -24,7 +24,7 @@ namespace Rentevia.Core.UserManagement
         /// Returns a lookup key for the label, not the text shown to the user. Types with no case,
         /// Unknown among them, get the unknown key.
         /// </summary>
-        public static string DisplayName(AccountType accountType)
+        public static string DisplayName(this AccountType accountType)
         {
             switch (accountType)
             {

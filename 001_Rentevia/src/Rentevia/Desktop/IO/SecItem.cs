@@ -1,6 +1,7 @@
 using Rentevia.Core;
 using Rentevia.Core.IO;
 using Rentevia.UI.WPF;
+using Fenvivia.Common;
 using Fenvivia.Common.Cryptography;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;

@@ -318,7 +318,7 @@ namespace Rentevia.Encryption.Headers
             return MetadataParameters.NameParameters.Encrypted;
         }
 
-        public void SetFilename(bool encrypted, string filename, string mac)
+        public void SetFilename(bool encrypted, string filename, string mac = null)
         {
             MetadataParameters.NameParameters.Encrypted = encrypted;
             MetadataParameters.NameParameters.Value = filename;
@@ -371,6 +371,51 @@ namespace Rentevia.Encryption.Headers
         public uint GetLength()
         {
             return GetLength(RawPart);
+        }
+
+        public byte[] GetContentCipher(FileStream stream)
+        {
+            stream.Seek(0, SeekOrigin.Begin);
+            var storedHeaderLength = GetLength(new RawHeader(stream, false));
+
+            var contentCipher = new byte[stream.Length - storedHeaderLength];
+            stream.Seek(storedHeaderLength, SeekOrigin.Begin);
+            var read = 0;
+            while (read < contentCipher.Length)
+            {
+                var count = stream.Read(contentCipher, read, contentCipher.Length - read);
+                if (count <= 0)
+                {
+                    throw new System.IO.EndOfStreamException();
+                }
+                read += count;
+            }
+
+            return contentCipher;
+        }
+
+        /// <summary>
+        /// Pads the header by a random length of at least minLength bytes beyond what its core
+        /// needs.
+        /// </summary>
+        public void SetRandomPadding(int minLength)
+        {
+            RawPart.HeaderPaddingLength = GetHeaderPaddingLength() + (uint)minLength + (uint)Fenvivia.Common.Cryptography.Random.GetBytes(1)[0];
+        }
+
+        public void SetPadding(int length)
+        {
+            RawPart.CipherPaddingLength = (uint)length;
+        }
+
+        public void WriteWithContentCipher(FileStream stream, byte[] contentCipher, byte[] padding)
+        {
+            var bytes = GetHeaderBytes();
+            stream.Seek(0, SeekOrigin.Begin);
+            stream.Write(bytes, 0, bytes.Length);
+            stream.Write(contentCipher, 0, contentCipher.Length);
+            stream.Write(padding, 0, padding.Length);
+            stream.Flush();
         }
 
         public uint GetOverhead()

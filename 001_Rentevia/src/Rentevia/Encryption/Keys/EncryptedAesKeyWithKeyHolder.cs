@@ -52,6 +52,12 @@ namespace Rentevia.Encryption.Keys
         /// <summary>
         /// Wraps before setting the id, so an invalid id throws after key generation.
         /// </summary>
+        /// <summary>
+        /// What the log shows of this key to match it with a key holder: the holder's id.
+        /// </summary>
+        [JsonIgnore]
+        public string FingerPrint => KeyHolderId;
+
         public void Initialize(IKeyHolder keyHolder)
         {
             base.Initialize(CryptoServiceProviderFactory.Create(keyHolder.PublicKey));

@@ -204,7 +204,7 @@ namespace Fenvivia.Common.Analytics.Base
                 // Plain concatenation: _apiUrl needs its trailing separator, e.g. "…/" +
                 // "settings".
                 var request = new HttpRequest(HttpMethod.GET, _apiUrl + $"settings");
-                request.AddHeader(Constants.HTTP_X_AUTHTOKEN_KEY, $"Bearer {_authToken}");
+                request.AddHeader(ProtocolV4.Constants.HTTP_X_AUTHTOKEN_KEY, $"Bearer {_authToken}");
                 return JsonConvert.DeserializeObject<ServerAnalyticsSettings>(_httpClient.Execute(request, CancellationToken.None).Content.ToString());
             }
             catch (Exception e)
