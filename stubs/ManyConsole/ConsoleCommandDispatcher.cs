@@ -20,11 +20,30 @@ namespace ManyConsole
             return DispatchCommand(new[] { command }, arguments, consoleOut);
         }
 
-        private static TResult DispatchCommand(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, string[] arguments, TextWriter consoleOut)
+        public static TResult DispatchCommand(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, string[] arguments, TextWriter consoleOut)
         {
-            var settings = new TSettings { ConsoleOut = consoleOut };
+            return DispatchCommand(commands, arguments, new TSettings { ConsoleOut = consoleOut });
+        }
+
+        /// <summary>
+        /// Without arguments, or with "help" alone, the summary of the commands is shown; "help
+        /// COMMAND" shows the command's help.
+        /// </summary>
+        public static TResult DispatchCommand(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, string[] arguments, TSettings settings)
+        {
+            var consoleOut = settings.ConsoleOut;
             var name = arguments.FirstOrDefault();
-            var command = commands.FirstOrDefault(it => it.Command.Split('|').Any(alias => string.Equals(alias, name, StringComparison.OrdinalIgnoreCase)));
+            if (name == null || string.Equals(name, "help", StringComparison.OrdinalIgnoreCase))
+            {
+                var helped = arguments.Length > 1 ? FindCommand(commands, arguments[1]) : null;
+                if (helped != null)
+                    ConsoleHelp.ShowCommandHelp(helped, consoleOut);
+                else
+                    ConsoleHelp.ShowSummaryOfCommands(commands, consoleOut);
+                return new TResult();
+            }
+
+            var command = FindCommand(commands, name);
             if (command == null)
             {
                 consoleOut.WriteLine($"Unknown command: {name}");
@@ -49,6 +68,22 @@ namespace ManyConsole
                 ConsoleHelp.ShowCommandHelp(command, consoleOut);
                 return new TResult { ExitCode = -1 };
             }
+        }
+
+        /// <summary>
+        /// One new instance of each command class of the assembly that holds the given type.
+        /// </summary>
+        public static IEnumerable<IConsoleCommand<TResult, TSettings>> FindCommandsInSameAssemblyAs(Type typeInSameAssembly)
+        {
+            return typeInSameAssembly.Assembly.GetTypes()
+                .Where(type => !type.IsAbstract && typeof(IConsoleCommand<TResult, TSettings>).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
+                .Select(type => (IConsoleCommand<TResult, TSettings>)Activator.CreateInstance(type))
+                .ToList();
+        }
+
+        private static IConsoleCommand<TResult, TSettings> FindCommand(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, string name)
+        {
+            return commands.FirstOrDefault(it => it.Command.Split('|').Any(alias => string.Equals(alias, name, StringComparison.OrdinalIgnoreCase)));
         }
     }
 }

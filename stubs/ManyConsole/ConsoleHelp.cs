@@ -1,7 +1,9 @@
 // Stand-in for ManyConsole.Internal (see ConsoleCommand.cs): the help text of a command and the
 // exception that asks for it.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace ManyConsole.Internal
 {
@@ -26,6 +28,23 @@ namespace ManyConsole.Internal
                 console.WriteLine("<options> available:");
                 command.Options.WriteOptionDescriptions(console);
             }
+        }
+
+        public static void ShowSummaryOfCommands<TResult, TSettings>(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, TextWriter console)
+            where TResult : ICommandResult, new()
+            where TSettings : ICommandSettings, new()
+        {
+            console.WriteLine("Available commands are:");
+            console.WriteLine();
+            var list = commands.OrderBy(it => it.Command).ToList();
+            var width = list.Select(it => it.Command.Length).DefaultIfEmpty(0).Max();
+            foreach (var command in list)
+            {
+                console.WriteLine($"    {command.Command.PadRight(width)} - {command.OneLineDescription}");
+            }
+
+            console.WriteLine();
+            console.WriteLine("    help <name> - For help with one of the above commands");
         }
     }
 }

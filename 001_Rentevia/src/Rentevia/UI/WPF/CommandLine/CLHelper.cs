@@ -1,6 +1,6 @@
 using System;
 using System.Linq;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Logging;
 
 namespace Rentevia.UI.WPF.CommandLine

@@ -1,5 +1,5 @@
 using System;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using ManyConsole;
 
 namespace Rentevia.UI.WPF.CommandLine

@@ -1,6 +1,6 @@
 using System.IO;
 using System.Threading;
-using Rentevia.Core.States.Core.RenteviaCoreState;
+using static Rentevia.Core.States.Core.RenteviaCoreState;
 using Rentevia.Core.States.Protection;
 using ManyConsole;
 

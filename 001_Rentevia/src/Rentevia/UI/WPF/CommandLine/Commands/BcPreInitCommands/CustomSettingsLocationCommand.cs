@@ -4,7 +4,7 @@ using Rentevia.Core;
 using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common;
 using Fenvivia.Common.Net45.Helpers;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using Rentevia.Desktop.BulkOperation;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Rentevia.UI.WPF.Views;
 using GalaSoft.MvvmLight.Threading;
 

@@ -6,7 +6,7 @@ using Rentevia.FileSystem;
 using Rentevia.UI.WPF.BCApp;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Rentevia.Core;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.BeforeSessionCommands

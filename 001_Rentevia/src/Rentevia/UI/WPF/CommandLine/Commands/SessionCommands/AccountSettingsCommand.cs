@@ -8,7 +8,7 @@ using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using Rentevia.UI.WPF.CommandLine.Commands.Impl;
 using Rentevia.UI.WPF.CommandLine.Helpers;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Logging;
 using GalaSoft.MvvmLight.Ioc;

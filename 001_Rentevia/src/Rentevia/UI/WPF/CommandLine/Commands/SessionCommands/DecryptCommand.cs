@@ -6,7 +6,7 @@ using Rentevia.Desktop.Locations;
 using Rentevia.UI.ViewModels;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Rentevia.UI.WPF.Views.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage.BulkOperation.Helper;

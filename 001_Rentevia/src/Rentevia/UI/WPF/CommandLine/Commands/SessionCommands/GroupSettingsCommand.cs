@@ -11,7 +11,7 @@ using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Exceptions;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using Rentevia.UI.WPF.CommandLine.FileSystem;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Helpers;
 using Rentevia.Core.FileSystem;
 using Rentevia.Desktop;

@@ -4,7 +4,7 @@ using Rentevia.Desktop.BulkOperation;
 using Rentevia.Desktop.Locations.Physical;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.Messaging.Signals;
+using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
 using System;

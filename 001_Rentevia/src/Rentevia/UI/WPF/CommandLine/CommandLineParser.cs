@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Fenvivia.Common.Logging;
+using ManyConsole;
+using Rentevia.UI.WPF.CommandLine.Commands;
+using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
+using Rentevia.UI.WPF.Messaging;
+using ConsoleCommandDispatcher = ManyConsole.ConsoleCommandDispatcher<Rentevia.UI.WPF.CommandLine.CommandResult, Rentevia.UI.WPF.CommandLine.CommandSettings>;
+using IConsoleCommand = ManyConsole.IConsoleCommand<Rentevia.UI.WPF.CommandLine.CommandResult, Rentevia.UI.WPF.CommandLine.CommandSettings>;
+
+namespace Rentevia.UI.WPF.CommandLine
+{
+    /// <summary>
+    /// Runs the command lines that Rentevia-CLI sends over the app pipe (RenteviaPipeAppServer)
+    /// with the commands of this program. The output goes to the CLI's reply pipe named by
+    /// --stdout (else to the given writer) and ends with the end-of-command signal carrying the
+    /// exit code. ServicesHolder creates the one instance (ServicesHolder.CommandLineService).
+    /// </summary>
+    public class CommandLineParser
+    {
+        /// <summary>
+        /// The commands that change settings, the account or files: their command lines are traced.
+        /// </summary>
+        public static readonly string[] Mutators =
+        {
+            "sign-in", "signin", "custom-settings-path", "advanced", "account", "group", "encrypt", "decrypt", "health", "permissions", "share_public_link"
+        };
+
+        private readonly ConcurrentDictionary<CancellationTokenSource, bool> _runningCommands = new ConcurrentDictionary<CancellationTokenSource, bool>();
+
+        /// <summary>
+        /// Raised by the quit command (q|quit); the program ends itself on it.
+        /// </summary>
+        public event EventHandler QuitRequested;
+
+        /// <summary>
+        /// Dispatches one command line; the output goes to the --stdout pipe, else to console.
+        /// </summary>
+        public void DispatchCommandFromPipe(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console)
+        {
+            if (StdoutPreparsingHelper.TryParseStdOut(args, out var arguments, out var stdOut))
+            {
+                console = stdOut;
+                args = arguments;
+            }
+
+            var exitCode = Dispatch(args, globallyDisableTraceCommandAfterParse, console);
+            console.Write(Signals.Create(Signal.EOC, exitCode));
+        }
+
+        /// <summary>
+        /// The command line the program was started with: Rentevia-CLI starts it with "start" (or
+        /// the command it could not send) and its reply pipe. The pipe gets the started signal,
+        /// then the command's output.
+        /// </summary>
+        public void DispatchStartArguments(string[] args)
+        {
+            if (!StdoutPreparsingHelper.TryParseStdOut(args, out var arguments, out var stdOut))
+                return;
+
+            stdOut.Write(Signals.Create(Signal.RenteviaStarted));
+            if (arguments.Any() && arguments[0] != CommandName.Start)
+                DispatchCommandFromPipe(args, false, stdOut);
+        }
+
+        /// <summary>
+        /// Cancels the commands that run (the CLI's Ctrl+C, through RenteviaPipeSignalServer).
+        /// </summary>
+        public void AbortLongRunningCommands()
+        {
+            foreach (var cancellationTokenSource in _runningCommands.Keys)
+            {
+                cancellationTokenSource.Cancel();
+            }
+        }
+
+        private Signals.ExitCode Dispatch(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console)
+        {
+            if (args.Length > 0 && CommandName.Quit.Split('|').Contains(args[0]))
+            {
+                QuitRequested?.Invoke(this, EventArgs.Empty);
+                return Signals.ExitCode.SUCCESS;
+            }
+
+            var commands = ConsoleCommandDispatcher.FindCommandsInSameAssemblyAs(typeof(CommandLineParser)).ToList();
+            var command = commands.FirstOrDefault(it => args.Length > 0 && it.Command.Split('|').Contains(args[0]));
+            if (command is ILoggableCommand loggableCommand && !globallyDisableTraceCommandAfterParse)
+            {
+                Log.CLI.Info(loggableCommand.ToLoggableString(args));
+            }
+
+            var cancellationTokenSource = new CancellationTokenSource();
+            _runningCommands[cancellationTokenSource] = true;
+            try
+            {
+                var settings = new CommandSettings(console, true, globallyDisableTraceCommandAfterParse, false, false, default, default, cancellationTokenSource);
+                var result = ConsoleCommandDispatcher.DispatchCommand(commands, args, settings);
+
+                // ManyConsole answers an unknown command or option and wrong arguments with -1.
+                return result.ExitCode < 0 ? Signals.ExitCode.SYNTAX_ERROR : (Signals.ExitCode)result.ExitCode;
+            }
+            catch (Exception e)
+            {
+                Log.CLI.Error(e);
+                console.WriteLine(e.Message);
+                return Signals.ExitCode.UNHANDLED_EXCEPTION;
+            }
+            finally
+            {
+                _runningCommands.TryRemove(cancellationTokenSource, out _);
+            }
+        }
+    }
+}
