@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using Rentevia.Core;
 using Rentevia.Core.KeyServer;
+using Rentevia.Assets.Strings;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common.Helpers;
 
@@ -18,11 +19,13 @@ namespace Rentevia.UI.ViewModels
 		private bool _isUpgradePossible;
 		private LocalKeyServerLicense _license;
 		private string _keyFilePath;
+		private bool _canConnect = true;
 
 		public LocalAccountSettingsViewModel(RenteviaCore core) : base(core)
 		{
 			// The command is only enabled while the application reports it can connect.
-			EnterLicenseCommand = CreateRelayCommand<string>(EnterLicense, a => Application.GetInstance().CanConnect());
+			BCApp.ServicesHolder.CoreDelegate.RenteviaConnectionStateChanged.Subscribe(state => _canConnect = state == ConnectionState.Online);
+			EnterLicenseCommand = CreateRelayCommand<string>(EnterLicense, a => _canConnect);
 			if (CurrentUser != null)
 			{
 				// Runs the user-derived state once at construction, since no change event has
@@ -34,31 +37,31 @@ namespace Rentevia.UI.ViewModels
 		public LocalKeyServerLicense License
 		{
 			get { return _license; }
-			private set { Set(ref _license, value); }
+			private set { Set(() => License, ref _license, value); }
 		}
 
 		public bool IsLicensed
 		{
 			get { return _isLicensed; }
-			set { Set(ref _isLicensed, value); }
+			set { Set(() => IsLicensed, ref _isLicensed, value); }
 		}
 
 		public bool IsLicenseValid
 		{
 			get { return _isLicenseValid; }
-			private set { Set(ref _isLicenseValid, value); }
+			private set { Set(() => IsLicenseValid, ref _isLicenseValid, value); }
 		}
 
 		public bool IsUpgradePossible
 		{
 			get { return _isUpgradePossible; }
-			set { Set(ref _isUpgradePossible, value); }
+			set { Set(() => IsUpgradePossible, ref _isUpgradePossible, value); }
 		}
 
 		public string KeyFilePath
 		{
 			get { return _keyFilePath; }
-			set { Set(ref _keyFilePath, value); }
+			set { Set(() => KeyFilePath, ref _keyFilePath, value); }
 		}
 
 		private void EnterLicense(string licenseCode)
@@ -79,26 +82,15 @@ namespace Rentevia.UI.ViewModels
 
 		private async void ProceedInternal(string licenseCode)
 		{
-			await new AsyncDialogAction(null, core =>
+			await new AsyncDialogAction(this, token =>
 			{
-				IsLicenseValid = core.VerifyLicenseAndCreateKeypair(licenseCode);
-				if (!IsLicenseValid)
-				{
-					// Turns a false verification result into an error so the exception handler
-					// shows the invalid-license message instead of the success path.
-					throw new TryAgainException();
-				}
-			}, ExpressConfigurationView.Open, DetailViewModel.Open<LocalAccountSettingsViewModel>())
+				// The licence is checked as it is added; an invalid one throws.
+				Core.AddRawLicense(licenseCode, token);
+				IsLicenseValid = true;
+			})
 			{
-				SuccessHandler = () => Navigate(SettingsViewModel.Open()),
-				ExceptionHandler = exception =>
-				{
-					if (exception is TryAgainException)
-					{
-						exception = UserException.Create(Strings.EnterLicenseInvalidLicense);
-					}
-					ReportExceptionCustomHandling(exception, OpenExceptionToast);
-				}
+				SuccessHandler = () => { DefaultSuccessHandler(); Navigate(SettingsViewModel.Open()); },
+				ExceptionHandler = exception => DefaultExceptionHandler(SecStrings.LAB_InvalidLicense, exception)
 			}.Run();
 		}
 
@@ -130,13 +122,14 @@ namespace Rentevia.UI.ViewModels
 
 		private async void UpgradeInternal(string licenseCode)
 		{
-			await new AsyncDialogAction(null, core => core.UpgradeLicense(licenseCode), ExpressConfigurationView.Open, DetailViewModel.Open<LocalAccountSettingsViewModel>())
+			await new AsyncDialogAction(this, token => Core.AddRawLicense(licenseCode, token))
 			{
 				SuccessHandler = () =>
 				{
+					DefaultSuccessHandler();
 					Navigate(SettingsViewModel.Open());
 				},
-				ExceptionHandler = exception => ReportExceptionCustomHandling(exception, OpenExceptionToast)
+				ExceptionHandler = exception => DefaultExceptionHandler(SecStrings.LAB_InvalidLicense, exception)
 			}.Run();
 		}
 

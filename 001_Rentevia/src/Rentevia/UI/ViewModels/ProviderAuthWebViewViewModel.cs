@@ -88,7 +88,7 @@ namespace Rentevia.UI.ViewModels
                 this.checkUseRedirectUri = eventArgs.CheckUseRedirectUri;
                 this.useRedirectUri = eventArgs.UseRedirectUri;
                 this.sharedUrl = eventArgs.Uri;
-                this.ProviderName = eventArgs.StorageType.GetDisplayName();
+                this.ProviderName = AuthenticatorTypeHelper.GetDisplayName(eventArgs.StorageType);
             }
 
             base.OnNavigatedTo(args);

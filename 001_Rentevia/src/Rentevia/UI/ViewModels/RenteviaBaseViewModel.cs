@@ -12,6 +12,8 @@ namespace Rentevia.UI.ViewModels
     /// </summary>
     public abstract class RenteviaBaseViewModel : BaseViewModel
     {
+        protected readonly RenteviaCore Core = BCApp.ServicesHolder.Core;
+
         protected readonly IUserManagementService UserManagementService = BCApp.ServicesHolder.UserManagementService;
 
         protected readonly IRenteviaSettings Settings = DefaultRenteviaSettings.Instance;

@@ -88,11 +88,13 @@ namespace Rentevia.UI.ViewModels
         }
 
         /// <summary>
-        /// Only Settings, Help and AddMobileLocationsWindow are recognised; any other string
+        /// Only Settings, Help, AddMobileLocationsWindow and Login are recognised; any other string
         /// throws, and a null page throws NullReferenceException.
         /// </summary>
         public static SecNavigationEventArgs FromString(string page)
         {
+            if (page.Equals(Login)) return LoginNavigationArgs.Empty;
+
             if (page.Equals(ApplicationPage.Settings)) return SettingsArgs;
 
             if (page.Equals(ApplicationPage.Help)) return HelpArgs;

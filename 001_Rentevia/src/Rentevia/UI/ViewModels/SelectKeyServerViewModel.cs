@@ -62,7 +62,7 @@ namespace Rentevia.UI.ViewModels
         private void ShowLocalKeyServerBrowseDialog(bool open)
         {
             // true opens an existing key file; false picks where a new one is created.
-            ShowDialog(open ? SelectKeyServerDialog.LocalOpen : SelectKeyServerDialog.LocalCreate);
+            ShowDialog(open ? SelectKeyServerDialog.OpenKeyFile : SelectKeyServerDialog.CreateKeyFile);
         }
 
         private void SelectRemoteKeyServer()

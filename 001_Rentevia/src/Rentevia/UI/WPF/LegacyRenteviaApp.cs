@@ -240,7 +240,7 @@ namespace Rentevia.UI.WPF
                 ); // SecNotifyIcon.ShowNotification
             }
 
-            if (connectionState == ConnectionState.Connected)
+            if (connectionState == ConnectionState.Online)
             {
                 // removing the ssl error notification when connected again
                 _secNotifyIcon.SuppressQueuedNotifications(SecStrings.LAB_OfflineMode);
@@ -1274,6 +1274,7 @@ namespace Rentevia.UI.WPF
         {
             var window = factory();
             _openWindows.Add(window);
+            window.Show();
 
             return window;
         }
@@ -1301,6 +1302,7 @@ namespace Rentevia.UI.WPF
         {
             var dialog = factory();
             _dialogs.Add(dialog);
+            dialog.Show();
 
             return dialog;
         }

@@ -17,12 +17,12 @@ namespace Rentevia.UI.WPF.Views
         /// </summary>
         private void SignIn_OnClick(object sender, RoutedEventArgs e)
         {
-            RenteviaApp.Instance.Navigate(this, LoginNavigationArgs.Empty);
+            App.LegacyRenteviaApp.Navigate(this, LoginNavigationArgs.Empty);
         }
 
         private void CreateAccount_OnClick(object sender, RoutedEventArgs e)
         {
-            RenteviaApp.Instance.Navigate(this, SignUpNavigationArgs.Empty);
+            App.LegacyRenteviaApp.Navigate(this, SignUpNavigationArgs.Empty);
         }
     }
 }

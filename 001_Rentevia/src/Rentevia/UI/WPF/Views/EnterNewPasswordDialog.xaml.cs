@@ -39,7 +39,7 @@ namespace Rentevia.UI.WPF.Views
             //RelayCommand is enough, no need of RelayCommand<T>
             this.GenericCommand = this.OkCommand = new RelayCommand(
                 () => this.OnEnterNewPasswordNextStage(),
-                () => this.EnterNewPassword.Validate(),
+                () => this.EnterNewPassword.IsValidState(),
                 false);
 
 			this.Loaded += EnterNewPasswordDialog_Loaded;

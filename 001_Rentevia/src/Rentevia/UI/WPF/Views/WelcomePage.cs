@@ -16,7 +16,7 @@ namespace Rentevia.UI.WPF.Views
         /// </summary>
         private void SignIn_OnClick(object sender, RoutedEventArgs e)
         {
-            RenteviaApp.Instance.Navigate(this, LoginNavigationArgs.Empty);
+            App.LegacyRenteviaApp.Navigate(this, LoginNavigationArgs.Empty);
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Error
     /// <summary>
     /// Backs the error page where the user can pin the presented certificate and retry sign-in.
     /// </summary>
-    public class SSLErrorViewModel : AbstractPageViewModel
+    public partial class SSLErrorViewModel : AbstractPageViewModel
     {
         private readonly AuthenticationService _authenticationService;
 
