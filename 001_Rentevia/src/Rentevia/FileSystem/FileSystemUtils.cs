@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Rentevia.Core;
+using Rentevia.Core.Helper;
 using Rentevia.Desktop.IO;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
