@@ -6,7 +6,6 @@ using Rentevia.Core.UserManagement.Domain;
 using Rentevia.UI.WPF;
 using Fenvivia.Common;
 using GalaSoft.MvvmLight.CommandWpf;
-using Settings = Rentevia.UI.WPF.CurrentSettings;
 
 namespace Rentevia.UI.ViewModels
 {
