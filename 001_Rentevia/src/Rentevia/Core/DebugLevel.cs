@@ -5,6 +5,6 @@ namespace Rentevia.Core
     /// </summary>
     public enum DebugLevel
     {
-        Debug, Default
+        Debug, Default, Info, Error, OFF
     }
 }

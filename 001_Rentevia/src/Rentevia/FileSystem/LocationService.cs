@@ -9,9 +9,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using Rentevia.Assets.Strings;
 using Rentevia.Core;
-using Rentevia.Core.Helpers;
 using Rentevia.Core.Location;
-using Rentevia.Core.MobileService;
 using Rentevia.Core.Shareable;
 using Rentevia.Core.States.Core;
 using Rentevia.Core.States.Protection;
@@ -22,7 +20,6 @@ using Rentevia.Desktop;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;
-using Rentevia.Desktop.MobileService;
 using Rentevia.UI.WPF.BCApp;
 using Fenvivia.Common;
 using Fenvivia.Common.Cache;
@@ -36,6 +33,8 @@ using Fenvivia.Common.Storage.Declaration;
 using Fenvivia.Common.Storage.Exceptions;
 using KeyCache = Fenvivia.Common.Cache.KeyCache;
 using FileInfo = Rentevia.Core.Shareable.FileInfo;
+using MobileLocation = Rentevia.Core.Location.MobileLocation;
+using ResourceNotFoundException = Fenvivia.Common.Http.Exceptions.ResourceNotFoundException;
 
 namespace Rentevia.FileSystem
 {
@@ -161,7 +160,7 @@ namespace Rentevia.FileSystem
         {
             // A null policy yields null rather than an empty list. Blank paths are dropped.
             List<string> ParseLocations(LocationPolicy locationPolicy) =>
-                locationPolicy?.Locations.Select(location => location.Path).Where(path => !string.IsNullOrWhiteSpace(path)).ToList();
+                locationPolicy?.Locations.Select(location => location.Windows).Where(path => !string.IsNullOrWhiteSpace(path)).ToList();
 
             var blocklist = ParseLocations(user.RequiredLocations);
             var allowlist = ParseLocations(user.WhitelistedLocations);

@@ -21,6 +21,7 @@ using AuthIdHelper = Rentevia.FileSystem.Utils.AuthIdHelper;
 using CBNotifyFileAction = Rentevia.FileSystem.Utils.Cbfs.CBNotifyFileAction;
 using OpCode = Rentevia.FileSystem.Callback;
 using FileAccess = Fenvivia.Common.IO.FileSystemRights;
+using AccessDeniedException = Rentevia.Core.AccessDeniedException;
 
 namespace Rentevia.FileSystem
 {
@@ -371,7 +372,7 @@ namespace Rentevia.FileSystem
 
             // AccessSystemSecurity and ChangePermissions are always removed before the request
             // reaches the file system chain, so no open asks for those rights.
-            desiredAccess = desiredAccess & ~FileAccess.AccessSystemSecurity;
+            desiredAccess = desiredAccess & ~FileAccess.SystemSecurity;
             desiredAccess = desiredAccess & ~FileAccess.ChangePermissions;
 
             // NoBuffering and OpenReparsePoint are removed from the flags. Encrypted and Unpinned
@@ -1065,7 +1066,7 @@ namespace Rentevia.FileSystem
                 // mean no handle was obtained.
                 if (IsValidPointerValue(rawProcessHandle))
                 {
-                    Alphaleonis.Win32.Filesystem.NativeMethods.CloseHandle(rawProcessHandle);
+                    PipeNative.CloseHandle(rawProcessHandle);
                 }
             }
         }

@@ -500,14 +500,14 @@ namespace Rentevia.FileSystem
             // assertion.
             if (FilenameHelper.IsRenteviaHeaderFilename(Path.GetFileName(physicalPath)))
             {
-                throw Assert.Exception(new Fenvivia.Common.IO.FileNotFoundException("We tried to resolve the virtual path of a physical header file. This should never happen!"), Log.Volume);
+                throw Assert.Exception(new Fenvivia.Common.FileNotFoundException("We tried to resolve the virtual path of a physical header file. This should never happen!"), Log.Volume);
             }
 
             var mountLocation = DesktopLocationManager.Instance.GetValidDesktopLocationForPhysicalPath(physicalPath);
 
             if (mountLocation == null)
             {
-                throw new Fenvivia.Common.IO.FileNotFoundException();
+                throw new Fenvivia.Common.FileNotFoundException();
             }
 
             // split path to mount location

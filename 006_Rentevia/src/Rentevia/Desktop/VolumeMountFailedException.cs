@@ -1,3 +1,4 @@
+using System;
 using Rentevia.Core;
 using Fenvivia.Common;
 
@@ -14,6 +15,10 @@ namespace Rentevia.Desktop
         public VolumeMountFailedException() : base()
         {
             // nothing to do here
+        }
+
+        public VolumeMountFailedException(Exception innerException) : base(innerException)
+        {
         }
 
         #endregion

@@ -1,4 +1,6 @@
 using System;
+using Rentevia.Assets.Strings;
+using Rentevia.Core.Exceptions;
 
 namespace Rentevia.Desktop.Exceptions
 {
@@ -13,6 +15,12 @@ namespace Rentevia.Desktop.Exceptions
 
         protected OnDemandException(string message, Exception innerException) : base(message, innerException)
         {
+        }
+
+        /// <summary>The failure as the drive reports it to the user: a download error with this message.</summary>
+        public FileOperationsException ConvertToFileOperationsException()
+        {
+            return new OnDemandFileOperationsException(SecStrings.LAB_DownloadError, Message, FileOperationsException.Severities.Error);
         }
     }
 }

@@ -187,6 +187,9 @@ namespace Rentevia.Desktop.Locations
             return sharePointApp;
         }
 
+        /// <summary>The wrapper folder with the app's folder, as it stands in a channel's path.</summary>
+        public static string ApplicationData => $@"_TeamsChannelAppData\{GetMSTeamsAppId()}";
+
         public static bool IsAppDataWrapperName(string name) => name.CaseInsensitiveEquals("_TeamsChannelAppData");
         public static bool IsAppDataWrapper(string path) => IsAppDataWrapperName(Path.GetFileName(path)) && Directory.Exists(Path.Combine(path, GetMSTeamsAppId()));
 

@@ -238,7 +238,7 @@ namespace Rentevia.FileSystem.Filter
 
             // Hide appdata_<teamid>_channelid folders containing weird wrapper folders
             var virtualDirectories = Fenvivia.Common.IO.Directory.GetFileSystemEntryInfos(virtualChildPath, false)
-                                                                    .Where(e => e.FileAttributes.HasFlag(BC_FileAttributes.Directory))
+                                                                    .Where(e => e.Attributes.HasFlag(BC_FileAttributes.Directory))
                                                                     .ToArray();
             // Zero subdirectories or two or more mean the folder is not just a wrapper holder.
             // Files are ignored when counting.

@@ -226,7 +226,7 @@ namespace Rentevia.FileSystem.Filter
                 var relativeVirtualPath = _volume.GetVirtualPath(path);
                 return Path.Combine(driveLetter, relativeVirtualPath);
             }
-            catch (Fenvivia.Common.IO.FileNotFoundException)
+            catch (Fenvivia.Common.FileNotFoundException)
             {
                 return null;
             }
@@ -291,7 +291,7 @@ namespace Rentevia.FileSystem.Filter
         private static string RecalculateCleartextLocationsHash()
         {
             // The paths are sorted, so the hash does not depend on the order of the locations.
-            return HashUtils.ComputeCacheKey(Desktop.Locations.DesktopLocationManager.Instance.ValidDesktopLocations.Select(x => x.Provider.LocalPath).Sorted());
+            return HashUtils.ComputeCacheKey(Desktop.Locations.DesktopLocationManager.Instance.ValidDesktopLocations.Select(x => x.Path).Sorted());
         }
 
         private static string RecalculateCurrentVolumeHash()
@@ -335,7 +335,7 @@ namespace Rentevia.FileSystem.Filter
         {
             // Other states keep the old hash, so the key is only renewed once the drive is mounted
             // again.
-            if (e.State == VolumeState.Mounted)
+            if (e.State == MountState.Mounted)
             {
                 _volumeHash = RecalculateCurrentVolumeHash();
             }
