@@ -24,5 +24,7 @@ namespace Rentevia
         public static IList<string> SupportedBackupProcesses => Current.SupportedBackupProcesses;
 
         public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
+
+        public static bool EnableTerminalEnvironmentMode => Current.EnableTerminalEnvironmentMode;
     }
 }
