@@ -70,17 +70,6 @@ namespace ManyConsole
             }
         }
 
-        /// <summary>
-        /// One new instance of each command class of the assembly that holds the given type.
-        /// </summary>
-        public static IEnumerable<IConsoleCommand<TResult, TSettings>> FindCommandsInSameAssemblyAs(Type typeInSameAssembly)
-        {
-            return typeInSameAssembly.Assembly.GetTypes()
-                .Where(type => !type.IsAbstract && typeof(IConsoleCommand<TResult, TSettings>).IsAssignableFrom(type) && type.GetConstructor(Type.EmptyTypes) != null)
-                .Select(type => (IConsoleCommand<TResult, TSettings>)Activator.CreateInstance(type))
-                .ToList();
-        }
-
         private static IConsoleCommand<TResult, TSettings> FindCommand(IEnumerable<IConsoleCommand<TResult, TSettings>> commands, string name)
         {
             return commands.FirstOrDefault(it => it.Command.Split('|').Any(alias => string.Equals(alias, name, StringComparison.OrdinalIgnoreCase)));

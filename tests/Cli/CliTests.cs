@@ -2,7 +2,9 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Runtime.InteropServices;
+using System.Text;
+using Fenvivia.Common.Helpers;
+using Rentevia.Assets.Strings;
 using System.Threading;
 using Rentevia.UI.WPF.BCApp;
 using Rentevia.UI.WPF.Messaging;
@@ -16,32 +18,15 @@ namespace Rentevia.Tests.Cli
     public class CliTests
     {
         /// <summary>
-        /// The app's side of a pipe, named as the desktop program names it. The app pipe writes
-        /// an answer and the end-of-command signal to the reply pipe named after --stdout.
+        /// The desktop program's start (App.OnStartup): the common library's facades, then the
+        /// services, which start the app's pipe servers. Once per test process.
         /// </summary>
-        private sealed class AppSide : AbstractPipeServer
+        private static readonly Lazy<bool> AppStarted = new Lazy<bool>(() =>
         {
-            public string Request;
-
-            public AppSide(string name) : base(HashHelper.HashString("E71BDB8D-A674-454F-885E-3E15BD0DF23C::" + name), 5)
-            {
-            }
-
-            protected override IntPtr GetAnswerToRequest(IntPtr requestCStringPtr)
-            {
-                Request = Marshal.PtrToStringUni(requestCStringPtr);
-                var arguments = Request.Split(' ').ToList();
-                var stdoutIndex = arguments.IndexOf("--stdout");
-                if (stdoutIndex >= 0)
-                {
-                    var output = new PipeWriter(new PipeClient(arguments[stdoutIndex + 1]));
-                    output.WriteLine("No such option.");
-                    output.Write(Signals.Create(Signal.EOC, Signals.ExitCode.SYNTAX_ERROR));
-                }
-
-                return MessengerDll.pipe_allocCopy(string.Empty);
-            }
-        }
+            EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
+            ServicesHolder.Initialize();
+            return true;
+        });
 
         private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null)
         {
@@ -59,20 +44,29 @@ namespace Rentevia.Tests.Cli
         }
 
         [Fact]
-        public void RelaysTheCommandLineAndEndsWithTheAppsExitCode()
+        public void RelaysACommandToTheAppAndPrintsItsAnswer()
         {
-            var app = new AppSide("App");
-            var signal = new AppSide("Signal");
-            app.StartListeningAsync();
-            signal.StartListeningAsync();
+            Assert.True(AppStarted.Value);
+            var id = Convert.ToBase64String(Encoding.UTF8.GetBytes("LAB_Rentevia"));
+            var text = Convert.ToBase64String(Encoding.UTF8.GetBytes(SecStrings.ResourceManager.GetString("LAB_Rentevia", EnvironmentUtils.CurrentCulture) ?? string.Empty));
 
-            var (exitCode, output, error) = RunCli("location --lsit \"My Folder\"");
+            var (exitCode, output, error) = RunCli($"get_requested_strings {id}");
 
-            Assert.StartsWith("location --lsit \"My Folder\" --stdout ", app.Request);
-            Assert.Equal("No such option.", output.Trim());
+            Assert.Equal($"{id}::{text}", output.Trim());
+            Assert.Equal(string.Empty, error);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void AnUnknownCommandIsASyntaxError()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, error) = RunCli("lcoation -l");
+
+            Assert.StartsWith("Unknown command: lcoation", output.Trim());
             Assert.Equal("SYNTAX_ERROR", error.Trim());
             Assert.Equal(5, exitCode);
-            GC.KeepAlive(signal);
         }
 
         [Fact]

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Threading;
 using Fenvivia.Common.Logging;
 using ManyConsole;
+using Rentevia.Common;
 using Rentevia.UI.WPF.CommandLine.Commands;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using Rentevia.UI.WPF.Messaging;
@@ -86,17 +87,18 @@ namespace Rentevia.UI.WPF.CommandLine
                 return Signals.ExitCode.SUCCESS;
             }
 
-            var commands = ConsoleCommandDispatcher.FindCommandsInSameAssemblyAs(typeof(CommandLineParser)).ToList();
-            var command = commands.FirstOrDefault(it => args.Length > 0 && it.Command.Split('|').Contains(args[0]));
-            if (command is ILoggableCommand loggableCommand && !globallyDisableTraceCommandAfterParse)
-            {
-                Log.CLI.Info(loggableCommand.ToLoggableString(args));
-            }
-
             var cancellationTokenSource = new CancellationTokenSource();
             _runningCommands[cancellationTokenSource] = true;
             try
             {
+                // New instances each time: a command keeps its options.
+                var commands = ReflectionUtils.GetInstancesOfType<IConsoleCommand>().ToList();
+                var command = commands.FirstOrDefault(it => args.Length > 0 && it.Command.Split('|').Contains(args[0]));
+                if (command is ILoggableCommand loggableCommand && !globallyDisableTraceCommandAfterParse)
+                {
+                    Log.CLI.Info(loggableCommand.ToLoggableString(args));
+                }
+
                 var settings = new CommandSettings(console, true, globallyDisableTraceCommandAfterParse, false, false, default, default, cancellationTokenSource);
                 var result = ConsoleCommandDispatcher.DispatchCommand(commands, args, settings);
 
