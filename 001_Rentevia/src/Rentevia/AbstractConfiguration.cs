@@ -41,6 +41,12 @@ namespace Rentevia
         /// </summary>
         public abstract bool EnableTerminalEnvironmentMode { get; }
 
+        /// <summary>
+        /// Set to enable, at start, the network locations whose folder is not reachable yet, so
+        /// that Windows reconnects their mapped drive.
+        /// </summary>
+        public abstract bool TryReconnectRemoteLocationsOnStartup { get; }
+
         public abstract bool DisableAutomaticUpdates { get; }
 
         public abstract IList<string> AdditionalDriveInterceptors { get; }

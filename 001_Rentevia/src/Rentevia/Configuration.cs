@@ -26,5 +26,7 @@ namespace Rentevia
         public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
 
         public static bool EnableTerminalEnvironmentMode => Current.EnableTerminalEnvironmentMode;
+
+        public static bool TryReconnectRemoteLocationsOnStartup => Current.TryReconnectRemoteLocationsOnStartup;
     }
 }

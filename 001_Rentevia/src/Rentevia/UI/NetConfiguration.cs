@@ -68,6 +68,8 @@ namespace Rentevia.UI
 
 			public override bool EnableTerminalEnvironmentMode { get; } = GetBool("EnableTerminalEnvironmentMode", false);
 
+			public override bool TryReconnectRemoteLocationsOnStartup { get; } = GetBool("TryReconnectRemoteLocationsOnStartup", true);
+
 			public override bool DisableAutomaticUpdates { get; } = GetBool("DisableAutomaticUpdates", false);
 
 		// NOTE: we force the addition of the default values here because the CLI does not support changing options

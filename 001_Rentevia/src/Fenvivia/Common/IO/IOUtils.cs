@@ -20,5 +20,22 @@ namespace Fenvivia.Common.IO
         {
             return string.Equals(filename, "$RECYCLE.BIN", StringComparison.OrdinalIgnoreCase) || string.Equals(filename, "RECYCLER", StringComparison.OrdinalIgnoreCase);
         }
+
+        /// <summary>
+        /// Whether a handle opened with openRights and openShare keeps a second open with newRights
+        /// and newShare from succeeding: each handle must share the reading, writing and deleting
+        /// that the other one asks for.
+        /// </summary>
+        public static bool IsHandleConflict(FileSystemRights openRights, FileSystemRights newRights, FileShare openShare, FileShare newShare)
+        {
+            return !IsShared(newRights, openShare) || !IsShared(openRights, newShare);
+        }
+
+        private static bool IsShared(FileSystemRights rights, FileShare share)
+        {
+            return (!rights.HasFlag(FileSystemRights.ReadData) || share.HasFlag(FileShare.Read))
+                && ((rights & (FileSystemRights.WriteData | FileSystemRights.AppendData)) == 0 || share.HasFlag(FileShare.Write))
+                && (!rights.HasFlag(FileSystemRights.Delete) || share.HasFlag(FileShare.Delete));
+        }
     }
 }

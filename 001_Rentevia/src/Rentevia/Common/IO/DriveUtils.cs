@@ -12,7 +12,7 @@ namespace Rentevia.Common.IO
     /// Helpers that turn drive roots and network share paths into readable names and classify drive
     /// types.
     /// </summary>
-    public class DriveUtils
+    public static class DriveUtils
     {
         #region ------- Methods -------
         public static string GetUNCPath(DriveInfo drive)
@@ -59,7 +59,7 @@ namespace Rentevia.Common.IO
         /// Builds a display name such as "Docs@Data (D)" for "D:\Docs" on a volume labelled "Data",
         /// or "server (host)" for a WebDAV share.
         /// </summary>
-        public static string GetFolderNameForDrive(string path)
+        public static string GetFolderNameForDrive(this string path)
         {
             // Trailing separators are removed so GetFileName returns the last folder name instead
             // of an empty string.
@@ -123,7 +123,7 @@ namespace Rentevia.Common.IO
         }
         #endregion
         #region -------- Util Methods ---------
-        public static string GetVolumeLabel(string forPath, params DriveType[] ofDriveTypes)
+        public static string GetVolumeLabel(this string forPath, params DriveType[] ofDriveTypes)
         {
             return DriveInfo.GetDrives().Where(p => Fenvivia.Common.IO.Path.StartsWithRaw(forPath, p.RootDirectory.FullName) && ofDriveTypes.Contains(p.DriveType)).Select(p => p.VolumeLabel).FirstOrDefault();
         }

@@ -188,6 +188,16 @@ namespace Rentevia.Desktop.Locations
         }
 
         /// <summary>
+        /// The folders the client syncs each account's tenant libraries into (the parent of the
+        /// libraries' folders), one per account and tenant as Microsoft Graph serves them; null when
+        /// no library was detected.
+        /// </summary>
+        protected List<SharePointPath> GetSharePointGraphSyncRootPaths()
+        {
+            return GetPotentialSyncPaths()?.Select(p => p.WithNewValue(Path.GetDirectoryName(p.Value))).Distinct().ToList();
+        }
+
+        /// <summary>
         /// Walks account keys whose names match AccountSubkeyRegex, then their Tenants keys. Each
         /// tenant's value names that exist as paths become sync paths.
         /// </summary>
