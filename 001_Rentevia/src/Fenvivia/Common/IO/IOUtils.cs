@@ -22,19 +22,20 @@ namespace Fenvivia.Common.IO
         }
 
         /// <summary>
-        /// True when an open with rights and share could not stand beside a held open: either
-        /// side asks for reading or writing that the other side's share does not allow.
+        /// Whether a handle opened with openRights and openShare keeps a second open with newRights
+        /// and newShare from succeeding: each handle must share the reading, writing and deleting
+        /// that the other one asks for.
         /// </summary>
-        public static bool IsHandleConflict(FileSystemRights heldRights, FileSystemRights rights, FileShare heldShare, FileShare share)
+        public static bool IsHandleConflict(FileSystemRights openRights, FileSystemRights newRights, FileShare openShare, FileShare newShare)
         {
-            return Denies(heldShare, rights) || Denies(share, heldRights);
+            return !IsShared(newRights, openShare) || !IsShared(openRights, newShare);
         }
 
-        private static bool Denies(FileShare share, FileSystemRights rights)
+        private static bool IsShared(FileSystemRights rights, FileShare share)
         {
-            var reads = (rights & FileSystemRights.ReadData) != 0;
-            var writes = (rights & (FileSystemRights.WriteData | FileSystemRights.AppendData)) != 0;
-            return (reads && (share & FileShare.Read) == 0) || (writes && (share & FileShare.Write) == 0);
+            return (!rights.HasFlag(FileSystemRights.ReadData) || share.HasFlag(FileShare.Read))
+                && ((rights & (FileSystemRights.WriteData | FileSystemRights.AppendData)) == 0 || share.HasFlag(FileShare.Write))
+                && (!rights.HasFlag(FileSystemRights.Delete) || share.HasFlag(FileShare.Delete));
         }
     }
 }
