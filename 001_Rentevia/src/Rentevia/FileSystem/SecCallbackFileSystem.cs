@@ -1,4 +1,5 @@
 using Rentevia.Core;
+using Rentevia.Core.Helper;
 using Rentevia.Core.Exceptions;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;

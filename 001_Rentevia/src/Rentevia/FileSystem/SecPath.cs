@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Rentevia.Core;
+using Rentevia.Core.Helper;
 using Rentevia.Core.UserManagement;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;

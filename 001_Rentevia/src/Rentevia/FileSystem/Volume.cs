@@ -11,6 +11,7 @@ using System.Threading.Tasks;
 using Alphaleonis.Win32.Filesystem;
 using Alphaleonis.Win32.Security;
 using Rentevia.Core;
+using Rentevia.Core.Helper;
 using Rentevia.Core.IO;
 using Rentevia.Core.UserManagement;
 using Rentevia.Desktop;
