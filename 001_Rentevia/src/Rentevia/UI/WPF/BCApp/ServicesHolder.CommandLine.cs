@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using Fenvivia.Common.Helpers;
 using Rentevia.UI.WPF.CommandLine;
 using Rentevia.UI.WPF.Messaging;
 
@@ -18,6 +19,8 @@ namespace Rentevia.UI.WPF.BCApp
         {
             // The servers read the parser from here, so it comes first.
             CommandLineService = new CommandLineParser();
+            // q|quit ends the program the way its exit ends (LegacyRenteviaApp.Exit, last step).
+            CommandLineService.QuitRequested += (sender, args) => DispatcherHelper.CheckBeginInvokeOnUI(() => System.Windows.Application.Current.Shutdown());
             RenteviaPipeAppServer.Instance.StartListeningAsync();
             RenteviaPipeSignalServer.Instance.StartListeningAsync();
 

@@ -94,9 +94,9 @@ namespace Rentevia.UI.WPF.CommandLine
                 // New instances each time: a command keeps its options.
                 var commands = ReflectionUtils.GetInstancesOfType<IConsoleCommand>().ToList();
                 var command = commands.FirstOrDefault(it => args.Length > 0 && it.Command.Split('|').Contains(args[0]));
-                if (command is ILoggableCommand loggableCommand && !globallyDisableTraceCommandAfterParse)
+                if (command is ILoggableCommand && !globallyDisableTraceCommandAfterParse)
                 {
-                    Log.CLI.Info(loggableCommand.ToLoggableString(args));
+                    Log.CLI.Info(string.Join(" ", args));
                 }
 
                 var settings = new CommandSettings(console, true, globallyDisableTraceCommandAfterParse, false, false, default, default, cancellationTokenSource);

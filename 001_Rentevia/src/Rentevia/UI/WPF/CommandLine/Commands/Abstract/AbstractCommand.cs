@@ -1,7 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using Fenvivia.Common.Logging;
 using ManyConsole;
@@ -17,8 +16,6 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
     /// </summary>
     public abstract class AbstractCommand<T> : ConsoleCommand<CommandResult, CommandSettings> where T : IOptions, new()
     {
-        private readonly List<string> _confidentialOptions = new List<string>();
-
         private bool _requiresSubLevelArguments;
 
         private bool _anyOptionGiven;
@@ -26,9 +23,9 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         protected T CommandOptions { get; } = new T();
 
         /// <summary>
-        /// Whether the command needs a signed-in user (the third argument of IsCommand).
+        /// A hidden command (one that the shell extension sends) is listed by "help --all" only.
         /// </summary>
-        public bool RequireUser { get; private set; }
+        public bool IsHidden { get; private set; }
 
         protected TextWriter Console { get; private set; }
 
@@ -45,10 +42,10 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
 
         public abstract void RunCommand(string[] remainingArguments, T options);
 
-        protected void IsCommand(string command, string oneLineDescription, bool requireUser)
+        protected void IsCommand(string command, string oneLineDescription, bool hidden)
         {
             IsCommand(command, oneLineDescription);
-            RequireUser = requireUser;
+            IsHidden = hidden;
         }
 
         protected new void HasOption(string prototype, string description, Action<string> action)
@@ -70,20 +67,21 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         }
 
         /// <summary>
-        /// A confidential option's value (e.g. a passphrase) is masked where the command line is logged.
+        /// A hidden option (one that the shell extension adds) is left out of the command's help.
         /// </summary>
-        protected void HasOption(string prototype, string description, Action<string> action, bool confidential)
+        protected void HasOption(string prototype, string description, Action<string> action, bool hidden)
         {
-            HasOption(prototype, description, action);
-            if (confidential)
-                _confidentialOptions.AddRange(prototype.TrimEnd('=', ':').Split('|'));
+            Options.Add(prototype, description, value =>
+            {
+                _anyOptionGiven = true;
+                action(value);
+            }, hidden);
         }
 
-        protected void HasOption<TValue>(string prototype, string description, Action<TValue> action, bool confidential)
+        protected void HasOption<TValue>(string prototype, string description, Action<TValue> action, bool hidden)
         {
-            HasOption(prototype, description, action);
-            if (confidential)
-                _confidentialOptions.AddRange(prototype.TrimEnd('=', ':').Split('|'));
+            // Converted as Mono.Options converts a typed option's value.
+            HasOption(prototype, description, value => action((TValue)TypeDescriptor.GetConverter(typeof(TValue)).ConvertFromString(value)), hidden);
         }
 
         /// <summary>
@@ -92,19 +90,6 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         protected void RequiresSubLevelArguments()
         {
             _requiresSubLevelArguments = true;
-        }
-
-        /// <summary>
-        /// The command line as it may be logged (ILoggableCommand): confidential values are masked.
-        /// </summary>
-        public string ToLoggableString(IList<string> arguments)
-        {
-            return string.Join(" ", arguments.Select((argument, i) => i > 0 && IsConfidential(arguments[i - 1]) ? "***" : argument));
-        }
-
-        private bool IsConfidential(string argument)
-        {
-            return _confidentialOptions.Contains(argument.TrimStart('-', '/').Split('=', ':')[0]);
         }
 
         public override CommandResult Run(string[] remainingArguments, ref CommandSettings settings)

@@ -1,13 +1,10 @@
-using System.Collections.Generic;
-
 namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces
 {
     /// <summary>
-    /// A command whose command line is written to the log (confidential options masked).
+    /// A command whose command line is written to the log.
     /// </summary>
     public interface ILoggableCommand
     {
-        string ToLoggableString(IList<string> arguments);
     }
 
     /// <summary>
