@@ -1,4 +1,4 @@
-namespace Rentevia.Core.Helper
+namespace Rentevia.Desktop.IO
 {
     /// <summary>
     /// The affixes of encrypted names.

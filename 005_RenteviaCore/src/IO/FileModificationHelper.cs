@@ -3,7 +3,7 @@ namespace Rentevia.Core.IO
     using System;
     using System.Threading;
 
-    using Helper;
+    using Rentevia.Desktop.IO;
 
     using Fenvivia.Common;
     using Fenvivia.Common.IO;

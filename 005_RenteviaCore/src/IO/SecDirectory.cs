@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Core.IO;
 using Rentevia.Core.UserManagement.Domain;
 using Rentevia.Encryption;

@@ -1,7 +1,6 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
-using Rentevia.Core.Helper;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;
 using Rentevia.Encryption;

@@ -98,5 +98,21 @@ namespace Fenvivia.Common.IO
         {
             Implementation.Move(sourcePath, destinationPath);
         }
+
+        /// <summary>
+        /// Copies a folder with everything below it; a name that already stands at the target fails.
+        /// </summary>
+        public static void Copy(string sourcePath, string destinationPath)
+        {
+            Create(destinationPath);
+            foreach (var entry in GetFileSystemEntryInfos(sourcePath))
+            {
+                var target = System.IO.Path.Combine(destinationPath, entry.FileName);
+                if (entry.IsDirectory)
+                    Copy(entry.FullPath, target);
+                else
+                    File.Copy(entry.FullPath, target, CopyOptions.FailIfExists, true);
+            }
+        }
     }
 }

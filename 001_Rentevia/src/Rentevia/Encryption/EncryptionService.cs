@@ -13,7 +13,6 @@ using System.Threading;
 using Rentevia.Core.Encryption;
 using Rentevia.Core.IEncryption.IKeys;
 using Rentevia.Core.UserManagement;
-using Rentevia.Core.Helper;
 using Rentevia.Encryption.Keys;
 using Rentevia.Desktop.IO;
 

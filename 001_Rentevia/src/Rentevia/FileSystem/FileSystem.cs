@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.BCApp;

@@ -1,14 +1,13 @@
 using Rentevia.Core;
 using Rentevia.Core.Authentication;
-using Rentevia.Core.IO;
 using Rentevia.Core.KeyServer;
 using Rentevia.Core.UserManagement;
 
 namespace Rentevia.UI.WPF.BCApp
 {
     /// <summary>
-    /// The core's services: lifecycle, encryption, user management, app lock, authentication, the
-    /// core itself and the encryption of files for the signed-in user.
+    /// The core's services: lifecycle, encryption, user management, app lock, authentication and the
+    /// core itself.
     /// </summary>
     public static partial class ServicesHolder
     {
@@ -29,8 +28,6 @@ namespace Rentevia.UI.WPF.BCApp
 
         public static RenteviaCore Core { get; private set; }
 
-        public static SecEncryptionService SecEncryptionService { get; private set; }
-
 #pragma warning disable CS0618 // the constructors that only ServicesHolder may call
         static partial void InitializeCore()
         {
@@ -42,7 +39,6 @@ namespace Rentevia.UI.WPF.BCApp
             AuthenticationService = new AuthenticationService();
             CoreDelegate = new RenteviaCoreDelegate();
             Core = new RenteviaCore(AuthenticationService, LifecycleService, new KeyServerService(), DefaultRenteviaSettings.Instance, CoreDelegate);
-            SecEncryptionService = new SecEncryptionService(Core);
 
             // The lifecycle follows the core's state; connecting the core's state starts it: it
             // loads the stored session or asks for credentials.
