@@ -75,7 +75,18 @@ namespace Rentevia.Core.KeyServer
 
         public string Email => (string)_keyFile.Get(KeyServerUser.EMAIL_JSON_KEY);
 
-        private LocalKeyServerLicense License => LocalKeyServerLicense.CreateWithEncryptedRawLicense((string)_keyFile.Get(LICENSE_JSON_KEY));
+        /// <summary>
+        /// The licence kept in the key file, or null when none was added (the licence class, whose
+        /// key this generation's AES key type can't take, is then not loaded).
+        /// </summary>
+        private LocalKeyServerLicense License
+        {
+            get
+            {
+                var encryptedLicense = (string)_keyFile.Get(LICENSE_JSON_KEY);
+                return string.IsNullOrWhiteSpace(encryptedLicense) ? null : LocalKeyServerLicense.CreateWithEncryptedRawLicense(encryptedLicense);
+            }
+        }
 
         /// <summary>
         /// The stored user; its account type and policies come from the licence.

@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Desktop.IO;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;

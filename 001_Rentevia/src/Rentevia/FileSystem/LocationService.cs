@@ -9,7 +9,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Rentevia.Assets.Strings;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Core.Location;
 using Rentevia.Core.Shareable;
 using Rentevia.Core.States.Core;

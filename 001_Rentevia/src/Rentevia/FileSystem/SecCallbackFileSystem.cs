@@ -1,5 +1,4 @@
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Core.Exceptions;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;

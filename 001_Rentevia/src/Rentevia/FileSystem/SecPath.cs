@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Core.UserManagement;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using Alphaleonis.Win32.Filesystem;
 using Alphaleonis.Win32.Security;
 using Rentevia.Core;
-using Rentevia.Core.Helper;
 using Rentevia.Core.IO;
 using Rentevia.Core.UserManagement;
 using Rentevia.Desktop;

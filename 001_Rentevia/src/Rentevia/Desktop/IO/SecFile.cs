@@ -7,7 +7,6 @@ using System.Threading;
 using System.Threading.Tasks;
 using Rentevia.Core;
 using Rentevia.Core.Exceptions;
-using Rentevia.Core.Helper;
 using Rentevia.Core.IO;
 using Rentevia.Desktop.Locations;
 using Rentevia.Encryption;
