@@ -7,6 +7,7 @@ using Fenvivia.Common.Http;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
 using Fenvivia.Common.ProtocolV4;
+using Constants = Fenvivia.Common.ProtocolV4.Constants;
 using Rentevia.Core;
 using System.Threading;
 using Fenvivia.Common.Analytics.Config;
@@ -204,7 +205,7 @@ namespace Fenvivia.Common.Analytics.Base
                 // Plain concatenation: _apiUrl needs its trailing separator, e.g. "…/" +
                 // "settings".
                 var request = new HttpRequest(HttpMethod.GET, _apiUrl + $"settings");
-                request.AddHeader(Constants.HTTP_X_AUTHTOKEN_KEY, $"Bearer {_authToken}");
+                request.AddHeader(ProtocolV4.Constants.HTTP_X_AUTHTOKEN_KEY, $"Bearer {_authToken}");
                 return JsonConvert.DeserializeObject<ServerAnalyticsSettings>(_httpClient.Execute(request, CancellationToken.None).Content.ToString());
             }
             catch (Exception e)
