@@ -1,13 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Text;
+using System.Threading;
 using Fenvivia.Common.Helpers;
 using Rentevia.Assets.Strings;
-using System.Threading;
 using Rentevia.UI.WPF.BCApp;
-using Rentevia.UI.WPF.Messaging;
 using Xunit;
 
 namespace Rentevia.Tests.Cli
