@@ -1,4 +1,5 @@
 using Rentevia.Core;
+using Rentevia.Core.Helper;
 using Rentevia.Core.Exceptions;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;
@@ -21,6 +22,7 @@ using AuthIdHelper = Rentevia.FileSystem.Utils.AuthIdHelper;
 using CBNotifyFileAction = Rentevia.FileSystem.Utils.Cbfs.CBNotifyFileAction;
 using OpCode = Rentevia.FileSystem.Callback;
 using FileAccess = Fenvivia.Common.IO.FileSystemRights;
+using AccessDeniedException = Rentevia.Core.AccessDeniedException;
 
 namespace Rentevia.FileSystem
 {
@@ -371,7 +373,7 @@ namespace Rentevia.FileSystem
 
             // AccessSystemSecurity and ChangePermissions are always removed before the request
             // reaches the file system chain, so no open asks for those rights.
-            desiredAccess = desiredAccess & ~FileAccess.AccessSystemSecurity;
+            desiredAccess = desiredAccess & ~FileAccess.SystemSecurity;
             desiredAccess = desiredAccess & ~FileAccess.ChangePermissions;
 
             // NoBuffering and OpenReparsePoint are removed from the flags. Encrypted and Unpinned
@@ -1065,7 +1067,7 @@ namespace Rentevia.FileSystem
                 // mean no handle was obtained.
                 if (IsValidPointerValue(rawProcessHandle))
                 {
-                    Alphaleonis.Win32.Filesystem.NativeMethods.CloseHandle(rawProcessHandle);
+                    PipeNative.CloseHandle(rawProcessHandle);
                 }
             }
         }
