@@ -42,6 +42,30 @@ namespace Rentevia.Tests.Core
                 busy.Wait();
                 return State(s => s.AsEnum != RenteviaCoreState.CoreState.Busy);
             }
+
+            /// <summary>Creates a local account as the local-account page does, runs the steps in its session and signs out.</summary>
+            public void InLocalAccount(string passphrase, Action<string> steps)
+            {
+                var keyFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bckey");
+                var busy = ServicesHolder.Core.State.FirstAsync(s => s.AsEnum == RenteviaCoreState.CoreState.Busy).ToTask();
+                ServicesHolder.AuthenticationService.Report(new RenteviaCreateLocalAuthenticationResult(passphrase, keyFile));
+                busy.Wait();
+                try
+                {
+                    Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum != RenteviaCoreState.CoreState.Busy).AsEnum);
+                    steps(keyFile);
+                }
+                finally
+                {
+                    SignOut();
+                }
+            }
+
+            public void SignOut()
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+                State(s => s.AsEnum == RenteviaCoreState.CoreState.RequireCredentials);
+            }
         }
 
         private readonly Program _program;
@@ -61,6 +85,21 @@ namespace Rentevia.Tests.Core
             Assert.IsType<InvalidKeyFileException>(state.Exception);
             var error = Assert.IsType<RenteviaLocalAuthenticationError>(ServicesHolder.AuthenticationService.Error.FirstAsync().Wait());
             Assert.Equal(missing, error.LocalKeyFilePath);
+        }
+
+        [Fact]
+        public void ALocalAccountSignsInWithItsKeyFileOnlyWithItsPassphrase()
+        {
+            _program.InLocalAccount("first passphrase", keyFile =>
+            {
+                _program.SignOut();
+
+                var refused = Assert.IsType<RequireCredentialsState>(_program.SignIn("wrong passphrase", keyFile));
+                Assert.IsType<WrongPassphraseException>(refused.Exception);
+
+                Assert.Equal(RenteviaCoreState.CoreState.Session, _program.SignIn("first passphrase", keyFile).AsEnum);
+                Assert.Equal(RenteviaCore.LOCAL_ACCOUNT_EMAIL, ServicesHolder.Core.CurrentUser.Email);
+            });
         }
 
         [Fact]
