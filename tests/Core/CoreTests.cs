@@ -103,6 +103,20 @@ namespace Rentevia.Tests.Core
         }
 
         [Fact]
+        public void ThePassphraseChangesOnlyWithTheOldOneAndTheKeyFileThenOpensWithTheNewOne()
+        {
+            _program.InLocalAccount("first passphrase", keyFile =>
+            {
+                Assert.Throws<WrongPassphraseException>(() => ServicesHolder.Core.ChangeUserPassphrase("wrong passphrase", "second passphrase", CancellationToken.None));
+                ServicesHolder.Core.ChangeUserPassphrase("first passphrase", "second passphrase", CancellationToken.None);
+                _program.SignOut();
+
+                Assert.IsType<WrongPassphraseException>(Assert.IsType<RequireCredentialsState>(_program.SignIn("first passphrase", keyFile)).Exception);
+                Assert.Equal(RenteviaCoreState.CoreState.Session, _program.SignIn("second passphrase", keyFile).AsEnum);
+            });
+        }
+
+        [Fact]
         public void TheAppLocksAndOpensOnlyWithItsPasscode()
         {
             var settings = DefaultRenteviaSettings.Instance.ProtectionSettings;
