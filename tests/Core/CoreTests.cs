@@ -117,6 +117,22 @@ namespace Rentevia.Tests.Core
         }
 
         [Fact]
+        public void AFileNameIsEncryptedForTheSignedInUserAndDecryptedBack()
+        {
+            _program.InLocalAccount("first passphrase", _ =>
+            {
+                var encryption = ServicesHolder.Core.EncryptionService;
+                var user = ServicesHolder.Core.CurrentUser;
+
+                var encrypted = encryption.EncodeName("Quarterly report.pdf", user, encryption.CreateHeader(user));
+
+                Assert.True(encryption.IsEncryptedString(encrypted));
+                Assert.DoesNotContain("report", encrypted);
+                Assert.Equal("Quarterly report.pdf", encryption.DecodeName(encrypted, user));
+            });
+        }
+
+        [Fact]
         public void TheAppLocksAndOpensOnlyWithItsPasscode()
         {
             var settings = DefaultRenteviaSettings.Instance.ProtectionSettings;
