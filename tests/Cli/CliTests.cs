@@ -1,8 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
 using System.Threading;
+using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Rentevia.Assets.Strings;
 using Rentevia.UI.WPF.BCApp;
@@ -17,12 +19,20 @@ namespace Rentevia.Tests.Cli
     {
         /// <summary>
         /// The desktop program's start (App.OnStartup): the common library's facades, then the
-        /// services, which start the app's pipe servers. Once per test process.
+        /// services, which start the app's pipe servers. Once per test process (the core's tests
+        /// start the same program).
         /// </summary>
         private static readonly Lazy<bool> AppStarted = new Lazy<bool>(() =>
         {
-            EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
-            ServicesHolder.Initialize();
+            lock (typeof(ServicesHolder))
+            {
+                if (!ServicesHolder.Initialized)
+                {
+                    ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+                    ServicesHolder.Initialize();
+                }
+            }
+
             return true;
         });
 
