@@ -34,7 +34,8 @@ namespace Rentevia.UI.WPF.CommandLine
         private readonly ConcurrentDictionary<CancellationTokenSource, bool> _runningCommands = new ConcurrentDictionary<CancellationTokenSource, bool>();
 
         /// <summary>
-        /// Raised by the quit command (q|quit); the program ends itself on it.
+        /// Raised by the quit command (q|quit) and after a command that ends the program; the
+        /// program ends itself on it.
         /// </summary>
         public event EventHandler QuitRequested;
 
@@ -101,6 +102,8 @@ namespace Rentevia.UI.WPF.CommandLine
 
                 var settings = new CommandSettings(console, true, globallyDisableTraceCommandAfterParse, false, false, default, default, cancellationTokenSource);
                 var result = ConsoleCommandDispatcher.DispatchCommand(commands, args, settings);
+                if (result.QuitRenteviaAfterCommand)
+                    QuitRequested?.Invoke(this, EventArgs.Empty);
 
                 // ManyConsole answers an unknown command or option and wrong arguments with -1.
                 return result.ExitCode < 0 ? Signals.ExitCode.SYNTAX_ERROR : (Signals.ExitCode)result.ExitCode;

@@ -20,6 +20,8 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
 
         private bool _anyOptionGiven;
 
+        private bool _quitAfterRun;
+
         protected T CommandOptions { get; } = new T();
 
         /// <summary>
@@ -92,6 +94,14 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
             _requiresSubLevelArguments = true;
         }
 
+        /// <summary>
+        /// The program ends after the command, unless a second instance of it sent the command.
+        /// </summary>
+        protected void QuitRenteviaAfterFirstInstanceCommandRun()
+        {
+            _quitAfterRun = true;
+        }
+
         public override CommandResult Run(string[] remainingArguments, ref CommandSettings settings)
         {
             if (_requiresSubLevelArguments && !_anyOptionGiven && remainingArguments.Length == 0)
@@ -101,7 +111,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
             Console = settings.ConsoleOut;
             ExitCode = ExitCode.SUCCESS;
             RunCommand(remainingArguments, CommandOptions);
-            return new CommandResult { ExitCode = (int)ExitCode };
+            return new CommandResult { ExitCode = (int)ExitCode, QuitRenteviaAfterCommand = _quitAfterRun && !settings.InvokedBySecondInstance };
         }
 
         protected void LogCLIInfo(string message)
