@@ -36,7 +36,7 @@ namespace Rentevia.Tests.Cli
             return true;
         });
 
-        private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null)
+        private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null, string input = "")
         {
             using (var process = Processes.StartMono("Rentevia-CLI.exe", arguments, startInfo =>
             {
@@ -44,6 +44,8 @@ namespace Rentevia.Tests.Cli
                     startInfo.EnvironmentVariables["XDG_RUNTIME_DIR"] = runtimeDirectory;
             }))
             {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
                 var error = process.StandardError.ReadToEndAsync();
                 var output = process.StandardOutput.ReadToEnd();
                 Assert.True(process.WaitForExit(60000));
@@ -75,6 +77,18 @@ namespace Rentevia.Tests.Cli
             Assert.StartsWith("Unknown command: lcoation", output.Trim());
             Assert.Equal("SYNTAX_ERROR", error.Trim());
             Assert.Equal(5, exitCode);
+        }
+
+        [Fact]
+        public void InteractiveModeShowsTheAppsCommandsAndEndsOnExit()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, _) = RunCli(string.Empty, input: "exit\n");
+
+            Assert.Contains("get_requested_strings", output);
+            Assert.Contains("Interactive Mode", output);
+            Assert.Equal(0, exitCode);
         }
 
         [Fact]
