@@ -1,4 +1,4 @@
-namespace Rentevia.Core.Helper
+namespace Rentevia.Desktop.IO
 {
     using System;
     using Rentevia.Desktop.Locations;
