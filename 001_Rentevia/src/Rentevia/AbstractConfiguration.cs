@@ -47,6 +47,12 @@ namespace Rentevia
 
         public abstract bool DisableExplorerQuickAccess { get; }
 
+        public abstract bool DisableInitialTutorialAndTour { get; }
+
+        public abstract bool TryReconnectRemoteLocationsOnStartup { get; }
+
+        public abstract string WebView2CommandLineParameters { get; }
+
         public abstract string CustomSettingsPath { get; }
 
         public abstract bool ForceSoftwareRendering { get; }

@@ -1,13 +1,13 @@
 using System.Collections.Generic;
 
-namespace Rentevia
+namespace Fenvivia.Common
 {
     /// <summary>
     /// The program's settings, read once from its .config file.
     /// </summary>
     public static class Configuration
     {
-        private static readonly AbstractConfiguration Current = new Rentevia.UI.NetConfiguration();
+        private static readonly Rentevia.AbstractConfiguration Current = new Rentevia.UI.NetConfiguration();
 
         public static bool VerifyHeaderMac => Current.VerifyHeaderMac;
 
@@ -26,5 +26,17 @@ namespace Rentevia
         public static bool EnableHighPerformanceMode => Current.EnableHighPerformanceMode;
 
         public static bool EnableTerminalEnvironmentMode => Current.EnableTerminalEnvironmentMode;
+
+        public static bool OneDriveBusinessForceLegacyName => Current.OneDriveBusinessForceLegacyName;
+
+        public static bool DisableAutomaticUpdates => Current.DisableAutomaticUpdates;
+
+        public static bool DisableExplorerQuickAccess => Current.DisableExplorerQuickAccess;
+
+        public static bool DisableInitialTutorialAndTour => Current.DisableInitialTutorialAndTour;
+
+        public static bool TryReconnectRemoteLocationsOnStartup => Current.TryReconnectRemoteLocationsOnStartup;
+
+        public static string WebView2CommandLineParameters => Current.WebView2CommandLineParameters;
     }
 }

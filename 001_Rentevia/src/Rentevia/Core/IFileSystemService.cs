@@ -1,4 +1,5 @@
 using Rentevia.Core.IO;
+using Fenvivia.Common.Storage.BulkOperation.Helper;
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -53,5 +54,11 @@ namespace Rentevia.Core
         /// Copies only directory properties, not the contents.
         /// </summary>
         void CopyDirectoryProperties(string absoluteVirtualSourcePath, string absoluteVirtualDestinationPath);
+
+        /// <summary>
+        /// Checks the files under the virtual path (the root: every valid location) for an
+        /// outdated file format and updates them in a progress window; finished is called when it ends.
+        /// </summary>
+        void FixOutdatedFileFormat(string virtualPath, RecursiveEnumerableContext context, EventHandler<BulkOperationFinishedArgs<StorageEntryInfoWithRootItem>> finished);
     }
 }

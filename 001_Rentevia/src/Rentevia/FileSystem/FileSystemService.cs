@@ -1,10 +1,15 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Threading;
 using Rentevia.Core;
 using Rentevia.Core.IO;
+using Rentevia.Desktop.BulkOperation;
+using Rentevia.Desktop.Locations;
 using Rentevia.Encryption;
+using Rentevia.UI.WPF.Views;
 using Rentevia.UI.WPF.BCApp;
+using Fenvivia.Common.Storage.BulkOperation.Helper;
 
 namespace Rentevia.FileSystem
 {
@@ -128,6 +133,14 @@ namespace Rentevia.FileSystem
         public void CopyDirectoryProperties(string absoluteVirtualSourcePath, string absoluteVirtualDestinationPath)
         {
             volume.CopyDirectoryProperties(absoluteVirtualSourcePath, absoluteVirtualDestinationPath);
+        }
+
+        public void FixOutdatedFileFormat(string virtualPath, RecursiveEnumerableContext context, EventHandler<BulkOperationFinishedArgs<StorageEntryInfoWithRootItem>> finished)
+        {
+            var physicalRootPaths = GetPlainPath(virtualPath) is string path ? new List<string> { path } : DesktopLocationManager.Instance.ValidDesktopLocations.Select(x => x.Path).ToList();
+            var operation = RepairFileFormatBulkOperation.CreateChainedOperation(virtualPath, physicalRootPaths, context);
+            operation.Finished += finished;
+            new BulkOperationWindow().Show(operation, virtualPath);
         }
     }
 }

@@ -81,6 +81,12 @@ namespace Rentevia.UI
 
 			public override bool DisableExplorerQuickAccess { get; } = GetBool("DisableExplorerQuickAccess", false);
 
+			public override bool DisableInitialTutorialAndTour { get; } = GetBool("DisableInitialTutorialAndTour", false);
+
+			public override bool TryReconnectRemoteLocationsOnStartup { get; } = GetBool("TryReconnectRemoteLocationsOnStartup", false);
+
+			public override string WebView2CommandLineParameters { get; } = GetString("WebView2CommandLineParameters", null);
+
 			/// <summary>
 			/// An empty configured value is returned as null, not as the default.
 			/// </summary>
@@ -245,7 +251,7 @@ namespace Rentevia.UI
 		{
 			// Log exceptions when the Application is initialized, since the Logging might not be initialized when we try to log at this point.
 
-			var message = string.Format("[{0}] - Invalid Configuration for '{1}', using default value", nameof(Configuration), key);
+			var message = string.Format("[{0}] - Invalid Configuration for '{1}', using default value", nameof(System.Configuration.Configuration), key);
 			EventHandler onInitialized = null;
 			onInitialized = (sender, args) =>
 			{

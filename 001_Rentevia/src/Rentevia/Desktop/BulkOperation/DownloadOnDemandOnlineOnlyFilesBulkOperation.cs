@@ -72,6 +72,14 @@ namespace Rentevia.Desktop.BulkOperation
         /// <inheritdoc/>
         public override BulkOperationUIOptions UIOptions => mUIOptions;
 
+        /// <summary>
+        /// Runs the download in a progress window named after the first path (on the UI thread).
+        /// </summary>
+        public void Start()
+        {
+            new Rentevia.UI.WPF.Views.BulkOperationWindow().Show(this, mVirtualPathsWithProvider[0].Item2.Absolute);
+        }
+
         /// <inheritdoc/>
         protected override void Execute(StorageEntryInfoWithRootItemAndProvider item, IProgress<AtomicProgress> progress, System.Text.StringBuilder processLog, int retryAttempts, System.Threading.CancellationToken cancellationToken)
         {

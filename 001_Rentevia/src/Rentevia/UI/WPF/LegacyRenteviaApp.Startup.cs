@@ -1,3 +1,5 @@
+using Rentevia.Core.KeyServer;
+using Rentevia.UI.Common;
 using Rentevia.UI.ViewModels;
 using Rentevia.UI.WPF.BCApp;
 using Rentevia.UI.WPF.Views;
@@ -79,6 +81,14 @@ namespace Rentevia.UI.WPF
                     break;
             }
         }
+
+        /// <summary>
+        /// The secure-link web app's address that a shared link's data is appended to, and the
+        /// query part the auth code follows (both query forms inferred).
+        /// </summary>
+        private static string PublicLinkUrl => $"{ApplicationServer.Current.WhisplyUrl}/?type=publicLink&data=";
+
+        private const string AuthCodeQueryParam = "&authCode=";
 
         /// <summary>
         /// The about window holds the update state.

@@ -45,9 +45,12 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Forms;
+using Native;
 using Application = System.Windows.Application;
+using Console = System.Console;
 using MessageWindow = Rentevia.UI.WPF.Views.Common.MessageWindow;
 using MessageWindowWithHyperlink = Rentevia.UI.WPF.Views.Common.MessageWindowWithHyperlink;
+using ResourceNotFoundException = Fenvivia.Common.Http.Exceptions.ResourceNotFoundException;
 using SecResources = Rentevia.Assets.Resources.SecResources;
 
 namespace Rentevia.UI.WPF
@@ -311,7 +314,7 @@ namespace Rentevia.UI.WPF
             // Queued encrypted items are handled off the UI thread once the volume is mounted.
             if (OpenEncryptedItemHandler.Instance.HasEnqueued)
             {
-                Task.Factory.StartNew(() => OpenEncryptedItemHandler.Instance.Work(this));
+                Task.Factory.StartNew(() => OpenEncryptedItemHandler.Instance.Invoke());
             }
         }
 
@@ -1517,13 +1520,13 @@ namespace Rentevia.UI.WPF
             // because standard Base64 can contain '+', '/' and '=', which would change meaning
             // inside a URL.
             string baseShareableDataAsBase64 = Uri.EscapeDataString(shareableData.ConvertToBase64());
-            string uriString = BCApp.PublicLinkUrl + baseShareableDataAsBase64;
+            string uriString = PublicLinkUrl + baseShareableDataAsBase64;
             // A null auth code leaves the query parameter off entirely; an empty string would
             // still append the parameter name with no value.
             if (authCode != null)
             {
                 string authCodeEscaped = Uri.EscapeDataString(authCode);
-                uriString = uriString + BCApp.AuthCodeQueryParam + authCodeEscaped;
+                uriString = uriString + AuthCodeQueryParam + authCodeEscaped;
             }
 
             byte[] uriStringBytes = Encoding.UTF8.GetBytes(uriString);
@@ -1605,7 +1608,7 @@ namespace Rentevia.UI.WPF
                 new DownloadOnDemandOnlineOnlyFilesBulkOperation(virtualPathsWithProvider, quiet);
             bulkOperation.Finished += (s, e) =>
             {
-                result = e.Result.Succeeded;
+                result = e.Result.Success;
                 if (!e.Result.Canceled)
                 {
                     Fenvivia.Common.Analytics.Activity.TrackAlways(e.Result.ToOfflineModeActivity());
@@ -1751,7 +1754,7 @@ namespace Rentevia.UI.WPF
                     SharePublicLinkNotSupportedEventArgs.Create(providerName, isProvider,
                         AbstractProviderLoader.GetProviders() // SharePublicLinkNotSupportedEventArgs.Create
                             .Where(provider => provider
-                                .SupportsShareUrl) // AbstractProviderLoader.GetProviders
+                                .ShareSecurePublicLinkSupported) // AbstractProviderLoader.GetProviders
                             .ToList())); // ToList()
             });
         }

@@ -14,6 +14,15 @@ namespace Rentevia.UI.WPF.Messaging
         {
         }
 
+        /// <summary>
+        /// An answer that names no response value counts as not synchronized.
+        /// </summary>
+        public IPCMessage.ShellExt.SynchronizeResponse Send(IPCMessage.ShellExt.SynchronizeRequest request)
+        {
+            System.Enum.TryParse(Send(request.ToString()), out IPCMessage.ShellExt.SynchronizeResponse response);
+            return response;
+        }
+
         public override string Send(string message)
         {
             try
