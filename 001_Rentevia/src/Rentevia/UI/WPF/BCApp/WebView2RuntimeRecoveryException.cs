@@ -24,3 +24,56 @@ namespace Rentevia.UI.WPF.BCApp
         }
     }
 }
+
+namespace Rentevia.UI.WPF.BCApp
+{
+    /// <summary>
+    /// No runtime: the same texts and download link as <see cref="NoWebView2RuntimeRecoveryException"/>.
+    /// </summary>
+    public sealed class NoRuntimeException : WebView2RuntimeRecoveryException
+    {
+        public NoRuntimeException(Exception innerException = null) : base(innerException)
+        {
+            HelpLink = NoWebView2RuntimeRecoveryException.HelpLink;
+            Source = NoWebView2RuntimeRecoveryException.Source;
+        }
+
+        public override string Title => NoWebView2RuntimeRecoveryException.Title;
+
+        public override string FailureReason => NoWebView2RuntimeRecoveryException.FailureReason;
+
+        public override string RecoverySuggestion => NoWebView2RuntimeRecoveryException.RecoverySuggestion;
+    }
+
+    /// <summary>
+    /// A runtime too old for the settings the app applies: the link explains the update.
+    /// </summary>
+    public sealed class IncompatibleRuntimeException : WebView2RuntimeRecoveryException
+    {
+        public IncompatibleRuntimeException()
+        {
+            HelpLink = Assets.Strings.Internals.Url_WebView2IncompatibilityLearnMore;
+            Source = Assets.Strings.SecStrings.LAB_LearnMore;
+        }
+
+        public override string Title => NoWebView2RuntimeRecoveryException.Title;
+
+        public override string FailureReason => Assets.Strings.SecStrings.MSG_WebView2RuntimeOutdatedRequiresUpdate;
+    }
+
+    /// <summary>
+    /// A broken runtime installation: installing the runtime again repairs it.
+    /// </summary>
+    public sealed class BrowserProccessFailedException : WebView2RuntimeRecoveryException
+    {
+        public BrowserProccessFailedException()
+        {
+            HelpLink = NoWebView2RuntimeRecoveryException.HelpLink;
+            Source = NoWebView2RuntimeRecoveryException.Source;
+        }
+
+        public override string Title => NoWebView2RuntimeRecoveryException.Title;
+
+        public override string RecoverySuggestion => NoWebView2RuntimeRecoveryException.RecoverySuggestion;
+    }
+}
