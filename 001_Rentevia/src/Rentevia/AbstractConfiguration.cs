@@ -53,6 +53,10 @@ namespace Rentevia
 
         public abstract bool DisableExplorerQuickAccess { get; }
 
+        public abstract bool DisableInitialTutorialAndTour { get; }
+
+        public abstract string WebView2CommandLineParameters { get; }
+
         public abstract string CustomSettingsPath { get; }
 
         public abstract bool ForceSoftwareRendering { get; }
