@@ -98,5 +98,10 @@ namespace Fenvivia.Common.IO
         {
             Implementation.Move(sourcePath, destinationPath);
         }
+
+        public static void Copy(string sourcePath, string destinationPath)
+        {
+            Implementation.Copy(sourcePath, destinationPath);
+        }
     }
 }

@@ -105,6 +105,11 @@ namespace Fenvivia.Common.IO
             return System.IO.File.ReadAllLines(path);
         }
 
+        public static string[] ReadAllLines(string path, System.Text.Encoding encoding)
+        {
+            return System.IO.File.ReadAllLines(path, encoding);
+        }
+
         public static void WriteAllText(string path, string contents)
         {
             System.IO.File.WriteAllText(path, contents);

@@ -31,6 +31,8 @@ namespace Fenvivia.Common.IO
         /// </summary>
         public string NameUniform => FileName;
 
+        public string Extension => System.IO.Path.GetExtension(FileName);
+
         public bool IsDirectory => (Attributes & FileAttributes.Directory) == FileAttributes.Directory;
 
         public bool IsHidden => (Attributes & FileAttributes.Hidden) == FileAttributes.Hidden;

@@ -69,5 +69,8 @@ namespace Fenvivia.Common.IO
         /// <exception cref="IOException"></exception>
         /// <exception cref="ArgumentException"></exception>
         void Move(string sourcePath, string destinationPath);
+
+        /// <summary>Copies the folder with everything in it.</summary>
+        void Copy(string sourcePath, string destinationPath);
     }
 }

@@ -214,7 +214,7 @@ namespace Rentevia.Desktop
 
                 var encryptedPathRegex = new Regex("^#" + Regex.Escape(possibleEncryptedFolderName) + "\t([^\t]+)\r?$");
 
-                var directoryNameMapping = mappings.Select(encryptedPathRegex.Match).FirstOrDefault(m => m != null && m.Success);
+                var directoryNameMapping = mappings.Select(m => encryptedPathRegex.Match(m)).FirstOrDefault(m => m != null && m.Success);
                 if (directoryNameMapping == null)
                 {
                     Log.ProviderDetection.Warn($"Could not find a directory mapping entry for '{sharePointPath.Value}' in '{cidMapingFile}'. Mapping content is: ", null);

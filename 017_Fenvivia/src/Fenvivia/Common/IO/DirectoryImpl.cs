@@ -103,5 +103,10 @@ namespace Fenvivia.Common.IO
 		{
 			Alphaleonis.Win32.Filesystem.Directory.Move(sourcePath, destinationPath);
 		}
+
+		public virtual void Copy(string sourcePath, string destinationPath)
+		{
+			Alphaleonis.Win32.Filesystem.Directory.Copy(sourcePath, destinationPath);
+		}
 	}
 }
