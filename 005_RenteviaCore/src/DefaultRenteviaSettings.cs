@@ -406,6 +406,8 @@ namespace Rentevia.Core
         [field: DebuggerBrowsable(DebuggerBrowsableState.Never)]
         public event EventHandler<SettingsResetEventArgs> Resetted;
 
+        public string HashedSubPathRoot => Fenvivia.Common.Net4.Helpers.SettingsHelper.SettingsFolderName;
+
         /// <summary>
         /// Notifies the settings changed.
         /// </summary>

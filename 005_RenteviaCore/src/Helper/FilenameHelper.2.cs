@@ -27,5 +27,14 @@ namespace Rentevia.Desktop.IO
         /// The copies a sync client makes of a file changed in two places at once.
         /// </summary>
         public const string ConflictFileCheckRegex = @"\(.*conflict.*\)";
+
+        /// <summary>
+        /// Whether a file's physical name in a location needs the exclude-from-sync prefix: by the
+        /// rules of ShouldAddExcludeFromSyncPrefix on its plain name and attributes.
+        /// </summary>
+        public static bool RequiresExcludeFromSyncPrefix(string name, Locations.IDesktopLocation location, Fenvivia.Common.IO.FileAttributes attributes)
+        {
+            return ShouldAddExcludeFromSyncPrefix(name, attributes);
+        }
     }
 }

@@ -18,6 +18,12 @@ namespace Rentevia.Core
         IProtectionSettings ProtectionSettings { get; }
 
         /// <summary>
+        /// Name of the folder the program keeps its own data in; a location that holds it is the
+        /// one the program runs from.
+        /// </summary>
+        string HashedSubPathRoot { get; }
+
+        /// <summary>
         /// SaveAll blocks until done, while Save returns an observable that completes when saving
         /// finishes.
         /// </summary>
