@@ -1,0 +1,150 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.Specialized;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Fenvivia.Common;
+using Newtonsoft.Json.Linq;
+using Rentevia.Core;
+using Rentevia.Core.KeyServer;
+using Rentevia.Core.KeyServer.Api;
+using Rentevia.Core.UserManagement;
+using Rentevia.Stubs.KeyServer;
+using Rentevia.UI.WPF.BCApp;
+using Xunit;
+
+namespace Rentevia.Tests.KeyServer
+{
+    /// <summary>
+    /// The remote key-server client against the loopback stand-in, wrapped as KeyServerService
+    /// wraps it (ApplicationServer's own values are hidden, so the URLs go in through the
+    /// authenticator's constructor that takes them), with a user-management service created as
+    /// ServicesHolder creates it.
+    /// </summary>
+    public class KeyServerTests : IDisposable
+    {
+        private const string ClientId = "desktop", ClientSecret = "desktop-secret", Passphrase = "correct horse";
+
+        private readonly KeyServerStandIn _server;
+        private readonly List<string> _tokensSaved = new List<string>();
+
+        public KeyServerTests()
+        {
+            ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+            if (!ServicesHolder.Initialized)
+                ServicesHolder.Initialize();
+
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _server = new KeyServerStandIn(port, ClientId, ClientSecret);
+        }
+
+        public void Dispose() => _server.Dispose();
+
+        /// <summary>
+        /// Two accounts with keys made by the program's encryption service, as at sign-up; made once,
+        /// as the RSA keys take long to make under Mono.
+        /// </summary>
+        private static readonly Lazy<Dictionary<string, KeyServerUser>> Accounts = new Lazy<Dictionary<string, KeyServerUser>>(() =>
+            new[] { "anna@example.invalid", "ben@example.invalid" }.ToDictionary(email => email, email =>
+            {
+                var service = ServicesHolder.EncryptionService;
+                var salt = Fenvivia.Common.Cryptography.Random.GetBytes(24);
+                var keys = service.CreateKeys(service.GetAesKey(Passphrase, salt, 10000), CancellationToken.None);
+                return new KeyServerUser(email, service.GetPasswordHash(Passphrase, email), "A", "B", 10000, Convert.ToBase64String(salt), "en", "en", false,
+                    keys.EncryptedPrivateKey.Value, keys.PublicKey.AsString(), keys.EncryptedAesKey.Value, keys.EncryptedWrappingKey?.Value, keys.EncryptedKeys?.ConvertForKeyServer(), null);
+            }));
+
+        private string AddAccount(string email) => _server.AddUser(JObject.FromObject(Accounts.Value[email].GetDictionaryRepresentation(false)), Passphrase);
+
+        /// <summary>Signs in as the web sign-in does (tokens from the server), then builds the client as KeyServerService does.</summary>
+        private (RenteviaAuthenticator Authenticator, IKeyServer KeyServer) SignIn(string email)
+        {
+            var form = new NameValueCollection { ["grant_type"] = "password", ["username"] = email, ["password"] = Passphrase, ["client_id"] = ClientId, ["client_secret"] = ClientSecret };
+            var tokens = JObject.Parse(Encoding.UTF8.GetString(new WebClient().UploadValues(_server.ApiUrl + "/authentication", form)));
+#pragma warning disable CS0618 // the constructor that takes the URLs
+            var authenticator = new RenteviaAuthenticator((string)tokens["refresh_token"], (string)tokens["access_token"], ClientId, ClientSecret,
+                _server.AppUrl + "authorize", _server.ApiUrl, null, null, null, false)
+            {
+                OnTokensChanged = (access, refresh) => _tokensSaved.Add(access)
+            };
+#pragma warning restore CS0618
+            return (authenticator, new RemoteKeyServer(authenticator));
+        }
+
+        private static UserManagementService Users(IKeyServer keyServer)
+        {
+#pragma warning disable CS0618 // created as ServicesHolder creates it
+            var users = new UserManagementService();
+#pragma warning restore CS0618
+            users.Initialize(keyServer, CancellationToken.None);
+            return users;
+        }
+
+        [Fact]
+        public void SignedInTheUserIsReadWithKeysThatOpenWithThePassphrase()
+        {
+            var id = AddAccount("anna@example.invalid");
+
+            var user = Users(SignIn("anna@example.invalid").KeyServer).CurrentUser;
+
+            Assert.Equal(id, user.Id);
+            Assert.Equal("anna@example.invalid", user.Email);
+            Assert.True(user.IsValidPassphrase(Passphrase, CancellationToken.None));
+        }
+
+        [Fact]
+        public void AnExpiredAccessTokenIsRefreshedAndTheRequestSentAgain()
+        {
+            AddAccount("anna@example.invalid");
+            _server.TokenLifetime = TimeSpan.FromSeconds(1);
+            var keyServer = SignIn("anna@example.invalid").KeyServer;
+            Thread.Sleep(1500);
+
+            Assert.Equal("anna@example.invalid", keyServer.GetUser(false, CancellationToken.None).Email);
+            Assert.Single(_tokensSaved);
+            Assert.Contains(_server.Requests, r => r.EndsWith("/users/me 401"));
+        }
+
+        [Fact]
+        public void AGroupIsCreatedWithTheUserAndAnotherMember()
+        {
+            AddAccount("anna@example.invalid");
+            var benId = AddAccount("ben@example.invalid");
+            var users = Users(SignIn("anna@example.invalid").KeyServer);
+            users.CurrentUser.Unlock(users.CurrentUser.GetPassphraseKey(Passphrase), CancellationToken.None);
+
+            var ben = users.GetKeyHolder("ben@example.invalid", CancellationToken.None);
+            var group = users.CreateAdhocGroupForKeyHoldersIfRequired(new List<IKeyHolder> { users.CurrentUser, ben }, CancellationToken.None);
+
+            Assert.Equal(new[] { users.CurrentUser.Id, benId }.OrderBy(i => i), group.Members.Select(m => m.KeyHolder.Id).OrderBy(i => i));
+            Assert.Same(group, users.CreateAdhocGroupForKeyHoldersIfRequired(new List<IKeyHolder> { users.CurrentUser, ben }, CancellationToken.None));
+        }
+
+        [Fact]
+        public void AnUnknownUsersNotFoundBecomesTheClientsException()
+        {
+            AddAccount("anna@example.invalid");
+            var users = Users(SignIn("anna@example.invalid").KeyServer);
+
+            Assert.Throws<KeyHolderNotFoundException>(() => users.GetKeyHolder("nobody@example.invalid", CancellationToken.None));
+            Assert.Contains(_server.Requests, r => r.EndsWith("/keyholders/nobody@example.invalid 404"));
+        }
+
+        [Fact]
+        public void AfterUnlinkTheTokensNoLongerWork()
+        {
+            AddAccount("anna@example.invalid");
+            var keyServer = SignIn("anna@example.invalid").KeyServer;
+
+            new KeyServerService().InvalidateKeyServer(keyServer, CancellationToken.None);
+
+            Assert.ThrowsAny<KeyServerException>(() => keyServer.GetUser(false, CancellationToken.None));
+        }
+    }
+}
