@@ -10,6 +10,19 @@ namespace Rentevia.Desktop.IO
     public static partial class FilenameHelper
     {
         /// <summary>
+        /// A path component (as a pattern; only its dots are escaped by the caller) whose name
+        /// already carries the encrypted item's extension, so encrypting it again is not
+        /// reasonable (Volume.IsCryptOperationReasonable).
+        /// </summary>
+        public const string EncodedAffixes = @"[^\\]*" + FileExtension;
+
+        /// <summary>
+        /// A path component that is an encrypted folder's header, which is never decrypted on
+        /// its own.
+        /// </summary>
+        public const string DecodedAffixes = FolderHeaderFilename;
+
+        /// <summary>
         /// The exclude-from-sync prefix only matters inside a location, where a sync client would
         /// upload the item; there the name rules of ShouldAddExcludeFromSyncPrefix decide.
         /// </summary>

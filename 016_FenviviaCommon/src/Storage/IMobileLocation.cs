@@ -5,5 +5,16 @@ namespace Fenvivia.Common.Storage
     /// </summary>
     public interface IMobileLocation
     {
+        /// <summary>
+        /// Whether the account is reached online; an offline location needs no remount when it
+        /// changes.
+        /// </summary>
+        ConnectionType ConnectionType { get; }
+    }
+
+    public enum ConnectionType
+    {
+        Online,
+        Offline
     }
 }

@@ -28,6 +28,9 @@ namespace Fenvivia.Common.Storage
             set { Set(() => AccountInfo, ref _accountInfo, value); }
         }
 
+        [Ignore]
+        public ConnectionType ConnectionType { get; set; }
+
         public bool IsDefault
         {
             get { return _isDefault; }
