@@ -17,6 +17,7 @@ namespace Rentevia.Tests.Encryption
     /// The program's encryption service (ServicesHolder's), with a user whose keys it made as the
     /// local account's sign-up does; headers go to memory streams in the program's stream class.
     /// </summary>
+    [Collection(KeyServer.ProgramServices.Name)]
     public class EncryptionTests : IClassFixture<EncryptionTests.Account>
     {
         public class Account

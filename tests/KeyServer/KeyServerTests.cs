@@ -24,6 +24,7 @@ namespace Rentevia.Tests.KeyServer
     /// authenticator's constructor that takes them), with a user-management service created as
     /// ServicesHolder creates it.
     /// </summary>
+    [Collection(ProgramServices.Name)]
     public class KeyServerTests : IDisposable
     {
         private const string ClientId = "desktop", ClientSecret = "desktop-secret", Passphrase = "correct horse";
@@ -146,5 +147,15 @@ namespace Rentevia.Tests.KeyServer
 
             Assert.ThrowsAny<KeyServerException>(() => keyServer.GetUser(false, CancellationToken.None));
         }
+    }
+
+    /// <summary>
+    /// Tests that start the program's services themselves and use its process-wide caches (the ETag
+    /// cache): they run alone, after the others, which start the services their own way.
+    /// </summary>
+    [CollectionDefinition(Name, DisableParallelization = true)]
+    public class ProgramServices
+    {
+        public const string Name = "Program services";
     }
 }
