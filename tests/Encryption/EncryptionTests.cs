@@ -82,7 +82,7 @@ namespace Rentevia.Tests.Encryption
             _account.User.Unlock(_account.User.GetPassphraseKey("correct horse"), CancellationToken.None);
             var header = WriteAndRead(m => { var bytes = m.GetBuffer(); bytes[20] ^= 0xff; });
 
-            Assert.Throws<SecCryptoException>(() => header.Unlock(_account.User));
+            Assert.Equal("Validating key integrity failed.", Assert.Throws<SecCryptoException>(() => header.Unlock(_account.User)).Message);
             Assert.Null(header.FileKey);
         }
 
