@@ -17,6 +17,7 @@ namespace Rentevia.Tests.Encryption
     /// The program's encryption service (ServicesHolder's), with a user whose keys it made as the
     /// local account's sign-up does; headers go to memory streams in the program's stream class.
     /// </summary>
+    [Collection(KeyServer.ProgramServices.Name)]
     public class EncryptionTests : IClassFixture<EncryptionTests.Account>
     {
         public class Account
@@ -81,7 +82,7 @@ namespace Rentevia.Tests.Encryption
             _account.User.Unlock(_account.User.GetPassphraseKey("correct horse"), CancellationToken.None);
             var header = WriteAndRead(m => { var bytes = m.GetBuffer(); bytes[20] ^= 0xff; });
 
-            Assert.Throws<SecCryptoException>(() => header.Unlock(_account.User));
+            Assert.Equal("Validating key integrity failed.", Assert.Throws<SecCryptoException>(() => header.Unlock(_account.User)).Message);
             Assert.Null(header.FileKey);
         }
 
