@@ -15,6 +15,7 @@ namespace Rentevia.Tests.Cli
     /// <summary>
     /// Runs Rentevia-CLI.exe under Mono against the pipes of this user.
     /// </summary>
+    [Collection(KeyServer.ProgramServices.Name)]
     public class CliTests
     {
         /// <summary>

@@ -19,6 +19,7 @@ namespace Rentevia.Tests.Core
     /// The core as the desktop program starts it (ServicesHolder): the program holds one core, so
     /// the tests share it and run one after the other.
     /// </summary>
+    [Collection(KeyServer.ProgramServices.Name)]
     public class CoreTests : IClassFixture<CoreTests.Program>
     {
         public class Program
