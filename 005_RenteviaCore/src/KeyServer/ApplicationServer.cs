@@ -156,5 +156,42 @@ namespace Rentevia.Core.KeyServer
                 return msTeamsAppId;
             }
         }
+
+        /// <summary>
+        /// The address the secure-link page opens once the link is shared; a value of the deployment
+        /// that its hidden strings would hold, and none is given here.
+        /// </summary>
+        public string WhisplySharingSuccessScheme
+        {
+            get
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// Whether the error page offers to trust a certificate that fails the check; the built
+        /// certificate check refuses any certificate with policy errors, so it does not.
+        /// </summary>
+        public bool AllowCustomCertificatePinning
+        {
+            get
+            {
+                return false;
+            }
+        }
+
+        /// <summary>
+        /// Pins the certificate for this server's requests, and keeps its thumbprint in the
+        /// application settings when asked to.
+        /// </summary>
+        public void AddCustomCertificate(Fenvivia.Common.Http.CertificateInfo certificateInfo, bool permanently)
+        {
+            Fenvivia.Common.Http.SSLVerifierHelper.Implementation.AddSSLVerifier(new Fenvivia.Common.Http.SSLVerifier(new[] { host }, new[] { certificateInfo.Thumbprint }));
+            if (permanently)
+            {
+                DefaultRenteviaSettings.Instance.ApplicationSettings.CustomCertificateThumbprints.Add(certificateInfo.Thumbprint);
+            }
+        }
     }
 }

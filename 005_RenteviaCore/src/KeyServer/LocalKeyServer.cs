@@ -20,6 +20,9 @@ namespace Rentevia.Core.KeyServer
     {
         public const string LICENSE_JSON_KEY = "license";
 
+        /// <summary>The extension of the key files the local account page opens.</summary>
+        public const string LOCAL_ACCOUNT_FILE_EXTENSION = ".bck";
+
         private readonly string _localKeyFilePath;
         private Dictionary<string, object> _keyFile;
         private string _lastUserJson;

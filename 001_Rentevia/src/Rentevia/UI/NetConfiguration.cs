@@ -90,6 +90,10 @@ namespace Rentevia.UI
 
 		public override IDictionary<string, string> CefCommandLineParameters { get; } = GetDictionary("CefCommandLineParameters", null);
 
+		public string WebView2CommandLineParameters { get; } = GetString("WebView2CommandLineParameters", null);
+
+		public bool DisableInitialTutorialAndTour { get; } = GetBool("DisableInitialTutorialAndTour", false);
+
 		[NotNull]
 		public override Dictionary<string, string> All { get; } = GetAll();
 

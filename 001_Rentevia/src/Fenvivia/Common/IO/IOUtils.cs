@@ -16,6 +16,9 @@ namespace Fenvivia.Common.IO
             return filename != null && filename.StartsWith(".", StringComparison.Ordinal);
         }
 
+        /// <summary>The names the system gives its recycle bin folders.</summary>
+        public static readonly string[] RecycleBinFilenames = { "$RECYCLE.BIN", "RECYCLER" };
+
         public static bool IsRecycleBinFilename(string filename)
         {
             return string.Equals(filename, "$RECYCLE.BIN", StringComparison.OrdinalIgnoreCase) || string.Equals(filename, "RECYCLER", StringComparison.OrdinalIgnoreCase);

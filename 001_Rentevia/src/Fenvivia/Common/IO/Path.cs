@@ -506,6 +506,14 @@ namespace Fenvivia.Common.IO
             return Implementation.IsNetworkDrive(path);
         }
 
+        /// <summary>
+        /// A drive letter as the volume settings keep it: one letter A-Z and the volume separator, e.g. "R:".
+        /// </summary>
+        public static bool IsValidDriveLetter(string driveLetter)
+        {
+            return driveLetter != null && driveLetter.Length == 2 && char.ToUpperInvariant(driveLetter[0]) >= 'A' && char.ToUpperInvariant(driveLetter[0]) <= 'Z' && driveLetter[1] == VolumeSeparatorChar;
+        }
+
         public static bool IsDriveRoot(string path)
         {
             if (path == null)

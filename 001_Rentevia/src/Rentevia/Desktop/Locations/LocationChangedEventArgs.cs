@@ -22,6 +22,12 @@ namespace Rentevia.Desktop.Locations
 
         public bool AutoDisabledChanged { get; }
 
+        /// <summary>
+        /// Read by the location settings to warn before a remount; the built drive follows the
+        /// locations' changes itself, so no change sets it.
+        /// </summary>
+        public bool RequiresVolumeRemount { get; }
+
         public override string ToString() => $"{Verb} {Location}";
     }
 }

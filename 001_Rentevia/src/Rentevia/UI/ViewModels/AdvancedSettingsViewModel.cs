@@ -64,12 +64,12 @@ namespace Rentevia.UI.ViewModels
 
         private bool CanToggleRecycleBin()
         {
-            return Fenvivia.Common.Settings.VolumeSettings.CanEnableRecycleBin && !this.EnableRecycleBin;
+            return Settings.VolumeSettings.CanEnableRecycleBin && !this.EnableRecycleBin;
         }
 
         private bool CanChangeEnableWindowsSearch()
         {
-            return Fenvivia.Common.Settings.VolumeSettings.CanEnableWindowsSearch && !this.EnableWindowsSearch;
+            return Settings.VolumeSettings.CanEnableWindowsSearch && !this.EnableWindowsSearch;
         }
 
         private bool CanModifyMountAsFixedOption()
@@ -82,12 +82,12 @@ namespace Rentevia.UI.ViewModels
         private bool CanModifyMountForAllUsersOption()
         {
             // Also requires that the volume settings allow it at all.
-            return Fenvivia.Common.Settings.VolumeSettings.CanMountForAllUsers && !this.EnableRecycleBin && !this.EnableWindowsSearch;
+            return Settings.VolumeSettings.CanMountForAllUsers && !this.EnableRecycleBin && !this.EnableWindowsSearch;
         }
 
         private bool CanModifyMountInMountManagerOption()
         {
-            return Fenvivia.Common.Settings.VolumeSettings.CanMountInMountManager && !this.EnableRecycleBin && !this.EnableWindowsSearch;
+            return Settings.VolumeSettings.CanMountInMountManager && !this.EnableRecycleBin && !this.EnableWindowsSearch;
         }
 
         public void ChangeVolumeNameDialog()
@@ -147,7 +147,7 @@ namespace Rentevia.UI.ViewModels
 
             // The order is ApplicationSettings, VolumeSettings, UserSettings. The return below
             // means a property name found in more than one of them is written only to the first.
-            foreach (var config in new object[] { Fenvivia.Common.Settings.ApplicationSettings, Fenvivia.Common.Settings.VolumeSettings, Fenvivia.Common.Settings.UserSettings })
+            foreach (var config in new object[] { Settings.ApplicationSettings, Settings.VolumeSettings, Settings.UserSettings })
             {
                 var targetConfigProp = config.GetType().GetProperty(e.PropertyName, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.SetProperty);
                 if (targetConfigProp != null)
@@ -475,14 +475,14 @@ namespace Rentevia.UI.ViewModels
         private void PropertyChangedMount(object sender, PropertyChangedEventArgs args)
         {
             // Recycle bin and Windows Search each affect all three mount options.
-            if (args.PropertyName == PropertyNames.EnableRecycleBin)
+            if (args.PropertyName == nameof(EnableRecycleBin))
             {
                 this.CanModifyMountAsFixed = this.CanModifyMountAsFixedOption();
                 this.CanModifyMountForAllUsers = this.CanModifyMountForAllUsersOption();
                 this.CanModifyMountInMountManager = this.CanModifyMountInMountManagerOption();
             }
 
-            if (args.PropertyName == PropertyNames.EnableWindowsSearch)
+            if (args.PropertyName == nameof(EnableWindowsSearch))
             {
                 this.CanModifyMountAsFixed = this.CanModifyMountAsFixedOption();
                 this.CanModifyMountForAllUsers = this.CanModifyMountForAllUsersOption();
@@ -490,7 +490,7 @@ namespace Rentevia.UI.ViewModels
             }
 
             // The mount manager switch only affects mounting as fixed.
-            if (args.PropertyName == PropertyNames.MountInMountManagerEnabled)
+            if (args.PropertyName == nameof(MountInMountManagerEnabled))
             {
                 this.CanModifyMountAsFixed = this.CanModifyMountAsFixedOption();
             }

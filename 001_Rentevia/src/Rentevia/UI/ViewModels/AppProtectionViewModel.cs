@@ -32,9 +32,9 @@ namespace Rentevia.UI.ViewModels
             // view is updated only on the UI thread.
             failedAttempts = context.Select(c => c.FailedAttempts).ToReactiveProperty();
             maxAttempts = context.Select(c => c.MaxAttempts).ToReactiveProperty();
-            availableProtectionMethods = context.Select(c => c.AvailableMethods).ToReactiveProperty();
-            tooManyWrongAttempts = context.Select(c => c.SettingsWrongForSite).ToReactiveProperty();
-            selectedProtectionMethod = context.Select(c => c.MethodSite).ToReactiveProperty();
+            availableProtectionMethods = context.Select(c => c.AvailableProtectionMethods).ToReactiveProperty();
+            tooManyWrongAttempts = context.Select(c => c.TooManyWrongAttempts).ToReactiveProperty();
+            selectedProtectionMethod = context.Select(c => c.LastProtectionMethod).ToReactiveProperty();
 
             // Clears the Pin
             context.Subscribe(c => PinCode.Value = null);
@@ -56,7 +56,7 @@ namespace Rentevia.UI.ViewModels
             // 0b010 = 0b010 (two methods), 0b100 & 0b011 = 0 (one method). Zero methods also
             // yields false.
             multipleProtectionMethodsAvailable = context
-                .Select(c => (c.AvailableMethods & (c.AvailableMethods - 1)) != 0)
+                .Select(c => (c.AvailableProtectionMethods & (c.AvailableProtectionMethods - 1)) != 0)
                 .DistinctUntilChanged()
                 .ToReadOnlyReactiveProperty();
 
@@ -76,8 +76,8 @@ namespace Rentevia.UI.ViewModels
             // filtering whether the entered side is wrong and such is not the first response
             context.Skip(1)
                 .Where(c => !tooManyWrongAttempts.Value)
-                .Where(c => c.SettingsWrongForSite)
-                .Where(c => c.MethodSite == ProtectionService.Method.Passphrase) // keep pin unlocking silent, only show error if credentials are wrong
+                .Where(c => c.TooManyWrongAttempts)
+                .Where(c => c.LastProtectionMethod == ProtectionService.Method.Passphrase) // keep pin unlocking silent, only show error if credentials are wrong
                 .Select(c => c.FailedAttempts.ToString())
                 .Where(error => !string.IsNullOrEmpty(error))
                 .Subscribe(error => OnOperationFailed(new ErrorEventArgs(Assets.Strings.SecStrings.LAB_AccessDenied, error)));

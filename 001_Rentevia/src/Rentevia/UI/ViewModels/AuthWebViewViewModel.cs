@@ -167,7 +167,7 @@ namespace Rentevia.UI.ViewModels
                 _checkUseRedirectUri = navigationArgs.CheckUseRedirectUri;
                 _useRedirectUri = navigationArgs.UseRedirectUri;
                 _uri = navigationArgs.Uri;
-                ProviderName = BaseRenteviaApp.GetDisplayName(navigationArgs.StorageType);
+                ProviderName = Fenvivia.Common.Storage.Declaration.AuthenticatorTypeHelper.GetDisplayName(navigationArgs.StorageType);
             }
 
             base.OnNavigatedTo(args);

@@ -164,7 +164,7 @@ namespace Rentevia.UI.ViewModels
             OperationFailed?.Invoke(this, e);
         }
 
-        protected virtual void OnOperationSucceeded(SuccessEventArgs e)
+        protected internal virtual void OnOperationSucceeded(SuccessEventArgs e)
         {
             OperationSucceeded?.Invoke(this, e);
         }

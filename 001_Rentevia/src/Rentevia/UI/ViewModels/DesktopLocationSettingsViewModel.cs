@@ -323,7 +323,7 @@ namespace Rentevia.UI.ViewModels
         /// </summary>
         private void Upgrade()
         {
-            Launcher.LaunchWebsite(Strings.Internals.Url_UpgradeToEnableMoreRootFolders);
+            Launcher.LaunchWebsite(Assets.Strings.Internals.Url_UpgradeToEnableMoreRootFolders);
         }
 
         protected override void OnCurrentUserChanged(object sender, UserChangedContext context)

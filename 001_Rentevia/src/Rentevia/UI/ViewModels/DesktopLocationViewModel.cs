@@ -9,6 +9,7 @@ using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.Helper;
 using GalaSoft.MvvmLight.CommandWpf;
+using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Http.Exceptions;
 using Fenvivia.Common.IO;

@@ -46,7 +46,7 @@ namespace Rentevia.UI.ViewModels
             }
 
             ProviderName = "Dropbox";
-            ProviderId = DropboxProviderLoader.ID;
+            ProviderId = AbstractProviderLoader.ProviderIds.Dropbox.ProviderId;
             IsProviderSyncing = true;
         }
 
@@ -293,7 +293,7 @@ namespace Rentevia.UI.ViewModels
         {
             // The root entry's Id is passed as the virtual path; without a matching location there
             // is no provider to show.
-            var location = DesktopLocationManager.Instance.GetDesktopLocationObjectForVirtualPath(DirectoryOperation.RootStorageEntryInfo.Id, true);
+            var location = DesktopLocationManager.Instance.GetDesktopLocationForPath(WPF.BCApp.ServicesHolder.PathConverterService.ToVirtualPath(DirectoryOperation.RootStorageEntryInfo.Id), true);
             if (location == null) return null;
             return location.Provider;
         }

@@ -8,7 +8,7 @@ using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Strings = Rentevia.Assets.Strings.SecStrings;
-using SurveyStrings = Rentevia.Assets.Strings.Internals;
+using SurveyStrings = Rentevia.Resources.Internals;
 
 namespace Rentevia.UI.ViewModels
 {
@@ -120,11 +120,11 @@ namespace Rentevia.UI.ViewModels
             {
                 if (IsPersonalPlanChosen)
                 {
-                    purchaseUrl = SurveyStrings.Url_PurchaseUnlimitedPersonal;
+                    purchaseUrl = SurveyStrings.Url_SignUpPurchasePersonal;
                 }
                 else if (IsBusinessPlanChosen)
                 {
-                    purchaseUrl = SurveyStrings.Url_PurchaseUnlimitedBusiness;
+                    purchaseUrl = SurveyStrings.Url_SignUpPurchaseBusiness;
                 }
 
                 // Format arguments: account id, platform, source and an empty last value, such as
@@ -135,11 +135,11 @@ namespace Rentevia.UI.ViewModels
             {
                 if (IsPersonalPlanChosen)
                 {
-                    purchaseUrl = SurveyStrings.Url_PurchaseUnlimitedPersonalLicenseKey;
+                    purchaseUrl = SurveyStrings.Url_SignUpPurchasePersonalOffline;
                 }
                 else if (IsBusinessPlanChosen)
                 {
-                    purchaseUrl = SurveyStrings.Url_PurchaseUnlimitedBusinessLicenseKey;
+                    purchaseUrl = SurveyStrings.Url_SignUpPurchaseBusinessOffline;
                 }
 
                 // Key file URLs take no account id, so the placeholders shift by one:

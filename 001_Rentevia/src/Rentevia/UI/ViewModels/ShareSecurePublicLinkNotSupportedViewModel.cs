@@ -1,6 +1,7 @@
 using Rentevia.Core.KeyServer;
 using Rentevia.Desktop.Locations;
 using Rentevia.Assets.Strings;
+using Rentevia.UI.WPF.Helper;
 using GalaSoft.MvvmLight.CommandWpf;
 using Fenvivia.Common;
 using System;
@@ -64,10 +65,10 @@ namespace Rentevia.UI.ViewModels
             // Other navigation arguments leave the current list and names unchanged.
             if (args is SharePublicLinkNotSupportedEventArgs sharePublicLinkNotSupportedEventArgs)
             {
-                // Sorted by descending ProviderPriority, then by name, so higher-priority
+                // Sorted by descending ActivationPriority, then by name, so higher-priority
                 // providers lead the list and ties read alphabetically. A null SupportedProviders
                 // in the arguments makes this line throw.
-                SupportedProviders = sharePublicLinkNotSupportedEventArgs.SupportedProviders.OrderByDescending(p => p.ProviderPriority).ThenBy(p => p.Name).Select(p => new LocationViewModel(p)).ToList();
+                SupportedProviders = sharePublicLinkNotSupportedEventArgs.SupportedProviders.OrderByDescending(p => p.ActivationPriority).ThenBy(p => p.GetDisplayName()).Select(p => new LocationViewModel(p.GetDisplayName(), LocationIconUtils.GetIconPath(p.ProviderId))).ToList();
                 ProviderName = sharePublicLinkNotSupportedEventArgs.ProviderName;
                 // IsProvider is set after ProviderName, and its setter raises the ProviderName
                 // change, so the binding re-reads the name once the flag is final.

@@ -84,15 +84,15 @@ namespace Rentevia.UI.WPF.Views
             if (String.IsNullOrWhiteSpace(e.Id)) { return null; }
             if (e.IsDirectory) { return string.Format(SecStrings.LAB_TypeX, SecStrings.LAB_Folder); }
 
-            return string.Format(SecStrings.LAB_TypeX, Fenvivia.Common.NativeMethods.GetType(e.Id));
+            return string.Format(SecStrings.LAB_TypeX, Fenvivia.Common.Net45.Helpers.NativeMethods.GetType(e.Id));
         }
 
         private BitmapSource GetImageForStorageEntryInfo(StorageEntryInfoWithRootItem e)
         {
             // A null source leaves the icon empty when there is no Id to resolve.
             if (String.IsNullOrWhiteSpace(e.Id)) { return null; }
-            if (e.IsDirectory) { return Imaging.CreateBitmapSourceFromHIcon(Fenvivia.Common.NativeMethods.GetFolderIcon(e.Id, false).Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()); }
-            return Imaging.CreateBitmapSourceFromHIcon(Fenvivia.Common.NativeMethods.GetIcon(e.Id, false).Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+            if (e.IsDirectory) { return Imaging.CreateBitmapSourceFromHIcon(Fenvivia.Common.Net45.Helpers.NativeMethods.GetFolderIcon(e.Id, false).Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions()); }
+            return Imaging.CreateBitmapSourceFromHIcon(Fenvivia.Common.Net45.Helpers.NativeMethods.GetIcon(e.Id, false).Handle, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
         }
 
         private void SetResultAndClose(BulkOperationErrorHandling result)

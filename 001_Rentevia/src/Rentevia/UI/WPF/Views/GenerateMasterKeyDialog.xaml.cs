@@ -102,8 +102,8 @@ namespace Rentevia.UI.WPF.Views
                 // key.
                 if (Clipboard.ContainsText() && Equals(Clipboard.GetText(), this.MasterKeyTextBox.Text))
                 {
-                    (this.DataContext as RenteviaAccountSettingsViewModel)?.OnOperationSucceeded(
-                        SecStrings.DESC_CopiedToClipboard);
+                    (this.DataContext as RenteviaAccountSettingsViewModel)?.OnOperationSucceeded(new SuccessEventArgs(
+                        SecStrings.DESC_CopiedToClipboard));
                 }
             }
         }

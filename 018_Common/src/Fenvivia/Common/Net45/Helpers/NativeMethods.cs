@@ -3,7 +3,7 @@ using System.ComponentModel;
 
 namespace Fenvivia.Common.Net45.Helpers
 {
-    public static class NativeMethods
+    public static partial class NativeMethods
     {
         /// <summary>
         /// The Win32 error code that an exception carries: the native code of a Win32Exception, or

@@ -29,7 +29,7 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Authentication
 			if (Icon == null)
 			{
 				// A missing resource only logs a warning; the feature still shows without an icon.
-				Log.UI.Warn($"[{nameof(SelectAccountTypePage)}] - cannot find Resource \"{resourceName}\".");
+				Log.UI.Warn($"[SelectAccountTypePage] - cannot find Resource \"{resourceName}\".");
 			}
 		}
 
