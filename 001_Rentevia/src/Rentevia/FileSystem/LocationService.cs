@@ -247,6 +247,25 @@ namespace Rentevia.FileSystem
             _fileSystemService.SetPermissions(path, permissionKeyHolders);
         }
 
+        /// <summary>
+        /// The key holders that may open the item; throws AccessDeniedException when the current
+        /// user is not one of them.
+        /// </summary>
+        public Dictionary<string, IKeyHolder> GetPermissions(string path, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return _fileSystemService.GetPermissionIds(path, true);
+        }
+
+        /// <summary>
+        /// The item's key holders as written in it, without checking the current user's access.
+        /// </summary>
+        public Dictionary<string, IKeyHolder> GetOwner(string path, CancellationToken cancellationToken)
+        {
+            cancellationToken.ThrowIfCancellationRequested();
+            return _fileSystemService.GetPermissionIds(path, false);
+        }
+
         public void EncryptFilename(string path, CancellationToken cancellationToken)
         {
             cancellationToken.ThrowIfCancellationRequested();

@@ -68,6 +68,16 @@ namespace Rentevia.Core.UserManagement.Domain
 		public static readonly PolicyKey PermissionsModifyForbidden = new PolicyKey("domain.policy.permissions_modify_forbidden");
 
 		/// <summary>
+		/// Creating groups is forbidden.
+		/// </summary>
+		public static readonly PolicyKey GroupsCreateForbidden = new PolicyKey("domain.policy.groups_create_forbidden");
+
+		/// <summary>
+		/// Leaving groups is forbidden.
+		/// </summary>
+		public static readonly PolicyKey GroupsLeaveForbidden = new PolicyKey("domain.policy.groups_leave_forbidden");
+
+		/// <summary>
 		/// Maximum number of root folders.
 		/// </summary>
 		public static readonly PolicyKey RootfoldersMax = new PolicyKey("domain.policy.rootfolders_max");

@@ -9,7 +9,7 @@ namespace Rentevia.Core.UserManagement
     /// <summary>
     /// Manages the current user against the key server.
     /// </summary>
-    public interface IUserManagementService
+    public partial interface IUserManagementService
     {
         IUser CurrentUser { get; }
         KeyServer.IKeyServer KeyServer { get; }

@@ -19,7 +19,7 @@ namespace Rentevia.Core.UserManagement
 	/// Service that holds the signed-in user and the key server it was loaded from; both are null
 	/// until Initialize and again after Reset.
 	/// </summary>
-	public class UserManagementService : IUserManagementService
+	public partial class UserManagementService : IUserManagementService
 	{
 		private readonly IEncryptionService encryptionService = BCApp.ServicesHolder.EncryptionService;
 

@@ -208,7 +208,7 @@ namespace Rentevia.UI.ViewModels
             // case, the invite dialog has already been shown.
             if (inviteKeyHolder != null)
             {
-                var keyHolder = new KeyHolderViewModel(inviteKeyHolder.Id);
+                var keyHolder = new KeyHolderViewModel(inviteKeyHolder.Id, null);
                 await keyHolder.Init(UserManagementService, SharedCancellationTokenSource.Token);
 
                 keyHolder.PropertyChanged += PropertyPermissionChanged;
@@ -227,11 +227,11 @@ namespace Rentevia.UI.ViewModels
             DefaultSuccessHandler();
         }
 
-        public bool HasPermission(string email) => PermissionKeyHolders.Select(x => x.Email).Contains(email);
+        public bool HasPermission(string email) => PermissionKeyHolders.Select(x => x.KeyHolderEmail).Contains(email);
 
         public bool HasPermission(RegularGroupViewModel selectedGroup) => PermissionKeyHolders.Select(x => x.KeyHolderId).Contains(selectedGroup.ModelId);
 
-        private bool CanAddUserPermission(string email) => !PermissionKeyHolders.Select(x => x.Email).Contains(email);
+        private bool CanAddUserPermission(string email) => !PermissionKeyHolders.Select(x => x.KeyHolderEmail).Contains(email);
 
         private void RemoveSelectedKeyHolder()
         {
@@ -461,7 +461,7 @@ namespace Rentevia.UI.ViewModels
                     // IsDataModified compares against this flattened list, not the raw keys.
                     if (isAdHocGroup | isMsTeamsGroup)
                     {
-                        keyHolderIds.AddRange(((AbstractGroup)keyHolder).Members.Select(member => member.Member.Id).ToList());
+                        keyHolderIds.AddRange(((AbstractGroup)keyHolder).Members.Select(member => member.KeyHolderId).ToList());
                     }
                     else
                     {
@@ -474,7 +474,7 @@ namespace Rentevia.UI.ViewModels
                 KeyHolderIds = keyHolderIds;
 
                 // sync ui list with data list / keep object reference
-                PermissionKeyHolders.Synchronize(keyHolderIds.ToImmutableArray(), (viewModel, keyholderId) => viewModel.Id == keyholderId, (keyHolderId) => new KeyHolderViewModel(keyHolderId));
+                PermissionKeyHolders.Synchronize(keyHolderIds.ToImmutableArray(), (viewModel, keyholderId) => viewModel.KeyHolderId == keyholderId, (keyHolderId) => new KeyHolderViewModel(keyHolderId, null));
 
                 // get write permissions
                 IsCurrentUserAllowed = !UserManagementService.CurrentUser.HasPolicy(PolicyKey.PermissionsModifyForbidden) && !HasMsTeamsGroup;

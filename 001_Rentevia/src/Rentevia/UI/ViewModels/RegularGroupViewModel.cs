@@ -2,7 +2,7 @@ using Rentevia.Core.UserManagement.Domain;
 
 namespace Rentevia.UI.ViewModels
 {
-    public class RegularGroupViewModel : KeyHolderViewModel
+    public partial class RegularGroupViewModel : KeyHolderViewModel
     {
         private RegularGroup model;
         public RegularGroup Model

@@ -357,6 +357,11 @@ namespace Rentevia.UI.ViewModels
 				await new AsyncDialogAction(renteviaBaseViewModelWithDialogs, action, operationFailedTitle).Run();
 			}
 
+			public static async Task Run(RenteviaBaseViewModelWithDialogs<T> renteviaBaseViewModelWithDialogs, Action<CancellationToken> action, string operationFailedTitle, string operationSucceededTitle)
+			{
+				await new AsyncDialogAction(renteviaBaseViewModelWithDialogs, action, operationFailedTitle, operationSucceededTitle).Run();
+			}
+
 			#endregion
 
 			#endregion

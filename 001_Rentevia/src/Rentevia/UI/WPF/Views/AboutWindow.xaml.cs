@@ -1,5 +1,6 @@
 using Rentevia.Assets.Strings;
 using Rentevia.UI.ViewModels;
+using Rentevia.UserInterface.ViewModel;
 using Rentevia.UI.WPF.Views.Common;
 using Fenvivia.Common.Helpers;
 using System.ComponentModel;
