@@ -1,13 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
-using System.Linq;
 using System.Text;
+using System.Threading;
+using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Rentevia.Assets.Strings;
-using System.Threading;
 using Rentevia.UI.WPF.BCApp;
-using Rentevia.UI.WPF.Messaging;
 using Xunit;
 
 namespace Rentevia.Tests.Cli
@@ -19,16 +19,24 @@ namespace Rentevia.Tests.Cli
     {
         /// <summary>
         /// The desktop program's start (App.OnStartup): the common library's facades, then the
-        /// services, which start the app's pipe servers. Once per test process.
+        /// services, which start the app's pipe servers. Once per test process (the core's tests
+        /// start the same program).
         /// </summary>
         private static readonly Lazy<bool> AppStarted = new Lazy<bool>(() =>
         {
-            EnvironmentUtils.Implementation = new EnvironmentUtilsImpl();
-            ServicesHolder.Initialize();
+            lock (typeof(ServicesHolder))
+            {
+                if (!ServicesHolder.Initialized)
+                {
+                    ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+                    ServicesHolder.Initialize();
+                }
+            }
+
             return true;
         });
 
-        private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null)
+        private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null, string input = "")
         {
             using (var process = Processes.StartMono("Rentevia-CLI.exe", arguments, startInfo =>
             {
@@ -36,6 +44,8 @@ namespace Rentevia.Tests.Cli
                     startInfo.EnvironmentVariables["XDG_RUNTIME_DIR"] = runtimeDirectory;
             }))
             {
+                process.StandardInput.Write(input);
+                process.StandardInput.Close();
                 var error = process.StandardError.ReadToEndAsync();
                 var output = process.StandardOutput.ReadToEnd();
                 Assert.True(process.WaitForExit(60000));
@@ -67,6 +77,18 @@ namespace Rentevia.Tests.Cli
             Assert.StartsWith("Unknown command: lcoation", output.Trim());
             Assert.Equal("SYNTAX_ERROR", error.Trim());
             Assert.Equal(5, exitCode);
+        }
+
+        [Fact]
+        public void InteractiveModeShowsTheAppsCommandsAndEndsOnExit()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, _) = RunCli(string.Empty, input: "exit\n");
+
+            Assert.Contains("get_requested_strings", output);
+            Assert.Contains("Interactive Mode", output);
+            Assert.Equal(0, exitCode);
         }
 
         [Fact]

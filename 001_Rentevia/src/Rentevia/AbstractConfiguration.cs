@@ -41,11 +41,21 @@ namespace Rentevia
         /// </summary>
         public abstract bool EnableTerminalEnvironmentMode { get; }
 
+        /// <summary>
+        /// Set to enable, at start, the network locations whose folder is not reachable yet, so
+        /// that Windows reconnects their mapped drive.
+        /// </summary>
+        public abstract bool TryReconnectRemoteLocationsOnStartup { get; }
+
         public abstract bool DisableAutomaticUpdates { get; }
 
         public abstract IList<string> AdditionalDriveInterceptors { get; }
 
         public abstract bool DisableExplorerQuickAccess { get; }
+
+        public abstract bool DisableInitialTutorialAndTour { get; }
+
+        public abstract string WebView2CommandLineParameters { get; }
 
         public abstract string CustomSettingsPath { get; }
 

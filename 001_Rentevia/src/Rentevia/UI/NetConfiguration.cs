@@ -68,6 +68,8 @@ namespace Rentevia.UI
 
 			public override bool EnableTerminalEnvironmentMode { get; } = GetBool("EnableTerminalEnvironmentMode", false);
 
+			public override bool TryReconnectRemoteLocationsOnStartup { get; } = GetBool("TryReconnectRemoteLocationsOnStartup", true);
+
 			public override bool DisableAutomaticUpdates { get; } = GetBool("DisableAutomaticUpdates", false);
 
 		// NOTE: we force the addition of the default values here because the CLI does not support changing options
@@ -81,6 +83,10 @@ namespace Rentevia.UI
 
 			public override bool DisableExplorerQuickAccess { get; } = GetBool("DisableExplorerQuickAccess", false);
 
+			public override bool DisableInitialTutorialAndTour { get; } = GetBool("DisableInitialTutorialAndTour", false);
+
+			public override string WebView2CommandLineParameters { get; } = GetString("WebView2CommandLineParameters", null);
+
 			/// <summary>
 			/// An empty configured value is returned as null, not as the default.
 			/// </summary>
@@ -89,10 +95,6 @@ namespace Rentevia.UI
 			public override bool ForceSoftwareRendering { get; } = GetBool("ForceSoftwareRendering", false);
 
 		public override IDictionary<string, string> CefCommandLineParameters { get; } = GetDictionary("CefCommandLineParameters", null);
-
-		public string WebView2CommandLineParameters { get; } = GetString("WebView2CommandLineParameters", null);
-
-		public bool DisableInitialTutorialAndTour { get; } = GetBool("DisableInitialTutorialAndTour", false);
 
 		[NotNull]
 		public override Dictionary<string, string> All { get; } = GetAll();
@@ -249,7 +251,7 @@ namespace Rentevia.UI
 		{
 			// Log exceptions when the Application is initialized, since the Logging might not be initialized when we try to log at this point.
 
-			var message = string.Format("[{0}] - Invalid Configuration for '{1}', using default value", nameof(Configuration), key);
+			var message = string.Format("[{0}] - Invalid Configuration for '{1}', using default value", nameof(System.Configuration.Configuration), key);
 			EventHandler onInitialized = null;
 			onInitialized = (sender, args) =>
 			{

@@ -1,7 +1,6 @@
 using System;
-using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
-using System.Linq;
 using System.Threading;
 using Fenvivia.Common.Logging;
 using ManyConsole;
@@ -17,18 +16,18 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
     /// </summary>
     public abstract class AbstractCommand<T> : ConsoleCommand<CommandResult, CommandSettings> where T : IOptions, new()
     {
-        private readonly List<string> _confidentialOptions = new List<string>();
-
         private bool _requiresSubLevelArguments;
 
         private bool _anyOptionGiven;
 
+        private bool _quitAfterRun;
+
         protected T CommandOptions { get; } = new T();
 
         /// <summary>
-        /// Whether the command needs a signed-in user (the third argument of IsCommand).
+        /// A hidden command (one that the shell extension sends) is listed by "help --all" only.
         /// </summary>
-        public bool RequireUser { get; private set; }
+        public bool IsHidden { get; private set; }
 
         protected TextWriter Console { get; private set; }
 
@@ -45,10 +44,10 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
 
         public abstract void RunCommand(string[] remainingArguments, T options);
 
-        protected void IsCommand(string command, string oneLineDescription, bool requireUser)
+        protected void IsCommand(string command, string oneLineDescription, bool hidden)
         {
             IsCommand(command, oneLineDescription);
-            RequireUser = requireUser;
+            IsHidden = hidden;
         }
 
         protected new void HasOption(string prototype, string description, Action<string> action)
@@ -70,20 +69,21 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         }
 
         /// <summary>
-        /// A confidential option's value (e.g. a passphrase) is masked where the command line is logged.
+        /// A hidden option (one that the shell extension adds) is left out of the command's help.
         /// </summary>
-        protected void HasOption(string prototype, string description, Action<string> action, bool confidential)
+        protected void HasOption(string prototype, string description, Action<string> action, bool hidden)
         {
-            HasOption(prototype, description, action);
-            if (confidential)
-                _confidentialOptions.AddRange(prototype.TrimEnd('=', ':').Split('|'));
+            Options.Add(prototype, description, value =>
+            {
+                _anyOptionGiven = true;
+                action(value);
+            }, hidden);
         }
 
-        protected void HasOption<TValue>(string prototype, string description, Action<TValue> action, bool confidential)
+        protected void HasOption<TValue>(string prototype, string description, Action<TValue> action, bool hidden)
         {
-            HasOption(prototype, description, action);
-            if (confidential)
-                _confidentialOptions.AddRange(prototype.TrimEnd('=', ':').Split('|'));
+            // Converted as Mono.Options converts a typed option's value.
+            HasOption(prototype, description, value => action((TValue)TypeDescriptor.GetConverter(typeof(TValue)).ConvertFromString(value)), hidden);
         }
 
         /// <summary>
@@ -95,16 +95,11 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         }
 
         /// <summary>
-        /// The command line as it may be logged (ILoggableCommand): confidential values are masked.
+        /// The program ends after the command, unless a second instance of it sent the command.
         /// </summary>
-        public string ToLoggableString(IList<string> arguments)
+        protected void QuitRenteviaAfterFirstInstanceCommandRun()
         {
-            return string.Join(" ", arguments.Select((argument, i) => i > 0 && IsConfidential(arguments[i - 1]) ? "***" : argument));
-        }
-
-        private bool IsConfidential(string argument)
-        {
-            return _confidentialOptions.Contains(argument.TrimStart('-', '/').Split('=', ':')[0]);
+            _quitAfterRun = true;
         }
 
         public override CommandResult Run(string[] remainingArguments, ref CommandSettings settings)
@@ -116,7 +111,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
             Console = settings.ConsoleOut;
             ExitCode = ExitCode.SUCCESS;
             RunCommand(remainingArguments, CommandOptions);
-            return new CommandResult { ExitCode = (int)ExitCode };
+            return new CommandResult { ExitCode = (int)ExitCode, QuitRenteviaAfterCommand = _quitAfterRun && !settings.InvokedBySecondInstance };
         }
 
         protected void LogCLIInfo(string message)

@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using Microsoft.Web.WebView2.Core;
 using Fenvivia.Common.Logging;
 
-#nullable enable
-
 namespace Rentevia.UI.WPF.BCApp
 {
     public static partial class WebView2Configuration
     {
-        /// <summary>
-        /// Queues the settings of one <see cref="Microsoft.Web.WebView2.Wpf.WebView2"/> and applies them in order by
-        /// <see cref="SyncState"/>; a setting the installed runtime does not know marks the sync as failed.
-        /// </summary>
         private sealed partial class WebView2Settings
         {
             private readonly List<Action<CoreWebView2>> deferred = new List<Action<CoreWebView2>>();
@@ -22,28 +16,33 @@ namespace Rentevia.UI.WPF.BCApp
                 deferred.Add(core => setting(core.Settings));
             }
 
-            public void DeferAsync(Action<CoreWebView2> setting)
+            /// <summary>
+            /// For what is set on the browser itself, such as its events.
+            /// </summary>
+            public void DeferAsync(Action<CoreWebView2> action)
             {
-                deferred.Add(setting);
+                deferred.Add(action);
             }
 
             /// <summary>
-            /// Applies the queued settings; returns true when one of them failed (the runtime is too old for it).
+            /// Applies the queued settings in order. A setting that the installed runtime does not
+            /// know (too old) is skipped and makes the result true.
             /// </summary>
             public bool SyncState()
             {
-                foreach (var setting in deferred)
+                foreach (var apply in deferred)
                 {
                     try
                     {
-                        setting(webView2.CoreWebView2);
+                        apply(webView2.CoreWebView2);
                     }
-                    catch (Exception exception)
+                    catch (NotImplementedException exception)
                     {
-                        Log.Browser.Warn("Could not apply a WebView2 setting", exception);
+                        Log.Browser.Warn("WebView2 setting not supported by the runtime", exception);
                         hasFailed = true;
                     }
                 }
+
                 deferred.Clear();
                 return hasFailed;
             }
