@@ -1,6 +1,5 @@
 using System;
 using Rentevia.Core.Annotations;
-using Rentevia.Core.Helper;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.IO;
 using Rentevia.Desktop.Locations;

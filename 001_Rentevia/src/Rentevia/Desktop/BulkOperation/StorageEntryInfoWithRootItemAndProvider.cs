@@ -25,6 +25,13 @@ namespace Rentevia.Desktop.BulkOperation
         }
 
         /// <summary>
+        /// For the snapshot enumerables, which create their items before filling them.
+        /// </summary>
+        public StorageEntryInfoWithRootItemAndProvider() : this(null)
+        {
+        }
+
+        /// <summary>
         /// Settable after construction, so callers that read it must handle null when no provider
         /// was assigned.
         /// </summary>
