@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using Fenvivia.Common;
 using Fenvivia.Common.Assertions;
+using Rentevia.Desktop.Settings.Migration;
 using Rentevia.UI.WPF.BCApp;
 
 namespace Rentevia.UI.WPF
@@ -22,6 +23,8 @@ namespace Rentevia.UI.WPF
             Assert.Implementation = new AssertionImpl();
             // The storage providers' API keys are not part of the code: their authenticators get none.
             ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+            // The stored settings are brought up to date before the services read them.
+            SettingsMigrationService.RunMigrations();
 
 #pragma warning disable CS0618 // only App may create it
             LegacyRenteviaApp = new LegacyRenteviaApp();
