@@ -7,7 +7,6 @@ using Rentevia.Core.IO;
 using Rentevia.Desktop.BulkOperation;
 using Rentevia.Desktop.Locations;
 using Rentevia.Encryption;
-using Rentevia.UI.WPF.Views;
 using Rentevia.UI.WPF.BCApp;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
 
@@ -140,7 +139,8 @@ namespace Rentevia.FileSystem
             var physicalRootPaths = GetPlainPath(virtualPath) is string path ? new List<string> { path } : DesktopLocationManager.Instance.ValidDesktopLocations.Select(x => x.Path).ToList();
             var operation = RepairFileFormatBulkOperation.CreateChainedOperation(virtualPath, physicalRootPaths, context);
             operation.Finished += finished;
-            new BulkOperationWindow().Show(operation, virtualPath);
+            // The repair runs off the caller's thread; the caller learns the result from finished.
+            System.Threading.Tasks.Task.Run(() => operation.Run());
         }
     }
 }

@@ -17,11 +17,6 @@ namespace Rentevia.UI.WPF.BCApp
 
         public static LocationService LocationService { get; private set; }
 
-        static partial void InitializeFileSystem()
-        {
-            InitializeFileSystem(App.LegacyRenteviaApp);
-        }
-
 #pragma warning disable CS0618 // the constructors that only ServicesHolder may call
         /// <summary>The desktop program hands in itself: it answers the drive's questions.</summary>
         internal static void InitializeFileSystem(IRenteviaDesktopDelegate @delegate)
