@@ -13,8 +13,10 @@ using Xunit;
 namespace Rentevia.Tests.Cli
 {
     /// <summary>
-    /// Runs Rentevia-CLI.exe under Mono against the pipes of this user.
+    /// Runs Rentevia-CLI.exe under Mono against the pipes of this user, after the tests that start
+    /// the program in this process too (alone: a second start beside the running one breaks its pipes).
     /// </summary>
+    [Collection("Cli")]
     public class CliTests
     {
         /// <summary>
@@ -53,6 +55,11 @@ namespace Rentevia.Tests.Cli
             }
         }
 
+        [CollectionDefinition("Cli", DisableParallelization = true)]
+        public class Sequential
+        {
+        }
+
         [Fact]
         public void RelaysACommandToTheAppAndPrintsItsAnswer()
         {
@@ -75,6 +82,18 @@ namespace Rentevia.Tests.Cli
             var (exitCode, output, error) = RunCli("lcoation -l");
 
             Assert.StartsWith("Unknown command: lcoation", output.Trim());
+            Assert.Equal("SYNTAX_ERROR", error.Trim());
+            Assert.Equal(5, exitCode);
+        }
+
+        [Fact]
+        public void AMisspeltOptionOfACommandIsASyntaxError()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, error) = RunCli("location --lsit");
+
+            Assert.StartsWith("Extra parameters specified: --lsit", output);
             Assert.Equal("SYNTAX_ERROR", error.Trim());
             Assert.Equal(5, exitCode);
         }

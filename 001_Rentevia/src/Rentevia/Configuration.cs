@@ -17,6 +17,12 @@ namespace Fenvivia.Common
 
         public static int CallbackTimeout => Current.CallbackTimeout;
 
+        public static Dictionary<string, IList<string>> IconHandlersSync => Current.IconHandlersSync;
+
+        public static Dictionary<string, IList<string>> IconHandlersFail => Current.IconHandlersFail;
+
+        public static Dictionary<string, IList<string>> ContextMenuHandlers => Current.ContextMenuHandlers;
+
         public static IList<string> EncryptDialogIncludedProcesses => Current.EncryptDialogIncludedProcesses;
 
         public static IList<string> UnableToOpenOnlineOnlyFilesProcesses => Current.UnableToOpenOnlineOnlyFilesProcesses;

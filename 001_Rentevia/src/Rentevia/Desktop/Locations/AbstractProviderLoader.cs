@@ -138,6 +138,15 @@ namespace Rentevia.Desktop.Locations
 
         protected virtual string Name => Ids.Name;
 
+        /// <summary>
+        /// The shell extension handlers (CLSIDs) the program's .config names for this provider.
+        /// </summary>
+        public IList<string> IconHandlersSync => Fenvivia.Common.Configuration.IconHandlersSync.TryGetValue(Name, out var handlers) ? handlers : null;
+
+        public IList<string> IconHandlersFail => Fenvivia.Common.Configuration.IconHandlersFail.TryGetValue(Name, out var handlers) ? handlers : null;
+
+        public IList<string> ContextMenuHandlers => Fenvivia.Common.Configuration.ContextMenuHandlers.TryGetValue(Name, out var handlers) ? handlers : null;
+
         public virtual Priority ActivationPriority => Priority.Normal;
 
         public virtual AuthenticatorType StorageType => AuthenticatorType.WebDavAdvanced;

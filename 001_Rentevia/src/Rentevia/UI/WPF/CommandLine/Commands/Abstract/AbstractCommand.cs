@@ -14,7 +14,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
     /// command's options of type T; Run hands them to RunCommand and returns the exit code the
     /// command set (SUCCESS unless it set another).
     /// </summary>
-    public abstract class AbstractCommand<T> : ConsoleCommand<CommandResult, CommandSettings> where T : IOptions, new()
+    public abstract partial class AbstractCommand<T> : ConsoleCommand<CommandResult, CommandSettings> where T : IOptions, new()
     {
         private bool _requiresSubLevelArguments;
 
@@ -41,6 +41,8 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         protected CancellationTokenSource CancellationTokenSource => Settings?.CancellationTokenSource ?? new CancellationTokenSource();
 
         protected T GetOptions() => CommandOptions;
+
+        protected TOptions Option<TOptions>() where TOptions : T => (TOptions)CommandOptions;
 
         public abstract void RunCommand(string[] remainingArguments, T options);
 

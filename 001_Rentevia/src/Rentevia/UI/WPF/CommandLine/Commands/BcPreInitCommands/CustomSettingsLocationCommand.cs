@@ -6,7 +6,7 @@ using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common;
-using Fenvivia.Common.Net45.Helpers;
+using Fenvivia.Common.Net4.Helpers;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.BcPreInitCommands
 {

@@ -219,7 +219,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.BeforeSessionCommands
         /// </summary>
         private void RemountBcVolume()
         {
-            if (CoreState == RenteviaCoreState.CoreState.Session)
+            if (Settings.CoreState == RenteviaCoreState.CoreState.Session)
             {
                 Console.WriteLine("Remounting Rentevia Drive...");
                 var loadingBox = new IndeterminateProgress();

@@ -186,7 +186,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                     {
                         path = pathDescriptor.Virtual.Absolute;
                     }
-                    catch (Fenvivia.Common.IO.FileNotFoundException)
+                    catch (Fenvivia.Common.FileNotFoundException)
                     {
                     }
                 }
@@ -239,7 +239,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                 Console.WriteLine(isEnabled ? "true" : "false");
             }
-            catch (PipeException e)
+            catch (Messaging.PipeException e)
             {
                 // Code 2 is treated as "state unavailable": only a warning is logged, nothing is
                 // written to stdout, and every other pipe error propagates.

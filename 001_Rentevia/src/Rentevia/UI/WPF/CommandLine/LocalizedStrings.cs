@@ -1,0 +1,17 @@
+using System.Globalization;
+using System.Resources;
+
+namespace Rentevia.UI.WPF.CommandLine
+{
+    /// <summary>
+    /// The resource class of the command line's texts (LocalizedStrings.resx).
+    /// </summary>
+    public class LocalizedStrings
+    {
+        public static ResourceManager ResourceManager { get; } = new ResourceManager("Rentevia.UI.WPF.CommandLine.LocalizedStrings", typeof(LocalizedStrings).Assembly);
+
+        public static CultureInfo Culture { get; set; }
+
+        public static string DEFAULT_INFO_UNKNOWN => ResourceManager.GetString("DEFAULT_INFO_UNKNOWN", Culture);
+    }
+}
