@@ -20,6 +20,8 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
     {
         protected IFileSystemService FileSystemService => ServicesHolder.FileSystemService;
 
+        protected IUserManagementService UserManagementService => ServicesHolder.UserManagementService;
+
         protected FileCommand()
         {
             HasOption("b64|base64", "all paths are base64 encoded", s => CommandOptions.Base64Encoded = true);

@@ -7,6 +7,7 @@ using Rentevia.UI.ViewModels;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using static Rentevia.UI.WPF.Messaging.Signals;
+using Rentevia.UI.WPF.Views;
 using Rentevia.UI.WPF.Views.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
@@ -64,7 +65,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
             if (!options.NameForFile)
             {
-                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfDecryptionIsProhibited()))
+                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfDecryptionIsNotPossible(path.Virtual.Absolute)))
                 {
                     return;
                 }
@@ -72,7 +73,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
             if (options.NameForFile)
             {
-                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfFilenameDecryptionIsProhibited()))
+                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfFilenameDecryptionIsNotPossible(path.Virtual.Absolute)))
                 {
                     return;
                 }
@@ -100,7 +101,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                 {
                     // The header changes when any path is one where a crypt operation is not
                     // reasonable, so a single such path changes the whole dialog.
-                    var header = paths.Any(p => !FileSystemService.IsCryptOperationReasonable(p)) ? Assets.Strings.SecStrings.LAB_ImproveYourWorkflow : Assets.Strings.SecStrings.LAB_Rentevia;
+                    var header = paths.Any(p => !FileSystemService.IsCryptOperationReasonable(p, false)) ? Assets.Strings.SecStrings.LAB_ImproveYourWorkflow : Assets.Strings.SecStrings.LAB_Rentevia;
                     suppressDialog = MessageWindowWithHyperlink.ShowQuestion(Assets.Strings.SecStrings.TEXT_DecryptionOfEncryptedItemWarning_WIN, header, Assets.Strings.SecStrings.MSG_LearnMoreAboutBcHere_COLON, Assets.Strings.Internals.Url_Manual_Encryption_Decryption, Assets.Strings.SecStrings.LAB_RenteviaSupportCenter);
                 }
             }

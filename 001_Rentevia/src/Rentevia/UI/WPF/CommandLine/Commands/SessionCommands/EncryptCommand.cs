@@ -6,6 +6,7 @@ using Rentevia.UI.ViewModels;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using static Rentevia.UI.WPF.Messaging.Signals;
+using Rentevia.UI.WPF.Views;
 using Rentevia.UI.WPF.Views.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
@@ -52,7 +53,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
             var physicalPaths = GetPhysicalPaths().ToList();
             if (options.NameForFile)
             {
-                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfFilenameEncryptionIsProhibited()))
+                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfFilenameEncryptionIsNotPossible(path.Virtual.Absolute)))
                 {
                     return;
                 }
@@ -60,7 +61,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
             if (!options.NameForFile)
             {
-                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfEncryptionIsProhibited()))
+                if (!CheckAndHandleProviderRestrictions(withUI, physicalPaths, (provider, path) => provider.ThrowIfEncryptionIsNotPossible(path.Virtual.Absolute)))
                 {
                     return;
                 }
@@ -120,7 +121,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         private void CreateFileBulkOperation(IList<string> paths, bool withUI)
         {
             var needsManualSaveLocationChooser = paths.Count == 1 && Fenvivia.Common.IO.File.Exists(paths[0]);
-            if (withUI && paths.Any(path => FileSystemService.IsCryptOperationReasonable(path) == false))
+            if (withUI && paths.Any(path => FileSystemService.IsCryptOperationReasonable(path, true) == false))
             {
                 MessageWindowWithHyperlink.ShowInfoDialog(Assets.Strings.SecStrings.TEXT_EncryptionOfDecryptedItemWarning_WIN, Assets.Strings.SecStrings.LAB_ImproveYourWorkflow, Assets.Strings.SecStrings.MSG_LearnMoreAboutBcHere_COLON, Assets.Strings.Internals.Url_Manual_Encryption_Decryption, Assets.Strings.SecStrings.LAB_RenteviaSupportCenter);
             }
