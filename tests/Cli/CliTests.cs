@@ -55,11 +55,6 @@ namespace Rentevia.Tests.Cli
             }
         }
 
-        [CollectionDefinition("Cli", DisableParallelization = true)]
-        public class Sequential
-        {
-        }
-
         [Fact]
         public void RelaysACommandToTheAppAndPrintsItsAnswer()
         {
