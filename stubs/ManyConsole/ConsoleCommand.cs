@@ -2,6 +2,8 @@
 // served): a command names itself and its options, the dispatcher picks it by name, parses the
 // options through Mono.Options and runs it. Only the members the code calls.
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
 using System.IO;
 using Mono.Options;
 
@@ -71,14 +73,36 @@ namespace ManyConsole
 
         public ConsoleCommand<TResult, TSettings> HasOption(string prototype, string description, Action<string> action)
         {
-            Options.Add(prototype, description, action);
+            AddOption(prototype, description, action);
             return this;
         }
 
         public ConsoleCommand<TResult, TSettings> HasOption<T>(string prototype, string description, Action<T> action)
         {
-            Options.Add(prototype, description, action);
+            AddOption(prototype, description, value => action((T)TypeDescriptor.GetConverter(typeof(T)).ConvertFromString(value)));
             return this;
+        }
+
+        private readonly Dictionary<string, (string Prototype, Action<string> Action)> _optionsByName = new Dictionary<string, (string, Action<string>)>();
+
+        /// <summary>
+        /// A name given twice, once taking a value ("name=") and once as a flag ("name"), is one
+        /// option whose value is optional: with a value the first action runs, without the second.
+        /// </summary>
+        private void AddOption(string prototype, string description, Action<string> action)
+        {
+            var name = prototype.TrimEnd('=', ':');
+            if (_optionsByName.TryGetValue(name, out var first))
+            {
+                var withValue = first.Prototype.EndsWith("=") ? first.Action : action;
+                var withoutValue = first.Prototype.EndsWith("=") ? action : first.Action;
+                Options.Remove(name);
+                Options.Add(name + ":", description, value => (value == null ? withoutValue : withValue)(value));
+                return;
+            }
+
+            _optionsByName[name] = (prototype, action);
+            Options.Add(prototype, description, action);
         }
 
         public ConsoleCommand<TResult, TSettings> HasAdditionalArguments(int? count = 0, string helpText = "")
