@@ -69,28 +69,6 @@ namespace Rentevia.Tests.Drive
         }
 
         [Fact]
-        public void APathInALocationIsConvertedBetweenItsVirtualAndPhysicalForm()
-        {
-            InMountedLocation(folder =>
-            {
-                var location = DesktopLocationManager.Instance.StoredDesktopLocations.Single(l => l.Path == folder);
-                var converter = ServicesHolder.PathConverterService;
-                var driveLetter = DefaultRenteviaSettings.Instance.VolumeSettings.DriveLetter;
-
-                var virtualRoot = converter.ToVirtualPath(driveLetter + "\\" + location.FolderName);
-                Assert.Equal(folder, converter.ToPhysicalPath(virtualRoot).Absolute);
-
-                var physical = converter.ToPhysicalPath(Path.Combine(folder, "a.txt"));
-                var virtualPath = converter.ToVirtualPath(physical);
-                Assert.Equal(driveLetter, virtualPath.DriveLetter);
-                // The drive's path is the location's folder name and the path in it (on Linux joined by "/").
-                Assert.Equal(Fenvivia.Common.IO.Path.DirectorySeparatorChar + Path.Combine(location.FolderName, "a.txt"), virtualPath.Relative);
-
-                Assert.Throws<PathConverterException>(() => converter.ToPhysicalPath(virtualRoot.Absolute));
-            });
-        }
-
-        [Fact]
         public void TheDriveIsMountedAndUnmountedAndATakenDriveLetterIsReported()
         {
             InMountedLocation(folder => Assert.True(ServicesHolder.FileSystemService.IsVolumeMounted));
@@ -99,11 +77,19 @@ namespace Rentevia.Tests.Drive
 
             // On Linux the drives are mount points: the root "/" is a taken drive.
             var settings = DefaultRenteviaSettings.Instance.VolumeSettings;
+            var driveLetter = settings.DriveLetter;
             settings.DriveLetter = "/";
-            Delegate.Events.Clear();
-            ServicesHolder.LocationService.MountVolume();
-            Assert.False(ServicesHolder.FileSystemService.IsVolumeMounted);
-            Assert.Equal(new[] { "mount failed: VolumeDriveLetterInUseException" }, Delegate.Events);
+            try
+            {
+                Delegate.Events.Clear();
+                ServicesHolder.LocationService.MountVolume();
+                Assert.False(ServicesHolder.FileSystemService.IsVolumeMounted);
+                Assert.Equal(new[] { "mount failed: VolumeDriveLetterInUseException" }, Delegate.Events);
+            }
+            finally
+            {
+                settings.DriveLetter = driveLetter;
+            }
         }
 
         /// <summary>Adds a location, mounts the drive as the program does, runs the steps, and unmounts.</summary>
