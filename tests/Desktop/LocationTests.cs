@@ -11,6 +11,8 @@ using Xunit;
 
 namespace Rentevia.Tests.Desktop
 {
+    // The drive test changes the shared drive-letter setting, which AddCustomDesktopLocation reads.
+    [Collection(KeyServer.ProgramServices.Name)]
     public class LocationTests
     {
         static LocationTests()
