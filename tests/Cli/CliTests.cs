@@ -31,7 +31,7 @@ namespace Rentevia.Tests.Cli
                 if (!ServicesHolder.Initialized)
                 {
                     ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
-                    ServicesHolder.Initialize();
+                    ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
                 }
             }
 

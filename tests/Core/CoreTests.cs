@@ -28,7 +28,7 @@ namespace Rentevia.Tests.Core
             {
                 ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
                 DefaultRenteviaSettings.Instance.Reset();
-                ServicesHolder.Initialize();
+                ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
                 Assert.IsType<RequireCredentialsState>(State(s => s.AsEnum == RenteviaCoreState.CoreState.RequireCredentials));
             }
 

@@ -29,7 +29,7 @@ namespace Rentevia.Tests.Encryption
             {
                 ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
                 if (!ServicesHolder.Initialized)
-                    ServicesHolder.Initialize();
+                    ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
                 Service = ServicesHolder.EncryptionService;
                 var salt = Fenvivia.Common.Cryptography.Random.GetBytes(24);
                 var keys = Service.CreateKeys(Service.GetAesKey("correct horse", salt, 10000), CancellationToken.None);

@@ -7,11 +7,17 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Fenvivia.Common;
+using Fenvivia.Common.Storage.Declaration;
 using Newtonsoft.Json.Linq;
 using Rentevia.Core;
 using Rentevia.Core.KeyServer;
 using Rentevia.Core.KeyServer.Api;
+using Rentevia.Core.Shareable;
 using Rentevia.Core.UserManagement;
+using Rentevia.Desktop;
+using Rentevia.Desktop.Exceptions;
+using Rentevia.Desktop.Locations;
+using Rentevia.FileSystem;
 using Rentevia.Stubs.KeyServer;
 using Rentevia.UI.WPF.BCApp;
 using Xunit;
@@ -36,7 +42,7 @@ namespace Rentevia.Tests.KeyServer
         {
             ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
             if (!ServicesHolder.Initialized)
-                ServicesHolder.Initialize();
+                ServicesHolder.Initialize(ProgramServices.Desktop);
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -157,5 +163,43 @@ namespace Rentevia.Tests.KeyServer
     public class ProgramServices
     {
         public const string Name = "Program services";
+
+        /// <summary>The program hands in its app object (WPF); the tests hand in one of their own.</summary>
+        public static readonly DesktopDelegate Desktop = new DesktopDelegate();
+
+        /// <summary>The answers of the desktop program's app object to the drive: it records what it is told.</summary>
+        public class DesktopDelegate : IRenteviaDesktopDelegate
+        {
+            public readonly List<string> Events = new List<string>();
+
+            public void OnVolumeMounted() => Events.Add("mounted");
+            public void OnVolumeUnmounted() => Events.Add("unmounted");
+            public void OnMountFailed(Exception exception, int mountAttempts, Action<MountingFailureRecoveryContext> completionHandler)
+            {
+                Events.Add("mount failed: " + exception.GetType().Name);
+                completionHandler(new MountingFailureRecoveryContext());
+            }
+            public void OnUnmountVolumeFailed(Exception exception, Action<MountingFailureRecoveryContext> completionHandler)
+            {
+                Events.Add("unmount failed: " + exception.GetType().Name);
+                completionHandler(new MountingFailureRecoveryContext());
+            }
+            public void OnItemFailedToCreateInRoot(string virtualPath, string processName, bool isDirectory) { }
+            public void OnProviderRestrictionViolation(ProviderRestrictionViolationException violationException) { }
+            public void OnDelayedWriteFailed(string virtualPath) { }
+            public void OnFileSystemException(Exception exception, DebugLevel level) { }
+            public void OnSharePublicLink(ShareableData shareableData, string authCode) { }
+            public bool IsAccountLinkingAllowed(AuthenticatorType storageType) => true;
+            public void OnUserWillChange(UserChangedContext userChangedContext) { }
+            public void OnUserDidChange(UserChangedContext userChangedContext) { }
+            public void OnSettingsChanged() { }
+            public void OnRenteviaConnectionStateChanged(ConnectionState connectionState) { }
+            public void OnNoLocationDefined() { }
+            public void OnSessionEnd() { }
+            public void OnSessionStarted() { }
+            public void OnBusinessProviderUpgradeRequired(Plan plan, IDesktopLocation location) { }
+            public void OnRemountRequired(LocationChangedEventArgs eventArgs) { }
+            public void OnLocationMissing(LocationMissingEventArgs eventArgs) { }
+        }
     }
 }

@@ -8,6 +8,8 @@ using SpecialFolder = Fenvivia.Common.IO.SpecialFolder;
 
 namespace Rentevia.Tests.Common.Storage
 {
+    // The program-services tests reset the settings and their caches (DefaultRenteviaSettings.Reset).
+    [Collection(KeyServer.ProgramServices.Name)]
     public class SettingsStorageTests
     {
         public class PlainSettings : ISettings

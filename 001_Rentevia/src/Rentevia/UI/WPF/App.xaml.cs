@@ -29,7 +29,7 @@ namespace Rentevia.UI.WPF
 #pragma warning disable CS0618 // only App may create it
             LegacyRenteviaApp = new LegacyRenteviaApp();
 #pragma warning restore CS0618
-            ServicesHolder.Initialize();
+            ServicesHolder.Initialize(LegacyRenteviaApp);
             LegacyRenteviaApp.Start();
         }
     }

@@ -18,8 +18,7 @@ namespace Rentevia.UI.WPF.BCApp
         public static LocationService LocationService { get; private set; }
 
 #pragma warning disable CS0618 // the constructors that only ServicesHolder may call
-        /// <summary>The desktop program hands in itself: it answers the drive's questions.</summary>
-        internal static void InitializeFileSystem(IRenteviaDesktopDelegate @delegate)
+        private static void InitializeFileSystem(IRenteviaDesktopDelegate @delegate)
         {
             // Each service reads the ones before it from here while it is constructed.
             FileSystemService = new FileSystemService(@delegate);

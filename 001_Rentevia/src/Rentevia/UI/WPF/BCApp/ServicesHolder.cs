@@ -1,3 +1,5 @@
+using Rentevia.FileSystem;
+
 namespace Rentevia.UI.WPF.BCApp
 {
     /// <summary>
@@ -8,11 +10,12 @@ namespace Rentevia.UI.WPF.BCApp
     {
         public static bool Initialized { get; private set; }
 
-        public static void Initialize()
+        /// <summary>The desktop program hands in its app object: it answers the drive's questions.</summary>
+        public static void Initialize(IRenteviaDesktopDelegate desktopDelegate)
         {
             InitializeCore();
             InitializeAnalytics();
-            InitializeFileSystem();
+            InitializeFileSystem(desktopDelegate);
             InitializeDesktop();
             InitializeUserInterface();
             InitializeCommandLine();
@@ -22,8 +25,6 @@ namespace Rentevia.UI.WPF.BCApp
         static partial void InitializeCore();
 
         static partial void InitializeAnalytics();
-
-        static partial void InitializeFileSystem();
 
         static partial void InitializeDesktop();
 

@@ -7,7 +7,8 @@ namespace Fenvivia.Common.Net45.Threading
 {
     /// <summary>
     /// Runs each piece of work on one thread of its own, in turn, and waits for it: the caller
-    /// gets the work's own exception. Work started on that thread runs at once.
+    /// gets the work's own exception. Work started on that thread runs at once; tasks the work
+    /// starts go to the default scheduler, not to this thread.
     /// </summary>
     public class SingleThreadRunner
     {
@@ -34,7 +35,7 @@ namespace Fenvivia.Common.Net45.Threading
                 _thread = Thread.CurrentThread;
                 _thread.Priority = _priority;
                 action();
-            }, CancellationToken.None, TaskCreationOptions.None, _scheduler);
+            }, CancellationToken.None, TaskCreationOptions.HideScheduler, _scheduler);
 
             try
             {
