@@ -75,6 +75,12 @@ namespace Rentevia.FileSystem
             return filename.CaseInsensitiveEndsWith(".paper");
         }
 
+        public static bool IsGoogleDocsFile(string filename)
+        {
+            // Suffix match is case-sensitive, so ".GDOC" is not recognized.
+            return @".gslides|.gdoc|.gsheet".Split('|').Any(filename.EndsWith);
+        }
+
         /// <summary>
         /// Also returns true for iexplore and firefox, so callers get every process listed here,
         /// not only the ones the name suggests.

@@ -25,6 +25,26 @@ namespace Fenvivia.Common.IO
         }
 
         /// <summary>
+        /// Entries a sync client leaves as they are and that no folder state counts: the names the
+        /// system and the clients keep for themselves, and the recycle bin.
+        /// </summary>
+        public static bool IsIgnorable(this FileSystemEntryInfo info)
+        {
+            return Rentevia.Common.IO.IOUtils.IsIgnorableFilename(info.FileName) || IsRecycleBinFilename(info.FileName);
+        }
+
+        /// <summary>A directory junction (mount point), the file system's hard link of a folder.</summary>
+        public static bool IsHardLink(FileSystemEntryInfo info)
+        {
+            return info.IsReparsePoint && info.ReparsePointTag == ReparsePointTag.MountPoint;
+        }
+
+        public static bool IsSymLink(FileSystemEntryInfo info)
+        {
+            return info.IsReparsePoint && info.ReparsePointTag == ReparsePointTag.SymLink;
+        }
+
+        /// <summary>
         /// Whether a handle opened with openRights and openShare keeps a second open with newRights
         /// and newShare from succeeding: each handle must share the reading, writing and deleting
         /// that the other one asks for.

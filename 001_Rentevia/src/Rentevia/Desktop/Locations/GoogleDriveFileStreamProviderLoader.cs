@@ -73,7 +73,7 @@ namespace Rentevia.Desktop.Locations
                 }
                 // The result is the drive path wrapped in backslashes, then the default
                 // desktop.ini content, then a trailing NUL; null means no drive was found.
-                return driveLetter == null ? null : '\\' + driveLetter + '\\' + Stack.FileSystem.AbstractVirtualFileSystemHandler.DefaultVirtualDesktopIniContent + '\0';
+                return driveLetter == null ? null : '\\' + driveLetter + '\\' + Rentevia.FileSystem.Filter.VirtualFileSystemFilter.DefaultVirtualDesktopIniContent + '\0';
             }
             catch (Exception e)
             {

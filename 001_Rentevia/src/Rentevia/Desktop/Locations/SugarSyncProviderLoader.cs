@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Fenvivia.Common;
 using Fenvivia.Common.IO;
 using Microsoft.Win32;
 using Path = Fenvivia.Common.IO.Path;
@@ -65,6 +66,13 @@ namespace Rentevia.Desktop.Locations
 
         public List<string> GetSimplePath()
         {
+            // The default folder's name is a hidden value; without it the path would be the
+            // Documents folder itself, which is no sync folder.
+            if (string.IsNullOrEmpty(df.aof(1695636367)))
+            {
+                return null;
+            }
+
             var path = Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), df.aof(1695636367));
             if (!Directory.Exists(path))
             {

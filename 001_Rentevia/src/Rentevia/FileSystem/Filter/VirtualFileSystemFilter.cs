@@ -16,6 +16,9 @@ namespace Rentevia.FileSystem.Filter
     /// </summary>
     public class VirtualFileSystemFilter : FileSystemFilter
     {
+        /// <summary>The desktop.ini the drive shows for a folder of its own.</summary>
+        public const string DefaultVirtualDesktopIniContent = "CLSID={F47A9AAA-1AD9-44A2-A1BD-D26A7D1B6DA4}\r\nConfirmFileOp=0\r\n";
+
         public VirtualFileSystemFilter()
         {
         }

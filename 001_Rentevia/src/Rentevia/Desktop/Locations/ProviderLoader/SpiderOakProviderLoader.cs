@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Fenvivia.Common;
 using Fenvivia.Common.Logging;
 using SQLite;
 using Fenvivia.Common.IO;

@@ -42,7 +42,7 @@ namespace Rentevia.Desktop.Settings.Migration
 				SettingsStorage.Remove("KeyServerSettings");
 				// Saving the current typed settings rewrites the value without EtagCache, which
 				// makes IsRequired false on later starts.
-				SettingsStorage.Save("KeyServerSettings", keyServerSettings, true);
+				SettingsStorage.Save(keyServerSettings);
 			}
 			catch (System.Exception e)
 			{

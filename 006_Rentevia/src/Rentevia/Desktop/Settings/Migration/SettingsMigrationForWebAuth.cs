@@ -66,7 +66,7 @@ namespace Rentevia.Desktop.Settings.Migration
                 // old thumbprint list, so CanMigrate turns false afterwards.
                 var keyServerSettings = DefaultRenteviaSettings.Instance.KeyServerSettings;
                 SettingsStorage.Remove(Constants.KeyServerSettingsIdentifier);
-                SettingsStorage.Save(Constants.KeyServerSettingsIdentifier, keyServerSettings, true);
+                SettingsStorage.Save(keyServerSettings);
             }
             catch (Exception exception)
             {
