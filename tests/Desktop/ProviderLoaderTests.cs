@@ -4,6 +4,7 @@ using System.IO;
 using Fenvivia.Common;
 using Rentevia.Desktop.Locations;
 using Rentevia.Desktop.Locations.ProviderLoader;
+using Newtonsoft.Json;
 using SQLite;
 using Xunit;
 
@@ -59,6 +60,37 @@ namespace Rentevia.Tests.Desktop
                 }
 
                 Assert.Equal(new[] { syncFolder }, WithLocalApplicationData(localAppData, loader.GetPaths));
+            }
+            finally
+            {
+                Directory.Delete(localAppData, true);
+            }
+        }
+    
+
+        [Fact]
+        public void DropboxFindsItsFoldersAndWritableRootsInItsInfoFile()
+        {
+            var localAppData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var personal = Directory.CreateDirectory(Path.Combine(localAppData, "Dropbox (Personal)")).FullName;
+            var team = Directory.CreateDirectory(Path.Combine(localAppData, "Dropbox (Acme)")).FullName;
+            var teamRoot = Directory.CreateDirectory(Path.Combine(team, "Acme Team")).FullName;
+            var mapped = Directory.CreateDirectory(Path.Combine(localAppData, "Mapped")).FullName;
+            var info = new
+            {
+                personal = new { path = personal },
+                business = new { path = team, host_mapped_path = teamRoot },
+                // A folder that is gone gives way to its mapped folder.
+                other = new { path = Path.Combine(localAppData, "gone"), host_mapped_path = mapped },
+            };
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(localAppData, "Dropbox")).FullName, "info.json"), JsonConvert.SerializeObject(info));
+            var loader = AbstractProviderLoader.GetProvider<DropboxProviderLoader>();
+            try
+            {
+                Assert.Equal(new[] { personal, team, mapped }, WithLocalApplicationData(localAppData, loader.GetPaths));
+                Assert.True(loader.TryGetWritableRoot(team, out var writableRoot));
+                Assert.Equal(teamRoot, writableRoot);
+                Assert.False(loader.TryGetWritableRoot(Path.Combine(localAppData, "gone"), out _));
             }
             finally
             {
