@@ -25,12 +25,12 @@ namespace Fenvivia.Common.IO
         }
 
         /// <summary>
-        /// Entries a sync client leaves as they are and that no folder state counts: the names the
-        /// system and the clients keep for themselves, and the recycle bin.
+        /// Entries that no folder state counts: the names the system and the sync clients keep for
+        /// themselves.
         /// </summary>
         public static bool IsIgnorable(this FileSystemEntryInfo info)
         {
-            return Rentevia.Common.IO.IOUtils.IsIgnorableFilename(info.FileName) || IsRecycleBinFilename(info.FileName);
+            return Rentevia.Common.IO.IOUtils.IsIgnorableFilename(info.FileName);
         }
 
         /// <summary>A directory junction (mount point), the file system's hard link of a folder.</summary>
