@@ -47,6 +47,12 @@ namespace Rentevia.Core
         /// </summary>
         bool IsCryptOperationReasonable(string virtualPath, bool encrypt);
 
+        /// <summary>
+        /// Appended to the name of a folder that a bulk operation encrypts or decrypts into.
+        /// </summary>
+        string EncryptedItemSuffix { get; }
+        string PlaintextItemSuffix { get; }
+
         void CreateEncryptedDirectory(string absoluteVirtualPath);
         void CreatePlaintextDirectory(string absoluteVirtualPath);
         void DeleteItem(string absoluteVirtualPath);

@@ -65,6 +65,10 @@ namespace Rentevia.FileSystem
             volume.SetPermissionForFile(virtualPath, permissionKeyHolders);
         }
 
+        public string EncryptedItemSuffix => EncryptionService.EncryptedFolderSuffix;
+
+        public string PlaintextItemSuffix => EncryptionService.DecryptedFolderSuffix;
+
         public void CreateEncryptedDirectory(string absoluteVirtualPath)
         {
             volume.CreateEncryptedDirectory(absoluteVirtualPath);

@@ -149,7 +149,7 @@ namespace Rentevia.Desktop.BulkOperation
                 // process log untouched.
                 result.ProcessLog.AppendLine(SecStrings.LAB_ItemsWithInconsistentPerms); 
                 // One absolute path per line, in the order the items were flagged.
-                result.ProcessLog.AppendLine(string.Join(Environment.NewLine, result.ItemsRequiringFutureHandling.Select(x => x.Path.Absolute)));
+                result.ProcessLog.AppendLine(string.Join(Environment.NewLine, result.ItemsRequiringFutureHandling.Select(x => x.Id)));
             }
 
             // use items requiring future handling as 'target items' in order to fix

@@ -437,5 +437,15 @@ namespace Rentevia.Desktop.BulkOperation
 
             return absoluteSourceFoldersToDeletePath;
         }
+
+        /// <summary>
+        /// True for a root that is no folder (a file, whose destination is its own path) or a
+        /// folder that can't be opened for deletion, e.g. on a cloud drive mounted as a network
+        /// drive.
+        /// </summary>
+        private static bool IsDirectoryNotAccessible(string absolutePath)
+        {
+            return !Directory.Exists(absolutePath) || !Directory.CanOpen(absolutePath, FileSystemRights.Delete, FileShare.ReadWriteDelete, 3000);
+        }
     }
 }

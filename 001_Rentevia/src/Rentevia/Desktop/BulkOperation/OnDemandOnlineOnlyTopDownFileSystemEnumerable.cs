@@ -28,7 +28,7 @@ namespace Rentevia.Desktop.BulkOperation
             // Roots take their provider from the constructor list by absolute path; children
             // inherit it from their root item, so the root must be transformed before its
             // children. First throws if a root path is not in the list.
-            item.Provider = item.IsRootItem ? _rootItemPathsWithProviders.First(x => x.Item2.AbsolutePath == item.AbsolutePath).Item1 : ((StorageEntryInfoWithRootItemAndProvider)item.RootItem).Provider;
+            item.Provider = item.IsRootItem ? _rootItemPathsWithProviders.First(x => x.Item2.Absolute == item.Id).Item1 : ((StorageEntryInfoWithRootItemAndProvider)item.RootItem).Provider;
             return item;
         }
 

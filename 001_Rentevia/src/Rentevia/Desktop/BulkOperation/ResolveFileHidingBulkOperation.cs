@@ -133,9 +133,9 @@ namespace Rentevia.Desktop.BulkOperation
                     renamedItems.Add(newVirtualPath);
                     _conflictsResolvedItems.Add(conflict);
 
-                    // Tells dependent components about the mapping from the old path to the new
-                    // one, both virtual and physical.
-                    DependencyManager.AdaptItemOptions().AdaptItem(
+                    // Drops the cached path mappings of the old path and the new one, both
+                    // virtual and physical.
+                    PathMappingCache.GetInstance().InvalidateMappings(
                         new List<string> { virtualfilePath, newRelativeVirtualPath },
                         new List<string> { conflictDirectory, newPath });
                 }
