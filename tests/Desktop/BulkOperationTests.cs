@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Reflection;
+using Fenvivia.Common;
+using Rentevia.Desktop.BulkOperation;
+using Rentevia.FileSystem;
+using Rentevia.UI.WPF.BCApp;
+using Xunit;
+
+namespace Rentevia.Tests.Desktop
+{
+    /// <summary>
+    /// The bulk encryption's rules before its file IO (the crypting itself opens files through
+    /// AlphaFS, which does not run under Mono).
+    /// </summary>
+    [Collection(KeyServer.ProgramServices.Name)]
+    public class BulkOperationTests
+    {
+        [Fact]
+        public void AFolderIsCryptedIntoANewSuffixedFolderAndAFileInPlace()
+        {
+            ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+            ServicesHolder.Initialize();
+            // The program creates the file system service with the drive (InitializeFileSystem); the
+            // suffixes need no drive.
+            var service = typeof(ServicesHolder).GetProperty(nameof(ServicesHolder.FileSystemService));
+            var before = ServicesHolder.FileSystemService;
+#pragma warning disable CS0618
+            service.SetValue(null, new FileSystemService(null));
+#pragma warning restore CS0618
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "crypt-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                var file = Path.Combine(folder, "a.txt");
+                File.WriteAllText(file, "a");
+                Func<bool, string, string> destination = (encrypt, path) => (string) typeof(CryptItemsBulkOperation)
+                    .GetMethod("GetDestinationPath", BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { typeof(string) }, null)
+                    .Invoke(new CryptItemsBulkOperation(new List<string> { path }, encrypt), new object[] { path });
+
+                Assert.Equal(folder + "_encrypted", destination(true, folder));
+                Directory.CreateDirectory(folder + "_decrypted");
+                Assert.Equal(folder + "_decrypted (2)", destination(false, folder));
+                Assert.Equal(file, destination(true, file));
+            }
+            finally
+            {
+                service.SetValue(null, before);
+                Directory.Delete(folder, true);
+                Directory.Delete(folder + "_decrypted");
+            }
+        }
+    }
+}
