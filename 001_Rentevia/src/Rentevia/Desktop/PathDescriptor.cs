@@ -1,4 +1,5 @@
 using Fenvivia.Common.IO;
+using Rentevia.Desktop.IO;
 using System.Collections.Generic;
 using System.Linq;
 
@@ -37,6 +38,15 @@ namespace Rentevia.Desktop
         public static IList<VirtualPath> ToVirtualPaths(this IEnumerable<PathDescriptor> paths)
         {
             return paths.Select(p => p.Virtual).ToList();
+        }
+
+        /// <summary>
+        /// The item as the user sees it decrypted: a folder's header file (FolderKey.bch) stands
+        /// for its folder, any other path for itself.
+        /// </summary>
+        public static PathDescriptor DecryptedPathProvider(this PathDescriptor path)
+        {
+            return FilenameHelper.IsRenteviaHeaderFilename(Path.GetFileName(path.Absolute)) ? path.Parent : path;
         }
     }
 

@@ -41,6 +41,33 @@ namespace Rentevia.Core.Domain
       _LocalKeyFilePath= localKeyFilePath;
     }
 
+    // A sign-in with e-mail and password (the command line's), in a local key file when a path is given.
+    public UserCredentials(string email, string password, bool rememberPassword, string localKeyFilePath)
+    {
+      _Email = email;
+      _LocalKeyFilePassphrase = password;
+      _RememberPassword = rememberPassword;
+      _LocalKeyFilePath = localKeyFilePath;
+    }
+
+    private readonly string _Email;
+    public string Email
+    {
+      get
+      {
+        return _Email;
+      }
+    }
+
+    private readonly bool _RememberPassword;
+    public bool RememberPassword
+    {
+      get
+      {
+        return _RememberPassword;
+      }
+    }
+
     // Something went wrong retrieving the valid user credentials during sync step in UserManagementService
     public UserCredentials(string localKeyFilePath, Exception exception, bool tryOffline = false)
     {

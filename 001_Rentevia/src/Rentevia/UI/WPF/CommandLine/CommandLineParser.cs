@@ -95,13 +95,14 @@ namespace Rentevia.UI.WPF.CommandLine
                 // New instances each time: a command keeps its options.
                 var commands = ReflectionUtils.GetInstancesOfType<IConsoleCommand>().ToList();
                 var command = commands.FirstOrDefault(it => args.Length > 0 && it.Command.Split('|').Contains(args[0]));
-                if (command is ILoggableCommand && !globallyDisableTraceCommandAfterParse)
-                {
-                    Log.CLI.Info(string.Join(" ", args));
-                }
-
                 var settings = new CommandSettings(console, true, globallyDisableTraceCommandAfterParse, false, false, default, default, cancellationTokenSource);
                 var result = ConsoleCommandDispatcher.DispatchCommand(commands, args, settings);
+
+                // Traced after the parse, which tells the arguments to mask (a password).
+                if (command is ILoggableCommand loggable && !globallyDisableTraceCommandAfterParse)
+                {
+                    Log.CLI.Info(string.Join(" ", args.Select(arg => loggable.SensitiveArguments.Contains(arg) ? "***" : arg)));
+                }
                 if (result.QuitRenteviaAfterCommand)
                     QuitRequested?.Invoke(this, EventArgs.Empty);
 

@@ -13,5 +13,9 @@ namespace Rentevia.UI.WPF.CommandLine
         public static CultureInfo Culture { get; set; }
 
         public static string DEFAULT_INFO_UNKNOWN => ResourceManager.GetString("DEFAULT_INFO_UNKNOWN", Culture);
+
+        public static string ERROR_SINGLE_FILE_SUPPORTED => ResourceManager.GetString("ERROR_SINGLE_FILE_SUPPORTED", Culture);
+
+        public static string COMMAND_LINE_ERROR_RUNNING_COMMAND => ResourceManager.GetString("COMMAND_LINE_ERROR_RUNNING_COMMAND", Culture);
     }
 }

@@ -3,9 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Rentevia.Desktop;
 using Rentevia.Desktop.IO;
+using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.IO;
 using Fenvivia.Common.Logging;
+using Native;
 
 namespace Rentevia.UI.WPF.CommandLine
 {
@@ -98,11 +100,12 @@ namespace Rentevia.UI.WPF.CommandLine
 
 				if (selectedFileNames.Any())
 				{
-					GeneralNative.OpenExplorerWithLogging(parent, selectedFileNames);
+					// Explorer selects one item: the first.
+					GeneralNative.OpenExplorerWithLogging(selectedFileNames.First().Absolute, true);
 				}
 				else
 				{
-					GeneralNative.OpenExplorerWithLogging(parent);
+					GeneralNative.OpenExplorerWithLogging(parent, false);
 				}
 			}
 			catch (FileNotFoundException)

@@ -1,6 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Fenvivia.Common.Logging;
 using ManyConsole;
@@ -22,6 +23,8 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
 
         private bool _quitAfterRun;
 
+        private int _sensitiveAdditionalArguments;
+
         protected T CommandOptions { get; } = new T();
 
         /// <summary>
@@ -34,6 +37,18 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         protected ExitCode ExitCode { get; set; }
 
         protected CommandSettings Settings { get; private set; }
+
+        /// <summary>
+        /// The command came from a second instance of the program (its start arguments), not from
+        /// Rentevia-CLI.
+        /// </summary>
+        protected bool SecondInstance => Settings.InvokedBySecondInstance;
+
+        /// <summary>
+        /// The additional arguments of the run that are secret (a password): the traced command
+        /// line shows them masked.
+        /// </summary>
+        public string[] SensitiveArguments { get; private set; } = new string[0];
 
         /// <summary>
         /// Cancelled when the user aborts the command (the CLI's Ctrl+C, RenteviaPipeSignalServer).
@@ -97,6 +112,14 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         }
 
         /// <summary>
+        /// The last count additional arguments are secret (e.g. the password after the e-mail).
+        /// </summary>
+        protected void HasSensitiveAdditionalArguments(int count)
+        {
+            _sensitiveAdditionalArguments = count;
+        }
+
+        /// <summary>
         /// The program ends after the command, unless a second instance of it sent the command.
         /// </summary>
         protected void QuitRenteviaAfterFirstInstanceCommandRun()
@@ -110,6 +133,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
                 throw new ConsoleHelpAsException("Options or arguments are required.");
 
             Settings = settings;
+            SensitiveArguments = remainingArguments.Skip(remainingArguments.Length - _sensitiveAdditionalArguments).ToArray();
             Console = settings.ConsoleOut;
             ExitCode = ExitCode.SUCCESS;
             RunCommand(remainingArguments, CommandOptions);
@@ -149,6 +173,18 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
             Log.CLI.Error(message);
             Log.CLI.Error(exception);
             Console.WriteLine($"{message}: {exception.Message}");
+            SetErrorExitCode();
+        }
+
+        /// <summary>
+        /// Logs the message and the exception and shows the user the console message, if any.
+        /// </summary>
+        protected void LogCLIError(Exception exception, string message, string consoleMessage)
+        {
+            Log.CLI.Error(message);
+            Log.CLI.Error(exception);
+            if (consoleMessage != null)
+                Console.WriteLine(consoleMessage);
             SetErrorExitCode();
         }
 

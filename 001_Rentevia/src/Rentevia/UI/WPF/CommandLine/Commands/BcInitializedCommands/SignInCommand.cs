@@ -6,6 +6,7 @@ using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using Rentevia.UI.WPF.CommandLine.Commands.BcPreInitCommands;
 using Rentevia.UI.WPF.Messaging;
+using Fenvivia.Common.Storage.Settings;
 using static Rentevia.UI.WPF.Messaging.Signals;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.BcInitializedCommands

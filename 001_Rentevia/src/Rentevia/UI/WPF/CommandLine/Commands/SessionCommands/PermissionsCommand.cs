@@ -30,7 +30,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                 // Provider restrictions are checked for all given paths before the count check, so
                 // a blocked provider is reported first.
-                if (!CheckAndHandleProviderRestrictions(true, physicalPaths, (handler, displayName) => handler.Require(AreaToRestrict.SharedFiles, _ => string.Format(LocalizedStrings.CAN_NOT_EXECUTE_BECAUSE_PROVIDER_BLOCKS_ACTION, LocalizedStrings.FEATURE_SHARED_FILES))))
+                if (!CheckAndHandleProviderRestrictions(true, physicalPaths, (provider, path) => provider.ThrowIfManagePermissionsIsNotPossible(path.Virtual.Absolute)))
                 {
                     return;
                 }

@@ -1,10 +1,11 @@
 namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces
 {
     /// <summary>
-    /// A command whose command line is written to the log.
+    /// A command whose command line is written to the log, its sensitive arguments masked.
     /// </summary>
     public interface ILoggableCommand
     {
+        string[] SensitiveArguments { get; }
     }
 
     /// <summary>
