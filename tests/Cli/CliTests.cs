@@ -2,11 +2,16 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Reactive.Linq;
+using System.Reactive.Threading.Tasks;
 using System.Text;
 using System.Threading;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Rentevia.Assets.Strings;
+using Rentevia.Core;
+using Rentevia.Core.Authentication;
+using Rentevia.Core.States.Core;
 using Rentevia.UI.WPF.BCApp;
 using Xunit;
 
@@ -67,6 +72,36 @@ namespace Rentevia.Tests.Cli
             Assert.Equal($"{id}::{text}", output.Trim());
             Assert.Equal(string.Empty, error);
             Assert.Equal(0, exitCode);
+        }
+
+        private static RenteviaCoreState.CoreState State(Func<RenteviaCoreState, bool> until) =>
+            ServicesHolder.Core.State.Where(until).Timeout(TimeSpan.FromSeconds(60)).FirstAsync().Wait().AsEnum;
+
+        [Fact]
+        public void SignInWithALocalAccountsKeyFileLoadsItsSession()
+        {
+            Assert.True(AppStarted.Value);
+            // A local account, created as the local-account page creates it, then signed out.
+            var keyFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bckey");
+            var busy = ServicesHolder.Core.State.FirstAsync(s => s.AsEnum == RenteviaCoreState.CoreState.Busy).ToTask();
+            ServicesHolder.AuthenticationService.Report(new RenteviaCreateLocalAuthenticationResult("first-passphrase", keyFile));
+            busy.Wait();
+            Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum != RenteviaCoreState.CoreState.Busy));
+            ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            State(s => s.AsEnum == RenteviaCoreState.CoreState.RequireCredentials);
+            try
+            {
+                var (exitCode, output, _) = RunCli($"sign-in -l {keyFile} {RenteviaCore.LOCAL_ACCOUNT_EMAIL} first-passphrase");
+
+                Assert.Contains("Successfully signed in.", output);
+                Assert.Equal(0, exitCode);
+                Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum == RenteviaCoreState.CoreState.Session));
+                Assert.Equal(RenteviaCore.LOCAL_ACCOUNT_EMAIL, ServicesHolder.Core.CurrentUser.Email);
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
         }
 
         [Fact]

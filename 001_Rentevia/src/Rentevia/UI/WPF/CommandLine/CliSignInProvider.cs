@@ -2,14 +2,15 @@ using System;
 using System.IO;
 using System.Threading;
 using Rentevia.Core.Domain;
+using Rentevia.UI.WPF.Messaging;
 using Fenvivia.Common.Logging;
 
 namespace Rentevia.UI.WPF.CommandLine
 {
     /// <summary>
     /// The sign-in provider of the sign-in command: it answers the core's request for credentials
-    /// once with the command line's, and writes how the sign-in ended to the command's console
-    /// (while the caller still listens).
+    /// once with the command line's, and ends the sign-in on the command's console with the
+    /// signed-in signal and its exit code, which Rentevia-CLI waits for after the command's end.
     /// </summary>
     public class CliSignInProvider : ISignInProvider
     {
@@ -35,7 +36,7 @@ namespace Rentevia.UI.WPF.CommandLine
         {
             if (exception != null)
             {
-                Write($"Sign-in failed: {exception.Message}");
+                Write($"Sign-in failed: {exception.Message}", Signals.ExitCode.UNKNOWN_ERROR);
                 return;
             }
 
@@ -44,20 +45,21 @@ namespace Rentevia.UI.WPF.CommandLine
 
         public void OnSignInComplete(bool cancelled)
         {
-            Write(cancelled ? "Sign-in cancelled." : "Signed in.");
+            Write(cancelled ? "Sign-in cancelled." : "Signed in.", cancelled ? Signals.ExitCode.ABORTED : Signals.ExitCode.SUCCESS);
         }
 
-        private void Write(string message)
+        private void Write(string message, Signals.ExitCode exitCode)
         {
             Log.CLI.Info(message);
             try
             {
                 _console.WriteLine();
                 _console.WriteLine(message);
+                _console.Write(Signals.Create(Signal.RenteviaSignedIn, exitCode));
             }
             catch (Exception e)
             {
-                // The command has ended and Rentevia-CLI no longer listens.
+                // Rentevia-CLI no longer listens (it waits for the signal for a while only).
                 Log.CLI.Warn(e);
             }
         }
