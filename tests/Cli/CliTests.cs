@@ -105,6 +105,18 @@ namespace Rentevia.Tests.Cli
         }
 
         [Fact]
+        public void SignInWithAPasswordAloneIsRefusedWithTheReason()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, _) = RunCli("sign-in anna@example.invalid secret");
+
+            Assert.Contains("Sign-in failed: The key-server client has no call to sign in with a password", output);
+            Assert.DoesNotContain("Successfully signed in.", output);
+            Assert.Equal(1, exitCode);
+        }
+
+        [Fact]
         public void AnUnknownCommandIsASyntaxError()
         {
             Assert.True(AppStarted.Value);

@@ -26,6 +26,7 @@ namespace Rentevia.UI.WPF
         private readonly List<ISignInProvider> _providers = new List<ISignInProvider>();
         private RenteviaCore _core;
         private IDisposable _subscription;
+        private RenteviaCoreState _state;
         private RequireCredentialsState _request;
         private ISignInProvider _signingIn;
 
@@ -38,8 +39,10 @@ namespace Rentevia.UI.WPF
                 {
                     _subscription?.Dispose();
                     _core = ServicesHolder.Core;
+                    // The current state is read at once, so that a refusal reaches the caller.
+                    _state = _core.State.FirstAsync().Wait();
+                    _request = _state as RequireCredentialsState;
                     _subscription = _core.State.ObserveOn(TaskPoolScheduler.Default).Subscribe(OnStateChanged);
-                    return;
                 }
 
                 AskForCredentials();
@@ -50,6 +53,10 @@ namespace Rentevia.UI.WPF
         {
             lock (_providers)
             {
+                if (ReferenceEquals(state, _state))
+                    return;
+
+                _state = state;
                 var provider = _signingIn;
                 if (state is RequireCredentialsState request)
                 {
@@ -63,7 +70,14 @@ namespace Rentevia.UI.WPF
                         provider.OnRequireSignIn(UserEmail, PassphraseStored, request.LocalKeyfilePath, request.Exception, (credentials, token) => SignIn(provider, credentials, token));
                     }
 
-                    AskForCredentials();
+                    try
+                    {
+                        AskForCredentials();
+                    }
+                    catch (Exception e)
+                    {
+                        _providers.LastOrDefault()?.OnRequireSignIn(UserEmail, PassphraseStored, request.LocalKeyfilePath, e, null);
+                    }
                 }
                 else if (state.AsEnum == RenteviaCoreState.CoreState.Session)
                 {
@@ -90,7 +104,8 @@ namespace Rentevia.UI.WPF
 
         /// <summary>
         /// The completion handler the providers get: a local account's credentials go to the core as
-        /// the sign-in page sends them.
+        /// the sign-in page sends them; a key-server account's password can not be turned into its
+        /// tokens here.
         /// </summary>
         private void SignIn(ISignInProvider provider, UserCredentials credentials, CancellationToken cancellationToken)
         {
@@ -101,6 +116,14 @@ namespace Rentevia.UI.WPF
                     _providers.Remove(provider);
                     provider.OnSignInComplete(true);
                     return;
+                }
+
+                if (credentials.LocalKeyFilePath == null)
+                {
+                    // The core takes a key-server account's tokens, not its password, and the built
+                    // key-server client (RenteviaAuthenticator) has no password grant.
+                    _providers.Remove(provider);
+                    throw new NotSupportedException("The key-server client has no call to sign in with a password; sign in to a local account with its key file (-l).");
                 }
 
                 Log.UI.Info($"Sign-in of {credentials.Email ?? credentials.LocalKeyFilePath}");
