@@ -3,6 +3,7 @@
 // options through Mono.Options and runs it. Only the members the code calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.ComponentModel;
 using System.IO;
 using Mono.Options;
@@ -88,21 +89,24 @@ namespace ManyConsole
         /// <summary>
         /// A name given twice, once taking a value ("name=") and once as a flag ("name"), is one
         /// option whose value is optional: with a value the first action runs, without the second.
+        /// A short name that an earlier option already has stays with that option. A hidden option
+        /// is left out of the help.
         /// </summary>
-        private void AddOption(string prototype, string description, Action<string> action)
+        protected void AddOption(string prototype, string description, Action<string> action, bool hidden = false)
         {
             var name = prototype.TrimEnd('=', ':');
             if (_optionsByName.TryGetValue(name, out var first))
             {
                 var withValue = first.Prototype.EndsWith("=") ? first.Action : action;
                 var withoutValue = first.Prototype.EndsWith("=") ? action : first.Action;
-                Options.Remove(name);
-                Options.Add(name + ":", description, value => (value == null ? withoutValue : withValue)(value));
+                Options.Remove(name.Split('|')[0]);
+                Options.Add(name + ":", description, value => (value == null ? withoutValue : withValue)(value), hidden);
                 return;
             }
 
             _optionsByName[name] = (prototype, action);
-            Options.Add(prototype, description, action);
+            var names = name.Split('|').Where(n => !Options.Contains(n));
+            Options.Add(string.Join("|", names) + prototype.Substring(name.Length), description, action, hidden);
         }
 
         public ConsoleCommand<TResult, TSettings> HasAdditionalArguments(int? count = 0, string helpText = "")

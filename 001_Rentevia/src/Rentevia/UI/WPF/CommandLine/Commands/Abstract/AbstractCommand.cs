@@ -90,7 +90,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         /// </summary>
         protected void HasOption(string prototype, string description, Action<string> action, bool hidden)
         {
-            Options.Add(prototype, description, value =>
+            AddOption(prototype, description, value =>
             {
                 _anyOptionGiven = true;
                 action(value);
