@@ -131,5 +131,55 @@ namespace Rentevia.Assets.Strings {
                 return ResourceManager.GetString("MSG_TempDisableAntiMalwareClickOkAfterwardsCanEnableAntiMalware", resourceCulture);
             }
         }
+        
+        // The health command's entries have their texts in the resource, from the older health command
+        // (CommandLine/Commands/BcUserAvailableCommands/HealthCommand.cs).
+        public static string LONG_Verb_Health {
+            get {
+                return ResourceManager.GetString("LONG_Verb_Health", resourceCulture);
+            }
+        }
+        
+        public static string SHORT_Verb_Health {
+            get {
+                return ResourceManager.GetString("SHORT_Verb_Health", resourceCulture);
+            }
+        }
+        
+        public static string LONG_Key_Health_ResolveConflicts {
+            get {
+                return ResourceManager.GetString("LONG_Key_Health_ResolveConflicts", resourceCulture);
+            }
+        }
+        
+        public static string LONG_Key_Health_RepairFileFormat {
+            get {
+                return ResourceManager.GetString("LONG_Key_Health_RepairFileFormat", resourceCulture);
+            }
+        }
+        
+        public static string LONG_Key_Health_ExcludeRoot {
+            get {
+                return ResourceManager.GetString("LONG_Key_Health_ExcludeRoot", resourceCulture);
+            }
+        }
+        
+        public static string LONG_Key_Health_DirectoriesRecursionDepth {
+            get {
+                return ResourceManager.GetString("LONG_Key_Health_DirectoriesRecursionDepth", resourceCulture);
+            }
+        }
+        
+        public static string LONG_Key_Health_FilesRecursionDepth {
+            get {
+                return ResourceManager.GetString("LONG_Key_Health_FilesRecursionDepth", resourceCulture);
+            }
+        }
+        
+        public static string MSG_HealthNoOptionSpecified {
+            get {
+                return ResourceManager.GetString("MSG_HealthNoOptionSpecified", resourceCulture);
+            }
+        }
     }
 }

@@ -1,21 +1,14 @@
 using Rentevia.Core;
 using Rentevia.Core.Exceptions;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
-using Rentevia.UI.WPF.CommandLine.Helpers;
-using Fenvivia.Common.Storage.Paths;
 using GalaSoft.MvvmLight.Ioc;
 using System.Collections.Generic;
 using Rentevia.Desktop;
 using Rentevia.Desktop.BulkOperation;
 using Rentevia.Desktop.Locations;
-using Rentevia.Desktop.Logging;
-using Rentevia.UI.WPF.CommandLine.Shell;
-using Rentevia.UI.WPF.Helpers;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Logging;
-using Fenvivia.Common.Storage.CLInterface;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
-using Fenvivia.Common.Storage.StorageDescriptors;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.PipeCommands
 {

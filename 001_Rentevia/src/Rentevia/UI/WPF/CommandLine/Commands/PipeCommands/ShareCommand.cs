@@ -8,11 +8,8 @@ using Rentevia.Desktop.Locations;
 using Rentevia.UI.Analytics;
 using Fenvivia.Common.Analytics;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
-using Rentevia.UI.WPF.Helpers;
-using Rentevia.UI.WPF.ViewModels.BulkOperation.SeamlessAssistantOperation;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Storage.BulkOperation.Helper;
-using Fenvivia.Common.Storage.StorageDescriptors;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.PipeCommands
 {
@@ -100,12 +97,12 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.PipeCommands
         /// </summary>
         private void Legacy_Link_Secure(string obj)
         {
-            Options.ShareSecurePublicLink = true;
+            CommandOptions.ShareSecurePublicLink = true;
         }
 
         private void Legacy_Link_SuppressDialog(string obj)
         {
-            Options.SuppressDialog = true;
+            CommandOptions.SuppressDialog = true;
         }
     }
 

@@ -6,8 +6,6 @@ using Rentevia.Core.UserManagement.Domain;
 using Rentevia.UI.WPF.BCApp;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.CommandLine.Commands.Impl;
-using Rentevia.UI.WPF.CommandLine.Helpers;
 using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Logging;
@@ -78,7 +76,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                     return;
                 }
 
-                this._renteviaSettings.UserSettings.FilenameEncryptionEnabled = true;
+                this._renteviaSettings.UserSettings.FilenameEncryptionEnabled = options.FileNameEncryption.Value;
                 this.LogCLIInfo($"Filename encryption enabled = {_renteviaSettings.UserSettings.FilenameEncryptionEnabled}");
                 Console.WriteLine($"Filename encryption enabled = {_renteviaSettings.UserSettings.FilenameEncryptionEnabled}");
 
@@ -175,7 +173,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
         private void ValidateConfirmPassword()
         {
-            if (String.IsNullOrWhiteSpace(Options.ConfirmPassword))
+            if (String.IsNullOrWhiteSpace(CommandOptions.ConfirmPassword))
             {
                 this.LogCLIWarn(CLIAnswers.Options_Password_Missing);
                 throw new Exception("Options-confirm-password");
@@ -223,37 +221,37 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         {
             // A value that cannot be parsed leaves the behaviour to ParseBooleanFlag's result.
             // Null skips the passphrase branch entirely.
-            Options.RememberPassword = CommandLineUtils.ParseBooleanFlag(obj);
+            CommandOptions.RememberPassword = CommandLineUtils.ParseBooleanFlag(obj);
         }
 
         private void Legacy_Licence_Upgrade(string obj)
         {
-            Options.UpgradeLicence = true;
+            CommandOptions.UpgradeLicence = true;
         }
 
         private void Legacy_Keys_Export(string obj)
         {
-            Options.ExportKeys = true;
+            CommandOptions.ExportKeys = true;
         }
 
         private void LegacyApp_FilenameEncryptionSettings(string obj)
         {
-            Options.FileNameEncryption = CommandLineUtils.ParseBooleanFlag(obj);
+            CommandOptions.FileNameEncryption = CommandLineUtils.ParseBooleanFlag(obj);
         }
 
         private void LegacyApp_FilenameEncryptionGet(string obj)
         {
-            Options.GetFileNameEncryption = true;
+            CommandOptions.GetFileNameEncryption = true;
         }
 
         private void Legacy_App_Quit(string obj)
         {
-            Options.SignOut = true;
+            CommandOptions.SignOut = true;
         }
 
         private void Legacy_App_Key(string obj)
         {
-            Options.ConfirmPassword = obj;
+            CommandOptions.ConfirmPassword = obj;
         }
 
         /// <summary>

@@ -2,26 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Rentevia.Core;
-using Rentevia.Core.Services;
 using Rentevia.Core.UserManagement;
 using Rentevia.Core.UserManagement.Domain;
-using Rentevia.Legacy.Converter;
-using Rentevia.Core.CloudProvider;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
-using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Exceptions;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
-using Rentevia.UI.WPF.CommandLine.FileSystem;
 using static Rentevia.UI.WPF.Messaging.Signals;
 using Fenvivia.Common.Helpers;
-using Rentevia.Core.FileSystem;
 using Rentevia.Desktop;
-using Rentevia.UI.Dialog.Helper;
-using Rentevia.UI.WPF.Helpers;
-using Rentevia.UI.WPF.Helpers.Platform;
 using Rentevia.FileSystem;
-using Rentevia.UI.WPF.Helpers.Navigation;
-using Rentevia.UI.WPF.Helpers.Registry;
-using Fenvivia.Common.Net;
 using Point = System.Drawing.Point;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
@@ -96,12 +84,11 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// </summary>
         public override void RunCommand(string[] remainingArguments, GroupOptions options)
         {
-            var app = RenteviaApp.Instance;
-            var box = app.Rentevia;
+            var box = BCApp.ServicesHolder.Core;
 
             if (options.List)
             {
-                ListGroupSettings(app);
+                ListGroupSettings(box);
                 return;
             }
 
@@ -111,7 +98,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                 {
                     // The policy check runs before any output or service call, so a forbidden
                     // account gets only the error message and OPERATION_FORBIDDEN.
-                    if (box.Core.CurrentUser.HasPolicy(PolicyKey.GroupsCreateForbidden))
+                    if (box.CurrentUser.HasPolicy(PolicyKey.GroupsCreateForbidden))
                     { 
                         throw new InvalidOperationException("Groups creation forbidden. Upgrade Account to enable this feature.");
                     }
@@ -120,7 +107,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                     using (new IndeterminateDisposableProgress(Console))
                     {
-                        box.Core.UserManagementService.CreateRegularGroup(options.AddGroup, CancellationTokenSource.Token);
+                        box.UserManagementService.CreateRegularGroup(options.AddGroup, CancellationTokenSource.Token);
                     }
                     Console.WriteLine($"Group \"{options.AddGroup}\" successfuly created.");
 
@@ -142,7 +129,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                     using (new IndeterminateDisposableProgress(Console))
                     {
-                        box.Core.UserManagementService.DeleteGroup(group, CancellationTokenSource.Token);
+                        box.UserManagementService.DeleteGroup(group, CancellationTokenSource.Token);
                     }
                     Console.WriteLine($"Successfully removed group \"{ group.DisplayName }\".");
                 }
@@ -165,7 +152,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                     using (new IndeterminateDisposableProgress(Console))
                     {
-                        box.Core.UserManagementService.AddMemberEmails(options.AddGroupMember.ToList(), regularGroup, CancellationTokenSource.Token);
+                        box.UserManagementService.AddMemberEmails(options.AddGroupMember.ToList(), regularGroup, CancellationTokenSource.Token);
                     }
                     Console.WriteLine($"Successfully added \"{String.Join(", ", options.AddGroupMember)}\" to group \"{regularGroup.DisplayName}\".");
                 }
@@ -191,7 +178,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                         // Copied into a list before the call. Any email not found throws
                         // UserNotFoundException, so nobody is removed if one entry fails to match.
                         var groupMembership = new List<GroupMembership>(GetGroupMembershipsFromGroupByEmailOrIndex(box, regularGroup, options.RemoveGroupMember));
-                        box.Core.UserManagementService.RemoveMembers(groupMembership, regularGroup, CancellationTokenSource.Token);
+                        box.UserManagementService.RemoveMembers(groupMembership, regularGroup, CancellationTokenSource.Token);
                     }
                     Console.WriteLine($"Successfully removed \"{String.Join(", ", options.RemoveGroupMember)}\" from group \"{regularGroup.DisplayName}\".");
                 }
@@ -222,7 +209,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                             // ends the whole grant loop. Members changed before that point stay
                             // changed.
                             var gm = regularGroup.Members.First(it => it.KeyHolderId.Equals(user.Id));
-                            box.Core.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.Owner, CancellationTokenSource.Token);
+                            box.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.OWNER, CancellationTokenSource.Token);
                         }
                     }
                     Console.WriteLine($"Successfully granted \"{ String.Join(", ", options.GrantOwnership) }\" ownership of group \"{ regularGroup.DisplayName }\".");
@@ -250,22 +237,22 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                         // The current user is taken out of the list and handled last, so their
                         // ownership is revoked only after all other entries have been processed.
-                        if (users.Contains(box.Core.CurrentUser))
+                        if (users.Contains(box.CurrentUser))
                         {
                             foundCurrentUser = true;
-                            users.Remove(box.Core.CurrentUser);
+                            users.Remove(box.CurrentUser);
                         }
 
                         foreach (var user in users)
                         {
                             var gm = group.Members.First(it => it.KeyHolderId.Equals(user.Id));
-                            box.Core.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.Admin, CancellationTokenSource.Token);
+                            box.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.MEMBER, CancellationTokenSource.Token);
                         }
 
                         if (foundCurrentUser)
                         {
-                            var gm = group.Members.First(it => it.KeyHolderId.Equals(box.Core.CurrentUser.Id));
-                            box.Core.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.Admin, CancellationTokenSource.Token);
+                            var gm = group.Members.First(it => it.KeyHolderId.Equals(box.CurrentUser.Id));
+                            box.UserManagementService.SetGroupMembershipType(gm, GroupMembershipType.MEMBER, CancellationTokenSource.Token);
                         }
                     }
                     Console.WriteLine($"Successfully revoked ownership from \"{String.Join(", ", options.RevokeOwnerShip)}\"of group \"{ group.DisplayName }\".");
@@ -287,7 +274,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                     using (new IndeterminateDisposableProgress(Console))
                     {
-                        box.Core.UserManagementService.LeaveGroup(group, CancellationTokenSource.Token);
+                        box.UserManagementService.LeaveGroup(group, CancellationTokenSource.Token);
                     }
                     Console.WriteLine($"Successfully left group \"{ group.DisplayName }\".");
                 }
@@ -313,7 +300,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                     using (new IndeterminateDisposableProgress(Console))
                     {
-                        box.Core.UserManagementService.RenameGroup(group, options.RenameGroup, CancellationTokenSource.Token);
+                        box.UserManagementService.RenameGroup(group, options.RenameGroup, CancellationTokenSource.Token);
                     }
 
                     Console.WriteLine($"Successfully renamed group \"{groupName}\" to \"{options.RenameGroup}\"");
@@ -344,9 +331,9 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// Only RegularGroup memberships are kept. The order of this list defines the group indexes
         /// that --list prints and that GetGroupbyNameOrIndex accepts.
         /// </summary>
-        private List<RegularGroup> GetOwnGroups(RenteviaDesktopApp box)
+        private List<RegularGroup> GetOwnGroups(RenteviaCore box)
         {
-            return box.Core.CurrentUser.GroupMemberships.
+            return box.CurrentUser.GroupMemberships.
            Where(groupMembership => groupMembership.Group is RegularGroup).
            Select(groupMembership => groupMembership.Group as RegularGroup).ToList();
 
@@ -357,7 +344,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// and case-insensitively. Duplicate emails produce duplicate entries. An unknown email
         /// throws UserNotFoundException.
         /// </summary>
-        private IEnumerable<GroupMembership> GetGroupMembershipsFromGroupByEmailOrIndex(RenteviaDesktopApp box, IGroup group, IList<string> memberEmails)
+        private IEnumerable<GroupMembership> GetGroupMembershipsFromGroupByEmailOrIndex(RenteviaCore box, IGroup group, IList<string> memberEmails)
         {
             var list = new List<GroupMembership>();
 
@@ -382,14 +369,14 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// the bag. Memberships that already carry a KeyHolder are never added, and the result
         /// order is not defined.
         /// </summary>
-        private List<GroupMembership> GetGroupMembersFromGroup(RenteviaDesktopApp box, IGroup group)
+        private List<GroupMembership> GetGroupMembersFromGroup(RenteviaCore box, IGroup group)
         {
             var bag = new System.Collections.Concurrent.ConcurrentBag<GroupMembership>();
             Fenvivia.Common.Threading.Parallel.ForeachChunked(group.Members, 4, membership =>
             {
                 if (membership.KeyHolder == null)
                 {
-                    var freshWithKeyholder = box.Core.UserManagementService.GetGroupMembership(membership.Id, CancellationTokenSource.Token);
+                    var freshWithKeyholder = box.UserManagementService.GetGroupMembership(membership.Id, CancellationTokenSource.Token);
                     bag.Add(freshWithKeyholder);
                 }
             });
@@ -402,7 +389,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// Non-matching entries are dropped, and an empty result is not an error. Index values do
         /// not match here because only emails are compared.
         /// </summary>
-        private IEnumerable<IUser> GetUsersfromGroupByEmailOrIndex(RenteviaDesktopApp box, IGroup group, IList<string> memberEmails)
+        private IEnumerable<IUser> GetUsersfromGroupByEmailOrIndex(RenteviaCore box, IGroup group, IList<string> memberEmails)
         {
             var list = new List<IUser>();
 
@@ -419,7 +406,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
             return list;
         }
 
-        private List<IUser> GetUsersFromGroup(RenteviaDesktopApp box, IGroup group)
+        private List<IUser> GetUsersFromGroup(RenteviaCore box, IGroup group)
         {
             return GetGroupMembersFromGroup(box, group).Where(it => it.KeyHolder is IUser).Select(it => it.KeyHolder).Cast<IUser>().ToList();
         }
@@ -428,9 +415,9 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// A name match, trimmed and case-insensitive, wins over an index. A group literally named
         /// "1" is therefore found by name before index 1 is tried.
         /// </summary>
-        private IGroup GetGroupbyNameOrIndex(RenteviaDesktopApp box, string name)
+        private IGroup GetGroupbyNameOrIndex(RenteviaCore box, string name)
         {
-            var groupMembership = box.Core.CurrentUser.GroupMemberships.
+            var groupMembership = box.CurrentUser.GroupMemberships.
                 FirstOrDefault(it => it.Group is RegularGroup && it.Group.DisplayName.Trim().ToLower().Equals(name.Trim().ToLower()));
 
             if (groupMembership == null)
@@ -452,12 +439,12 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
             return groupMembership.Group;
         }
 
-        private void ListGroupSettings(RenteviaApp app)
+        private void ListGroupSettings(RenteviaCore box)
         {
             // Column layout: name left-aligned in 70 characters, then a 3-character right-aligned
             // index.
             var o = new ListBuilder("Group Settings", "{0,-70} {1,3}");
-            var groups = GetOwnGroups(app.Rentevia);
+            var groups = GetOwnGroups(box);
 
             for (var i = 0; i < groups.Count; i++)
             {
@@ -466,7 +453,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                 // --leave-group.
                 o.AddSeparator($"{group.DisplayName} - {i}");
 
-                var users = GetUsersFromGroup(app.Rentevia, group);
+                var users = GetUsersFromGroup(box, group);
                 for (var j = 0; j < users.Count;  j++)
                 {
                     var user = users[j];

@@ -1,7 +1,6 @@
 using Rentevia.Core;
 using Rentevia.Desktop;
 using Rentevia.Desktop.BulkOperation;
-using Rentevia.Desktop.Locations.Physical;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract;
 using Rentevia.UI.WPF.CommandLine.Commands.Abstract.Interfaces;
 using static Rentevia.UI.WPF.Messaging.Signals;
@@ -10,6 +9,7 @@ using Fenvivia.Common.Storage.BulkOperation.Helper;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Rentevia.UI.WPF.Views;
 using Strings = Rentevia.Assets.Strings.SecStrings;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
@@ -68,17 +68,14 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
             // passes.
             options.ShowUI = true;
 
+            // FileCommand has decoded Base64-encoded files already.
             var filePaths = options.Files;
-            if (options.Base64Encoded)
-            {
-                filePaths = filePaths.Select(p => p.RestoreBase64EncodedFilePath()).ToList();
-            }
 
             // This copies the list, so the conversion below does not replace options.Files.
             var paths = new List<string>(filePaths);
             if (!options.Physical)
             {
-                paths = paths.Select(p => Path.FromString(p)).ToList();
+                paths = paths.Select(p => FileSystemService.GetPlainPath(p)).ToList();
             }
 
             // The header comes from the decoded input before the Path conversion. With no files it
