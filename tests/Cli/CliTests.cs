@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
@@ -12,6 +13,7 @@ using Rentevia.Assets.Strings;
 using Rentevia.Core;
 using Rentevia.Core.Authentication;
 using Rentevia.Core.States.Core;
+using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.BCApp;
 using Xunit;
 
@@ -115,6 +117,55 @@ namespace Rentevia.Tests.Cli
             Assert.DoesNotContain("Successfully signed in.", output);
             Assert.Equal(1, exitCode);
         }
+
+        /// <summary>
+        /// A custom location of a fresh folder, added as the location settings add one, for the
+        /// test; removed after it.
+        /// </summary>
+        private static void WithCustomLocation(Action<string> test)
+        {
+            Assert.True(AppStarted.Value);
+            var manager = DesktopLocationManager.Instance;
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "cli-location-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                manager.RefreshLocations(3, new List<string>(), new List<string>(), true);
+                manager.AddCustomDesktopLocation(folder, true);
+                test(folder);
+            }
+            finally
+            {
+                try
+                {
+                    manager.RemoveDesktopLocation(manager.StoredDesktopLocations.Single(l => l.Path == folder));
+                }
+                catch (MissingMethodException)
+                {
+                    // Mono has no WPF dispatcher for the notification that follows the removal.
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void LocationListsTheStoredLocations() => WithCustomLocation(folder =>
+        {
+            var (exitCode, output, _) = RunCli("location -l");
+
+            // The list's format has two columns: the provider (none for a custom location) and the name.
+            var row = output.Split('\n').Single(line => line.Contains(Path.GetFileName(folder)));
+            Assert.StartsWith("+ Unknown ", row);
+            Assert.Equal(0, exitCode);
+        });
+
+        [Fact]
+        public void InfoListsTheLocationsOfTheProviders() => WithCustomLocation(folder =>
+        {
+            var (exitCode, output, _) = RunCli("info --get-storage-providers");
+
+            Assert.Contains(Path.GetFileName(folder), output.Trim().Split('|'));
+            Assert.Equal(0, exitCode);
+        });
 
         [Fact]
         public void AnUnknownCommandIsASyntaxError()
