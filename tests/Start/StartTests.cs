@@ -19,7 +19,9 @@ namespace Rentevia.Tests.Start
             {
                 ServicesHolder.LifecycleService, ServicesHolder.EncryptionService, ServicesHolder.UserManagementService,
                 ServicesHolder.ProtectionService, ServicesHolder.AuthenticationService, ServicesHolder.Core,
-                ServicesHolder.AnalyticsService, ServicesHolder.CommandLineService, ServicesHolder.SecEncryptionService
+                ServicesHolder.AnalyticsService, ServicesHolder.CommandLineService, ServicesHolder.SecEncryptionService,
+                ServicesHolder.FileSystemService, ServicesHolder.PathConverterService, ServicesHolder.LocationService,
+                ServicesHolder.NavigationService, ServicesHolder.CoreDelegate
             }, Assert.NotNull);
             Assert.Same(ServicesHolder.AnalyticsService, ServicesHolder.Core.AnalyticsService);
         }
