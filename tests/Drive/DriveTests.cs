@@ -5,6 +5,7 @@ using System.Linq;
 using Fenvivia.Common;
 using Rentevia.Core;
 using Rentevia.Desktop.Locations;
+using Rentevia.FileSystem;
 using Rentevia.UI.WPF.BCApp;
 using Xunit;
 
@@ -49,6 +50,20 @@ namespace Rentevia.Tests.Drive
             {
                 settings.DriveLetter = driveLetter;
             }
+        }
+
+        /// <summary>The conversion's rules; the mapping of a name between drive and location lists folders through AlphaFS.</summary>
+        [Fact]
+        public void PathsOnTheDriveAreRelativeToItAndRefusedAsLocationPaths()
+        {
+            var converter = ServicesHolder.PathConverterService;
+            var driveLetter = DefaultRenteviaSettings.Instance.VolumeSettings.DriveLetter;
+            var onDrive = converter.ToVirtualPath(driveLetter + @"\Dropbox\notes");
+            Assert.Equal(@"\Dropbox\notes", onDrive.Relative);
+            Assert.Throws<PathConverterException>(() => converter.ToVirtualPath(@"C:\Dropbox"));
+            Assert.Throws<PathConverterException>(() => converter.ToPhysicalPath(onDrive.Absolute));
+            Assert.Throws<PathConverterException>(() => converter.ToPhysicalPath(@"Dropbox\notes"));
+            Assert.Equal(@"D:\Dropbox\notes", converter.ToPhysicalPath(@"D:\Dropbox\notes").Absolute);
         }
 
         /// <summary>Adds a location, mounts the drive as the program does, runs the steps, and unmounts.</summary>
