@@ -10,19 +10,16 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Rentevia.Stubs.Analytics
 {
-    public sealed class AnalyticsServerStandIn : IDisposable
+    public sealed class AnalyticsServerStandIn : LoopbackServer
     {
         public const string TooManyRequests = "The MaxConcurrentRequests limit was reached.";
         public const string ParseError = "JSON parse error: Expected '{', got '['";
 
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly object _lock = new object();
         private readonly string _bearerToken, _environmentToken;
         private readonly Queue<DateTime> _recentBatches = new Queue<DateTime>();
 
@@ -35,9 +32,7 @@ namespace Rentevia.Stubs.Analytics
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             Url = $"http://127.0.0.1:{port}/";
-            _listener.Prefixes.Add(Url);
-            _listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            Listen(Url);
         }
 
         public string Url { get; }
@@ -62,33 +57,7 @@ namespace Rentevia.Stubs.Analytics
         /// </summary>
         public List<int> Answers { get; } = new List<int>();
 
-        public void Dispose()
-        {
-            _listener.Close();
-        }
-
-        private void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-
-                lock (_lock)
-                {
-                    Handle(context);
-                }
-            }
-        }
-
-        private void Handle(HttpListenerContext context)
+        protected override void Handle(HttpListenerContext context)
         {
             var request = context.Request;
             var path = request.Url.AbsolutePath;

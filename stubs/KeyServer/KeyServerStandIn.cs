@@ -11,20 +11,16 @@ using System.Linq;
 using System.Net;
 using System.Security.Cryptography;
 using System.Text;
-using System.Threading;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace Rentevia.Stubs.KeyServer
 {
-    public sealed class KeyServerStandIn : IDisposable
+    public sealed class KeyServerStandIn : LoopbackServer
     {
         private const string Users = "users", Groups = "groups", Memberships = "memberships", Organizations = "organizations";
 
-        private readonly HttpListener _listener = new HttpListener();
-        private readonly Thread _thread;
         private readonly string _clientId, _clientSecret;
-        private readonly object _lock = new object();
         private readonly Dictionary<string, Dictionary<string, JObject>> _records = new[] { Users, Groups, Memberships, Organizations }.ToDictionary(c => c, c => new Dictionary<string, JObject>());
         private readonly Dictionary<string, string> _passwords = new Dictionary<string, string>();
         private readonly Dictionary<string, Tuple<string, string, DateTime>> _accessTokens = new Dictionary<string, Tuple<string, string, DateTime>>();
@@ -36,10 +32,7 @@ namespace Rentevia.Stubs.KeyServer
             _clientId = clientId;
             _clientSecret = clientSecret;
             AppUrl = $"http://127.0.0.1:{port}/";
-            _listener.Prefixes.Add(AppUrl);
-            _listener.Start();
-            _thread = new Thread(Serve) { IsBackground = true };
-            _thread.Start();
+            Listen(AppUrl);
         }
 
         public string AppUrl { get; }
@@ -76,33 +69,7 @@ namespace Rentevia.Stubs.KeyServer
             }
         }
 
-        public void Dispose()
-        {
-            _listener.Close();
-        }
-
-        private void Serve()
-        {
-            while (_listener.IsListening)
-            {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-
-                lock (_lock)
-                {
-                    Handle(context);
-                }
-            }
-        }
-
-        private void Handle(HttpListenerContext context)
+        protected override void Handle(HttpListenerContext context)
         {
             var request = context.Request;
             string body;
