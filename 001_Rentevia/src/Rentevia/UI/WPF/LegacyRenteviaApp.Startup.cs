@@ -54,6 +54,9 @@ namespace Rentevia.UI.WPF
                 case ShareSecurePublicLinkNavigationArgs _:
                     OpenWindow(() => new ShareSecurePublicLinkWindow()).Show(args);
                     break;
+                case SharePublicLinkNotSupportedEventArgs _:
+                    OpenWindow(() => new ShareSecurePublicLinkNotSupportedWindow()).Show(args);
+                    break;
                 case AccessDeniedNavigationArgs _:
                     OpenWindow(() => new AccessDeniedWindow()).Show(args);
                     break;
