@@ -106,7 +106,8 @@ namespace ManyConsole
 
             _optionsByName[name] = (prototype, action);
             var names = name.Split('|').Where(n => !Options.Contains(n));
-            Options.Add(string.Join("|", names) + prototype.Substring(name.Length), description, action, hidden);
+            // An option without "=" may carry a value all the same ("--name=value"); given bare, its value is null.
+            Options.Add(string.Join("|", names) + (prototype == name ? ":" : prototype.Substring(name.Length)), description, action, hidden);
         }
 
         public ConsoleCommand<TResult, TSettings> HasAdditionalArguments(int? count = 0, string helpText = "")

@@ -79,16 +79,25 @@ namespace Rentevia.Tests.Cli
         private static RenteviaCoreState.CoreState State(Func<RenteviaCoreState, bool> until) =>
             ServicesHolder.Core.State.Where(until).Timeout(TimeSpan.FromSeconds(60)).FirstAsync().Wait().AsEnum;
 
-        [Fact]
-        public void SignInWithALocalAccountsKeyFileLoadsItsSession()
+        /// <summary>
+        /// A session of a local account, created as the local-account page creates it.
+        /// </summary>
+        private static string StartLocalAccountSession()
         {
             Assert.True(AppStarted.Value);
-            // A local account, created as the local-account page creates it, then signed out.
             var keyFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bckey");
             var busy = ServicesHolder.Core.State.FirstAsync(s => s.AsEnum == RenteviaCoreState.CoreState.Busy).ToTask();
             ServicesHolder.AuthenticationService.Report(new RenteviaCreateLocalAuthenticationResult("first-passphrase", keyFile));
             busy.Wait();
             Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum != RenteviaCoreState.CoreState.Busy));
+            return keyFile;
+        }
+
+        [Fact]
+        public void SignInWithALocalAccountsKeyFileLoadsItsSession()
+        {
+            // A local account, then signed out.
+            var keyFile = StartLocalAccountSession();
             ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
             State(s => s.AsEnum == RenteviaCoreState.CoreState.RequireCredentials);
             try
@@ -99,6 +108,24 @@ namespace Rentevia.Tests.Cli
                 Assert.Equal(0, exitCode);
                 Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum == RenteviaCoreState.CoreState.Session));
                 Assert.Equal(RenteviaCore.LOCAL_ACCOUNT_EMAIL, ServicesHolder.Core.CurrentUser.Email);
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
+        }
+
+        [Fact]
+        public void AccountSetsFilenameEncryptionToTheValueAsked()
+        {
+            StartLocalAccountSession();
+            try
+            {
+                foreach (var (value, answer) in new[] { ("false", "disabled"), ("true", "enabled") })
+                {
+                    Assert.Equal(0, RunCli($"account --filename_encryption_settings={value}").ExitCode);
+                    Assert.Contains(answer, RunCli("account --get_filename_encryption").Output);
+                }
             }
             finally
             {
