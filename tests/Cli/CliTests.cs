@@ -134,6 +134,23 @@ namespace Rentevia.Tests.Cli
         }
 
         [Fact]
+        public void GroupRefusesAGroupTheUserHasNot()
+        {
+            StartLocalAccountSession();
+            try
+            {
+                var (exitCode, output, _) = RunCli("group --group 0 --rename-group other");
+
+                Assert.Contains("Cannot find group \"0\"!", output);
+                Assert.Equal(3, exitCode);
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
+        }
+
+        [Fact]
         public void SignInWithAPasswordAloneIsRefusedWithTheReason()
         {
             Assert.True(AppStarted.Value);
