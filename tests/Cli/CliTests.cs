@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
@@ -12,6 +13,7 @@ using Rentevia.Assets.Strings;
 using Rentevia.Core;
 using Rentevia.Core.Authentication;
 using Rentevia.Core.States.Core;
+using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.BCApp;
 using Xunit;
 
@@ -77,16 +79,25 @@ namespace Rentevia.Tests.Cli
         private static RenteviaCoreState.CoreState State(Func<RenteviaCoreState, bool> until) =>
             ServicesHolder.Core.State.Where(until).Timeout(TimeSpan.FromSeconds(60)).FirstAsync().Wait().AsEnum;
 
-        [Fact]
-        public void SignInWithALocalAccountsKeyFileLoadsItsSession()
+        /// <summary>
+        /// A session of a local account, created as the local-account page creates it.
+        /// </summary>
+        private static string StartLocalAccountSession()
         {
             Assert.True(AppStarted.Value);
-            // A local account, created as the local-account page creates it, then signed out.
             var keyFile = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".bckey");
             var busy = ServicesHolder.Core.State.FirstAsync(s => s.AsEnum == RenteviaCoreState.CoreState.Busy).ToTask();
             ServicesHolder.AuthenticationService.Report(new RenteviaCreateLocalAuthenticationResult("first-passphrase", keyFile));
             busy.Wait();
             Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum != RenteviaCoreState.CoreState.Busy));
+            return keyFile;
+        }
+
+        [Fact]
+        public void SignInWithALocalAccountsKeyFileLoadsItsSession()
+        {
+            // A local account, then signed out.
+            var keyFile = StartLocalAccountSession();
             ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
             State(s => s.AsEnum == RenteviaCoreState.CoreState.RequireCredentials);
             try
@@ -105,6 +116,41 @@ namespace Rentevia.Tests.Cli
         }
 
         [Fact]
+        public void AccountSetsFilenameEncryptionToTheValueAsked()
+        {
+            StartLocalAccountSession();
+            try
+            {
+                foreach (var (value, answer) in new[] { ("false", "disabled"), ("true", "enabled") })
+                {
+                    Assert.Equal(0, RunCli($"account --filename_encryption_settings={value}").ExitCode);
+                    Assert.Contains(answer, RunCli("account --get_filename_encryption").Output);
+                }
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
+        }
+
+        [Fact]
+        public void GroupRefusesAGroupTheUserHasNot()
+        {
+            StartLocalAccountSession();
+            try
+            {
+                var (exitCode, output, _) = RunCli("group --group 0 --rename-group other");
+
+                Assert.Contains("Cannot find group \"0\"!", output);
+                Assert.Equal(3, exitCode);
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
+        }
+
+        [Fact]
         public void SignInWithAPasswordAloneIsRefusedWithTheReason()
         {
             Assert.True(AppStarted.Value);
@@ -115,6 +161,55 @@ namespace Rentevia.Tests.Cli
             Assert.DoesNotContain("Successfully signed in.", output);
             Assert.Equal(1, exitCode);
         }
+
+        /// <summary>
+        /// A custom location of a fresh folder, added as the location settings add one, for the
+        /// test; removed after it.
+        /// </summary>
+        private static void WithCustomLocation(Action<string> test)
+        {
+            Assert.True(AppStarted.Value);
+            var manager = DesktopLocationManager.Instance;
+            var folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), "cli-location-" + Guid.NewGuid().ToString("N"))).FullName;
+            try
+            {
+                manager.RefreshLocations(3, new List<string>(), new List<string>(), true);
+                manager.AddCustomDesktopLocation(folder, true);
+                test(folder);
+            }
+            finally
+            {
+                try
+                {
+                    manager.RemoveDesktopLocation(manager.StoredDesktopLocations.Single(l => l.Path == folder));
+                }
+                catch (MissingMethodException)
+                {
+                    // Mono has no WPF dispatcher for the notification that follows the removal.
+                }
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void LocationListsTheStoredLocations() => WithCustomLocation(folder =>
+        {
+            var (exitCode, output, _) = RunCli("location -l");
+
+            // The list's format has two columns: the provider (none for a custom location) and the name.
+            var row = output.Split('\n').Single(line => line.Contains(Path.GetFileName(folder)));
+            Assert.StartsWith("+ Unknown ", row);
+            Assert.Equal(0, exitCode);
+        });
+
+        [Fact]
+        public void InfoListsTheLocationsOfTheProviders() => WithCustomLocation(folder =>
+        {
+            var (exitCode, output, _) = RunCli("info --get-storage-providers");
+
+            Assert.Contains(Path.GetFileName(folder), output.Trim().Split('|'));
+            Assert.Equal(0, exitCode);
+        });
 
         [Fact]
         public void AnUnknownCommandIsASyntaxError()
