@@ -7,6 +7,8 @@ using Xunit;
 
 namespace Rentevia.Tests.Session
 {
+    // The program-services tests reset the settings (DefaultRenteviaSettings.Reset).
+    [Collection(KeyServer.ProgramServices.Name)]
     public class ApplicationSettingsTests
     {
         static ApplicationSettingsTests()
