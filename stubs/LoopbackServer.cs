@@ -1,5 +1,6 @@
-// Base of the loopback HTTP stand-ins for outside servers (stubs/Analytics, stubs/KeyServer): listens
-// on a 127.0.0.1 address and hands each request, one at a time, to the stand-in's Handle.
+// Base of the loopback HTTP stand-ins for outside servers (stubs/Analytics, stubs/KeyServer, the
+// tests' WebDAV server): listens on a 127.0.0.1 address and hands each request, one at a time, to
+// the stand-in's Handle.
 using System;
 using System.Net;
 using System.Threading;

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Threading;
+using Rentevia.Stubs;
 
 namespace Rentevia.Tests.Common.Storage
 {
@@ -12,9 +12,8 @@ namespace Rentevia.Tests.Common.Storage
     /// Stands in for a WebDAV server on loopback: serves a folder with PROPFIND, MKCOL and DELETE
     /// to one user (Basic authentication).
     /// </summary>
-    internal sealed class WebDavStandIn : IDisposable
+    internal sealed class WebDavStandIn : LoopbackServer
     {
-        private readonly HttpListener _listener = new HttpListener();
         private readonly string _root;
         private readonly string _authorization;
 
@@ -27,38 +26,23 @@ namespace Rentevia.Tests.Common.Storage
             var port = ((IPEndPoint) probe.LocalEndpoint).Port;
             probe.Stop();
             BaseUrl = $"http://127.0.0.1:{port}";
-            _listener.Prefixes.Add(BaseUrl + "/");
-            _listener.Start();
-            new Thread(Serve) { IsBackground = true }.Start();
+            Listen(BaseUrl + "/");
         }
 
         public string BaseUrl { get; }
 
-        private void Serve()
+        protected override void Handle(HttpListenerContext context)
         {
-            while (_listener.IsListening)
+            try
             {
-                HttpListenerContext context;
-                try
-                {
-                    context = _listener.GetContext();
-                }
-                catch (Exception)
-                {
-                    return;
-                }
-
-                try
-                {
-                    Answer(context.Request, context.Response);
-                }
-                catch (Exception)
-                {
-                    context.Response.StatusCode = 500;
-                }
-
-                context.Response.Close();
+                Answer(context.Request, context.Response);
             }
+            catch (Exception)
+            {
+                context.Response.StatusCode = 500;
+            }
+
+            context.Response.Close();
         }
 
         private void Answer(HttpListenerRequest request, HttpListenerResponse response)
@@ -136,11 +120,6 @@ namespace Rentevia.Tests.Common.Storage
             response.StatusCode = status;
             response.ContentLength64 = content.Length;
             response.OutputStream.Write(content, 0, content.Length);
-        }
-
-        public void Dispose()
-        {
-            _listener.Close();
         }
     }
 }
