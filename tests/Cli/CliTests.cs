@@ -7,6 +7,7 @@ using System.Reactive.Linq;
 using System.Reactive.Threading.Tasks;
 using System.Text;
 using System.Threading;
+using System.Windows.Threading;
 using Fenvivia.Common;
 using Fenvivia.Common.Helpers;
 using Rentevia.Assets.Strings;
@@ -35,11 +36,15 @@ namespace Rentevia.Tests.Cli
         {
             lock (typeof(ServicesHolder))
             {
-                if (!ServicesHolder.Initialized)
+                ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+                // The UI thread: its dispatcher is initialized at start and runs after it.
+                using (var initialized = new ManualResetEventSlim())
                 {
-                    ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
-                    ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
+                    new Thread(() => { DispatcherHelper.Initialize(); initialized.Set(); Dispatcher.Run(); }) { IsBackground = true }.Start();
+                    initialized.Wait();
                 }
+                if (!ServicesHolder.Initialized)
+                    ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
             }
 
             return true;
@@ -201,6 +206,39 @@ namespace Rentevia.Tests.Cli
             Assert.StartsWith("+ Unknown ", row);
             Assert.Equal(0, exitCode);
         });
+
+        [Fact]
+        public void LocationListsNoLocationInAnEmptyFrame()
+        {
+            Assert.True(AppStarted.Value);
+            Assert.Empty(DesktopLocationManager.Instance.StoredDesktopLocations);
+
+            var (exitCode, output, _) = RunCli("location -l");
+
+            Assert.Contains("id|name|path|enabled", output);
+            Assert.Equal(0, exitCode);
+        }
+
+        [Fact]
+        public void AdvancedChangesTheDriveLetterAndTheAppRunsOn()
+        {
+            Assert.True(AppStarted.Value);
+            var settings = DefaultRenteviaSettings.Instance.VolumeSettings;
+            var driveLetter = settings.DriveLetter;
+            try
+            {
+                // A command line from the console client leaves the program running.
+                Assert.Equal(0, RunCli("advanced --driveLetter=Q").ExitCode);
+                var (exitCode, output, _) = RunCli("advanced --driveLetter");
+
+                Assert.Equal("Q:", output);
+                Assert.Equal(0, exitCode);
+            }
+            finally
+            {
+                settings.DriveLetter = driveLetter;
+            }
+        }
 
         [Fact]
         public void InfoListsTheLocationsOfTheProviders() => WithCustomLocation(folder =>

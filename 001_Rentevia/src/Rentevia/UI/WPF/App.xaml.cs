@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using Fenvivia.Common;
 using Fenvivia.Common.Assertions;
+using Fenvivia.Common.Helpers;
 using Rentevia.Desktop.Settings.Migration;
 using Rentevia.UI.WPF.BCApp;
 
@@ -23,6 +24,8 @@ namespace Rentevia.UI.WPF
             Assert.Implementation = new AssertionImpl();
             // The storage providers' API keys are not part of the code: their authenticators get none.
             ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+            // Posts to the UI go to the dispatcher of this, the UI thread.
+            DispatcherHelper.Initialize();
             // The stored settings are brought up to date before the services read them.
             SettingsMigrationService.RunMigrations();
 

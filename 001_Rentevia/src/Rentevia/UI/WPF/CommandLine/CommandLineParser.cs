@@ -41,8 +41,9 @@ namespace Rentevia.UI.WPF.CommandLine
 
         /// <summary>
         /// Dispatches one command line; the output goes to the --stdout pipe, else to console.
+        /// Only the command line the program was started with (firstInstanceRun) may end it.
         /// </summary>
-        public void DispatchCommandFromPipe(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console)
+        public void DispatchCommandFromPipe(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console, bool firstInstanceRun = false)
         {
             if (StdoutPreparsingHelper.TryParseStdOut(args, out var arguments, out var stdOut))
             {
@@ -50,7 +51,7 @@ namespace Rentevia.UI.WPF.CommandLine
                 args = arguments;
             }
 
-            var exitCode = Dispatch(args, globallyDisableTraceCommandAfterParse, console);
+            var exitCode = Dispatch(args, globallyDisableTraceCommandAfterParse, console, firstInstanceRun);
             console.Write(Signals.Create(Signal.EOC, exitCode));
         }
 
@@ -66,7 +67,7 @@ namespace Rentevia.UI.WPF.CommandLine
 
             stdOut.Write(Signals.Create(Signal.RenteviaStarted));
             if (arguments.Any() && arguments[0] != CommandName.Start)
-                DispatchCommandFromPipe(args, false, stdOut);
+                DispatchCommandFromPipe(args, false, stdOut, true);
         }
 
         /// <summary>
@@ -80,7 +81,7 @@ namespace Rentevia.UI.WPF.CommandLine
             }
         }
 
-        private Signals.ExitCode Dispatch(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console)
+        private Signals.ExitCode Dispatch(string[] args, bool globallyDisableTraceCommandAfterParse, TextWriter console, bool firstInstanceRun)
         {
             if (args.Length > 0 && CommandName.Quit.Split('|').Contains(args[0]))
             {
@@ -103,7 +104,7 @@ namespace Rentevia.UI.WPF.CommandLine
                 {
                     Log.CLI.Info(string.Join(" ", args.Select(arg => loggable.SensitiveArguments.Contains(arg) ? "***" : arg)));
                 }
-                if (result.QuitRenteviaAfterCommand)
+                if (result.QuitRenteviaAfterCommand && firstInstanceRun)
                     QuitRequested?.Invoke(this, EventArgs.Empty);
 
                 // ManyConsole answers an unknown command or option and wrong arguments with -1.

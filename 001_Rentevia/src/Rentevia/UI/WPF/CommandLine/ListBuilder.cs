@@ -236,7 +236,7 @@ namespace Rentevia.UI.WPF.CommandLine
             }
             // Centers the topic in frame chars; the loop below pads the header to rowLength - 1
             // visible characters, matching the footer.
-            sb.AppendFormat("{0}{1}{0}", Repeat(_frame, ((rowLength - _listTopic.Length)/2)-1), _listTopic);
+            sb.AppendFormat("{0}{1}{0}", Repeat(_frame, Math.Max(((rowLength - _listTopic.Length)/2)-1, 0)), _listTopic);
             for (int i = rowLength - (sb.Length + 1); i > 0; i--)
             {
                 sb.Append(_frame);

@@ -120,7 +120,8 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
         }
 
         /// <summary>
-        /// The program ends after the command, unless a second instance of it sent the command.
+        /// The program ends after the command when it was started with it (not when the running
+        /// program is sent the command), unless a second instance of it sent the command.
         /// </summary>
         protected void QuitRenteviaAfterFirstInstanceCommandRun()
         {
