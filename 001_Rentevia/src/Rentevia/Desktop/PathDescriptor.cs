@@ -87,6 +87,11 @@ namespace Rentevia.Desktop
         public abstract string Relative { get; }
 
         /// <summary>
+        /// Gets the file name (the last part of the path).
+        /// </summary>
+        public string FileName => Path.GetFileName(Absolute);
+
+        /// <summary>
         /// Gets the parent.
         /// </summary>
         public abstract PathDescriptor Parent { get; }

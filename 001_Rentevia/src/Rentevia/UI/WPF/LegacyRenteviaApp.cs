@@ -1759,6 +1759,37 @@ namespace Rentevia.UI.WPF
             });
         }
 
+        public void OnFailedToShareLink(string fileName)
+        {
+            DispatcherHelper.CheckBeginInvokeOnUI(delegate
+            {
+                MessageWindow
+                    .Show(
+                        SecStrings.DESC_FailedToShareThisObject,
+                        fileName,
+                        SecDialogIcon.Error
+                    ); // MessageWindow.Show
+            });
+        }
+
+        public void OnFailedToGenerateLink(int failedEntriesCount)
+        {
+            // Every file got its link: nothing to tell.
+            if (failedEntriesCount == 0)
+                return;
+
+            DispatcherHelper.CheckBeginInvokeOnUI(delegate
+            {
+                MessageWindow
+                    .Show(
+                        SecStrings.LAB_OperationFailed,
+                        SecStrings.LAB_Error,
+                        SecDialogIcon.Error,
+                        string.Format(EnvironmentUtils.CurrentCulture, SecStrings.LAB_XFiles, failedEntriesCount)
+                    ); // MessageWindow.Show
+            });
+        }
+
         #endregion
     }
 }

@@ -2,12 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
+using System.Threading.Tasks;
 using Rentevia.Core;
 using Rentevia.Core.Exceptions;
 using Rentevia.Core.UserManagement;
 using Rentevia.Desktop;
+using Rentevia.Desktop.BulkOperation;
 using Rentevia.Desktop.Locations;
 using Rentevia.UI.WPF.BCApp;
+using Fenvivia.Common.IO;
+using Fenvivia.Common.Logging;
 using static Rentevia.UI.WPF.Messaging.Signals;
 
 namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
@@ -101,6 +106,37 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
             LogCLIError($"Not in a Rentevia location: {outside.Absolute}");
             ExitCode = ExitCode.OPERATION_FORBIDDEN;
             return false;
+        }
+
+        /// <summary>
+        /// Removes the hidden link files (Rentevia_Secured_Link….dat) that identifying the provider's
+        /// account (LocationService.FindOrCreateMobileLocation) left in the roots of the operation's
+        /// locations for the sync client to upload.
+        /// </summary>
+        protected Task VerifyNoSyncArtifactsExist(SharePublicLinkBulkOperation operation)
+        {
+            return Task.Run(() =>
+            {
+                try
+                {
+                    var roots = operation.Enumerable
+                        .Select(entry => DesktopLocationManager.Instance.GetDesktopLocationForPath(entry.Path, true)?.WritableRoot)
+                        .Where(root => root != null)
+                        .Distinct();
+                    foreach (var root in roots)
+                    {
+                        foreach (var linkFile in Directory.GetFileSystemEntryInfos(root, false).Where(a => !a.IsDirectory && Regex.IsMatch(a.FileName, @"^.*Rentevia_Secured_Link.*\.dat$")))
+                        {
+                            File.Delete(linkFile.FullPath, true);
+                        }
+                    }
+                }
+                catch (Exception e)
+                {
+                    Log.CLI.Warn("The link files could not be removed");
+                    Log.CLI.Warn(e);
+                }
+            });
         }
 
         private bool Refuse(Exception e)
