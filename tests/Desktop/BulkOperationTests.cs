@@ -42,5 +42,24 @@ namespace Rentevia.Tests.Desktop
                 Directory.Delete(folder + "_decrypted");
             }
         }
+
+        /// <summary>
+        /// share_public_link's operation, as the command runs it: a file that gets no link is kept
+        /// by name for the app's answer and counted, and nothing is handed on.
+        /// </summary>
+        [Fact]
+        public void AFileThatGetsNoPublicLinkIsReportedByNameAndCounted()
+        {
+            ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
+            if (!ServicesHolder.Initialized)
+                ServicesHolder.Initialize(KeyServer.ProgramServices.Desktop);
+            var operation = SharePublicLinkBulkOperation.CreateChainedOperation(new List<string> { ServicesHolder.PathConverterService.ToVirtualPath(@"NoLocation\report.txt").Absolute }, KeyServer.ProgramServices.Desktop);
+
+            operation.StartAsync().Wait();
+            operation.ProceedOrCancelAsync().Wait();
+
+            Assert.Equal("report.txt", Assert.Single(operation.Errors).Item.Path.Virtual.FileName);
+            Assert.Equal(1, operation.FailedEntriesCount);
+        }
     }
 }
