@@ -51,9 +51,19 @@ namespace Rentevia.Core.KeyServer
         /// <summary>
         /// Each value comes from p.es with its own argument; the order of the calls must match the
         /// constructor's parameter order, since all eleven are plain strings and a swap would still
-        /// compile.
+        /// compile. The addresses and the client id and secret come from the program's settings
+        /// instead where these set them (see Setting).
         /// </summary>
-        private static readonly ApplicationServer productionServer = new ApplicationServer(p.es(1621398857), p.es(1621398902), p.es(1621398808), p.es(1621398845), p.es(1621398737), p.es(1621398760), p.es(1621398707), p.es(1621398618), p.es(1621398583), p.es(1621398541), p.es(1621398502));
+        private static readonly ApplicationServer productionServer = new ApplicationServer(Setting(nameof(Host)) ?? p.es(1621398857), p.es(1621398902), Setting(nameof(AppUrl)) ?? p.es(1621398808), Setting(nameof(ApiUrl)) ?? p.es(1621398845), Setting(nameof(ClientId)) ?? p.es(1621398737), Setting(nameof(ClientSecret)) ?? p.es(1621398760), Setting(nameof(WhisplyUrl)) ?? p.es(1621398707), p.es(1621398618), Setting(nameof(AnalyticsUrl)) ?? p.es(1621398583), p.es(1621398541), p.es(1621398502));
+
+        /// <summary>
+        /// The value of the program's .config (appSettings) under "ApplicationServer." and the
+        /// property's name, e.g. "ApplicationServer.ApiUrl"; null where none is set.
+        /// </summary>
+        private static string Setting(string name)
+        {
+            return System.Configuration.ConfigurationManager.AppSettings[nameof(ApplicationServer) + "." + name];
+        }
 
         [System.Diagnostics.DebuggerBrowsable(System.Diagnostics.DebuggerBrowsableState.Never)]
         private static readonly ApplicationServer currentServer = productionServer;
