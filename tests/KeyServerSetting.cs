@@ -3,8 +3,11 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using System.Xml.Linq;
+using Rentevia.Core.UserManagement;
 using Rentevia.Stubs.KeyServer;
+using Rentevia.UI.WPF.BCApp;
 
 namespace Rentevia.Tests
 {
@@ -19,6 +22,15 @@ namespace Rentevia.Tests
         public const string ClientId = "desktop", ClientSecret = "desktop-secret";
 
         public static KeyServerStandIn Server { get; private set; }
+
+        /// <summary>
+        /// An account on the stand-in, created once (its keys take long to make under Mono) as the
+        /// register page creates it; the program must have started.
+        /// </summary>
+        public static readonly Lazy<NewAccountDetails> Account = new Lazy<NewAccountDetails>(() =>
+            ServicesHolder.Core.CreateAccount("Anna", "Berg", "anna.berg@example.invalid", Passphrase, "DE", false, null, CancellationToken.None, null));
+
+        public const string Passphrase = "first-passphrase";
 
         [System.Runtime.CompilerServices.ModuleInitializer]
         internal static void Write()

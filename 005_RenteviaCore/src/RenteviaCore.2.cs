@@ -4,6 +4,7 @@ using System.Threading;
 using Rentevia.Core.Authentication;
 using Rentevia.Core.Domain;
 using Rentevia.Core.KeyServer;
+using Rentevia.Core.KeyServer.Api;
 using Rentevia.Core.States.Core;
 using Rentevia.Core.UserManagement;
 using Fenvivia.Common.Cryptography;
@@ -133,18 +134,22 @@ namespace Rentevia.Core
         }
 
         /// <summary>
-        /// Creates an account in a new key file (no key server, see CreateLocalAccount). Accounts
-        /// on the key server can not be created here: this generation's key-server client has no
-        /// call for it.
+        /// Creates an account in a new key file (no key server, see CreateLocalAccount), or without
+        /// one on the key server: the user, with keys made as for a key file, signs up and then in
+        /// with the password (RemoteKeyServer.CreateUser).
         /// </summary>
         public NewAccountDetails CreateAccount(string firstname, string lastname, string email, string password, string country, bool newsletter, string localKeyFilePath, CancellationToken cancellationToken, string customPrivateKey)
         {
+            cancellationToken.ThrowIfCancellationRequested();
             if (string.IsNullOrEmpty(localKeyFilePath))
             {
-                throw new NotSupportedException("The key-server client has no call to create an account.");
+                Log.Core.Info($"{nameof(RenteviaCore)}.{nameof(CreateAccount)} on the key server.");
+                // The new user has no tokens yet.
+                var remoteKeyServer = new RemoteKeyServer(new RenteviaAuthenticator(new UserCredentials((IAesKey)null, null, null), ApplicationServer.Current, false));
+                var user = remoteKeyServer.CreateUser(CreateKeyServerUser(email, password, firstname, lastname, country, newsletter, Fenvivia.Common.Cryptography.Random.GetBytes(24), cancellationToken), cancellationToken);
+                return new NewAccountDetails(user.Id, user.Email, user.Firstname, user.Lastname, null);
             }
 
-            cancellationToken.ThrowIfCancellationRequested();
             Log.Core.Info($"{nameof(RenteviaCore)}.{nameof(CreateAccount)} in a local key file.");
             CreateLocalAccount(password, localKeyFilePath);
 

@@ -250,12 +250,31 @@ namespace Rentevia.Core
             var keyServer = _keyServerService.GetKeyServerForLocalAccountCreation(keyFilePath);
 
             var salt = Fenvivia.Common.Cryptography.Random.GetBytes(24);
+            var keyServerUser = CreateKeyServerUser(RenteviaCore.LOCAL_ACCOUNT_EMAIL, passphrase, RenteviaCore.LOCAL_ACCOUNT_FIRSTNAME, RenteviaCore.LOCAL_ACCOUNT_LASTNAME, null, false, salt, cancellationToken);
+
+            // The user is created on the key server before the credentials are built. If
+            // CreateUser throws, no credentials are returned.
+            keyServer.CreateUser(keyServerUser, cancellationToken);
+            
+            var passphraseAesKey = EncryptionService.GetAesKey(passphrase, salt, 10000);
+            var userCredentials = new UserCredentials(passphraseAesKey, keyFilePath);
+
+            return userCredentials;
+        }
+
+        /// <summary>
+        /// A new user whose keys are locked with the key of the passphrase (the salt, 10000
+        /// iterations) and whose password is the passphrase's hash; without a country, the
+        /// language code stands for it.
+        /// </summary>
+        KeyServerUser CreateKeyServerUser(string email, string passphrase, string firstname, string lastname, string country, bool newsletter, byte[] salt, CancellationToken cancellationToken)
+        {
             // The random salt is stored as the client state in Base64. 24 bytes give a
             // 32-character string.
             var clientstate = Convert.ToBase64String(salt);
             var passwordHash = EncryptionService.GetPasswordHash(
                 passphrase,
-                RenteviaCore.LOCAL_ACCOUNT_EMAIL
+                email
                 );
 
             var keyTuple = EncryptionService.CreateKeys(EncryptionService.GetAesKey(passphrase, salt, 10000), cancellationToken);
@@ -272,15 +291,15 @@ namespace Rentevia.Core
                 : EnvironmentUtils.GetCurrentCulture().TwoLetterISOLanguageName;
             var customData = _settings.ApplicationSettings.CustomData;
             var keyServerUser = new KeyServerUser(
-                RenteviaCore.LOCAL_ACCOUNT_EMAIL,
+                email,
                 passwordHash,
-                RenteviaCore.LOCAL_ACCOUNT_FIRSTNAME,
-                RenteviaCore.LOCAL_ACCOUNT_LASTNAME,
+                firstname,
+                lastname,
                 10000,
                 clientstate,
                 languageCode,
-                languageCode,
-                false,
+                country ?? languageCode,
+                newsletter,
                 privateKey,
                 publicKey,
                 aesKey,
@@ -290,14 +309,7 @@ namespace Rentevia.Core
                 );
             Log.Core.Info("User created {0}", keyServerUser);
 
-            // The user is created on the key server before the credentials are built. If
-            // CreateUser throws, no credentials are returned.
-            keyServer.CreateUser(keyServerUser, cancellationToken);
-            
-            var passphraseAesKey = EncryptionService.GetAesKey(passphrase, salt, 10000);
-            var userCredentials = new UserCredentials(passphraseAesKey, keyFilePath);
-
-            return userCredentials;
+            return keyServerUser;
         }
 
         IObservable<RenteviaCoreState> CreateUserAndLoadSessionAction(UserCredentials credentials)

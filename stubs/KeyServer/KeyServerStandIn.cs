@@ -1,7 +1,7 @@
 // Stands in for the key server (sign-in and key storage), an outside service. A loopback HTTP
 // server (127.0.0.1, on a port the caller picks) that answers what the key-server client sends
-// (RenteviaAuthenticator, RenteviaOperator): the OAuth token grant, refresh and unlink, users
-// (also "me"), keyholders, groups, memberships, organizations, invitations, the client-state
+// (RenteviaAuthenticator, RenteviaOperator): the OAuth token grant, refresh and unlink, the sign-up,
+// users (also "me"), keyholders, groups, memberships, organizations, invitations, the client-state
 // canary and the authorize redirect. Records are kept in memory, access tokens expire after
 // TokenLifetime, and a GET whose ETag the client sends back unchanged gets 304.
 using System;
@@ -162,6 +162,9 @@ namespace Rentevia.Stubs.KeyServer
 
         private int Api(HttpListenerContext context, string[] path, string body)
         {
+            if (path.Length == 1 && path[0] == Users && context.Request.HttpMethod == "POST")
+                return SignUp(context, JObject.Parse(body));
+
             var userId = SignedInUser(context.Request);
             if (userId == null)
                 return Error(context, 401, "invalid_token", "Unauthorized");
@@ -224,6 +227,20 @@ namespace Rentevia.Stubs.KeyServer
                 default:
                     return Error(context, 405, "invalid_request", "The method is not allowed here.");
             }
+        }
+
+        /// <summary>
+        /// The sign-up, the one call without a signed-in user: the account gets a new id, and the
+        /// password it sends is what the grant must send. An e-mail already held is refused.
+        /// </summary>
+        private int SignUp(HttpListenerContext context, JObject user)
+        {
+            if (Find(Users, (string)user["username"]) != null)
+                return Error(context, 409, "already_exists", "An account with this e-mail already exists.");
+
+            user.Remove("id");
+            var id = AddUser(user, (string)user["password"]);
+            return Changed(context, Render(Users, id));
         }
 
         /// <summary>

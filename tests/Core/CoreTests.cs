@@ -134,6 +134,15 @@ namespace Rentevia.Tests.Core
         }
 
         [Fact]
+        public void AnAccountIsCreatedOnTheKeyServerOnceForItsEMail()
+        {
+            var account = KeyServerSetting.Account.Value;
+
+            Assert.Equal("anna.berg@example.invalid", account.Email);
+            Assert.Throws<AccountAlreadyExistsException>(() => ServicesHolder.Core.CreateAccount("Anna", "Berg", account.Email, "other-passphrase", "DE", false, null, CancellationToken.None, null));
+        }
+
+        [Fact]
         public void TheAppLocksAndOpensOnlyWithItsPasscode()
         {
             var settings = DefaultRenteviaSettings.Instance.ProtectionSettings;

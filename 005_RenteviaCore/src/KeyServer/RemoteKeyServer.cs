@@ -58,7 +58,44 @@ namespace Rentevia.Core.KeyServer
             }
         }
 
+        /// <summary>
+        /// Signs the user in with e-mail and password hash (the password grant); the authenticator
+        /// then holds the user's tokens.
+        /// </summary>
+        public void SignIn(string email, string passwordHash, CancellationToken cancellationToken)
+        {
+            try
+            {
+                _authenticator.AuthenticatePassword(email, passwordHash, cancellationToken);
+            }
+            catch (Exception e)
+            {
+                this.HandleExceptions(e);
+                throw new KeyServerException();
+            }
+        }
+
         #region User
+
+        /// <summary>
+        /// Signs the user up with its keys, then in with its password, and reads it back as the
+        /// signed-in user.
+        /// </summary>
+        public KeyServerUser CreateUser(KeyServerUser ksUser, CancellationToken cancellationToken)
+        {
+            try
+            {
+                _authenticator.Operator.CreateUser(ksUser, cancellationToken);
+            }
+            catch (Exception e)
+            {
+                this.HandleExceptions(e);
+                throw new KeyServerException();
+            }
+
+            SignIn(ksUser.Email, ksUser.Password, cancellationToken);
+            return GetUser(false, cancellationToken);
+        }
 
         public KeyServerUser GetUser(bool preferCache, CancellationToken cancellationToken)
         {

@@ -129,6 +129,24 @@ namespace Rentevia.Core.KeyServer.Api
             Execute(httpRequest, cancellationToken);
         }
 
+        /// <summary>
+        /// The sign-up: a new user with its keys and password hash. It is sent before the user has
+        /// tokens, so it carries none.
+        /// </summary>
+        public KeyServerUser CreateUser(KeyServerUser user, CancellationToken cancellationToken)
+        {
+            // HttpRequest
+
+            var dictionaryRepresentation = user.GetDictionaryRepresentation(false);
+            var httpRequest = CreateHttpRequest(HttpMethod.POST, KeyServerEndpoint.Users, null, null, dictionaryRepresentation);
+            var result = ExecuteAndParse(httpRequest, cancellationToken);
+
+            // convert
+
+            var newUser = new KeyServerUser(result);
+            return newUser;
+        }
+
         public KeyServerKeyHolder GetKeyHolder(string idOrEmail, CancellationToken cancellationToken)
         {
             // HttpRequest

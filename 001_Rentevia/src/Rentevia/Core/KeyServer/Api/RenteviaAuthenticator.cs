@@ -70,7 +70,21 @@ namespace Rentevia.Core.KeyServer.Api
         public void Refresh(CancellationToken cancellationToken)
         {
             // Standard OAuth refresh_token grant, sent as a form body with the client credentials.
-            var request = Request(HttpMethod.POST, UrlCombine(_baseUrl, Settings.OAuthTokenSubPath), new Dictionary<string, string> { { Settings.GrantType, Settings.RefreshToken }, { Settings.RefreshToken, _refreshToken }, { Settings.ClientId, _clientId }, { Settings.ClientSecret, _clientSecret } });
+            Grant(new Dictionary<string, string> { { Settings.GrantType, Settings.RefreshToken }, { Settings.RefreshToken, _refreshToken }, { Settings.ClientId, _clientId }, { Settings.ClientSecret, _clientSecret } }, cancellationToken);
+        }
+
+        /// <summary>
+        /// The OAuth password grant, which signs a user in with e-mail and password hash; its tokens
+        /// replace the held ones as a refresh's do.
+        /// </summary>
+        public void AuthenticatePassword(string username, string passwordHash, CancellationToken cancellationToken)
+        {
+            Grant(new Dictionary<string, string> { { Settings.GrantType, Settings.Password }, { Settings.Username, username }, { Settings.Password, passwordHash }, { Settings.ClientId, _clientId }, { Settings.ClientSecret, _clientSecret } }, cancellationToken);
+        }
+
+        private void Grant(Dictionary<string, string> parameters, CancellationToken cancellationToken)
+        {
+            var request = Request(HttpMethod.POST, UrlCombine(_baseUrl, Settings.OAuthTokenSubPath), parameters);
 
             cancellationToken.ThrowIfCancellationRequested();
 

@@ -10,6 +10,8 @@ namespace Rentevia.Core.KeyServer.Api
         public const string UnlinkSubpath = "authentication/unlink";
         public const string GrantType = "grant_type";
         public const string RefreshToken = "refresh_token";
+        public const string Password = "password";
+        public const string Username = "username";
         public const string ClientId = "client_id";
         public const string ClientSecret = "client_secret";
     }
