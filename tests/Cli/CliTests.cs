@@ -150,14 +150,38 @@ namespace Rentevia.Tests.Cli
             }
         }
 
-        [Fact]
-        public void SignInWithAPasswordAloneIsRefusedWithTheReason()
+        /// <summary>The e-mail of an account on the key-server stand-in that the program's settings point at.</summary>
+        private static string KeyServerAccount()
         {
             Assert.True(AppStarted.Value);
+            return KeyServerSetting.Account.Value.Email;
+        }
 
-            var (exitCode, output, _) = RunCli("sign-in anna@example.invalid secret");
+        [Fact]
+        public void SignInWithEMailAndPasswordLoadsTheKeyServerAccountsSession()
+        {
+            var email = KeyServerAccount();
+            try
+            {
+                var (exitCode, output, _) = RunCli($"sign-in {email} {KeyServerSetting.Passphrase}");
 
-            Assert.Contains("Sign-in failed: The key-server client has no call to sign in with a password", output);
+                Assert.Contains("Successfully signed in.", output);
+                Assert.Equal(0, exitCode);
+                Assert.Equal(RenteviaCoreState.CoreState.Session, State(s => s.AsEnum == RenteviaCoreState.CoreState.Session));
+                Assert.Equal(email, ServicesHolder.Core.CurrentUser.Email);
+            }
+            finally
+            {
+                ServicesHolder.Core.Reset().DefaultIfEmpty().Wait();
+            }
+        }
+
+        [Fact]
+        public void SignInWithAWrongPasswordIsRefusedWithTheServersReason()
+        {
+            var (exitCode, output, _) = RunCli($"sign-in {KeyServerAccount()} wrong-passphrase");
+
+            Assert.Contains($"Sign-in failed: {new InvalidGrantException().Message}", output);
             Assert.DoesNotContain("Successfully signed in.", output);
             Assert.Equal(1, exitCode);
         }

@@ -7,6 +7,8 @@ using System.Threading;
 using Rentevia.Core;
 using Rentevia.Core.Authentication;
 using Rentevia.Core.Domain;
+using Rentevia.Core.KeyServer;
+using Rentevia.Core.KeyServer.Api;
 using Rentevia.Core.States.Core;
 using Rentevia.UI.WPF.BCApp;
 using Fenvivia.Common.Logging;
@@ -104,8 +106,9 @@ namespace Rentevia.UI.WPF
 
         /// <summary>
         /// The completion handler the providers get: a local account's credentials go to the core as
-        /// the sign-in page sends them; a key-server account's password can not be turned into its
-        /// tokens here.
+        /// the sign-in page sends them; a key-server account's e-mail and password are first turned
+        /// into the tokens and the passphrase key the core takes. A refusal of the key server ends
+        /// the provider's attempt with its exception.
         /// </summary>
         private void SignIn(ISignInProvider provider, UserCredentials credentials, CancellationToken cancellationToken)
         {
@@ -118,19 +121,44 @@ namespace Rentevia.UI.WPF
                     return;
                 }
 
+                Log.UI.Info($"Sign-in of {credentials.Email ?? credentials.LocalKeyFilePath}");
+                AuthenticationResult result = new RenteviaLocalAuthenticationResult(credentials.LocalKeyFilePassphrase, credentials.LocalKeyFilePath);
                 if (credentials.LocalKeyFilePath == null)
                 {
-                    // The core takes a key-server account's tokens, not its password, and the built
-                    // key-server client (RenteviaAuthenticator) has no password grant.
-                    _providers.Remove(provider);
-                    throw new NotSupportedException("The key-server client has no call to sign in with a password; sign in to a local account with its key file (-l).");
+                    try
+                    {
+                        result = KeyServerAuthentication(credentials, cancellationToken);
+                    }
+                    catch (Exception)
+                    {
+                        _providers.Remove(provider);
+                        throw;
+                    }
                 }
 
-                Log.UI.Info($"Sign-in of {credentials.Email ?? credentials.LocalKeyFilePath}");
                 _signingIn = provider;
                 _request = null;
-                ServicesHolder.AuthenticationService.Report(new RenteviaLocalAuthenticationResult(credentials.LocalKeyFilePassphrase, credentials.LocalKeyFilePath));
+                ServicesHolder.AuthenticationService.Report(result);
             }
+        }
+
+        /// <summary>
+        /// The password grant gives the tokens; the password, with the salt and iterations of the
+        /// user they sign in, gives the passphrase key.
+        /// </summary>
+        private static RenteviaAuthenticationResult KeyServerAuthentication(UserCredentials credentials, CancellationToken cancellationToken)
+        {
+            string accessToken = null, refreshToken = null;
+            var keyServer = new RemoteKeyServer(new RenteviaAuthenticator(credentials, ApplicationServer.Current, false)
+            {
+                OnTokensChanged = (access, refresh) => { accessToken = access; refreshToken = refresh; }
+            });
+            var encryptionService = ServicesHolder.Core.EncryptionService;
+            keyServer.SignIn(credentials.Email, encryptionService.GetPasswordHash(credentials.LocalKeyFilePassphrase, credentials.Email), cancellationToken);
+
+            var user = keyServer.GetUser(false, cancellationToken);
+            var passphraseKey = encryptionService.GetAesKey(credentials.LocalKeyFilePassphrase, Convert.FromBase64String(user.Salt), user.KdfIterations.GetValueOrDefault());
+            return new RenteviaAuthenticationResult(accessToken, refreshToken, Convert.ToBase64String(passphraseKey.Bytes), false);
         }
 
         private static string UserEmail => DefaultRenteviaSettings.Instance.UserSettings.UserEmail;
