@@ -24,8 +24,10 @@ namespace Rentevia.Core.KeyServer
         KeyServerGroup GetGroup(string id, CancellationToken cancellationToken);
         KeyServerGroup CreateGroup(KeyServerGroup ksGroup, CancellationToken cancellationToken);
         void UpdateGroup(string id, KeyServerObject diffGroup, CancellationToken cancellationToken);
+        void DeleteGroup(string id, CancellationToken cancellationToken);
         KeyServerMembership GetGroupMembership(string id, CancellationToken cancellationToken);
         void UpdateGroupMembership(string id, KeyServerObject diffGroupMembership, CancellationToken cancellationToken);
+        void DeleteGroupMembership(string id, CancellationToken cancellationToken);
         KeyServerOrganization GetOrganization(string id, CancellationToken cancellationToken);
         void Invite(string email, CancellationToken cancellationToken);
         void AddRawLicense(string rawLicense, CancellationToken cancellationToken);

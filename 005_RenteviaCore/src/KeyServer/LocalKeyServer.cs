@@ -150,12 +150,22 @@ namespace Rentevia.Core.KeyServer
             throw new NotSupportedException("A local account has no groups.");
         }
 
+        public void DeleteGroup(string id, CancellationToken cancellationToken)
+        {
+            throw new NotSupportedException("A local account has no groups.");
+        }
+
         public KeyServerMembership GetGroupMembership(string id, CancellationToken cancellationToken)
         {
             throw new NotSupportedException("A local account has no groups.");
         }
 
         public void UpdateGroupMembership(string id, KeyServerObject diffGroupMembership, CancellationToken cancellationToken)
+        {
+            throw new NotSupportedException("A local account has no groups.");
+        }
+
+        public void DeleteGroupMembership(string id, CancellationToken cancellationToken)
         {
             throw new NotSupportedException("A local account has no groups.");
         }

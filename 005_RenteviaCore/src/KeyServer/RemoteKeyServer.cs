@@ -218,6 +218,21 @@ namespace Rentevia.Core.KeyServer
             TriggerRefreshUser();
         }
 
+        public void DeleteGroup(string id, CancellationToken cancellationToken)
+        {
+            try
+            {
+                this._authenticator.Operator.DeleteGroup(id, cancellationToken);
+            }
+            catch (Exception e)
+            {
+                this.HandleExceptions(e);
+                throw new KeyServerException();
+            }
+
+            TriggerRefreshUser();
+        }
+
         #endregion
 
         #region GroupMembership
@@ -252,6 +267,21 @@ namespace Rentevia.Core.KeyServer
             try
             {
                 this._authenticator.Operator.UpdateGroupMembership(id, diffGroupMembership, cancellationToken);
+            }
+            catch (Exception e)
+            {
+                this.HandleExceptions(e);
+                throw new KeyServerException();
+            }
+
+            TriggerRefreshUser();
+        }
+
+        public void DeleteGroupMembership(string id, CancellationToken cancellationToken)
+        {
+            try
+            {
+                this._authenticator.Operator.DeleteGroupMembership(id, cancellationToken);
             }
             catch (Exception e)
             {
