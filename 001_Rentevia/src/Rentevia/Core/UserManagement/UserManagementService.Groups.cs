@@ -10,7 +10,8 @@ namespace Rentevia.Core.UserManagement
 {
 	/// <summary>
 	/// Regular groups through the key server's group calls; after each change the user is read
-	/// again, so its key holders show the server's state.
+	/// again, so its key holders show the server's state (a type change and the removals change
+	/// the records held here instead).
 	/// </summary>
 	public partial class UserManagementService
 	{
@@ -34,7 +35,7 @@ namespace Rentevia.Core.UserManagement
 		public void AddMemberEmails(List<string> emails, IGroup group, CancellationToken cancellationToken)
 		{
 			List<IKeyHolder> keyHolders = emails.Select(email => GetKeyHolder(email, cancellationToken)).ToList();
-			List<KeyServerMembership> memberships = CreateMemberships(keyHolders, null, group.MembershipKey, adHocGroupRequired: false, null).Values.ToList();
+			List<Dictionary<string, object>> memberships = CreateMemberships(keyHolders, null, group.MembershipKey, adHocGroupRequired: false, null).Values.Select(m => m.GetDictionaryRepresentation(false)).ToList();
 			KeyServer.UpdateGroup(group.Id, KeyServerObject.Create().Add(KeyServerGroup.GROUP_MEMBERS_JSON_KEY, memberships), cancellationToken);
 			RefreshUser(cancellationToken);
 		}
@@ -45,21 +46,26 @@ namespace Rentevia.Core.UserManagement
 			groupMembership.Type = type.ToString();
 		}
 
-		// The key server calls of this generation (IKeyServer) have none that removes a
-		// membership or a group.
 		public void RemoveMembers(List<GroupMembership> groupMemberships, IGroup group, CancellationToken cancellationToken)
 		{
-			throw new NotSupportedException("The key server offers no call to remove group members.");
+			foreach (GroupMembership groupMembership in groupMemberships)
+			{
+				KeyServer.DeleteGroupMembership(groupMembership.Id, cancellationToken);
+				group.RemoveMember(group.Members.Find(m => m.Id == groupMembership.Id));
+			}
 		}
 
 		public void LeaveGroup(IGroup group, CancellationToken cancellationToken)
 		{
-			throw new NotSupportedException("The key server offers no call to leave a group.");
+			GroupMembership groupMembership = CurrentUser.GroupMemberships.First(m => m.GroupId == group.Id);
+			KeyServer.DeleteGroupMembership(groupMembership.Id, cancellationToken);
+			CurrentUser.RemoveGroup(group);
 		}
 
 		public void DeleteGroup(IGroup group, CancellationToken cancellationToken)
 		{
-			throw new NotSupportedException("The key server offers no call to delete a group.");
+			KeyServer.DeleteGroup(group.Id, cancellationToken);
+			CurrentUser.RemoveGroup(group);
 		}
 	}
 }
