@@ -65,7 +65,9 @@ namespace Rentevia.Core.UserManagement.Domain
 					this.Group = instanceStore.Get(ksGroup) as IGroup;
 					if (this.Group == null)
 					{
-						this.Group = ksGroup.IsRegular ? new RegularGroup(ksGroup, instanceStore, encryptionService) : new AdHocGroup(ksGroup, instanceStore, encryptionService) as IGroup;
+						// The kind as UserManagementService.GetKeyHolder tells it: IsRegular compares the
+						// type with a hidden value.
+						this.Group = !ksGroup.IsAdHoc ? new RegularGroup(ksGroup, instanceStore, encryptionService) : new AdHocGroup(ksGroup, instanceStore, encryptionService) as IGroup;
 					}
 				}
 			}
@@ -89,7 +91,7 @@ namespace Rentevia.Core.UserManagement.Domain
 						else if (keyHolder is KeyServerGroup)
 						{
 							var group = (KeyServerGroup)keyHolder;
-							this.KeyHolder = group.IsRegular ? new RegularGroup(group, instanceStore, encryptionService) : new AdHocGroup(group, instanceStore, encryptionService) as IKeyHolder;
+							this.KeyHolder = !group.IsAdHoc ? new RegularGroup(group, instanceStore, encryptionService) : new AdHocGroup(group, instanceStore, encryptionService) as IKeyHolder;
 						}
 					}
 				}
