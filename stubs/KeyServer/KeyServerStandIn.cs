@@ -1,8 +1,9 @@
 // Stands in for the key server (sign-in and key storage), an outside service. A loopback HTTP
 // server (127.0.0.1, on a port the caller picks) that answers what the key-server client sends
 // (RenteviaAuthenticator, RenteviaOperator): the OAuth token grant, refresh and unlink, users
-// (also "me"), keyholders, groups, memberships, organizations, invitations, the client-state
-// canary and the authorize redirect. Records are kept in memory, access tokens expire after
+// (also "me"), keyholders, groups (a change may add members), memberships (deleted by the group's
+// owner, or by the member itself), organizations, invitations, the client-state canary and the
+// authorize redirect. Records are kept in memory, access tokens expire after
 // TokenLifetime, and a GET whose ETag the client sends back unchanged gets 304.
 using System;
 using System.Collections.Generic;
@@ -26,6 +27,7 @@ namespace Rentevia.Stubs.KeyServer
         private readonly Dictionary<string, Tuple<string, string, DateTime>> _accessTokens = new Dictionary<string, Tuple<string, string, DateTime>>();
         private readonly Dictionary<string, string> _refreshTokens = new Dictionary<string, string>();
         private int _clientState = 1;
+        private int _references;
 
         public KeyServerStandIn(int port, string clientId, string clientSecret)
         {
@@ -79,6 +81,7 @@ namespace Rentevia.Stubs.KeyServer
             }
 
             var path = request.Url.AbsolutePath.Trim('/').Split('/');
+            _references = 0;
             int status;
             try
             {
@@ -197,9 +200,19 @@ namespace Rentevia.Stubs.KeyServer
                 case "GET":
                     return Write(context, 200, Render(collection, id));
                 case "PATCH":
-                    _records[collection][id].Merge(JObject.Parse(body));
+                    var patch = JObject.Parse(body);
+                    // New members of a group become its memberships.
+                    if (collection == Groups && patch["groupMembers"] is JArray added)
+                        added.Cast<JObject>().ToList().ForEach(m => AddMembership(m, id));
+                    patch.Remove("groupMembers");
+                    _records[collection][id].Merge(patch);
                     return Changed(context, new JObject());
-                case "DELETE":
+                case "DELETE" when collection == Groups || collection == Memberships:
+                    // A group's owner deletes it or any membership in it; a member deletes only its own.
+                    var groupOf = collection == Groups ? id : (string)_records[Memberships][id]["groupId"];
+                    var ownsGroup = _records[Memberships].Values.Any(m => (string)m["groupId"] == groupOf && (string)m["keyHolderId"] == userId && (string)m["type"] == "OWNER");
+                    if (!ownsGroup && (collection == Groups || (string)_records[Memberships][id]["keyHolderId"] != userId))
+                        return Error(context, 403, "forbidden", "Only an owner of the group may do this.");
                     _records[collection].Remove(id);
                     foreach (var membership in _records[Memberships].Where(m => (string)m.Value["groupId"] == id || (string)m.Value["keyHolderId"] == id).ToList())
                         _records[Memberships].Remove(membership.Key);
@@ -255,6 +268,9 @@ namespace Rentevia.Stubs.KeyServer
             var record = (JObject)_records[collection][id].DeepClone();
             record.Remove("password");
             record["href"] = $"{ApiUrl}/{collection}/{id}";
+            // A record written out in full carries a reference number ("$id"), as the key server's
+            // serializer writes it: the client takes only such records as expanded.
+            record["$id"] = ++_references;
             if (collection == Users || collection == Groups && record["type"] == null)
                 record["type"] = collection;
 
@@ -274,7 +290,7 @@ namespace Rentevia.Stubs.KeyServer
                     record["groupMembers"] = new JArray(memberships.Where(m => (string)m["groupId"] == id).Select(m => RenderMembership(m, false)));
                     break;
                 case Memberships:
-                    return RenderMembership(record, true);
+                    return RenderMembership(record, true, true);
                 case Organizations:
                     record["users"] = new JArray(_records[Users].Where(u => (string)u.Value["organization"]?["id"] == id).Select(u => Render(Users, u.Key, false)));
                     break;
@@ -283,12 +299,19 @@ namespace Rentevia.Stubs.KeyServer
             return record;
         }
 
-        private JObject RenderMembership(JObject membership, bool withGroup)
+        /// <summary>
+        /// The key holder is written out in full only when the membership itself is asked for;
+        /// in a user's or a group's reply it is named by its id.
+        /// </summary>
+        private JObject RenderMembership(JObject membership, bool withGroup, bool withKeyHolder = false)
         {
             var result = (JObject)membership.DeepClone();
             foreach (var name in new[] { "groupId", "keyHolderId", "keyHolderKind" })
                 result.Remove(name);
-            result["keyHolder"] = Render((string)membership["keyHolderKind"], (string)membership["keyHolderId"], false);
+            result["$id"] = ++_references;
+            var kind = (string)membership["keyHolderKind"];
+            var holderId = (string)membership["keyHolderId"];
+            result["keyHolder"] = withKeyHolder ? Render(kind, holderId, false) : new JObject { ["id"] = holderId, ["href"] = $"{ApiUrl}/{kind}/{holderId}", ["type"] = kind };
             if (withGroup)
                 result["group"] = Render(Groups, (string)membership["groupId"]);
             else
