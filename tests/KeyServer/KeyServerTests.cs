@@ -7,6 +7,7 @@ using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Fenvivia.Common;
+using Fenvivia.Common.Http;
 using Fenvivia.Common.Storage.Declaration;
 using Newtonsoft.Json.Linq;
 using Rentevia.Core;
@@ -14,6 +15,7 @@ using Rentevia.Core.KeyServer;
 using Rentevia.Core.KeyServer.Api;
 using Rentevia.Core.Shareable;
 using Rentevia.Core.UserManagement;
+using Rentevia.Core.UserManagement.Domain;
 using Rentevia.Desktop;
 using Rentevia.Desktop.Exceptions;
 using Rentevia.Desktop.Locations;
@@ -131,6 +133,44 @@ namespace Rentevia.Tests.KeyServer
 
             Assert.Equal(new[] { users.CurrentUser.Id, benId }.OrderBy(i => i), group.Members.Select(m => m.KeyHolder.Id).OrderBy(i => i));
             Assert.Same(group, users.CreateAdhocGroupForKeyHoldersIfRequired(new List<IKeyHolder> { users.CurrentUser, ben }, CancellationToken.None));
+        }
+
+        [Fact]
+        public void AGroupsMemberIsRemovedAndTheGroupDeleted()
+        {
+            AddAccount("anna@example.invalid");
+            var benId = AddAccount("ben@example.invalid");
+            var users = Users(SignIn("anna@example.invalid").KeyServer);
+            users.CurrentUser.Unlock(users.CurrentUser.GetPassphraseKey(Passphrase), CancellationToken.None);
+            var group = users.CreateRegularGroup("team", CancellationToken.None);
+            users.AddMemberEmails(new List<string> { "ben@example.invalid" }, group, CancellationToken.None);
+
+            users.RemoveMembers(new List<GroupMembership> { group.Members.Single(m => m.KeyHolderId == benId) }, group, CancellationToken.None);
+            Assert.Equal(new[] { users.CurrentUser.Id }, group.Members.Select(m => m.KeyHolderId));
+
+            users.DeleteGroup(group, CancellationToken.None);
+            Assert.Empty(users.CurrentUser.GroupMemberships);
+            Assert.Empty(users.KeyServer.GetUser(false, CancellationToken.None).GroupMemberShips);
+        }
+
+        [Fact]
+        public void AMemberLeavesAGroupThatAnotherUserOwns()
+        {
+            AddAccount("anna@example.invalid");
+            AddAccount("ben@example.invalid");
+            var anna = Users(SignIn("anna@example.invalid").KeyServer);
+            SecEtagCache.Current.Invalidate(); // the program keeps replies for one user: anna's would answer ben's sign-in
+            var ben = Users(SignIn("ben@example.invalid").KeyServer);
+            ben.CurrentUser.Unlock(ben.CurrentUser.GetPassphraseKey(Passphrase), CancellationToken.None);
+            ben.AddMemberEmails(new List<string> { "anna@example.invalid" }, ben.CreateRegularGroup("bens", CancellationToken.None), CancellationToken.None);
+            Assert.True(anna.RefreshUser(CancellationToken.None));
+            var group = anna.CurrentUser.GroupMemberships.Single().Group;
+
+            Assert.ThrowsAny<KeyServerException>(() => anna.DeleteGroup(group, CancellationToken.None));
+            anna.LeaveGroup(group, CancellationToken.None);
+
+            Assert.Empty(anna.CurrentUser.GroupMemberships);
+            Assert.Equal(new[] { ben.CurrentUser.Id }, ben.KeyServer.GetGroup(group.Id, CancellationToken.None).Members.Select(m => m.KeyHolder.Id));
         }
 
         [Fact]
