@@ -300,6 +300,15 @@ namespace Rentevia.FileSystem
             return mobileLocation;
         }
 
+        /// <summary>
+        /// The hidden link files (Rentevia_Secured_Link….dat) in a location's writable root.
+        /// </summary>
+        public static IEnumerable<FileSystemEntryInfo> LinkFiles(string writableRoot)
+        {
+            return Directory.GetFileSystemEntryInfos(writableRoot, false)
+                .Where(a => !a.IsDirectory && Regex.IsMatch(a.FileName, @"^.*Rentevia_Secured_Link.*\.dat$"));
+        }
+
         private void IdentifyMobileLocation(IDesktopLocation desktopLocation, MobileLocation mobileLocation, CancellationToken token)
         {
             token.ThrowIfCancellationRequested();
@@ -314,8 +323,8 @@ namespace Rentevia.FileSystem
 
             // Any existing hidden link file in the writable root is reused, so the folder keeps a
             // single link marker across attempts instead of gaining a new one each time.
-            var linkFileId = Directory.GetFileSystemEntryInfos(desktopLocation.WritableRoot, false)
-                .FirstOrDefault(a => !a.IsDirectory && Regex.IsMatch(a.FileName, @"^.*Rentevia_Secured_Link.*\.dat$"))
+            var linkFileId = LinkFiles(desktopLocation.WritableRoot)
+                .FirstOrDefault()
                 ?.FullPath;
 
             if (linkFileId is null)

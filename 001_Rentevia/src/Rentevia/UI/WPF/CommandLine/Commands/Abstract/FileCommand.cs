@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using Rentevia.Core;
 using Rentevia.Core.Exceptions;
@@ -125,7 +124,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.Abstract
                         .Distinct();
                     foreach (var root in roots)
                     {
-                        foreach (var linkFile in Directory.GetFileSystemEntryInfos(root, false).Where(a => !a.IsDirectory && Regex.IsMatch(a.FileName, @"^.*Rentevia_Secured_Link.*\.dat$")))
+                        foreach (var linkFile in FileSystem.LocationService.LinkFiles(root))
                         {
                             File.Delete(linkFile.FullPath, true);
                         }
