@@ -36,6 +36,10 @@ namespace Rentevia.Tests.Cli
         {
             lock (typeof(ServicesHolder))
             {
+                // The program runs from its .exe, which RegistryUtils names for the autostart entry:
+                // running this assembly's empty Main makes it the process's entry assembly.
+                if (System.Reflection.Assembly.GetEntryAssembly() == null)
+                    AppDomain.CurrentDomain.ExecuteAssembly(typeof(CliTests).Assembly.Location);
                 ImplementationConfig.Configure(new Dictionary<Type, List<string>>());
                 // The UI thread: its dispatcher is initialized at start and runs after it.
                 using (var initialized = new ManualResetEventSlim())
@@ -49,6 +53,11 @@ namespace Rentevia.Tests.Cli
 
             return true;
         });
+
+        /// <summary>The tests' entry point, run only to become the process's entry assembly.</summary>
+        private static void Main()
+        {
+        }
 
         private static (int ExitCode, string Output, string Error) RunCli(string arguments, string runtimeDirectory = null, string input = "")
         {
@@ -225,9 +234,10 @@ namespace Rentevia.Tests.Cli
         {
             var (exitCode, output, _) = RunCli("location -l");
 
-            // The list's format has two columns: the provider (none for a custom location) and the name.
+            // A row has the header's four columns: the provider (none for a custom location), the
+            // name, the path and whether it is enabled.
             var row = output.Split('\n').Single(line => line.Contains(Path.GetFileName(folder)));
-            Assert.StartsWith("+ Unknown ", row);
+            Assert.Contains($"Unknown|{Path.GetFileName(folder)}|{folder}|enabled", row);
             Assert.Equal(0, exitCode);
         });
 
@@ -262,6 +272,17 @@ namespace Rentevia.Tests.Cli
             {
                 settings.DriveLetter = driveLetter;
             }
+        }
+
+        [Fact]
+        public void AdvancedListsTheSettingsWithTheDriveLetter()
+        {
+            Assert.True(AppStarted.Value);
+
+            var (exitCode, output, _) = RunCli("advanced -l");
+
+            Assert.Contains(DefaultRenteviaSettings.Instance.VolumeSettings.DriveLetter.ToString(), output);
+            Assert.Equal(0, exitCode);
         }
 
         [Fact]

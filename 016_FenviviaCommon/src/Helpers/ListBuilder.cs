@@ -176,7 +176,7 @@ namespace Fenvivia.Common.Helpers
             // frame padding.
             if (!string.IsNullOrEmpty(listTopic))
                 listTopic = '-' + listTopic.Trim() + '-';
-            sb.AppendFormat("{0} {1} {0}", Repeat(_frameChar, (width - 1 - listTopic.Length)/2 - 1), listTopic);
+            sb.AppendFormat("{0} {1} {0}", Repeat(_frameChar, Math.Max((width - 1 - listTopic.Length)/2 - 1, 0)), listTopic);
 
             // This pads the topic line with frame characters until it is width - 1 characters
             // long.

@@ -27,7 +27,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         /// </summary>
         private void ListLocations()
         {
-            ListBuilder listBuilder = new ListBuilder("id|name|path|enabled");
+            ListBuilder listBuilder = new ListBuilder("id|name|path|enabled", "{0}|{1}|{2}|{3}");
             var storedLocations = DesktopLocationManager.Instance.StoredDesktopLocations;
 
             foreach (var desktopLocation in storedLocations)
