@@ -17,7 +17,9 @@ namespace Common.Logging.Extensions
 
             // Renames until unique: "a.txt", then "a (2).txt", "a (3).txt". A renamed "a (2).txt"
             // yields "a (2) (2).txt".
-            while (archive.Entries.Any(x => x.FullName == fileName))
+            while (archive.Entries.Any(x => x.FullName == fileName
+                || x.FullName.StartsWith(fileName + "/", System.StringComparison.Ordinal)
+                || x.FullName.StartsWith(fileName + "\\", System.StringComparison.Ordinal)))
             {
                 fileName = Path.GetFileNameWithoutExtension(fileName) + $" ({counter})" + Path.GetExtension(fileName);
                 fileNameAltered = true;
