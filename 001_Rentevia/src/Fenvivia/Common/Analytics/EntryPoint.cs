@@ -134,7 +134,7 @@ namespace Fenvivia.Common.Analytics
                 try
                 {
                     // ReSharper disable once ForCanBeConvertedToForeach
-                    for (var i = 0; i < _queue.Count; i++)
+                    for (int i = 0, count = _queue.Count; i < count; i++)
                     {
                         // Flushes what is left after cancellation, waiting at most 100 ms per
                         // item.
