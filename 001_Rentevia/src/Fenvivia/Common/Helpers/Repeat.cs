@@ -27,7 +27,8 @@ namespace Fenvivia.Common.Helpers
         {
             // Calling Start again replaces the token source, so Stop then only cancels the most
             // recent loop.
-            _cancellationTokenSource = new CancellationTokenSource();
+            var cancellationTokenSource = new CancellationTokenSource();
+            _cancellationTokenSource = cancellationTokenSource;
 
             return Task.Factory.StartNew(() =>
             {
@@ -38,9 +39,9 @@ namespace Fenvivia.Common.Helpers
                     Thread.Sleep(_pollInterval);
                 }
 
-                while (!_cancellationTokenSource.Token.IsCancellationRequested)
+                while (!cancellationTokenSource.Token.IsCancellationRequested)
                 {
-                    action(_cancellationTokenSource.Token);
+                    action(cancellationTokenSource.Token);
                     Thread.Sleep(_pollInterval);
                 }
             },
