@@ -52,9 +52,9 @@ namespace Fenvivia.Common.Http
                 authorization.Append(", algorithm=" + algorithm);
             }
             var response = ComputeDigest(username, password, entityBody, method.ToString(), nonce, realm, qop, digestUri, hashAlgorithm);
-            // Note that ComputeDigest returns its own "Digest response=\"...\"" text, which is
-            // appended after this prefix as it stands.
-            authorization.Append(", response=\"" + response);
+            // Note that ComputeDigest returns its own "Digest response=\"...\"" text; the scheme
+            // word is dropped before it is appended after this prefix.
+            authorization.Append(", " + response.Substring("Digest ".Length));
             return authorization.ToString();
         }
 
@@ -102,8 +102,8 @@ namespace Fenvivia.Common.Http
         private static string ExtractValueFromWwwAuthenticateHeader(string parameter, string wwwAuthenticateHeader)
         {
             // Matches the first occurrence of "parameter=" anywhere in the header, quoted or not.
-            // The value stops at a quote, a comma or whitespace.
-            var regex = new System.Text.RegularExpressions.Regex(parameter + @"=[""]?(?<value>[^"",\s]*)[""]?");
+            // A quoted value runs to its closing quote; an unquoted value stops at a comma or whitespace.
+            var regex = new System.Text.RegularExpressions.Regex(parameter + @"=(?:""(?<value>[^""]*)""|(?<value>[^"",\s]*))");
             var match = regex.Match(wwwAuthenticateHeader);
             if (!match.Success)
             {
@@ -160,11 +160,12 @@ namespace Fenvivia.Common.Http
             // auth-int is used only when there is a body to hash. An empty entry, from a header
             // such as qop="", allows the qop-less form.
             if (offeredQops.Contains("auth-int") && hasEntityBody) return "auth-int";
+            if (offeredQops.Contains("auth")) return "auth";
             if (offeredQops.Contains(String.Empty)) return String.Empty;
 
             if (offeredQops.Contains("auth-int")) throw new Exception($"The server expects integrity but the request has no content.");
 
-            throw new Exception($"Unsupported qop: {offeredQops}. One of {String.Join(", ", Environment.NewLine)} requires implementation.");
+            throw new Exception($"Unsupported qop: {String.Join(", ", offeredQops)}. One of {String.Join(", ", Environment.NewLine)} requires implementation.");
         }
     }
 }
