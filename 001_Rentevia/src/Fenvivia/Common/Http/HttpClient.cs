@@ -195,7 +195,8 @@ namespace Fenvivia.Common.Http
 				if (request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Basic || request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Undefined)
 				{
 					var basicAuthorization = HttpUtils.CreateBasicAuthorization(request.HttpAuthorization.Username, request.HttpAuthorization.Password);
-					requestMessage.Headers.Add(AuthorizationHeader, basicAuthorization);
+					if (!requestMessage.Headers.Contains(AuthorizationHeader))
+						requestMessage.Headers.Add(AuthorizationHeader, basicAuthorization);
 				}
 			}
 
@@ -346,8 +347,8 @@ namespace Fenvivia.Common.Http
 
 			AddHeaders(client, requestMessage, request.Headers);
 
-			// If-None-Match is sent for any method whose URL has a cached ETag, not only for GET.
-			if (!_useETagCache || !GetETagCache().TryGetEtag(request.Url, out var etag))
+			// If-None-Match is sent only for a GET whose URL has a cached ETag.
+			if (!_useETagCache || request.Method != HttpMethod.GET || !GetETagCache().TryGetEtag(request.Url, out var etag))
 				return requestMessage;
 
 			requestMessage.Headers.Add(IfNoneMatchHeader, etag);
