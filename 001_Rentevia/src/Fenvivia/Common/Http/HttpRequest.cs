@@ -69,7 +69,9 @@ namespace Fenvivia.Common.Http
 		}
 		private (string url, Dictionary<string, string> query) UrlToQueryAndParameters(string fullUrl)
 		{
-			var urlParameters = HttpUtils.UrlToParameterDictionary(fullUrl, false);
+			var urlParameters = new Dictionary<string, string>();
+			foreach (var parameter in HttpUtils.UrlToParameterDictionary(fullUrl, false))
+				urlParameters[Uri.UnescapeDataString(parameter.Key)] = parameter.Value == null ? null : Uri.UnescapeDataString(parameter.Value);
 			return (HttpUtils.UrlWithoutParameters(fullUrl), urlParameters);
 		}
 
