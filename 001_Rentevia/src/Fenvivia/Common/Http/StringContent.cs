@@ -27,7 +27,7 @@ namespace Fenvivia.Common.Http {
         protected override HttpContent CreateNativeHttpContent(IProgress<long> progress, CancellationToken cancellationToken) {
             // Uses the default encoding and media type of System.Net.Http.StringContent; a null
             // string yields an empty body.
-            return new System.Net.Http.StringContent(ContentString);
+            return new System.Net.Http.StringContent(ContentString ?? string.Empty);
         }
     }
 }
