@@ -41,8 +41,8 @@ namespace Fenvivia.Common.IO
         }
 
         /// <summary>
-        /// The finalizer also disposes the inner stream, so an abandoned wrapper closes the stream
-        /// it wraps.
+        /// The finalizer does not dispose the inner stream, so an abandoned wrapper leaves the
+        /// stream it wraps open.
         /// </summary>
         ~CountingOutputStream()
         {
@@ -185,9 +185,12 @@ namespace Fenvivia.Common.IO
 
         protected override void Dispose(bool disposing)
         {
-            // The inner stream is disposed even when called from the finalizer, and is not guarded
+            // The inner stream is disposed only on an explicit dispose, and is not guarded
             // against a second call.
-            _innerStream.Dispose();
+            if (disposing)
+            {
+                _innerStream.Dispose();
+            }
             base.Dispose(disposing);
         }
     }
