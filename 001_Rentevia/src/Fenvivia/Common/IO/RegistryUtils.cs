@@ -49,9 +49,9 @@ namespace Fenvivia.Common.IO
         {
             try
             {
-                // Writes the default (unnamed) value of Drives\<letter>. CreateSubKey creates any
+                // Writes the default (unnamed) value of Drives\<letter>\DefaultIcon. CreateSubKey creates any
                 // missing part of the path and opens it writable.
-                GetCurrentUserHiveKey().CreateSubKey($"Applications\\Rentevia.exe\\Drives\\{driveletter}").SetValue(string.Empty, path);
+                GetCurrentUserHiveKey().CreateSubKey($"Applications\\Rentevia.exe\\Drives\\{driveletter}\\DefaultIcon").SetValue(string.Empty, path);
             }
             catch (Exception e)
             {
