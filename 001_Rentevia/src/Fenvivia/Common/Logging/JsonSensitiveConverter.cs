@@ -27,6 +27,7 @@ namespace Fenvivia.Common.Logging
                 Error = (sender, args) =>
                 {
                     // NOTE swallow all errors caused by the reader during logging, such as possible race conditions
+                    args.ErrorContext.Handled = true;
                 },
                 Converters = new List<JsonConverter> { new StringEnumConverter() }
             };
