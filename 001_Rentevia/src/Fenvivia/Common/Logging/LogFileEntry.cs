@@ -31,8 +31,8 @@ namespace Fenvivia.Common.Logging
             // Local time, taken when the entry is constructed rather than when it is serialized or
             // written.
             Time = DateTime.Now;
-            // Stores the Id of the current TaskScheduler.
-            ThreadId = TaskScheduler.Current.Id;
+            // Stores the managed Id of the current thread.
+            ThreadId = System.Threading.Thread.CurrentThread.ManagedThreadId;
         }
 
         /// <summary>
