@@ -109,9 +109,10 @@ namespace Fenvivia.Common.Storage.Declaration
                 cancellationToken.ThrowIfCancellationRequested();
                 ((AbstractCloudStorageAuthenticator)Authenticator).AddAuthorization(request);
 
-                // The resend always uses the regular client, even when the original request was an
-                // upload request.
-                var authRefreshedResponse = _httpClient.Execute(request, cancellationToken);
+                // The resend uses the same client as the original request.
+                var authRefreshedResponse = request is HttpUploadRequest
+                    ? _uploadHttpClient.Execute(request, cancellationToken)
+                    : _httpClient.Execute(request, cancellationToken);
                 cancellationToken.ThrowIfCancellationRequested();
 
                 // Any 2xx status counts as success, for example 200 OK or 204 No Content.
