@@ -334,7 +334,7 @@ namespace Fenvivia.Common.Storage.Implementation.Microsoft
 
             try
             {
-                var url = BaseUrl + "/me";
+                var url = BaseUrl + "/me/drives";
                 var request = new HttpRequest(HttpMethod.GET, url);
                 AddAuthorization(request);
 
