@@ -98,7 +98,7 @@ namespace Fenvivia.Common.Storage.Implementation.Microsoft
         private StorageEntryInfo GetItem(string path, string driveId, CancellationToken cancellationToken)
         {
             // Local separators become '/' because Graph path addressing uses forward slashes.
-            var url = BaseUrl + "/drives/" + driveId + "/root:/" + path.Replace(Path.DirectorySeparatorChar, '/');
+            var url = BaseUrl + "/drives/" + driveId + "/root:/" + String.Join("/", path.Replace(Path.DirectorySeparatorChar, '/').Split('/').Select(s => Uri.EscapeDataString(s)));
             var request = new HttpRequest(HttpMethod.GET, url);
             Authenticator.AddAuthorization(request);
 
