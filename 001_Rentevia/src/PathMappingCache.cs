@@ -77,6 +77,10 @@ internal sealed class PathMappingCache : IFileCacheDelegate
         // reverse.
         lock (syncRoot)
         {
+            string oldAlias;
+            string oldPath;
+            if (ForwardCache.TryGetValue(path, out oldAlias) && oldAlias != alias && ReverseCache.TryGetValue(oldAlias, out oldPath) && oldPath == path)
+                ReverseCache.Remove(oldAlias);
             ForwardCache.AddOrUpdate(path, alias);
             ReverseCache.AddOrUpdate(alias, path);
         }
