@@ -49,7 +49,7 @@ namespace RenteVia.CloudStorageProvider
 
         /// <summary>
         /// Line 1 of the settings file holds the folder path as Base64; the string is decoded as
-        /// ASCII, so non-ASCII path characters would not survive.
+        /// UTF-8, so non-ASCII path characters survive.
         /// </summary>
         protected override string DetectFolder()
         {
@@ -59,7 +59,7 @@ namespace RenteVia.CloudStorageProvider
             var lines = File.ReadAllLines(path);
 
             var unicodeTextBytes = Convert.FromBase64String(lines[1]);
-            var text = Encoding.ASCII.GetString(unicodeTextBytes);
+            var text = Encoding.UTF8.GetString(unicodeTextBytes);
 
             return text;
         }
