@@ -52,7 +52,7 @@ namespace Rentevia.Core
                 .Log(@"RenteviaConnectionStateChanged")
                 .Subscribe(OnRenteviaConnectionStateChanged));
 
-            // This handler is never detached in Dispose, so the event bus keeps this instance
+            // This handler is detached in Dispose so the event bus does not keep this instance
             // alive.
             MobileLocationEventBus.Instance.AuthChanged += AuthChanged;
         }
@@ -164,6 +164,10 @@ namespace Rentevia.Core
 
             void AuthCompleted(object sender, AuthChangedEventArgs e)
             {
+                if (!Equals(e.MobileLocation, mobileLocation))
+                {
+                    return;
+                }
                 switch (e.Type)
                 {
                     case AuthEventType.Succeeded:
@@ -207,6 +211,7 @@ namespace Rentevia.Core
 
         public void Dispose()
         {
+            MobileLocationEventBus.Instance.AuthChanged -= AuthChanged;
             Disposable.Dispose();
         }
 
