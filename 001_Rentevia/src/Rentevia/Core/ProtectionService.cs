@@ -50,7 +50,7 @@ namespace Rentevia.Core
 			requests.Where(a => a.ProtectionMethod == Method.None).Where(a => !IsEnabled()).Select(a => Map(a)).Subscribe(stateSubject);
 			// Protected with a true flag is published before validation on the task pool, so
 			// listeners see a pending check; the verdict arrives on a pool thread.
-			requests.Where(a => a.ProtectionMethod != Method.None).Do(a => Store(a)).Do(PublishProtected).ObserveOn(TaskPoolScheduler.Default).Select(IsValid).Select(a => Map(a)).Subscribe(stateSubject);
+			requests.Where(a => a.ProtectionMethod != Method.None).Do(a => Store(a)).Do(PublishProtected).ObserveOn(TaskPoolScheduler.Default).Select(IsValidOrRejected).Select(a => Map(a)).Subscribe(stateSubject);
 
 			// On activation after release, the app locks only if protection is enabled and the
 			// stored protection time has passed.
@@ -139,6 +139,24 @@ namespace Rentevia.Core
 				default:
 					// Combined flags and None reach this branch and throw.
 					throw new ArgumentException("invalid ProtectionMethod");
+			}
+		}
+
+		private bool IsValidOrRejected(ReleaseRequest a)
+		{
+			try
+			{
+				return IsValid(a);
+			}
+			catch (FormatException e)
+			{
+				Log.Protection.Error("validate release request failed", e);
+				return false;
+			}
+			catch (ArgumentException e)
+			{
+				Log.Protection.Error("validate release request failed", e);
+				return false;
 			}
 		}
 
