@@ -42,8 +42,8 @@ namespace Rentevia.Core.Rx
                 var log = new Action<string, object, LogFileEntryType, bool>((message, o, type, isFinishObserver) =>
                 {
                     // Start and end entries log only the tag; value entries put the value in front
-                    // of it. The doubled braces become a literal "{0}" after formatting.
-                    var obj = isFinishObserver ? "\t\t{0}" : "\tn='{0}' {{0}}";
+                    // of it. Format arguments are the value, tag, subscription number and event name.
+                    var obj = isFinishObserver ? "\t\t{1} #{2} {3}" : "\tn='{0}' {1} #{2} {3}";
                     var exception = o as Exception;
                     // When hideStreamValue is set, the value is masked before logging; if masking
                     // throws, a fixed placeholder is logged and the stream keeps running.
