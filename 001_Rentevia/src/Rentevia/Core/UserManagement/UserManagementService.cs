@@ -308,6 +308,8 @@ namespace Rentevia.Core.UserManagement
 		{
 			Log.Core.Info(() => $"Create AdHocGroup={adHocGroupRequired} for following KeyHolders: {StringHelpers.CreateStringFromCollectionTakingFirstCharacters(keyHolders.Select((IKeyHolder a) => a.Id).ToList(), ", ")}");
 			string adHocGroupHash = (adHocGroupRequired ? CalculateAdHocGroupHashFromKeyHolders(keyHolders) : null);
+			// The creator is added to a copy, so the caller's list still matches the ad-hoc hash.
+			keyHolders = keyHolders.ToList();
 			IGroupMember groupMember = FindOrCreateCurrentUserGroupMemberAndAddItToKeyHolders(keyHolders);
 			Log.Core.Info("Creating group for groupMember=" + groupMember.Id);
 			IAesKey key = encryptionService.CreateAesKey();
@@ -358,13 +360,22 @@ namespace Rentevia.Core.UserManagement
 				select h).ToJsonStringWithJsonObjectFromSecCommon()}");
 			if (list.Count == 1)
 			{
-				return list[0];
+				return AddGroupMemberToKeyHoldersIfMissing(keyHolders, list[0]);
 			}
 			if (list.Any((IGroupMember h) => h.Id == CurrentUser.Id))
 			{
-				return CurrentUser;
+				return AddGroupMemberToKeyHoldersIfMissing(keyHolders, CurrentUser);
 			}
-			return list[0];
+			return AddGroupMemberToKeyHoldersIfMissing(keyHolders, list[0]);
+		}
+
+		private static IGroupMember AddGroupMemberToKeyHoldersIfMissing(List<IKeyHolder> keyHolders, IGroupMember groupMember)
+		{
+			if (!keyHolders.Any((IKeyHolder h) => h.Id == groupMember.Id))
+			{
+				keyHolders.Add((IKeyHolder)groupMember);
+			}
+			return groupMember;
 		}
 
 		private Dictionary<IKeyHolder, KeyServerMembership> CreateMemberships(List<IKeyHolder> keyHolders, string name, IAesKey key, bool adHocGroupRequired, string groupCreatorId)
