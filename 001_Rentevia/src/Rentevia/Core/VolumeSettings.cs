@@ -63,6 +63,7 @@ namespace Rentevia.Core
 			HideDotFilesAndFolders = true;
 			HideFilesAndFoldersWithUndecryptableNames = false;
 			Label = "RENTEVIA";
+			EnableRecycleBin = false;
 			MountAsFixedEnabled = false;
 			MountForAllUsersEnabled = false;
 			MountInMountManagerEnabled = false;
