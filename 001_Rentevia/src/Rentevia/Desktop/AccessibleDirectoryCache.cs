@@ -63,9 +63,8 @@ namespace Rentevia.Desktop
                 foreach (var path in args.PhysicalPaths)
                 {
                     var directoryPath = path;
-                    // For a header file the path is shortened to its directory, but the lookup and
-                    // removal below still use the original path, so directoryPath has no effect
-                    // there.
+                    // For a header file the path is shortened to its directory, and the lookup and
+                    // removal below use that directory path.
                     if (FilenameHelper.IsRenteviaHeaderFilename(Fenvivia.Common.IO.Path.GetFileName(directoryPath)))
                     {
                         directoryPath = Fenvivia.Common.IO.Path.GetDirectoryName(directoryPath);
@@ -77,9 +76,9 @@ namespace Rentevia.Desktop
                         }
                     }
                     string virtualPath;
-                    if (_cache.TryGetValue(path, out virtualPath))
+                    if (_cache.TryGetValue(directoryPath, out virtualPath))
                     {
-                        _cache.Remove(path);
+                        _cache.Remove(directoryPath);
                         // The virtual entry is removed together with its physical mapping, so a
                         // later Contains cannot succeed on a directory whose physical item
                         // changed.
