@@ -213,9 +213,9 @@ namespace Rentevia.Desktop.BulkOperation
                     return;
                 }
 
-                // The file is copied as is rather than encrypted again. FailIfExists keeps a
+                // The file is copied as is rather than crypted again. FailIfExists keeps a
                 // hard-linked duplicate from overwriting an existing target.
-                if (mEncrypt && !item.IsDirectory)
+                if (!item.IsDirectory)
                 {
                     // CopyDirectoryProperties has already been called on destination folder 
                     // copy modified time here since these pair files already exist
@@ -405,7 +405,7 @@ namespace Rentevia.Desktop.BulkOperation
             {
                 // A root that was skipped, or that contains a skipped item, keeps its source,
                 // since its content was not fully crypted.
-                absoluteSourceFoldersToDeletePath.RemoveAll(rootItemAbsoluteVirtualPath => (rootItemAbsoluteVirtualPath == skippedItem.Id || Path.IsParent(skippedItem.Id, rootItemAbsoluteVirtualPath)));
+                absoluteSourceFoldersToDeletePath.RemoveAll(rootItemAbsoluteVirtualPath => (rootItemAbsoluteVirtualPath == skippedItem.Id || Path.IsParent(rootItemAbsoluteVirtualPath, skippedItem.Id)));
             }
 
             // if different previous and new destination pair is stored and last item is deleted 
