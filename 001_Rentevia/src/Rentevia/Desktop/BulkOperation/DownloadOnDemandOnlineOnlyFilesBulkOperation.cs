@@ -104,7 +104,7 @@ namespace Rentevia.Desktop.BulkOperation
                     // Release runs when the task ends in any state, so a failed download still
                     // frees its slot. Its exception is seen only when BeforeFinished waits.
                     mDownloadTasks.Add(OnDemandHelper.MakeFileLocalAsync(physicalPath, item.Provider, cancellationToken)
-                        .ContinueWith((task) => { return mSemaphore.Release(); }));
+                        .ContinueWith((task) => { mSemaphore.Release(); task.GetAwaiter().GetResult(); }));
                 }
                 catch (AggregateException e)
                 {
