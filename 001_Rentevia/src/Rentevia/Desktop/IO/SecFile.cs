@@ -491,7 +491,12 @@ namespace Rentevia.Desktop.IO
                             var bufferOffset = (block - startBlock) * blockSize;
 
                             // Decrypt (if readable / cached) otherwise leave empty
-                            if (!ReadFileFromCache(block, plainContent, out int readLength))
+                            var cachedBlock = new byte[blockSize];
+                            if (ReadFileFromCache(block, cachedBlock, out int readLength))
+                            {
+                                CommonUtils.CopyByteArrayTo(cachedBlock, 0, readLength, plainContent, (int)bufferOffset);
+                            }
+                            else
                             {
                                 readLength += DecryptFileContent(cipherContent, (int)bufferOffset, plainContent, (int)bufferOffset, block, eof);
                             }
