@@ -225,9 +225,17 @@ namespace Rentevia.Desktop.IO
                 while (!_cancellationTokenSource.IsCancellationRequested)
                 {
                     // wait for data
-                    if (_data.Count == 0)
+                    bool isEmpty;
+                    lock (_data)
                     {
-                        _dataReady.Reset();
+                        isEmpty = _data.Count == 0;
+                        if (isEmpty)
+                        {
+                            _dataReady.Reset();
+                        }
+                    }
+                    if (isEmpty)
+                    {
                         _dataReady.WaitOne();
                     }
 
