@@ -43,9 +43,9 @@ namespace Rentevia.Desktop.Locations
 
         public bool IsAutoRefreshing => refreshRepeat != null;
 
-        public List<IDesktopLocation> StoredDesktopLocations => storedDesktopLocations.ToList();
+        public List<IDesktopLocation> StoredDesktopLocations { get { lock (storedDesktopLocations) return storedDesktopLocations.ToList(); } }
 
-        public List<IDesktopLocation> ValidDesktopLocations => storedDesktopLocations.Where(x => x.IsValid()).ToList();
+        public List<IDesktopLocation> ValidDesktopLocations => StoredDesktopLocations.Where(x => x.IsValid()).ToList();
 
         /// <summary>
         /// With a whitelist, only enabled entries decide the drive type. Otherwise every stored
@@ -625,7 +625,7 @@ namespace Rentevia.Desktop.Locations
         {
             // The entry is stored even when enabling fails. In that case it is disabled, and a
             // failure of Disable is ignored.
-            storedDesktopLocations.Add(desktopLocation);
+            lock (storedDesktopLocations) storedDesktopLocations.Add(desktopLocation);
 
             if (enableDesktopLocation && CanEnable(desktopLocation) == true)
             {
@@ -666,7 +666,7 @@ namespace Rentevia.Desktop.Locations
 
             // Despite its name, IsValidForVisibile returns true for a conflict: an enabled entry
             // with the same folder name or the same origin.
-            if (IsValidForVisibile(location, this.storedDesktopLocations))
+            if (IsValidForVisibile(location, this.StoredDesktopLocations))
             {
                 Log.ProviderDetection.Warn("DesktopLocationManager.CanEnable duplicate location found", location);
                 return false;
@@ -706,7 +706,7 @@ namespace Rentevia.Desktop.Locations
             // remove them by accident.
             if (location != null && (evenAsProvider || !location.IsProvider))
             {
-                this.storedDesktopLocations.Remove(location);
+                lock (this.storedDesktopLocations) this.storedDesktopLocations.Remove(location);
 
                 // clean event handler
                 location.PropertyChanged -= Location_PropertyChanged;
@@ -825,7 +825,7 @@ namespace Rentevia.Desktop.Locations
 
         public IDesktopLocation GetDesktopLocationForPath(IPathDescriptor path, bool allStored = false)
         {
-            var locations = this.storedDesktopLocations.Where(x => allStored || (x.Enabled && x.CachedPathExists));
+            var locations = this.StoredDesktopLocations.Where(x => allStored || (x.Enabled && x.CachedPathExists));
 
             if (path is VirtualPath)
             {
@@ -909,7 +909,7 @@ namespace Rentevia.Desktop.Locations
 
         public void SaveAll()
         {
-            desktopLocationSettings.StoredDesktopLocations = this.storedDesktopLocations.ToList();
+            desktopLocationSettings.StoredDesktopLocations = this.StoredDesktopLocations;
             SettingsStorage.Save(this.desktopLocationSettings);
         }
 
@@ -979,7 +979,7 @@ namespace Rentevia.Desktop.Locations
         {
             if (e.Type == ResetType.Reset)
             {
-                foreach (var location in this.storedDesktopLocations)
+                foreach (var location in this.StoredDesktopLocations)
                 {
                     location.PropertyChanged -= Location_PropertyChanged;
                     location.FileSystemItemChanged -= FileSystemItemChangedHandler;
@@ -987,7 +987,7 @@ namespace Rentevia.Desktop.Locations
 
                 // Handlers are detached before clearing so removed entries no longer trigger
                 // saves.
-                this.storedDesktopLocations.Clear();
+                lock (this.storedDesktopLocations) this.storedDesktopLocations.Clear();
                 this.desktopLocationSettings.Reset();
             }
         }
