@@ -206,8 +206,8 @@ namespace Rentevia.Desktop.Locations
                 {
                     var googleDriveAccountId = deviceRootsJson[SecStrings.Key.ProGoogleRegistryJsonAccountId] as string;
 
-                    // Accounts listed in the config database are skipped here.
-                    if (googleDriveAccountIds.Contains(googleDriveAccountId))
+                    // Accounts not listed in the config database are skipped here.
+                    if (File.Exists(ConfigPath) && !googleDriveAccountIds.Contains(googleDriveAccountId))
                     {
                         continue;
                     }
