@@ -130,7 +130,7 @@ namespace Rentevia.Desktop.Locations
                 return false;
             }
 
-            string fileName = Path.GetFileName(physicalPath);
+            string fileName = Path.GetFileNameWithoutExtension(physicalPath);
             return personalVaultLinkNames.CaseInsensitiveContains(fileName);
         }
     }
