@@ -82,8 +82,13 @@ namespace Rentevia.Desktop.Locations
                         result.Add(path);
 
                         string pausePrefix = splitted.First().Replace(endMarkerName, "") + "paused";
-                        // The whole line must equal the prefix plus "paused" to count as paused.
-                        bool paused = lines.Contains(pausePrefix);
+                        // A line whose key equals the prefix plus "paused" and whose value is true counts as paused.
+                        bool paused = lines.Any(l =>
+                        {
+                            string[] parts = l.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
+                            return parts.Length == 2 && parts.First().Trim() == pausePrefix.Trim()
+                                && bool.TryParse(parts.Last().Trim(), out bool value) && value;
+                        });
                         UpdateCloudFilesEnabled(path, paused);
                     }
                 }
