@@ -222,7 +222,7 @@ namespace Rentevia.Desktop.Locations
                         // makes the whole scan return false.
                         using (var accountSubKey = onedriveRegistryKey.OpenSubKey(cid))
                         {
-                            var accountName = (string)accountSubKey.GetValue(df.aof(1695635997));
+                            var accountName = (string)accountSubKey.GetValue(df.aof(1695635997)) ?? string.Empty;
                             var cloudFilesEnabled = GetCloudFilesEnabled(accountSubKey);
                             using (var tenantRegistryKey = accountSubKey.OpenSubKey("Tenants"))
                             {
