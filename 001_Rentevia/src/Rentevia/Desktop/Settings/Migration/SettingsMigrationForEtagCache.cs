@@ -39,7 +39,15 @@ namespace Rentevia.Desktop.Settings.Migration
                 // The settings are removed and then saved again without the moved entries, and the
                 // second Save argument is now true.
                 SettingsStorage.Remove(df.aof(1695646134));
-                SettingsStorage.Save(df.aof(1695646134), settingsObject.ToString(), true);
+                try
+                {
+                    SettingsStorage.Save(df.aof(1695646134), settingsObject.ToString(), true);
+                }
+                catch
+                {
+                    SettingsStorage.Save(df.aof(1695646134), protectedSetting, false);
+                    throw;
+                }
             }
             catch (System.Exception e)
             {
