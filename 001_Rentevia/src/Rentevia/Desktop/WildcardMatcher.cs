@@ -97,7 +97,7 @@ namespace Rentevia.Desktop
                         exprChar = expression[exprOffset];
                         length = 1;
 
-                        // The buffers grow while two free slots remain, because "*" and ">" each
+                        // The buffers grow while two free slots remain, because "*" and "<" each
                         // add two states. Both arrays grow together so they can keep swapping.
                         if (destCount >= currentMatches.Length - 2)
                         {
@@ -115,10 +115,10 @@ namespace Rentevia.Desktop
                             currentMatches[destCount++] = currentState;
                             currentMatches[destCount++] = currentState + 1;
                         }
-                        else if (exprChar == '>')
+                        else if (exprChar == '<')
                         {
                             bool periodFollows = false;
-                            // ">" stays in place unless the name is at a "." that is its last
+                            // "<" stays in place unless the name is at a "." that is its last
                             // period.
                             if (!nameFinished && nameChar == '.')
                             {
@@ -148,7 +148,7 @@ namespace Rentevia.Desktop
                         {
                             currentState += length * 2;
 
-                            if (exprChar == '<')
+                            if (exprChar == '>')
                             {
                                 if (nameFinished || nameChar == '.')
                                 {
