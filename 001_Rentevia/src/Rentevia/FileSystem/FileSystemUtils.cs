@@ -48,8 +48,8 @@ namespace Rentevia.FileSystem
 
         /// <summary>
         /// Turns a file mask into an anchored regex: ? matches any one character, and &lt; and &gt;
-        /// both become an optional trailing dot or one character. Only those are converted, so *
-        /// stays escaped and matches itself.
+        /// both become an optional trailing dot or one character, and * matches any run of
+        /// characters.
         /// </summary>
         public static string ConvertFileMaskToRegex(string fileMask)
         {
@@ -64,7 +64,8 @@ namespace Rentevia.FileSystem
 
             var mask = Regex.Escape(fileMask);
             mask = mask.Replace(@"\?", ".");
-            mask = mask.Replace(@"\>", "(?:[.]{0,1}$|.)");
+            mask = mask.Replace(@"\*", ".*");
+            mask = mask.Replace(">", "(?:[.]{0,1}$|.)");
             mask = @"^" + mask + @"$";
 
             return mask;
