@@ -116,6 +116,8 @@ namespace Rentevia.FileSystem.Filter
                     _shortcutProcessingTaskFactory.StartNew(() =>
                     {
                         // we don't want that the file gets cached under the clearText path => thus, we recreate the cacheKey before starting the task
+                        bool ignored;
+                        _ongoingCbfsTasks.TryRemove(fileName, out ignored);
                     });
 
                     // Thrown even after queuing, so this open never reaches the base filter.
@@ -127,16 +129,20 @@ namespace Rentevia.FileSystem.Filter
         }
 
         /// <summary>
-        /// A cache hit returns the whole cached content from position 0 regardless of offset and
-        /// bytesToRead.
+        /// A cache hit returns the cached content starting at offset, at most bytesToRead bytes.
         /// </summary>
         public override void ReadFile(CBFileInfo fileInfo, long offset, byte[] buffer, int bytesToRead, ref int bytesRead)
         {
             byte[] cacheBytes;
             if (FileSystemUtils.IsShortcutFile(fileInfo.FileName) && TryGetCachedShortcut(fileInfo.FileName, out cacheBytes))
             {
-                CommonUtils.CopyByteArrayTo(cacheBytes, 0, cacheBytes.Length, buffer, 0);
-                bytesRead = cacheBytes.Length;
+                var available = Math.Max(0L, cacheBytes.Length - offset);
+                var count = (int)Math.Min(bytesToRead, available);
+                if (count > 0)
+                {
+                    CommonUtils.CopyByteArrayTo(cacheBytes, (int)offset, count, buffer, 0);
+                }
+                bytesRead = count;
                 return;
             }
 
