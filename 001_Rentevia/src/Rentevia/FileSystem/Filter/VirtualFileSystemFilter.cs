@@ -73,10 +73,13 @@ namespace Rentevia.FileSystem.Filter
                 var content = GenerateVirtualDesktopIni(fileInfo.FileName);
                 if (content != null)
                 {
-                    // Reports bytesToRead as read even when offset plus bytesToRead goes past the
-                    // generated content.
-                    CommonUtils.CopyByteArrayTo(content, (int)offset, bytesToRead, buffer, 0);
-                    bytesRead = bytesToRead;
+                    // Reports only the bytes that remain in the generated content from offset.
+                    var available = offset < content.Length ? (int)Math.Min(bytesToRead, content.Length - offset) : 0;
+                    if (available > 0)
+                    {
+                        CommonUtils.CopyByteArrayTo(content, (int)offset, available, buffer, 0);
+                    }
+                    bytesRead = available;
                     return;
                 }
             }
