@@ -21,10 +21,9 @@ namespace Rentevia.FileSystem
 
 		public PathDescriptor ToPathDescriptor(string absolutePath)
 		{
-			// The drive-letter test here is case-sensitive, unlike the checks in ToPhysicalPath
-			// and ToVirtualPath, so a lowercase drive path goes to ToPhysicalPath and is rejected
-			// there.
-			if (!absolutePath.StartsWith(_volumeSettings.DriveLetter))
+			// The drive-letter test here is case-insensitive, like the checks in ToPhysicalPath
+			// and ToVirtualPath, so a lowercase drive path goes to ToVirtualPath.
+			if (!absolutePath.CaseInsensitiveStartsWith(_volumeSettings.DriveLetter))
 			{
 				return ToPhysicalPath(absolutePath);
 			}
