@@ -1256,7 +1256,8 @@ namespace Rentevia.FileSystem
         {
             // Every stream still open under this file context is closed before the retry, so the
             // write-only reopen does not collide with them. Each is reopened in the finally block
-            // with its original mode, rights, share, flags and attributes.
+            // with its original rights, share, flags and attributes; a creating or truncating mode
+            // becomes Open, so the content just written is kept.
             var openFiles = ((FileContext)CbfsContext.GetContextFromIntPtr(eventParams.GetCbfsFileInfo().UserContext))
                             .Handles.Select(handle => handle.SecFile)
                             .Where(x => x != null)
@@ -1321,7 +1322,7 @@ namespace Rentevia.FileSystem
                     {
                         // A stream that fails to reopen stays marked closed. The failure is logged
                         // and tracked, and the loop moves on to the other files.
-                        secFile.Stream = File.Open(secFile.FullPath, secFile.Mode, secFile.Rights, secFile.Share, secFile.Flags, secFile.Attributes);
+                        secFile.Stream = File.Open(secFile.FullPath, secFile.Mode == FileMode.OpenOrCreate ? secFile.Mode : FileMode.Open, secFile.Rights, secFile.Share, secFile.Flags, secFile.Attributes);
                         secFile.IsClosed = false;
 
                         Log.FileSystem.Info($"Reopen stream: {secFile.Stream.GetHashCode()}", null);
