@@ -716,10 +716,10 @@ namespace Rentevia.FileSystem
             var virtualPath = this.RemoveDriveLetter(absoluteVirtualPath);
             var physicalPath = this.GetPath(virtualPath);
 
-            // This passes the virtual path, while the restore after the rename uses the
+            // This passes the physical path, and the restore after the rename uses the
             // re-resolved physical path. The read-only flag is cleared so the rename can proceed
             // and is put back afterwards.
-            var previousReadOnlyState = this.GetOrSetReadOnlyAttribute(absoluteVirtualPath, false);
+            var previousReadOnlyState = this.GetOrSetReadOnlyAttribute(physicalPath, false);
 
             this.secEncryptionService.CryptFilename(physicalPath, encrypt);
 
