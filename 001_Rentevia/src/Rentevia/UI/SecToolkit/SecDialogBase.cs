@@ -313,6 +313,11 @@ namespace Rentevia.UI.SecToolkit
 			// Stored so that a later ImageSourcePath change can load into it; when the part is
 			// absent, image paths are ignored.
 			this.packAsset = this.GetTemplateChild("PackAsset") as Image;
+			if (this.packAsset != null && this.ImageSourcePath != null)
+			{
+				this.packAsset.SetPackSource(this.ImageSourcePath);
+				VisualStateManager.GoToState(this, "Image", false);
+			}
 
 			// Only template parts with these exact names are controlled by IsPrimaryButtonEnabled.
 			Button primaryButton1 = this.GetTemplateChild("PrimaryButton1") as Button;
@@ -386,8 +391,8 @@ namespace Rentevia.UI.SecToolkit
 			if (newPath == null)
 				return;
 
-			// A path set before the template is applied is not loaded here; OnApplyTemplate does
-			// not reapply it either.
+			// A path set before the template is applied is not loaded here; OnApplyTemplate
+			// applies it once the template part exists.
 			if (target.packAsset != null)
 			{
 				target.packAsset.SetPackSource(newPath);
