@@ -235,6 +235,8 @@ namespace Rentevia.UI.SecToolkit
 			var isValidState = IsValidState();
 			this.OnIsValidChanged(isValidState, args.Valid);
 			args.Valid = isValidState;
+			if (!isValidState)
+				return;
 
 			// Set the actual password only in case of accepting the password
 			this.Password = this.tempEnterPassword;
