@@ -122,7 +122,7 @@ namespace Rentevia.UI.SecToolkit
 			{
 				// RequestNavigate is only raised when NavigateUri is set, so a fixed placeholder
 				// is assigned; the real target is never taken from it.
-				link.NavigateUri = new System.Uri("http://");
+				link.NavigateUri = new System.Uri("about:blank");
 				link.RequestNavigate += this.OnRequestNavigation;
 			}
 		}
