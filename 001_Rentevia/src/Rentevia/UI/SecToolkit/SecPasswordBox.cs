@@ -593,10 +593,10 @@ namespace Rentevia.UI.SecToolkit
 				}
 			}
 
-			if (!string.IsNullOrEmpty(this.Text))
+			if (!string.IsNullOrEmpty(this.Text) && this.revealButton != null)
 			{
-				// revealButton is used without a null check, so a template lacking the reveal part
-				// throws on input.
+				// The reveal button is shown once there is text, when the template provides the
+				// reveal part.
 				this.revealButton.Visibility = Visibility.Visible;
 			}
 		}
@@ -625,10 +625,10 @@ namespace Rentevia.UI.SecToolkit
 			this.OnPasswordChanged(this.Password, oldPassword);
 			this.AdjustCaret(caretIndex);
 
-			if (string.IsNullOrEmpty(this.Text))
+			if (string.IsNullOrEmpty(this.Text) && this.revealButton != null)
 			{
-				// The reveal button is hidden once nothing is left to reveal, with the same need
-				// for the template part.
+				// The reveal button, when the template provides it, is hidden once nothing is left
+				// to reveal.
 				this.revealButton.Visibility = Visibility.Collapsed;
 			}
 		}
