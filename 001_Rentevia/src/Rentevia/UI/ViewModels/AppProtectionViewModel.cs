@@ -75,7 +75,7 @@ namespace Rentevia.UI.ViewModels
 
             // filtering whether the entered side is wrong and such is not the first response
             context.Skip(1)
-                .Where(c => !tooManyWrongAttempts.Value)
+                .Where(c => tooManyWrongAttempts.Value)
                 .Where(c => c.TooManyWrongAttempts)
                 .Where(c => c.LastProtectionMethod == ProtectionService.Method.Passphrase) // keep pin unlocking silent, only show error if credentials are wrong
                 .Select(c => c.FailedAttempts.ToString())
