@@ -111,21 +111,20 @@ namespace Rentevia.UI.ViewModels
         {
             base.OnNavigatedTo(args);
 
-            // Only settings navigation carries a request. Any other argument type returns before
-            // Locations is filled or the event is hooked.
-            if (!(args is SettingsNavigationArgs navigationArgs))
-                return;
+            // Only settings navigation carries a request. Any other argument type skips the
+            // request handling below but still fills Locations and hooks the event.
+            var navigationArgs = args as SettingsNavigationArgs;
 
             // handle different kinds on navigations when they arrive
-            if (navigationArgs.RemountRequiredEventArgs != null)
+            if (navigationArgs?.RemountRequiredEventArgs != null)
             {
                 ShowRemountWarningDialog(navigationArgs.RemountRequiredEventArgs);
             }
-            else if (navigationArgs.CustomLocationPath != null)
+            else if (navigationArgs?.CustomLocationPath != null)
             {
                 this.AddLocation(navigationArgs.CustomLocationPath);
             }
-            else if (navigationArgs.LocationToDisable != null)
+            else if (navigationArgs?.LocationToDisable != null)
             {
                 var location = navigationArgs.LocationToDisable;
                 // Only a location the manager still lists as valid is disabled. Any other one is
