@@ -238,6 +238,8 @@ namespace Rentevia.UI.ViewModels
                     return false;
 
                 if (!SelectedGroup.IsMembersLoaded()) return false;
+
+                return base.IsDialogEnabled(dialogToShow);
             }
 
             //show invite user only if member loading finished, to avoid double click
