@@ -55,10 +55,10 @@ namespace Rentevia.UI.ViewModels
         public NewPasscodeViewModel()
         {
 
-            // The command is enabled only while both entries are equal, so two empty or two null
-            // entries also count as a match; ToReactiveCommand(false) keeps it disabled until the
+            // The command is enabled only while both entries are equal and not empty or null;
+            // ToReactiveCommand(false) keeps it disabled until the
             // first combined value arrives.
-            this._SetPasscodeCommand = NewPasscode.CombineLatest(ConfirmPasscode, (newPasswordValue, confirmationValue) => { return newPasswordValue == confirmationValue; }).
+            this._SetPasscodeCommand = NewPasscode.CombineLatest(ConfirmPasscode, (newPasswordValue, confirmationValue) => { return !String.IsNullOrEmpty(newPasswordValue) && newPasswordValue == confirmationValue; }).
                 ToReactiveCommand(false);
 
             this.SetPasscodeCommand.Subscribe(arg =>
