@@ -20,7 +20,6 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Authentication.Dialogs
 			InitializeComponent();
             DataContextChanged += OnDataContextChanged;
             cleanbin = new CompositeDisposable();
-            Unloaded += OnUnloaded;
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -52,16 +51,11 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Authentication.Dialogs
                 return;
             }
 
-            // Hiding copies nothing back, so text typed while visible never reaches the
-            // PasswordBox, though the view model already holds it.
+            // Hiding copies the visible text back so the PasswordBox matches what was typed;
+            // this also fires PasswordChanged and writes the same value back.
             PasswordTextBox.Visibility = Visibility.Hidden;
             Password.Visibility = Visibility.Visible;
-        }
-
-        private void OnUnloaded(object sender, RoutedEventArgs e)
-        {
-            // Disposed for good here; a later reload adds subscriptions to a disposed container.
-            cleanbin.Dispose();
+            Password.Password = PasswordTextBox.Text;
         }
 	}
 }
