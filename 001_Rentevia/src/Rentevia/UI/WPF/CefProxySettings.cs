@@ -36,8 +36,13 @@ namespace Rentevia.UI.WPF
             var schemes = GetProxySchemesFromBypassList(proxy.BypassList);
             var uri = proxy.Address;
             // With host "p" and port 8080 and only ftp bypassed, this yields
-            // "https=p:8080;http=p:8080". If every scheme is bypassed the list is empty and the
-            // bare "p:8080" applies to all schemes.
+            // "https=p:8080;http=p:8080". If every scheme is bypassed the list is empty and no
+            // proxy is used.
+            if (!schemes.Any())
+            {
+                settings.Add("no-proxy-server", "1");
+                return settings;
+            }
             settings.Add("proxy-server", !schemes.Any() ? $"{uri.Host}:{uri.Port}" : string.Join(";", schemes.Select(scheme => $"{scheme}={uri.Host}:{uri.Port}")));
             var bypassList = GetParsedBypassList(proxy.BypassList);
             if (!bypassList.Any())
