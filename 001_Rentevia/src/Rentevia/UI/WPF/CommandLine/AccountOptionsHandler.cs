@@ -145,11 +145,11 @@ namespace Rentevia.UI.WPF.CommandLine
 
         private ParsingResult ListAccountSettings(RenteviaDesktop box)
         {
-            // The email row shows the last name value.
+            // The email row shows the email address.
             string result = new ListBuilder("Account Settings")
                 .Add(SecStrings.LAB_FirstName, box.Core.CurrentUser.Firstname)
                 .Add(SecStrings.LAB_LastName, box.Core.CurrentUser.Lastname)
-                .Add(SecStrings.LAB_Email, box.Core.CurrentUser.Lastname)
+                .Add(SecStrings.LAB_Email, box.Core.CurrentUser.Email)
                 .Add(SecStrings.LAB_Password, "*************")
                 .Add(SecStrings.LAB_RememberPassword, box.Core.RenteviaSettings.UserSettings.IsPassphraseStored)
                 .AddSeparator()
