@@ -30,13 +30,12 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
         {
             this.IsCommand("info", "get information about rentevia", false);
             this.RequiresSubLevelArguments();
-            // The "gsp" alias is registered twice (line 37 too), so which handler a bare "gsp"
-            // reaches depends on how ManyConsole resolves duplicate prototypes.
+            // The "gsp" alias belongs to get-storage-providers only; get-storage-provider has no short alias.
             this.HasOption("gdl|get-drive-letter", "get the drive letter of the rentevia volume", a => this.GetDriveLetter(a), false);
             this.HasOption("i|is-in-provider-folder-path=", "check if a provider folder path is selected as rentevia provider folder (also sync folder)", a => this.IsInProviderFolderPath(a), false);
             this.HasOption("idm|is-drive-mounted", "check if the rentevia drive is mounted", a => this.IsDriveMounted(a), false);
             this.HasOption("gsp|get-storage-providers", "get list of storage provider as pipe (|) separated values", a => this.GetStorageProviders(a), false);
-            this.HasOption("gsp|get-storage-provider=", "get the storage provider for the given path", a => this.GetStorageProvider(a), false);
+            this.HasOption("get-storage-provider=", "get the storage provider for the given path", a => this.GetStorageProvider(a), false);
             this.HasOption("get-encrypted-path=", "get the rentevia encrypted path for a given normal path", a => this.GetEncryptedPath(a), false);
             this.HasOption("get-shell-extensions", "get list of all shell extensions and names of locations where they are enabled as pipe (|) separated values", a => this.GetShellExtensions(a), true);
             this.HasOption("are-filenames-encrypted=", "check if given filenames are encrypted (accepts multiple parameters)", a => this.AreFilenamesEncrypted(a), false);
