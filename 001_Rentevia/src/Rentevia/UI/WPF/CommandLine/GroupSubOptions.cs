@@ -12,10 +12,10 @@ namespace Rentevia.UI.WPF.CommandLine
         internal const string AddGMember = "add-group-members";
         internal const string RemGMember = "remove-group-members";
         /// <summary>
-        /// GrandO and RevokeO hold the same option name.
+        /// GrandO and RevokeO hold the ownership option names.
         /// </summary>
         internal const string GrandO = "grand-ownership";
-        internal const string RevokeO = "grand-ownership";
+        internal const string RevokeO = "revoke-ownership";
         internal const string LeaveGrp = "leave-group";
         internal const string RenampeGrp = "rename-group";
         private const string MemberHelpText = "Params: A comma-separated list of email adresses of members, requires --group option.(cannot be used with other options)";
@@ -36,10 +36,10 @@ namespace Rentevia.UI.WPF.CommandLine
         public IList<string> GrandOwnership { get; set; }
 
         /// <summary>
-        /// Uses the same long name as GrandOwnership, so both properties are bound to one option
-        /// name.
+        /// Uses its own long name, separate from GrandOwnership, so each property is bound to its
+        /// own option name.
         /// </summary>
-        [OptionList("grand-ownership", Required = false, MutuallyExclusiveSet = "MutExSet1", Separator = ',', HelpText = MemberHelpText)]
+        [OptionList("revoke-ownership", Required = false, MutuallyExclusiveSet = "MutExSet1", Separator = ',', HelpText = MemberHelpText)]
         public IList<string> RevokeOwnerShip { get; set; }
 
         [Option("leave-group", Required = false, MutuallyExclusiveSet = "MutExSet1", HelpText = "(cannot be used with other options)")]
