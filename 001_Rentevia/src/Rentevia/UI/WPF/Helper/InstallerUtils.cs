@@ -89,7 +89,7 @@ namespace Rentevia.UI.WPF.Helper
 				// the needed length without the terminator into sz. For example, "1.2.3" gives sz
 				// = 5.
 				int sz = 0;
-				var result = MsiRecordGetString(recordHandle, 2, sb, ref sz);
+				var result = MsiRecordGetString(recordHandle, 1, sb, ref sz);
 
 				// ERROR_MORE_DATA
 				if (result != 234L)
@@ -104,7 +104,7 @@ namespace Rentevia.UI.WPF.Helper
 				Marshal.FreeHGlobal(sb);
 
 				sb = Marshal.AllocHGlobal((sz * sizeof(char)));
-				result = MsiRecordGetString(recordHandle, 2, sb, ref sz);
+				result = MsiRecordGetString(recordHandle, 1, sb, ref sz);
 
 				// On success sz is set back to the length without the terminator, so the
 				// terminator is not part of the string read next.
