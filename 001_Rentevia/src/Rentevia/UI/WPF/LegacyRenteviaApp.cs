@@ -1386,6 +1386,12 @@ namespace Rentevia.UI.WPF
                 {
                     // The raw URL of the callback request carries whatever the provider appended
                     // to the redirect, and is passed on unchanged as the redirect URI.
+                    if (!httpListenerContext.Request.IsLocal)
+                    {
+                        httpListenerContext.Response.Abort();
+                        return;
+                    }
+
                     string redirectUri = httpListenerContext.Request.RawUrl;
 
                     // showing success message
