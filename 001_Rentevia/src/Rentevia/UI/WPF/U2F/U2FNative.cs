@@ -49,7 +49,12 @@ namespace Rentevia.UI.WPF.U2F
         public static extern void GlobalDone();
 
         [DllImport("libu2f-host-0.dll", EntryPoint = "u2fh_strerror", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        public static extern string ErrorString(int errorCode);
+        private static extern IntPtr ErrorStringInternal(int errorCode);
+
+        public static string ErrorString(int errorCode)
+        {
+            return Marshal.PtrToStringAnsi(ErrorStringInternal(errorCode));
+        }
 
         [DllImport("libu2f-host-0.dll", EntryPoint = "u2fh_strerror_name", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
         public static extern string ErrorStringName(int errorCode);
