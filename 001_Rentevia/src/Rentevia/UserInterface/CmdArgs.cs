@@ -42,7 +42,7 @@ namespace Rentevia.UserInterface
             result.MountForAllUsersEnabled = ParseBoolArg(args, "/global");
             result.LongPathsEnabled = ParseBoolArg(args, "/longpaths");
             result.MountInMountManagerEnabeld = ParseBoolArg(args, "/mountmanager");
-            result.EnableRecycleBin = ParseBoolArg(args, "/reyclebin");
+            result.EnableRecycleBin = ParseBoolArg(args, "/recyclebin") || ParseBoolArg(args, "/reyclebin");
 
             // Turning on the recycle bin also forces global mounting and mount manager
             // registration, overriding those two flags.
