@@ -47,8 +47,8 @@ namespace UI.WPF.Helper
             using (var key = Registry.CurrentUser.OpenSubKey(keyName))
             {
                 var value = key?.GetValue(valueKey);
-                // Only a Flags value of exactly 1 counts as enabled.
-                return value != null && (int) value == 1;
+                // The lowest bit of the Flags value marks high contrast as enabled.
+                return value != null && (Convert.ToInt32(value, CultureInfo.InvariantCulture) & 1) == 1;
             }
         }
 
@@ -62,10 +62,10 @@ namespace UI.WPF.Helper
                 var baseFolder = currentAppTheme == ThemeMode.Dark ? "Light/" : string.Empty;
                 var hcFolder = IsHighContrastModeEnabled() ? "HighContrast/" : string.Empty;
                 var path = "Icons/" + baseFolder + hcFolder + "BcIconResources.xaml";
-                var source = new Uri(path, UriKind.Absolute);
+                var source = new Uri(path, UriKind.Relative);
                 // Replaces the first merged dictionary, so the icon resources must stay at index 0
                 // of the app's resources.
-                app.Resources.MergedDictionaries[0].Source = source;
+                app.Dispatcher.Invoke(() => { app.Resources.MergedDictionaries[0].Source = source; });
             }
             catch (Exception e)
             {
@@ -84,8 +84,8 @@ namespace UI.WPF.Helper
                 // Backslashes are doubled because WQL string literals treat a backslash as an
                 // escape.
                 var registerQuery = string.Format(CultureInfo.InvariantCulture, @"SELECT * FROM RegistryKeyChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\{1}'", identity.User.Value, @"Software\Microsoft\Windows\CurrentVersion\Themes\Personalize".Replace(@"\", @"\\"), @"AppsUseLightTheme");
-                var lightQuery = string.Format(CultureInfo.InvariantCulture, @"SELECT * FROM RegistryKeyChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\{1}'", identity.User.Value, @"Control Panel\Accessibility\HighContrast", @"Flags");
-                var hcQuery    = string.Format(CultureInfo.InvariantCulture, @"SELECT * FROM RegistryKeyChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\{1}'", identity.User.Value, @"Control Panel\Accessibility\HighContrast", @"Flags");
+                var lightQuery = string.Format(CultureInfo.InvariantCulture, @"SELECT * FROM RegistryKeyChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\{1}'", identity.User.Value, @"Control Panel\Accessibility\HighContrast".Replace(@"\", @"\\"), @"Flags");
+                var hcQuery    = string.Format(CultureInfo.InvariantCulture, @"SELECT * FROM RegistryKeyChangeEvent WHERE Hive = 'HKEY_USERS' AND KeyPath = '{0}\\{1}'", identity.User.Value, @"Control Panel\Accessibility\HighContrast".Replace(@"\", @"\\"), @"Flags");
 
                 var registerWatcher = new ManagementEventWatcher(registerQuery);
                 registerWatcher.EventArrived += (s, e) =>
