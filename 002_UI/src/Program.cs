@@ -88,7 +88,7 @@ public sealed partial class CommandEntry
 
     private static string JoinArgs(string[] args)
     {
-        return string.Join(QuotationMark, args.Select(x => x.Contains(Space) ? $"{QuotationMark}{x}{QuotationMark}" : x));
+        return string.Join(Space, args.Select(x => x.Contains(Space) ? $"{QuotationMark}{x}{QuotationMark}" : x));
     }
 
     private static void OutputMeaningOfExitCode()
