@@ -197,7 +197,8 @@ namespace Rentevia.Common.Testing
 
             // build random string
             var sb = new System.Text.StringBuilder();
-            for (var x = 0; x < new Random((int)DateTime.Now.Ticks).Next(); x++)
+            var length = GetRandomInt(256);
+            for (var x = 0; x < length; x++)
             {
                 var ch = Convert.ToChar(Convert.ToInt32(Math.Floor((26 * rand.NextDouble()) + 65)));
                 sb.Append(ch);
