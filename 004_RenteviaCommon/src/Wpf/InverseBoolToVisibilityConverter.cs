@@ -23,6 +23,10 @@ namespace Rentevia.Common.Wpf
                 // Anything that is not a bool leaves the element shown rather than hidden.
                 return Visibility.Visible;
             }
+            catch (NullReferenceException)
+            {
+                return Visibility.Visible;
+            }
         }
 
         public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
