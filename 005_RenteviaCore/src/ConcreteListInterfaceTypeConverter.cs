@@ -35,6 +35,11 @@ namespace Rentevia.Core
         /// <returns>Deserialized object</returns>
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
+            if (reader.TokenType == JsonToken.Null)
+            {
+                return null;
+            }
+
             // Json.NET cannot create an interface type, so the list is filled as concrete items
             // first.
             var modelList = new List<TConcrete>();
