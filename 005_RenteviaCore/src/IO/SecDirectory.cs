@@ -391,6 +391,7 @@ namespace Rentevia.Desktop.IO
                 Crypt(newPath, true, false, true);
 
                 Directory.Delete(oldPath, true, false);
+                newPath = FullPath;
             }
             else
             {
