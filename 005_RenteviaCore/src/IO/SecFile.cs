@@ -561,8 +561,10 @@ namespace Rentevia.Core.IO
                     // block number, so they run in parallel into separate slices of the buffer.
                     Fenvivia.Common.Threading.Parallel.For(blockNumber, nextBlockNumber + 1, index =>
                     {
-                        if (ReadCachedData(index, bufferedBuffer, out int bytesDecrypted))
+                        var cachedBlock = new byte[blockSize];
+                        if (ReadCachedData(index, cachedBlock, out int bytesDecrypted))
                         {
+                            CommonUtils.CopyByteArrayTo(cachedBlock, 0, bytesDecrypted, bufferedBuffer, (int)((index - blockNumber) * blockSize));
                             readData.Add(bytesDecrypted);
                             return;
                         }
@@ -570,7 +572,7 @@ namespace Rentevia.Core.IO
                         var decrypted = DecryptBlock(bufferEncrypted, (int)((index - blockNumber) * blockSize), bufferedBuffer, (int)((index - blockNumber) * blockSize), index, fileLength);
                         if (bytesToRead < (decrypted / 2))
                         {
-                            StoreReadDataInCache(blockNumber, bufferedBuffer, decrypted);
+                            StoreReadDataInCache(index, CommonUtils.CopyByteArrayTo(bufferedBuffer, (int)((index - blockNumber) * blockSize), decrypted), decrypted);
                         }
                         readData.Add(decrypted);
                     });
@@ -1147,7 +1149,15 @@ namespace Rentevia.Core.IO
                         if (replaced)
                         {
                             Stream.Close();
+                            lock (Lock)
+                            {
+                                OpenFiles.Remove(this);
+                            }
                             Stream = OpenFile(FullPath, FileMode.Open, Rights, Share, Flags, Attributes);
+                            lock (Lock)
+                            {
+                                OpenFiles.Add(this);
+                            }
                         }
                     }
                 }
