@@ -171,6 +171,8 @@ namespace Rentevia.Core
             this.ReferralCode = (string)dictionary.Get(REFERRAL_CODE_JSON_KEY);
             this.Password = (string)dictionary.Get(PASSWORD_JSON_KEY);
             this.Newsletter = (bool?)dictionary.Get(NEWSLETTER_JSON_KEY);
+            this.Verified = (bool?)dictionary.Get(VERIFIED_JSON_KEY);
+            this.CustomData = (string)dictionary.Get(CUSTOM_DATA_JSON_KEY);
 
             // Policies must be a List<object> whose items are Dictionary<string, object>. Any
             // other shape throws. When the key yields null, the list is empty instead, so Policies
