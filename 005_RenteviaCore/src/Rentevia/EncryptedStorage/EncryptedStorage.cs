@@ -125,6 +125,11 @@ namespace Rentevia.EncryptedStorage
                 localStorageOperator.CreateDirectory(localStorageOperator.RootId, CacheDirUpload, cancellationToken);
             }
 
+            if (localStorageOperator.FileExists(localStorageOperator.RootId + @"\u" + FilePathSeperator + fileName, cancellationToken))
+            {
+                localStorageOperator.DeleteFile(localStorageOperator.RootId + @"\u" + FilePathSeperator + fileName, cancellationToken);
+            }
+
             using (Stream plainStream = localStorageOperator.Open(fileToUploadPath, FileMode.Open))
             {
                 // The encrypted copy is staged under the upload cache folder and removed again
@@ -206,6 +211,11 @@ namespace Rentevia.EncryptedStorage
                     throw new FilenameAccessDeniedException();
                 }
 
+                if (localStorage.FileExists(outFilePath, cancellationToken))
+                {
+                    localStorage.DeleteFile(outFilePath, cancellationToken);
+                }
+
                 using (Stream outputStream = localStorage.Open(outFilePath, FileMode.OpenOrCreate))
                 {
                     var buffer = new byte[4096];
@@ -264,14 +274,14 @@ namespace Rentevia.EncryptedStorage
                 localStorageOperator.CreateDirectory(Fenvivia.Common.Storage.Helper.Path.GetParent(parentId), Fenvivia.Common.Storage.Helper.Path.GetFileName(parentId), cancellationToken);
             }
 
-            if (file.Attributes == FileAttributes.Encrypted)
+            if ((file.Attributes & FileAttributes.Encrypted) == FileAttributes.Encrypted)
             {
                 try
                 {
                     
 
                     // decrypt file to target path
-                    IHeader header = DecryptFile(decryptedFilePath, FileCacheHelper.CalculatePresentationCacheLocalId(GetAuthenticator().Id, file), progress, cancellationToken);
+                    IHeader header = DecryptFile(decryptedFilePath, targetPath, progress, cancellationToken);
                     // The header of the decrypted file is kept so that a later Upload replacing
                     // this file can reuse its keys.
                     HeaderCache[PlainOperator.RootName + PlainOperator.RootId + file.Id] = header;
@@ -292,7 +302,7 @@ namespace Rentevia.EncryptedStorage
             else
             {
                 // no need to decrypt
-                localStorageOperator.CopyFile(decryptedFilePath, parentId, Fenvivia.Common.Storage.Helper.Path.GetFileName(fileCacheLocalId), cancellationToken);
+                localStorageOperator.CopyFile(decryptedFilePath, Fenvivia.Common.Storage.Helper.Path.GetParent(targetPath), Fenvivia.Common.Storage.Helper.Path.GetFileName(targetPath), cancellationToken);
             }
 
             // add to presentation cache
@@ -446,6 +456,11 @@ namespace Rentevia.EncryptedStorage
 
             IStorageOperator localStorage = StorageService.GetLocalStorage();
             String headerFileLocal = localStorage.RootId + CacheDirHeader + @"\" + FolderHeaderFilename;
+
+            if (!localStorage.DirectoryExists(localStorage.RootId + CacheDirHeader, cancellationToken))
+            {
+                localStorage.CreateDirectory(localStorage.RootId, CacheDirHeader.Replace(FilePathSeperator, ""), cancellationToken);
+            }
 
             // The shared local header file is deleted first. Opening with OpenOrCreate would
             // otherwise leave stale trailing bytes if the new header is shorter.
