@@ -135,7 +135,7 @@ namespace Rentevia.Core.Rx
 
                         obs.OnCompleted();
                     })
-                .Subscribe();
+                .Subscribe(_ => { }, _ => { });
 
                 // Create also disposes this after the stream completes or errors, so UNSUBSCRIBED
                 // is logged then as well.
