@@ -250,6 +250,11 @@ namespace Rentevia.Core.UserManagement.Domain
 				newKeyHolder.EncryptedWrappingKey.Bytes = this.EncryptedWrappingKey.Bytes;
 			}
 
+			if (newKeyHolder.EncryptedKeys == null || this.EncryptedKeys == null)
+			{
+				return;
+			}
+
 			foreach (var encryptedKey in newKeyHolder.EncryptedKeys)
 			{
 				if (this.EncryptedKeys.ContainsKey(encryptedKey.Key))
