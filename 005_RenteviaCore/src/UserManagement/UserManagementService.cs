@@ -188,7 +188,7 @@ namespace Rentevia.Core.UserManagement
 
                 // Set only after the server accepted the new keys; any failure before this leaves
                 // it unchanged.
-                CurrentUser.PasswordExpired = true;
+                CurrentUser.PasswordExpired = false;
             }
             catch (Exception ex)
             {
