@@ -84,8 +84,8 @@ internal sealed partial class DeviceChangeListener
         bool exists = instance != null;
         if (exists)
         {
-            // Destroying the window posts the 0x0002 message that ends the loop in RunMessageLoop.
-            NativeMethods.DestroyWindow(instance.windowHandle);
+            // Posting 0x0010 lets the window's own thread destroy it and end the loop in RunMessageLoop.
+            PostMessage(instance.windowHandle, 0x0010, IntPtr.Zero, IntPtr.Zero);
             instance = null;
         }
     }
@@ -109,11 +109,11 @@ internal sealed partial class DeviceChangeListener
         bool keepRunning;
         do
         {
-            // Reads only messages for this window handle, so the loop sees its own 0x0002 message
-            // and stops after dispatching it.
+            // Reads only messages for this window handle, so the loop sees its own 0x0010 message
+            // and stops after dispatching it, which destroys the window.
             NativeMethods.GetMessage(ref message, windowHandle, 0, 0);
             NativeMethods.DispatchMessage(ref message);
-            keepRunning = !(message.message == 0x0002);
+            keepRunning = !(message.message == 0x0002 || message.message == 0x0010);
         } while (keepRunning);
     }
 
@@ -235,6 +235,9 @@ internal sealed partial class DeviceChangeListener
     #endregion
 
     private delegate IntPtr WindowProcDelegate(IntPtr p0, uint p1, IntPtr p2, IntPtr p3);
+
+    [DllImport("user32.dll")]
+    private static extern bool PostMessage(IntPtr hWnd, uint msg, IntPtr wParam, IntPtr lParam);
 
     private sealed partial class DeviceHandleContext
     {
