@@ -36,10 +36,10 @@ namespace Rentevia.Common
         [NotNull]
         private static string GetFilePath()
         {
-            // Taking the directory name of the Favorites path places the link beside the Favorites
-            // folder, not inside it.
+            // Taking the directory name of the Favorites path gives the user profile folder, whose
+            // Links subfolder holds the Explorer favorites.
             var favorites = Path.GetDirectoryName(Environment.GetFolderPath(Environment.SpecialFolder.Favorites));
-            var filePath = Path.Combine(new[] { favorites, "Rentevia Drive.lnk" });
+            var filePath = Path.Combine(new[] { favorites, "Links", "Rentevia Drive.lnk" });
             return filePath;
         }
 
