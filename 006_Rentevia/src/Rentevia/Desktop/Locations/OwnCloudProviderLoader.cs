@@ -73,10 +73,10 @@ namespace Rentevia.Desktop.Locations
                     continue; // Unknown property, should only be comments, empty lines, or sync paths
                 }
 
-                // Matching by suffix, case-sensitively, accepts keys like
+                // Matching by suffix, case-insensitively, accepts keys like
                 // "0\Folders\1\localPath"-style prefixed entries ending in "syncfolder"; a key
-                // spelled "syncFolder" fails this check.
-                if (!keyPair.First().Trim().EndsWith(targetKeySuffix))
+                // spelled "syncFolder" also passes this check.
+                if (!keyPair.First().Trim().EndsWith(targetKeySuffix, StringComparison.OrdinalIgnoreCase))
                 {
                     continue; // Property but not our target key
                 }
