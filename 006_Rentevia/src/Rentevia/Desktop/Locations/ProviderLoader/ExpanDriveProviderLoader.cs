@@ -78,14 +78,14 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
                         continue;
                     }
 
-                    // FileLocation holds a bare drive letter, e.g. "E" is checked as "E:\", but
-                    // the bare "E" is what gets stored.
+                    // FileLocation holds a bare drive letter, e.g. "E" is checked as "E:\", and
+                    // the root "E:\" is what gets stored.
                     var validDriveContext = $"{driveContext}:\\";
                     bool isDCPresent = System.IO.Directory.Exists(validDriveContext);
 
                     if (isDCPresent)
                     {
-                        result.Add(driveContext);
+                        result.Add(validDriveContext);
                     }
                 }
 
