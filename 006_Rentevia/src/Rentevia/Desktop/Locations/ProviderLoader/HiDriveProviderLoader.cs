@@ -45,15 +45,20 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
         }
 
         /// <summary>
-        /// The existence check looks at other folders than dbPath; only when one of them exists is
-        /// dbPath itself opened.
+        /// dbPath is opened when it exists; otherwise the database under the roaming or local
+        /// folder is opened, if one of them exists.
         /// </summary>
         private bool TryGetPathFromExistingDatabase(string dbPath, out List<string> o_lastValidPaths)
         {
             var backupDbPath = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.ApplicationData), "Strato HiDrive", "Sync", "HiDrive.sqlite");
             var backupDbPath1 = Path.Combine(Directory.GetSpecialDirectory(SpecialFolder.LocalApplicationData), "Strato HiDrive", "Sync", "HiDrive.sqlite");
 
-            if (!File.Exists(backupDbPath) && !File.Exists(backupDbPath1))
+            if (!File.Exists(dbPath))
+            {
+                dbPath = File.Exists(backupDbPath) ? backupDbPath : backupDbPath1;
+            }
+
+            if (!File.Exists(dbPath))
             {
                 o_lastValidPaths = null;
                 return false;
