@@ -52,10 +52,10 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
             try
             {
                 var fileContent = System.IO.File.ReadAllText(LogPath);
-                // The offset 19 is smaller than the 27-character marker, so the cut starts inside
-                // the marker text; if the marker is missing, IndexOf gives -1 and the start
-                // becomes 18.
-                var pathStartIndex = fileContent.IndexOf("NEW VALUE storegate_path = ", StringComparison.Ordinal) + 19;
+                // The offset 27 is the length of the marker, so the cut starts right after the
+                // marker text; if the marker is missing, IndexOf gives -1 and the start
+                // becomes 26.
+                var pathStartIndex = fileContent.IndexOf("NEW VALUE storegate_path = ", StringComparison.Ordinal) + 27;
                 fileContent = fileContent.Substring(pathStartIndex);
                 // The path ends at the first character with code 16; if none exists, Substring
                 // throws and the catch returns null.
