@@ -100,14 +100,14 @@ namespace Rentevia.Desktop.Locations.ProviderLoader
 			}
 
 			// Folders read from the app's SQLite config are added after the mounted drive, so the
-			// drive wins when both share a file name.
+			// drive comes first in the list.
 			if (TryGetPathFromDatabase(this._dbPath, out List<string> dbPaths))
 			{
 				paths.AddRange(dbPaths);
 			}
 
 			// filter duplicate and non-existing directories
-			var existingPaths = paths.DistinctBy(Path.GetFileName).Where(Directory.Exists).ToList();
+			var existingPaths = paths.Distinct().Where(Directory.Exists).ToList();
 			foreach (var file in paths.Except(existingPaths))
 			{
 				Log.Settings.Warn($"{nameof(pCloudProviderLoader)} - Skipping not existing directory '{file}'");
