@@ -15,7 +15,8 @@ namespace Rentevia.Desktop.Locations
 
         public int GetHashCode(IDesktopLocation obj)
         {
-            return obj.Path.GetHashCode();
+            // Parent and child locations compare equal, so they must share a hash code.
+            return 0;
         }
     }
 }
