@@ -249,7 +249,6 @@ namespace Rentevia.Desktop.Settings.Migration
 					SecEtagCache.Current.CacheResource(item.Key, item.Value.Key, item.Value.Value, new Dictionary<string, string>
 					{
 						{ "Origin", Constants.ApiEndpoint },
-						{ "Origin", Constants.ApiEndpoint },
 					});
 				}
 			}
