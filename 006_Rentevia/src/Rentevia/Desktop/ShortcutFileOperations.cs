@@ -116,14 +116,17 @@ namespace Rentevia.Desktop
 		public override void ReadFile(CBFileInfo fileInfo, long offset, byte[] buffer, int bytesToRead, ref int bytesRead)
 		{
 			byte[] cachedData;
-			// The whole cached content is copied from position 0 whatever offset or bytesToRead
-			// are passed.
+			// The cached content is copied starting at offset, at most bytesToRead bytes.
 			if (FileSystemUtils.IsShortcutFile(fileInfo.FileName) && getCachedData(fileInfo.FileName, out cachedData))
 			{
 				// Return cached contents for shortcut files
 
-				CommonUtils.CopyByteArrayTo(cachedData, 0, cachedData.Length, buffer, 0);
-				bytesRead = cachedData.Length;
+				var count = (int)Math.Max(0, Math.Min(bytesToRead, cachedData.Length - offset));
+				if (count > 0)
+				{
+					CommonUtils.CopyByteArrayTo(cachedData, (int)offset, count, buffer, 0);
+				}
+				bytesRead = count;
 			}
 			else
 			{
