@@ -163,11 +163,13 @@ namespace Rentevia.Desktop
             {
                 // move virtual "desktop.ini" to end of file system
                 if ((fileFound && IOUtils.IsDesktopIniFilename(fileName)) ||
-                    (!fileFound && !directoryEnumerationContext.ProcessedLocationDesktopIni))
+                    (!fileFound && !directoryEnumerationContext.ProcessedLocationDesktopIni &&
+                     (directoryEnumerationContext.IsFullMask ||
+                      System.Text.RegularExpressions.Regex.IsMatch(Constants.NameDesktopIniFile, directoryEnumerationContext.RegexMask, System.Text.RegularExpressions.RegexOptions.IgnoreCase))))
                 {
                     // When the base returns a real desktop.ini, its values are replaced by the
                     // virtual one. When the base has run out of entries, the virtual file is added
-                    // as one extra last entry. The flag keeps it from being listed twice.
+                    // as one extra last entry if it matches the mask. The flag keeps it from being listed twice.
                     var info = GetVirtualFileInfo(fileInfo.FileName);
                     if (info != null)
                     {
