@@ -71,7 +71,7 @@ namespace Rentevia.FileSystem
             // rewritten afterwards.
             var path = Regex.Escape(fileMask);
 
-            path = path.Replace(@"\>", @".");
+            path = path.Replace(@">", @".");
             path = path.Replace(@"\*", @".*");
             path = @"^" + path + @"$";
 
