@@ -432,8 +432,9 @@ namespace Rentevia.FileSystem.IO
             SecFileDelayedCloseHandler.Current.PerformClose(Path, FileSystemRights.Read | FileSystemRights.Synchronize, FileShare.None);
             if (!IsEncrypted && FileOperations.IsEncryptedParent(newPath))
             {
+                var oldPath = Path;
                 Crypt(newPath, true, false, true);
-                var directoryInfo = new DirectoryInfo(Path);
+                var directoryInfo = new DirectoryInfo(oldPath);
                 directoryInfo.Delete(true);
             }
             else
