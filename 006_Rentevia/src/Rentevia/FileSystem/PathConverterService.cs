@@ -32,10 +32,9 @@ namespace Rentevia.FileSystem
         /// </summary>
         public PathDescriptor ToPathDescriptor(string absolutePath)
         {
-            // The prefix test here is case-sensitive, unlike the checks in ToPhysicalPath and
-            // ToVirtualPath; a lowercase drive path can go to ToPhysicalPath and be rejected
-            // there.
-            var absolutePathDescriptor = absolutePath.StartsWith(_volumeSettings.DriveLetter) ? (PathDescriptor)ToVirtualPath(absolutePath) : ToPhysicalPath(absolutePath);
+            // The prefix test here is case-insensitive, like the checks in ToPhysicalPath and
+            // ToVirtualPath.
+            var absolutePathDescriptor = absolutePath.CaseInsensitiveStartsWith(_volumeSettings.DriveLetter) ? (PathDescriptor)ToVirtualPath(absolutePath) : ToPhysicalPath(absolutePath);
             return absolutePathDescriptor;
         }
 
