@@ -340,6 +340,7 @@ namespace Rentevia.FileSystem
       // location.
       if (!found)
       {
+        desktopLocation.MobileLocationId = mobileLocation.Id;
         DeleteMobileLocationForDesktopLocation(desktopLocation);
         throw new WrongAccountLinkedException(GetDisplayName(desktopLocation.Provider.StorageType));
       }
