@@ -118,7 +118,7 @@ namespace Rentevia.FileSystem
                     if (!_isCaseInsensitiveFilename && i + 1 == parts.Count)
                     {
                         // don't read the directory and try to find a case-sensitive match
-                        break;
+                        return p2;
                     }
 
                     // try find in directory without the rentevia extension
