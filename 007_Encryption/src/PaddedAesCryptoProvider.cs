@@ -43,6 +43,12 @@ internal sealed class PaddedAesCryptoProvider : SecCryptoServiceProvider, ISecAe
         {
             var message = new byte[encryptedMessage.Length];
             var count = Crypt(stream, 0, message, 0, message.Length, CryptoStreamMode.Read);
+            if (mPaddingMode == PaddingMode.PKCS7 && count > 0)
+            {
+                int countPadding = message[count - 1];
+                if (countPadding >= 1 && countPadding <= 16 && countPadding <= count)
+                    count -= countPadding;
+            }
 
             var r = CommonUtils.CopyByteArrayTo(message, 0, count);
             return r;
