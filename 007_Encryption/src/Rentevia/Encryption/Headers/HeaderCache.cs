@@ -50,17 +50,20 @@ namespace Rentevia.Encryption.Headers
 
             RawHeaderValue tValue;
             DateTime now = DateTime.Now;
-            if (HeaderCache.rawHeaders.TryGetValue(path, out tValue))
+            lock (HeaderCache.rawHeaderLock)
             {
-                // Expiry is measured from when the entry was added, not from its last read, so
-                // repeated hits never extend its life.
-                DateTime timeout = tValue.Timestamp.AddMilliseconds(HeaderCache.timeout);
-                if (timeout >= now)
+                if (HeaderCache.rawHeaders.TryGetValue(path, out tValue))
                 {
-                    value = tValue.Value;
-                    return true;
+                    // Expiry is measured from when the entry was added, not from its last read, so
+                    // repeated hits never extend its life.
+                    DateTime timeout = tValue.Timestamp.AddMilliseconds(HeaderCache.timeout);
+                    if (timeout >= now)
+                    {
+                        value = tValue.Value;
+                        return true;
+                    }
+                    HeaderCache.rawHeaders.Remove(path);
                 }
-                HeaderCache.rawHeaders.Remove(path);
             }
 
             return false;
@@ -133,24 +136,27 @@ namespace Rentevia.Encryption.Headers
 
             HeaderValue tValue;
             DateTime now = DateTime.Now;
-            counter++;
-            if (HeaderCache.headers.TryGetValue(path, out tValue))
+            lock (HeaderCache.headerLock)
             {
-                hit1++;
-                DateTime timeout = tValue.Timestamp.AddMilliseconds(HeaderCache.timeout);
-                if (timeout >= now)
+                counter++;
+                if (HeaderCache.headers.TryGetValue(path, out tValue))
                 {
-                    hit2++;
-                    if (length == 0 || tValue.Length == length)
+                    hit1++;
+                    DateTime timeout = tValue.Timestamp.AddMilliseconds(HeaderCache.timeout);
+                    if (timeout >= now)
                     {
-                        hit3++;
-                        value = tValue.Value;
-                        return true;
+                        hit2++;
+                        if (length == 0 || tValue.Length == length)
+                        {
+                            hit3++;
+                            value = tValue.Value;
+                            return true;
+                        }
                     }
+                    HeaderCache.headers.Remove(path);
                 }
-                HeaderCache.headers.Remove(path);
+                miss++;
             }
-            miss++;
 
             return false;
         }
