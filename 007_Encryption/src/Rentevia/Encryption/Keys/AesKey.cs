@@ -52,26 +52,22 @@ namespace Rentevia.Encryption.Keys
         [XmlIgnore]
         public byte[] Bytes { get; set; }
 
-        private byte[] _encryptionKeyBytes;
-
         [XmlIgnore]
         public byte[] ForEncryption
         {
             get
             {
-                // Cached on first access; later changes to Bytes are not reflected in this copy.
-                return this._encryptionKeyBytes ?? (this._encryptionKeyBytes = CommonUtils.CopyByteArrayTo(this.Bytes, 0, this.KeyLength));
+                // Taken afresh from Bytes on each access, so later changes to Bytes are reflected.
+                return CommonUtils.CopyByteArrayTo(this.Bytes, 0, this.KeyLength);
             }
         }
-
-        private byte[] _hashingKeyBytes;
 
         [XmlIgnore]
         public byte[] ForHashing
         {
             get
             {
-                return this._hashingKeyBytes ?? (this._hashingKeyBytes = CommonUtils.CopyByteArrayTo(Bytes, KeyLength, KeyLength));
+                return CommonUtils.CopyByteArrayTo(Bytes, KeyLength, KeyLength);
             }
         }
 
