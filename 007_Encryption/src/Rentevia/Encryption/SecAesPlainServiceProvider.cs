@@ -35,12 +35,14 @@ namespace Rentevia.Encryption
         {
             using (var memoryStream = new MemoryStream(input))
             {
-                // Sized to the whole input, so a read can return padding bytes too; they are not
-                // removed here.
+                // Sized to the whole input, so a read can return padding bytes too; they are
+                // removed below.
                 var output = new byte[input.Length];
                 // Only one Read call is made, so the result can be shorter than the stream if the
                 // stream returns fewer bytes.
                 var read = this.Crypt(memoryStream, 0, output, 0, output.Length, CryptoStreamMode.Read);
+                if (this._paddingMode == PaddingMode.PKCS7 && read > 0)
+                    read -= output[read - 1];
                 return CommonUtils.CopyByteArrayTo(output, 0, read);
             }
         }
