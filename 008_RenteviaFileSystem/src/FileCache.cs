@@ -363,9 +363,15 @@ namespace Rentevia.FileSystem
                         // case-insensitive name instead of querying the disk. If no name matches,
                         // info stays null and that null is cached below as "does not exist" until
                         // it expires. A null dir or name skips this path.
-                        if (dir != null && name != null && this.GetCachedFileSystemEntryInfos(dir, out cachedInfo))
+                        bool listed;
+                        lock (this.fcLock)
                         {
-                            info = cachedInfo.FirstOrDefault(e => e.FileName.ToLower() == name.ToLower());
+                            listed = dir != null && name != null && this.GetCachedFileSystemEntryInfos(dir, out cachedInfo);
+                        }
+
+                        if (listed)
+                        {
+                            info = cachedInfo == null ? null : cachedInfo.FirstOrDefault(e => e.FileName.ToLower() == name.ToLower());
                         }
                         else
                         {
@@ -476,6 +482,11 @@ namespace Rentevia.FileSystem
                 // GetFileSystemEntryInfos normalises the path again, so it gets the same key
                 // either way.
                 var infos = this.GetFileSystemEntryInfos(path);
+                if (infos == null)
+                {
+                    return new List<FileSystemEntryInfo>();
+                }
+
                 return infos.Where(
                     fi => fi.IsDirectory
                 ).ToList();
