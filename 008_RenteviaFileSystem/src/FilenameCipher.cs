@@ -155,7 +155,14 @@ namespace Rentevia.FileSystem
         {
             string result = null;
 
-            if (!nameCipherPathCache.TryGetValue(path, out result))
+            bool found;
+
+            lock (nameCipherPathCache)
+            {
+                found = nameCipherPathCache.TryGetValue(path, out result);
+            }
+
+            if (!found)
             {
                 var splittedPathNames = path.Split(Path.DirectorySeparatorChar);
 
@@ -173,7 +180,10 @@ namespace Rentevia.FileSystem
                 }
 
                 result = String.Join(Path.DirectorySeparatorChar.ToString(), splittedPathNames);
-                nameCipherPathCache.Add(path, result);
+                lock (nameCipherPathCache)
+                {
+                    nameCipherPathCache[path] = result;
+                }
             }
 
             return result;
@@ -189,7 +199,10 @@ namespace Rentevia.FileSystem
                     {
                         nameCipherCacheA.Clear();
                         nameCipherCacheB.Clear();
-                        nameCipherPathCache.Clear();
+                        lock (nameCipherPathCache)
+                        {
+                            nameCipherPathCache.Clear();
+                        }
 
                         Thread.Sleep(16 * 1000);
                     }
@@ -362,7 +375,7 @@ namespace Rentevia.FileSystem
             res |= name.StartsWith("+" + ExcludeFromSyncPrefix);
 
             // Files with the following extensions:
-            res |= Regex.IsMatch(name, @".(~[^.\n]+|tmp|partial|nopreview|lock)$", RegexOptions.IgnoreCase);
+            res |= Regex.IsMatch(name, @"\.(~[^.\n]+|tmp|partial|nopreview|lock)$", RegexOptions.IgnoreCase);
 
             return res;
         }
