@@ -140,6 +140,11 @@ namespace Rentevia.FileSystem
                             currentPathPhysical = Path.Combine(currentPathPhysical, decryptedName);
                             currentPathVirtual = Path.Combine(currentPathVirtual, nameElements[i]);
                         }
+                        else
+                        {
+                            // new file in an existing folder: the given name is the physical one
+                            currentPathPhysical = directPath;
+                        }
                     }
                     _physicalFilepath = currentPathPhysical;
                 }
