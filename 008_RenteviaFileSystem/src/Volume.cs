@@ -972,6 +972,16 @@ namespace Rentevia.FileSystem
                     throw;
                 }
 
+                if (copyException != null)
+                {
+                    if (newSecItem != null)
+                    {
+                        newSecItem.Dispose();
+                    }
+
+                    throw copyException;
+                }
+
                 try
                 {
                     // normal own file system
@@ -1217,7 +1227,7 @@ namespace Rentevia.FileSystem
                         threadCount /= 2;
                     }
                 }
-                while (threadCount > 1);
+                while (threadCount >= 1);
             }
             catch (Exception ex)
             {
