@@ -149,17 +149,14 @@ namespace Rentevia.KeyServer.Api
                 // not attempt the sign-in again.
                 UnsetCachedInputs();
             }
-            catch(AggregateException e)
+            catch(Exception e) when (e is ServerNotAvailableException || e is RequestTimedOutException)
             {
                 e.TraceWarning();
 
-                // Credentials are kept only for connectivity failures. A rejected password is not
-                // cached, so it is not retried automatically.
-                if (e.InnerException is ServerNotAvailableException || e.InnerException is RequestTimedOutException)
-                {
-                    // server is not available, cache credentials to retry later
-                    SetCachedAuthInputs(email, password, storePassword);
-                }
+                // Only connectivity failures are caught: the server is not available, so the
+                // credentials are cached to retry later. A rejected password reaches the caller
+                // and is not cached.
+                SetCachedAuthInputs(email, password, storePassword);
             }
         }
 
