@@ -16,8 +16,8 @@ namespace Rentevia.KeyServer.Api
         private static Db db;
 
         /// <summary>
-        /// On first run creates and saves an empty file. Otherwise loads it and restores Path,
-        /// which is never written into the JSON.
+        /// On first run, or when the file cannot be parsed, creates and saves an empty file.
+        /// Otherwise loads it and restores Path, which is never written into the JSON.
         /// </summary>
         static ApiCache()
         {
@@ -30,8 +30,20 @@ namespace Rentevia.KeyServer.Api
             }
             else
             {
-                var dbJson = File.ReadAllText(dbPath);
-                db = JsonConvert.DeserializeObject<Db>(dbJson);
+                try
+                {
+                    var dbJson = File.ReadAllText(dbPath);
+                    db = JsonConvert.DeserializeObject<Db>(dbJson);
+                }
+                catch (JsonException)
+                {
+                    db = null;
+                }
+                if (db == null)
+                {
+                    db = new Db(dbPath);
+                    db.Save();
+                }
                 db.Path = dbPath;
             }
         }
@@ -73,24 +85,27 @@ namespace Rentevia.KeyServer.Api
         }
 
         /// <summary>
-        /// Reads without taking entrysLock. An entry counts only when both its content and its etag
+        /// Reads under entrysLock. An entry counts only when both its content and its etag
         /// are set.
         /// </summary>
         public static bool TryGetEtag(string uri, out string etag)
         {
-            Db.Entry entry;
-            if (db.Entrys.TryGetValue(uri, out entry))
+            lock (db.entrysLock)
             {
-                if (db.Entrys[uri].Content == null || db.Entrys[uri].Etag == null)
+                Db.Entry entry;
+                if (db.Entrys.TryGetValue(uri, out entry))
                 {
-                    etag = null;
-                    return false;
+                    if (db.Entrys[uri].Content == null || db.Entrys[uri].Etag == null)
+                    {
+                        etag = null;
+                        return false;
+                    }
+                    etag = db.Entrys[uri].Etag;
+                    return true;
                 }
-                etag = db.Entrys[uri].Etag;
-                return true;
+                etag = null;
+                return false;
             }
-            etag = null;
-            return false;
         }
 
         /// <summary>
@@ -99,19 +114,22 @@ namespace Rentevia.KeyServer.Api
         /// </summary>
         public static bool TryGetResource(string uri, out string json)
         {
-            Db.Entry entry;
-            if (db.Entrys.TryGetValue(uri, out entry))
+            lock (db.entrysLock)
             {
-                if (db.Entrys[uri].Content == null || db.Entrys[uri].Etag == null)
+                Db.Entry entry;
+                if (db.Entrys.TryGetValue(uri, out entry))
                 {
-                    json = null;
-                    return false;
+                    if (db.Entrys[uri].Content == null || db.Entrys[uri].Etag == null)
+                    {
+                        json = null;
+                        return false;
+                    }
+                    json = StringUtils.UnProtectString(db.Entrys[uri].Content);
+                    return true;
                 }
-                json = StringUtils.UnProtectString(db.Entrys[uri].Content);
-                return true;
+                json = null;
+                return false;
             }
-            json = null;
-            return false;
         }
 
         public class Db
