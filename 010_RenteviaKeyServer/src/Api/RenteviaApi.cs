@@ -108,9 +108,8 @@ namespace Rentevia.KeyServer.Api
         public async Task<object> GetKeyHolderByEmail(string email, CancellationToken cancellationToken)
         {
             RestRequest req = new RestRequest("keyholders");
-            // "email" is added as a UrlSegment but the resource "keyholders" has no {email}
-            // placeholder.
-            req.AddParameter("email", email, ParameterType.UrlSegment);
+            // "email" is sent as a query parameter on "keyholders".
+            req.AddParameter("email", email);
             req.AddParameter(ApiConstants.QUERY_EXPAND, "user");
 
             return await Execute(req, cancellationToken);
@@ -136,9 +135,9 @@ namespace Rentevia.KeyServer.Api
                 req.AddParameter("id", idOrEmail, ParameterType.UrlSegment);
                 req.AddParameter(ApiConstants.QUERY_EXPAND, "user");
 
-                // throwOnModifiedSinceLastCheck is always true here, whatever throwOnModified the
-                // caller passes; the value also governs caching and modified marking.
-                object resource = await Execute(req, cancellationToken, throwOnModifiedSinceLastCheck: true, cacheResource: true, setModfied: true, preferCache: preferCache);
+                // throwOnModifiedSinceLastCheck follows the throwOnModified the caller passes;
+                // caching and modified marking are always on.
+                object resource = await Execute(req, cancellationToken, throwOnModifiedSinceLastCheck: throwOnModified, cacheResource: true, setModfied: true, preferCache: preferCache);
 
                 return resource;
             }
@@ -200,12 +199,11 @@ namespace Rentevia.KeyServer.Api
         }
 
         /// <summary>
-        /// resource is "users" or "groups"; the path has no {id} placeholder, so the id parameter
-        /// only binds if the base resolves it.
+        /// resource is "users" or "groups"; the id fills the {id} placeholder in the path.
         /// </summary>
         public async Task<object> GetGroupsMemberships(string userId, string resource, CancellationToken cancellationToken, bool cacheResource = true, bool setModfied = false, bool preferCache = false)
         {
-            RestRequest req = new RestRequest(resource + "/groupmemberships");
+            RestRequest req = new RestRequest(resource + "/{id}/groupmemberships");
             req.AddParameter("id", userId, ParameterType.UrlSegment);
             req.AddParameter(ApiConstants.QUERY_EXPAND, "group");
 
@@ -286,9 +284,8 @@ namespace Rentevia.KeyServer.Api
 
         public async Task<object> GetOrganization(string id, bool expand, CancellationToken cancellationToken)
         {
-            RestRequest req = new RestRequest("organizations");
-            // "organizations" has no {id} placeholder, so the id only takes effect if a UrlSegment
-            // is resolved elsewhere.
+            RestRequest req = new RestRequest("organizations/{id}");
+            // The id fills the {id} placeholder in the path.
             req.AddParameter("id", id, ParameterType.UrlSegment);
             if(expand)
                 req.AddParameter(ApiConstants.QUERY_EXPAND, "user");
@@ -526,6 +523,10 @@ namespace Rentevia.KeyServer.Api
                                 throw new KeyExpiredException();
                         }
 
+                    }
+                    catch(JsonReaderException)
+                    {
+                        // body is empty or not JSON, should throw an bad request exception
                     }
                     catch(RuntimeBinderException)
                     {
