@@ -11,8 +11,8 @@ namespace Rentevia.KeyServer
     using System.Threading.Tasks;
 
     /// <summary>
-    /// Chooses the key store from the settings: a remote store for one URI value, otherwise a local
-    /// file store.
+    /// Chooses the key store from the settings: a local file store for one URI value, otherwise a
+    /// remote store.
     /// </summary>
     public class KeyServerService : IKeyServerService
     {
@@ -32,9 +32,9 @@ namespace Rentevia.KeyServer
         /// </summary>
         public async Task<AbstractKeyServer> GetKeyServer(IKeyServerSettings keyServerSettings, bool createIfDoesNotExist = false)
         {
-            // When the URI equals this constant a remote store is built despite the constant's
-            // name; every other URI leads to the file store.
-            if (keyServerSettings.Uri == Constant.KEY_SERVER_OFFLINE_MODE_URI)
+            // When the URI differs from this constant a remote store is built; the offline
+            // constant leads to the file store.
+            if (keyServerSettings.Uri != Constant.KEY_SERVER_OFFLINE_MODE_URI)
             {
                 AuthDetails authDetails = null;
                 if (keyServerSettings.HasAuthData)
