@@ -81,9 +81,9 @@ namespace Rentevia.KeyServer
                     string salt = result.salt;
                     string encryptedPrivateKey = result.encrypted_private_key;
                     string encryptedAesKey = result.encrypted_aes_key;
-                    // Assigned to int before the null check, so a missing kdf_iterations throws
-                    // here and skips the key material even when the strings are present.
-                    int kdfIterations = result.kdf_iterations;
+                    // Read as nullable so a missing kdf_iterations leaves the iteration count unset
+                    // without skipping the rest of the key material.
+                    int? kdfIterations = result.kdf_iterations;
 
                     if (salt == null || encryptedPrivateKey == null || encryptedAesKey == null)
                     {
@@ -93,7 +93,10 @@ namespace Rentevia.KeyServer
                     user.SaltString = salt;
                     user.EncryptedPrivateKeyString = encryptedPrivateKey;
                     user.EncryptedAesKeyString = encryptedAesKey;
-                    user.KdfIterations = kdfIterations;
+                    if (kdfIterations.HasValue)
+                    {
+                        user.KdfIterations = kdfIterations.Value;
+                    }
 
                     // Only reached when the other key material is complete.
                     user.EncryptedOrganizationKeyString = result.encryptedOrganizationKey;
