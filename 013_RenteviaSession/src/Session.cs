@@ -129,7 +129,7 @@ namespace Rentevia.Session
         {
             get
             {
-                return Volume.IsMounted;
+                return Volume != null && Volume.IsMounted;
             }
         }
 
@@ -265,7 +265,7 @@ namespace Rentevia.Session
         /// </summary>
         private int _surpressReloadUserCount;
 
-        private readonly CancellationTokenSource _pendingTaskCancellationTokenSource
+        private CancellationTokenSource _pendingTaskCancellationTokenSource
             = new CancellationTokenSource();
                 
         private bool _isOfflineMode = false;
@@ -424,6 +424,10 @@ namespace Rentevia.Session
                     this.Volume.PlainTextFileCreating = this.CanCreatePlainTextfile;
 
                     // start session refresh
+                    if (_pendingTaskCancellationTokenSource.IsCancellationRequested)
+                    {
+                        _pendingTaskCancellationTokenSource = new CancellationTokenSource();
+                    }
                     this.StartKeyServerPolling(_pendingTaskCancellationTokenSource.Token);
 
                     if (Configuration.Instance.CreateFavoritesLink)
@@ -469,8 +473,8 @@ namespace Rentevia.Session
                     this.Volume.OnUnmount -= this.OnUnmount;
                   
                     this.Volume = null;
-                    // Cancelling stops key server polling for the rest of this session object,
-                    // because the source is never recreated.
+                    // Cancelling stops key server polling until the next mount creates a new
+                    // source.
                     this._pendingTaskCancellationTokenSource.Cancel();
                 }
             }
@@ -1435,8 +1439,8 @@ namespace Rentevia.Session
             using (new TraceLogicalOperationScope(TraceConfig.Default))
             {
                 this.UnmountVolume();
-                // This source is readonly and never replaced. Once cancelled, later polling
-                // started by MountVolume gets a token that is already cancelled.
+                // MountVolume replaces a cancelled source, so later polling started there gets a
+                // fresh token.
                 this._pendingTaskCancellationTokenSource.Cancel();
 
                 this.KeyServer.InvalidateCache();
