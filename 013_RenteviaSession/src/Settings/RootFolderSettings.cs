@@ -77,9 +77,9 @@ namespace Rentevia.Session.Settings
                     {
                         foreach (var serializableProviderRootFolder in StoredProviderRootFolders)
                         {
-                            // First throws when no loader matches a stored id. That happens
-                            // outside the try, so the read fails instead of logging a warning.
-                            var loader = AbstractProviderLoader.Implementations.First(r => r.ID == serializableProviderRootFolder.Id);
+                            // A stored id with no matching loader is skipped, and its stored entry stays.
+                            var loader = AbstractProviderLoader.Implementations.FirstOrDefault(r => r.ID == serializableProviderRootFolder.Id);
+                            if (loader == null) continue;
 
                             try
                             {
@@ -372,9 +372,8 @@ namespace Rentevia.Session.Settings
             //Delete removed providers
             if (StoredProviderRootFolders.Any(r => { var loader = loaders.SingleOrDefault(by => by.ID == r.Id); return loader != null && !loader.IsAvailable(); }))
             {
-                // Ids with no matching loader were passed over by the Any check above. They make
-                // First throw here once any other stored provider is unavailable.
-                StoredProviderRootFolders.RemoveAll(r => !loaders.First(@by => @by.ID == r.Id).IsAvailable());
+                // Ids with no matching loader are passed over here, as in the Any check above.
+                StoredProviderRootFolders.RemoveAll(r => { var loader = loaders.FirstOrDefault(@by => @by.ID == r.Id); return loader != null && !loader.IsAvailable(); });
             }
 
             //Delete providers that have no connection details
@@ -382,7 +381,7 @@ namespace Rentevia.Session.Settings
             {
                 // Entries that were just removed for being unavailable are no longer here. Only
                 // the remaining ones are checked for a missing path.
-                StoredProviderRootFolders.RemoveAll(r => { var rr = r; return !Directory.Exists(loaders.First(@by => @by.ID == rr.Id).GetPath()); });
+                StoredProviderRootFolders.RemoveAll(r => { var rr = r; var loader = loaders.FirstOrDefault(@by => @by.ID == rr.Id); return loader != null && !Directory.Exists(loader.GetPath()); });
             }
         }
 
