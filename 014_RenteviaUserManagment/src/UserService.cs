@@ -219,11 +219,13 @@ namespace Rentevia.UserManagment
             _user.EncryptedAesKey = user.EncryptedAesKey;
             _user.KdfIterations = user.KdfIterations;
             _user.Salt = user.Salt;
-            _user.ParentOrganization = this.CreateOrganization(keyServerUser.Organization);
+            if (keyServerUser.Organization != null)
+                _user.ParentOrganization = this.CreateOrganization(keyServerUser.Organization);
             _user.EncryptedOrganizationKey =
                 this.EncryptionService.GetEncryptedAesKey(keyServerUser.EncryptedOrganizationKeyString);
             _user.KeyExpired = keyServerUser.KeyExpired;
             _user.PasswordExpired = keyServerUser.PasswordExpired;
+            _user.Verified = keyServerUser.Verified;
             _user.AccountType = this.ParseAccountType(keyServerUser.AccountType);
 
             // Group memberships are rebuilt against the old user so that unchanged ones can be
@@ -699,12 +701,14 @@ namespace Rentevia.UserManagment
 
                     // The holder's organization object is shared when the ids match, so the same
                     // organization is not rebuilt for every group.
-                    if (userKeyHolderWithPrivateKey.ParentOrganization.Id == (membership.Group.Organization.Id))
+                    if (membership.Group.Organization != null
+                        && userKeyHolderWithPrivateKey.ParentOrganization != null
+                        && userKeyHolderWithPrivateKey.ParentOrganization.Id == (membership.Group.Organization.Id))
                     {
                         ((IOrganizationMemberKeyHolder)newMembership.Group).ParentOrganization =
                             ((IOrganizationMemberKeyHolder)userKeyHolderWithPrivateKey).ParentOrganization;
                     }
-                    else
+                    else if (membership.Group.Organization != null)
                     {
                         ((IOrganizationMemberKeyHolder)newMembership.Group).ParentOrganization =
                             this.CreateOrganization(membership.Group.Organization);
@@ -767,12 +771,14 @@ namespace Rentevia.UserManagment
 
                         // The same organization object is reused when ids match. Otherwise a
                         // separate one is built.
-                        if (_user.ParentOrganization.Id == (groupMembership.Group.Organization.Id))
+                        if (groupMembership.Group.Organization != null
+                            && _user.ParentOrganization != null
+                            && _user.ParentOrganization.Id == (groupMembership.Group.Organization.Id))
                         {
                             ((IOrganizationMemberKeyHolder)membership.Group).ParentOrganization =
                                 _user.ParentOrganization;
                         }
-                        else
+                        else if (groupMembership.Group.Organization != null)
                         {
                             ((IOrganizationMemberKeyHolder)membership.Group).ParentOrganization =
                                 this.CreateOrganization(groupMembership.Group.Organization);
