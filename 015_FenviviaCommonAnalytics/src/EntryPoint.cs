@@ -113,7 +113,7 @@ namespace Fenvivia.Common.Analytics
 				}
 				try
 				{
-					for (var i = 0; i < _blockingQueue.Count; i++)
+					for (var count = _blockingQueue.Count; count > 0; count--)
 					{
 						if (!_blockingQueue.TryTake(out var activity, TimeSpan.FromMilliseconds(100)))
 						{
