@@ -34,7 +34,7 @@ namespace Fenvivia.Common.Helpers.Email
                 {
                     // The file is opened with shared read access only, so a file another process
                     // holds open for writing can make this call fail.
-                    using (var file = Fenvivia.Common.IO.File.Open(attachment.FullPath, FileMode.Open, FileSystemRights.ReadWrite, FileShare.Read))
+                    using (var file = Fenvivia.Common.IO.File.Open(attachment.FullPath, FileMode.Open, FileSystemRights.Read, FileShare.Read))
                     {
                         file.CopyTo(ms);
                         // Encoding happens inside the file scope after the full copy, so Content
