@@ -111,6 +111,7 @@ namespace Fenvivia.Common.Http
 			bool hasRetried = false;
 			HttpResponse httpResponse = null;
 
+			retry:
 			try
 			{
 				// Built before any auth header is added, so Basic credentials go on the message,
@@ -169,6 +170,7 @@ namespace Fenvivia.Common.Http
 						Log.Network.Warn("Request has been timed out, trying again in second...");
 						new ManualResetEvent(false).WaitOne(TimeSpan.FromSeconds(1));
 						hasRetried = true;
+						goto retry;
 					}
 					else
 					{
@@ -193,8 +195,8 @@ namespace Fenvivia.Common.Http
 					throw;
 				}
 			}
-			// Reached with a null response when the timeout branch sets hasRetried instead of
-			// throwing, so the caller gets InternalException rather than null.
+			// Guards against a null response, so the caller gets InternalException rather
+			// than null.
 			if (httpResponse == null)
 			{
 				throw new InternalException();
@@ -360,7 +362,6 @@ namespace Fenvivia.Common.Http
 				{
 					// Some servers do not accept Hostnames in the header like while the specification says it is possible 
 					httpClientRequest.Headers.TryAddWithoutValidation(kvp.Key, kvp.Value);
-					_httpClient.DefaultRequestHeaders.TryAddWithoutValidation(kvp.Key, kvp.Value);
 				}
 			}
 			// we can't add a Content Type to GET requests
@@ -370,7 +371,7 @@ namespace Fenvivia.Common.Http
 			}
 
 			// set the content type of used by the content object
-			if (request.Headers.ContainsKey("Content-Type"))
+			if (request.Headers.ContainsKey("Content-Type") && httpClientRequest.Content != null)
 			{
 				httpClientRequest.Content.Headers.Remove("Content-Type");
 				httpClientRequest.Content.Headers.Add("Content-Type", contentType);
@@ -385,7 +386,6 @@ namespace Fenvivia.Common.Http
 				if (hasEtag)
 				{
 					httpClientRequest.Headers.Add("If-None-Match", eTag);
-					httpClientRequest.Headers.Add("If-Match", eTag);
 				}
 			}
 
@@ -398,6 +398,7 @@ namespace Fenvivia.Common.Http
 			// Create target
 			using (var destinationStream = fileSystemOperator.Open(downloadRequest.TargetPath, FileMode.OpenOrCreate))
 			{
+				destinationStream.SetLength(0);
 				// Copy content
 				using (var contentStream = AsyncHelpers.RunSync(() => httpHeaderResponseMessage.Content.ReadAsStreamAsync()))
 				{
