@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Net;
 using System.Net.Http;
 using Rentevia.Core.Annotations;
 using Rentevia.Legacy.Api.Generic.Models.Http;
@@ -16,9 +17,9 @@ namespace Fenvivia.Common.Http
 	    [NotNull]
         public static string ToQueryString(this Dictionary<string, string> parameterDictionary)
         {
-            // Keys and values are joined as given and not escaped, so "a b" stays "a b". An empty
+            // Keys and values are URL-encoded before joining, so "a b" becomes "a+b". An empty
             // dictionary yields "".
-            return string.Join("&", parameterDictionary.Select(pair => pair.Key + "=" + pair.Value).ToArray());
+            return string.Join("&", parameterDictionary.Select(pair => WebUtility.UrlEncode(pair.Key) + "=" + WebUtility.UrlEncode(pair.Value)).ToArray());
         }
     }
 }
