@@ -11,8 +11,8 @@ namespace Fenvivia.Common.IO
     {
         Read = 0x12_0089,
         Write = 0x12_0116,
-        ReadAndExecute = 0x12_00A0,
-        Modify = 0x13_01B6,
+        ReadAndExecute = 0x12_00A9,
+        Modify = 0x13_01BF,
         ReadData = 0x1,
         ListDirectory = 0x1,
         WriteData = 0x2,
