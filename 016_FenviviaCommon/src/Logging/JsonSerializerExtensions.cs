@@ -76,16 +76,16 @@ namespace Fenvivia.Common.Logging
             var propertyMembers = properties.Where(x => objectType.GetRuntimeProperty(x.UnderlyingName) != null);
             foreach (var prop in propertyMembers)
             {
-                // Interface declarations of the member come first; the type's own declaration is
+                // Interface declarations of the member come first; the type's own or inherited declaration is
                 // appended last. Absent declarations are null and filtered out below.
                 var finalProps = new List<PropertyInfo>(objectType.GetTypeInfo().ImplementedInterfaces.Select(i => i.GetTypeInfo().GetDeclaredProperty(prop.UnderlyingName)))
                 {
-                    objectType.GetTypeInfo().GetDeclaredProperty(prop.UnderlyingName)
+                    objectType.GetRuntimeProperty(prop.UnderlyingName)
                 };
 
-                // The attribute is read from the first non-null declaration in that order, with
+                // The attribute is read from the first non-null declaration in that order that carries it, with
                 // inherited attributes included.
-                var attr = finalProps.Where(x => x != null).Select(x => x.GetCustomAttributes(typeof(SensitiveAttribute), true).Cast<SensitiveAttribute>()).FirstOrDefault()?.FirstOrDefault(x => x != null);
+                var attr = finalProps.Where(x => x != null).SelectMany(x => x.GetCustomAttributes(typeof(SensitiveAttribute), true).Cast<SensitiveAttribute>()).FirstOrDefault(x => x != null);
 
                 if (attr != null)
                 {
@@ -102,7 +102,7 @@ namespace Fenvivia.Common.Logging
             {
                 var finalFields = new List<FieldInfo>(objectType.GetTypeInfo().ImplementedInterfaces.Select(i => i.GetTypeInfo().GetDeclaredField(prop.UnderlyingName)))
                 {
-                    objectType.GetTypeInfo().GetDeclaredField(prop.UnderlyingName)
+                    objectType.GetRuntimeField(prop.UnderlyingName)
                 };
 
                 var attr = finalFields.Where(x => x != null).Select(x => x.GetCustomAttributes(typeof(SensitiveAttribute), true).Cast<SensitiveAttribute>()).FirstOrDefault()?.FirstOrDefault(x => x != null);
