@@ -31,7 +31,7 @@ namespace Fenvivia.Common.Serialization
         public List<T> ReadList<T>([NotNull] string json)
         {
             // The top-level token must be an array, and each element must already be a T. Integers
-            // arrive as int, so ReadList<long> throws on them.
+            // within the int range arrive as int, so ReadList<long> throws on them.
             var result = ((List<object>)ReadJObject(JToken.Parse(json))).Cast<T>().ToList();
 
             return result;
@@ -47,11 +47,10 @@ namespace Fenvivia.Common.Serialization
                     return jToken.Select(ReadJObject).ToList();
                 default:
                     var value = ((JValue)jToken).Value;
-                    if (value != null && value is long)
+                    if (value != null && value is long && (long)value >= int.MinValue && (long)value <= int.MaxValue)
                     {
-                        // Every integer is narrowed to int. In an unchecked context, values
-                        // outside the int range wrap; for example, 4294967296 becomes 0. Floats
-                        // stay double, and a JSON null returns null.
+                        // Integers within the int range are narrowed to int; values outside
+                        // that range stay long. Floats stay double, and a JSON null returns null.
                         return (int)(long)value;
                     }
                     return value;
