@@ -24,7 +24,10 @@ namespace Fenvivia.Common.Storage.FileCache
             _fileCacheDao = fileCacheDao;
         }
 
-        public long CurrentSize { get; private set; }
+        public long CurrentSize
+        {
+            get { return _fileCacheDao.CurrentSize; }
+        }
 
         /// <summary>
         /// No limit is kept here: reading and writing both go to the wrapped store, so a write
