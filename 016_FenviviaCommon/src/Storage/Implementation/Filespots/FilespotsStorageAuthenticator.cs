@@ -205,9 +205,9 @@ namespace Fenvivia.Common.Storage.Implementation.Filespots
         /// <param name="password">Passowrd</param>
         private void TryUserLogin(String username, String password)
         {
-            // The JSON is built by string formatting, so quotes or backslashes in the user name or
-            // password are not escaped.
-            string data = String.Format("{{\"username\": \"{0}\", \"password\": \"{1}\"}}", username, password);
+            // The JSON is built by the serializer, so quotes or backslashes in the user name or
+            // password are escaped.
+            string data = JsonConvert.SerializeObject(new { username = username, password = password });
 
             var httpRequest = new HttpRequest(HttpMethod.POST, Consts.UrlAuthorization);
             var innerHttpResquest = new StringContent(data);
