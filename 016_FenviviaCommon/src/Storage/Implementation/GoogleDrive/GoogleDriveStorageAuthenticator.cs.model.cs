@@ -180,8 +180,9 @@ namespace Fenvivia.Common.Storage.Implementation.GoogleDrive
             HttpResponse response = HttpClientFactory.Create().Execute(request, this.cancellationToken);
             var auth = JsonConvert.DeserializeObject<Authentication>(((StringContent)response.Content).ContentString);
 
-            // Only the access token is copied from the response. RefreshToken is not set here.
+            // The access token and the refresh token are copied from the response.
             this.AccessToken = auth.AccessToken;
+            this.RefreshToken = auth.RefreshToken;
 
             if (this.AccessToken != null)
             {
