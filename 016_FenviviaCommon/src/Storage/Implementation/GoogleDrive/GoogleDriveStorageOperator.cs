@@ -420,7 +420,7 @@ namespace Fenvivia.Common.Storage.Implementation.GoogleDrive
 					request.AddParameter("pageToken", nextPageToken);
 				}
 
-				request.AddParameter("fields", "items(createdDate,downloadUrl,fileSize,id,labels(hidden,trashed),lastViewedByMeDate,mimeType,modifiedDate,parents(id,isRoot),title)");
+				request.AddParameter("fields", "items(createdDate,downloadUrl,editable,fileSize,id,labels(hidden,trashed),lastViewedByMeDate,mimeType,modifiedDate,parents(id,isRoot),title)");
 
 				((GoogleDriveStorageAuthenticator) Authenticator).AddAuthorization(request);
 
@@ -599,9 +599,10 @@ namespace Fenvivia.Common.Storage.Implementation.GoogleDrive
 			var name = (string) json.Get("title");
 			var isDirectory = (string) json.Get("mimeType") == "application/vnd.google-apps.folder";
 
-			// Any non-null labels value that converts to true makes the entry excluded, and null
+			// A labels object whose trashed value is true makes the entry excluded, and null
 			// is returned.
-			var labels = json.Get("labels") != null && Convert.ToBoolean(json.Get("labels"));
+			var labelsJson = json.Get("labels") as Dictionary<string, object>;
+			var labels = labelsJson != null && labelsJson.Get("trashed") != null && Convert.ToBoolean(labelsJson.Get("trashed"));
 			if (labels)
 			{
 				return null;
@@ -614,15 +615,16 @@ namespace Fenvivia.Common.Storage.Implementation.GoogleDrive
 
 				// When present, the first parent value is used, and it replaces the passed
 				// parentId.
-				folderParent = (string) parents.FirstOrDefault();
+				folderParent = (string) ((Dictionary<string, object>) parents.FirstOrDefault())?.Get("id");
 			}
 
 			// Same size rule as in the listing: folders 0, unparsable values -1.
 			var fileSize = isDirectory ? 0L : long.TryParse((string) json.Get("fileSize"), out long val) ? val : -1L;
-			// These casts assume the parser produced DateTime values. A missing modified or
-			// last-viewed date fails here, while a missing created date falls back to default.
+			// These casts assume the parser produced DateTime values. A missing modified date
+			// fails here, a missing last-viewed date falls back to the modified date, and a
+			// missing created date falls back to default.
 			var modifiedAt = (DateTime) json.Get("modifiedDate");
-			var accessedAt = (DateTime) json.Get("lastViewedByMeDate");
+			var accessedAt = json.Get("lastViewedByMeDate") != null ? (DateTime) json.Get("lastViewedByMeDate") : modifiedAt;
 			var createdAt = json.ContainsKey("createdDate") ? (DateTime) json.Get("createdDate") : default(DateTime);
 
 			var attributes = FileAttributes.None;
