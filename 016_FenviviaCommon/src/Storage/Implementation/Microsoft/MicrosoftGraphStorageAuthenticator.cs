@@ -245,7 +245,7 @@ namespace Fenvivia.Common.Storage.Implementation.Microsoft
                 ["client_id"] = ApiKey(),
                 ["client_secret"] = ApiSecret(),
                 ["grant_type"] = "authorization_code",
-                ["assertion"] = RedirectUri(),
+                ["redirect_uri"] = RedirectUri(),
             };
 
             if (UseDeApp())
