@@ -101,10 +101,10 @@ namespace Fenvivia.Common.Storage.Implementation.SugarSync
 	{
 
 		/// <summary>
-		/// Height is read from an attribute while width and rotation come from child elements as
+		/// Height, width and rotation come from child elements; width and rotation are read as
 		/// strings.
 		/// </summary>
-		[XmlAttribute("height")]
+		[XmlElement("height")]
 		public int Height { get; set; }
 
 		[XmlElement("width")]
@@ -141,10 +141,10 @@ namespace Fenvivia.Common.Storage.Implementation.SugarSync
 	{
 
 		/// <summary>
-		/// The attribute name is sharing, not enabled; a reply that uses another name leaves this
+		/// The attribute name is enabled; a reply that uses another name leaves this
 		/// false.
 		/// </summary>
-		[XmlAttribute("sharing")]
+		[XmlAttribute("enabled")]
 		public bool Enabled { get; set; }
 		
 	}
