@@ -101,6 +101,12 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
             #region Create default client
 
+            if (certThumbprint != null)
+            {
+                Uri baseUri = new Uri(baseUrl);
+                SSLVerifierHelper.Implementation.AddSSLVerifier(new SSLVerifier(new[] { baseUri.Host, baseUri.Authority }, new[] { certThumbprint }));
+            }
+
             HttpClient = HttpClientFactory.Create(null, false);
 
             #endregion
