@@ -47,7 +47,7 @@ namespace Fenvivia.Common.Cryptography
 					{
 						cfbEngine.Init(true, keyParam);
 						result = cfbEngine.ProcessBytes(input, inputOffset, count, output, outputOffset);
-						result += cfbEngine.DoFinal(output, result);
+						result += cfbEngine.DoFinal(output, outputOffset + result);
 					}
 					else
 					{
