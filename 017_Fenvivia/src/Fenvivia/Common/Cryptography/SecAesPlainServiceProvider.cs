@@ -26,7 +26,7 @@ namespace Fenvivia.Common.Cryptography
 
 		public override byte[] Encrypt(byte[] input, MacMode macMode = MacMode.Mac256)
 		{
-			var output = new byte[input.Length];
+			var output = new byte[_paddingMode == PaddingMode.PKCS7 ? input.Length + 16 - (input.Length % 16) : input.Length];
 			this.Crypt(input, 0, output, 0, input.Length, CryptoStreamMode.Write);
 			return output;
 		}
@@ -37,6 +37,8 @@ namespace Fenvivia.Common.Cryptography
 			{
 				var output = new byte[input.Length];
 				this.Crypt(input, 0, output, 0, input.Length, CryptoStreamMode.Read);
+				if (_paddingMode == PaddingMode.PKCS7 && output.Length > 0)
+					Array.Resize(ref output, output.Length - output[output.Length - 1]);
 				return output;
 			}
 			catch (Exception e)
