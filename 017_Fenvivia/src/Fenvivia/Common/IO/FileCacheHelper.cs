@@ -278,18 +278,19 @@ namespace Fenvivia.Common.IO
 			List<string> invalidatedPaths = new List<string>();
 			foreach (string pathToInvalidate in pathsToInvalidate)
 			{
+				string uniformPathToInvalidate = global::Fenvivia.Common.IO.Path.GetUniformPath(pathToInvalidate);
 				// Paths outside every watched directory are skipped, and no event is raised if all
 				// of them were skipped.
-				if (reason != FileCacheItemInvalidatedReason.Enabled && !IsCachingEnabled(pathToInvalidate))
+				if (reason != FileCacheItemInvalidatedReason.Enabled && !IsCachingEnabled(uniformPathToInvalidate))
 				{
 					continue;
 				}
 
-				string directory = Path.GetDirectoryName(pathToInvalidate);
+				string directory = Path.GetDirectoryName(uniformPathToInvalidate);
 				// Drops every key under the parent directory of the path and every key that is a
 				// prefix of the path (its ancestors, whose listings include it); with no parent
 				// directory nothing is removed.
-				Func<string, bool> p = key => directory != null && (key.StartsWith(directory) || pathToInvalidate.StartsWith(key));
+				Func<string, bool> p = key => directory != null && (key.StartsWith(directory) || uniformPathToInvalidate.StartsWith(key));
 				FileSystemEntryInfoCache.Remove(p);
 				DirectoryContentsCache.Remove(p);
 				GetFileAttributesCache.Remove(p);
