@@ -53,9 +53,8 @@ namespace Fenvivia.Common.IO
             directoryWatcher.ItemChanged += DirectoryWatcherItemChanged;
 
             RegisteredDirectoryWatchers.AddOrUpdate(directoryPath, directoryWatcher);
-	        // This map is keyed by the path as passed in. The watcher map above is keyed by its
-	        // uniform form.
-	        LatencyPathToHighLatencyMap.AddOrUpdate(path, isRunningOnHighLatencyDirectory);
+	        // This map is keyed by the uniform form of the path, as is the watcher map above.
+	        LatencyPathToHighLatencyMap.AddOrUpdate(directoryPath, isRunningOnHighLatencyDirectory);
 
             Log.FileCache.Info("Enabled caching for directory '" + directoryPath + "'");
         }
@@ -79,7 +78,7 @@ namespace Fenvivia.Common.IO
             }
 
 	        bool latencyPath;
-	        LatencyPathToHighLatencyMap.TryRemove(path, out latencyPath);
+	        LatencyPathToHighLatencyMap.TryRemove(directoryPath, out latencyPath);
 
             Log.FileCache.Info("Disabled caching for directory '" + directoryPath + "'");
         }
@@ -143,8 +142,22 @@ namespace Fenvivia.Common.IO
 		
 		private static bool IsPathCachable(string uniformPath)
 		{
-			// This is a plain prefix match on the uniform path against each watched folder.
-			return IsGlobalCachingEnabled && RegisteredDirectoryWatchers.Keys.Any(k => uniformPath.StartsWith(k));
+			// This matches the uniform path against each watched folder and the paths beneath it.
+			return IsGlobalCachingEnabled && RegisteredDirectoryWatchers.Keys.Any(k => IsUnderDirectory(uniformPath, k));
+		}
+
+		private static bool IsUnderDirectory(string uniformPath, string directory)
+		{
+			if (!uniformPath.StartsWith(directory))
+			{
+				return false;
+			}
+			if (uniformPath.Length == directory.Length || directory.EndsWith("/") || directory.EndsWith("\\"))
+			{
+				return true;
+			}
+			var next = uniformPath[directory.Length];
+			return next == '/' || next == '\\';
 		}
 
         internal static FileSystemEntryInfo[] EnumerateFileSystemInformation(string physicalPath, Func<FileSystemEntryInfo[]> getInfoDelegate)
