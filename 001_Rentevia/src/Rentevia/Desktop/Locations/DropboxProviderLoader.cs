@@ -222,11 +222,11 @@ namespace Rentevia.Desktop.Locations
                 if (!TryGetConfigurationFilePath("dropbox.db", out string dropboxDB))
                     return null;
 
-                // The second line of dropbox.db is taken as a Base64 ASCII path; a file with fewer
+                // The second line of dropbox.db is taken as a Base64 UTF-8 path; a file with fewer
                 // lines throws and is logged, returning null.
                 var base64Id = File.ReadAllLines(dropboxDB)[1];
                 var bytes = Convert.FromBase64String(base64Id);
-                var path = System.Text.Encoding.ASCII.GetString(bytes);
+                var path = System.Text.Encoding.UTF8.GetString(bytes);
 
                 if (!String.IsNullOrWhiteSpace(path) && Directory.Exists(path))
                 {
