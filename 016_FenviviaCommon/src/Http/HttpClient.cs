@@ -117,7 +117,7 @@ namespace Fenvivia.Common.Http
 				// Built before any auth header is added, so Basic credentials go on the message,
 				// not on the request's header dictionary.
 				var httpRequestMessage = BuildClientRequestMessage(request, cancellationToken);
-				if (request != null && (request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Basic || request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Undefined))
+				if (request != null && (request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Basic || request.HttpAuthorization.Type == HttpAuthorization.HttpAuthorizationType.Undefined) && !httpRequestMessage.Headers.Contains("Authorization"))
 				{
 					HandleBasicAuthorization(httpRequestMessage, request);
 				}
@@ -377,8 +377,8 @@ namespace Fenvivia.Common.Http
 				httpClientRequest.Content.Headers.Add("Content-Type", contentType);
 			}
 
-			// if cache enabled, lookup e-tag in cache and put it as "If-None-Match"
-			if (_useEtagCache)
+			// if cache enabled, lookup e-tag of a GET in cache and put it as "If-None-Match"
+			if (_useEtagCache && request.Method == HttpMethod.GET)
 			{
 				var baseUrl = HttpUtils.GetBaseUrl(url);
 				string eTag;
