@@ -2,7 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Net;
 using System.Net.Sockets;
+using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Fenvivia.Common;
 using Fenvivia.Common.Http;
@@ -13,7 +15,8 @@ using HttpMethod = Fenvivia.Common.Http.HttpMethod;
 namespace Rentevia.Tests.Common.Http
 {
     /// <summary>
-    /// Requests against a server on loopback that answers with an ETag and honours If-None-Match.
+    /// Requests against a server on loopback that answers with an ETag and honours If-None-Match,
+    /// and under /digest asks for and checks Digest authentication.
     /// </summary>
     public class HttpClientTests : IDisposable
     {
@@ -55,6 +58,55 @@ namespace Rentevia.Tests.Common.Http
             SecEtagCache.Current.Invalidate();
         }
 
+        [Fact]
+        public void AWriteCarriesNoCachedETagAndAnEmptyBodyIsSent()
+        {
+            SecEtagCache.Current.Invalidate();
+            var client = HttpClientFactory.Create(SecEtagCache.Current, false);
+            client.Execute(new HttpRequest(HttpMethod.GET, _url), CancellationToken.None);
+
+            var write = client.Execute(new HttpRequest(HttpMethod.POST, _url) { Content = new StringContent() }, CancellationToken.None);
+            Assert.Null(_lastIfNoneMatch);
+            Assert.Equal(HttpStatusCode.OK, write.StatusCode);
+            SecEtagCache.Current.Invalidate();
+        }
+
+        [Fact]
+        public void AnEscapedQueryValueIsEscapedOnlyOnce()
+        {
+            var request = new HttpRequest(HttpMethod.GET, _url + "?page=2&name=a%20b%26c");
+            Assert.Equal("a b&c", request.Parameters["name"]);
+            Assert.Contains("&name=a%20b%26c", request.UrlWithParameter());
+        }
+
+        [Fact]
+        public void ADigestChallengeIsAnsweredAndTheRequestCanBeSentAgain()
+        {
+            var client = HttpClientFactory.Create(null, false);
+            var request = new HttpRequest(HttpMethod.GET, _url.Replace("/settings", "/digest")) { HttpAuthorization = new HttpAuthorization("alice", "secret") };
+
+            Assert.Equal(HttpStatusCode.OK, client.Execute(request, CancellationToken.None).StatusCode);
+            Assert.Equal(HttpStatusCode.OK, client.Execute(request, CancellationToken.None).StatusCode);
+        }
+
+        /// <summary>
+        /// RFC 2617 with qop: H(H(user:realm:password):nonce:nc:cnonce:qop:H(method:uri[:H(body)])).
+        /// </summary>
+        private static bool IsValidDigest(string authorization, string method, string body)
+        {
+            if (authorization == null || !authorization.StartsWith("Digest "))
+                return false;
+            var p = new Dictionary<string, string>();
+            foreach (Match m in Regex.Matches(authorization.Substring(7), @"(\w+)=(?:""([^""]*)""|([^,\s]*))"))
+                p[m.Groups[1].Value] = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value;
+            string H(string text) => BitConverter.ToString(MD5.Create().ComputeHash(Encoding.UTF8.GetBytes(text))).Replace("-", "").ToLowerInvariant();
+            if (!p.ContainsKey("response") || !p.ContainsKey("qop") || p["realm"] != "Rentevia test")
+                return false;
+            var a2 = method + ":" + p["uri"] + (p["qop"] == "auth-int" ? ":" + H(body) : "");
+            var nc = Convert.ToInt32(p["nc"], 16).ToString("x8");
+            return p["response"] == H(H("alice:" + p["realm"] + ":secret") + ":" + p["nonce"] + ":" + nc + ":" + p["cnonce"] + ":" + p["qop"] + ":" + H(a2));
+        }
+
         private void Serve()
         {
             while (_listener.IsListening)
@@ -67,6 +119,18 @@ namespace Rentevia.Tests.Common.Http
                 catch (HttpListenerException)
                 {
                     return;
+                }
+
+                if (context.Request.Url.AbsolutePath == "/digest")
+                {
+                    if (!IsValidDigest(context.Request.Headers["Authorization"], context.Request.HttpMethod, ""))
+                    {
+                        context.Response.StatusCode = 401;
+                        context.Response.AddHeader("WWW-Authenticate", "Digest realm=\"Rentevia test\", qop=\"auth,auth-int\", nonce=\"dcd98b7102dd2f0e\"");
+                    }
+
+                    context.Response.Close();
+                    continue;
                 }
 
                 Interlocked.Increment(ref _requests);
