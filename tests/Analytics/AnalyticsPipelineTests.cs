@@ -8,6 +8,7 @@ using Fenvivia.Common.Analytics;
 using Fenvivia.Common.Analytics.Base;
 using Fenvivia.Common.Analytics.Config;
 using Fenvivia.Common.Analytics.Pipe;
+using Fenvivia.Common.Analytics.Pipe.Base;
 using Fenvivia.Common.Cryptography;
 using Fenvivia.Common.Http;
 using Rentevia.Stubs.Analytics;
@@ -111,6 +112,50 @@ namespace Rentevia.Tests.Analytics
             bulker.Receive(new Activity(new SimpleNamedActivity("third"), false));
             Assert.Equal(new[] { 429, 201 }, _server.Answers);
             Assert.Equal("first", (string)Assert.Single(_server.Activities)["activityName"]);
+        }
+
+        [Fact]
+        public void ActivitiesStillQueuedAtShutdownAreAllDelivered()
+        {
+            var stop = new CancellationTokenSource();
+            var receiver = new HoldingReceiver { Hold = stop.Token };
+            var entryPoint = EntryPoint.Create(receiver, () => true, stop.Token);
+
+            entryPoint.Track(new Activity(new SimpleNamedActivity("0"), false));
+            Assert.True(SpinWait.SpinUntil(() => receiver.Holding, TimeSpan.FromSeconds(30)));
+            for (var i = 1; i <= 6; i++)
+                entryPoint.Track(new Activity(new SimpleNamedActivity(i.ToString()), false));
+            stop.Cancel();
+
+            Assert.True(entryPoint.Runner.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(7, receiver.Received.Count);
+        }
+
+        /// <summary>
+        /// A chain whose first Receive waits for the shutdown, so the rest stay queued.
+        /// </summary>
+        private class HoldingReceiver : IPipeChainFactory, IReceiver<Activity>
+        {
+            public readonly List<Activity> Received = new List<Activity>();
+            public CancellationToken Hold;
+            public volatile bool Holding;
+
+            public EventHandler<DataProcessedEventArgs> DataProcessedEventHandler { get; set; }
+
+            public void Receive(Activity activity)
+            {
+                Holding = true;
+                Hold.WaitHandle.WaitOne();
+                Received.Add(activity);
+            }
+
+            public IReceiver<Activity> CreatePipeChain() => this;
+            public IPipeChainFactory AddEncryptor(IAesKey key) => this;
+            public IPipeChainFactory AddPersister(string filePath, int maxItemCount) => this;
+            public IPipeChainFactory AddBulker(int chunkSize, int maxitemCount) => this;
+            public IPipeChainFactory AddChangeFilter() => this;
+            public IPipeChainFactory AddExponentialBackoff() => this;
+            public void CreateAnalyticsEndPoint(IHttpClient client, string url, string authToken, string environmentToken) { }
         }
     }
 }
