@@ -97,5 +97,23 @@ namespace Rentevia.Tests.Desktop
                 Directory.Delete(localAppData, true);
             }
         }
+
+        [Fact]
+        public void DropboxFindsANonAsciiFolderInItsLegacyDatabase()
+        {
+            var localAppData = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var folder = Directory.CreateDirectory(Path.Combine(localAppData, "Zo\u00eb's Dropbox")).FullName;
+            var base64Path = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(folder));
+            File.WriteAllLines(Path.Combine(Directory.CreateDirectory(Path.Combine(localAppData, "Dropbox")).FullName, "dropbox.db"), new[] { "2", base64Path });
+            var loader = AbstractProviderLoader.GetProvider<DropboxProviderLoader>();
+            try
+            {
+                Assert.Equal(new[] { folder }, WithLocalApplicationData(localAppData, loader.GetPaths));
+            }
+            finally
+            {
+                Directory.Delete(localAppData, true);
+            }
+        }
     }
 }
