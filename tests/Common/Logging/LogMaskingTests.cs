@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
@@ -14,6 +15,13 @@ namespace Rentevia.Tests.Common.Logging
 
             [Sensitive]
             public string Password { get; set; }
+        }
+
+        private class Unreadable
+        {
+            public string Name => "report";
+
+            public string Broken => throw new InvalidOperationException("not readable");
         }
 
         [Fact]
@@ -41,6 +49,21 @@ namespace Rentevia.Tests.Common.Logging
             var parameters = Log.Obfuscate(new Dictionary<string, string> { { "code", "4/0AX4XfWh-one-time-code" }, { "state", "settings" } }, new[] { "code" });
             Assert.Equal("settings", parameters["state"]);
             Assert.DoesNotContain("one-time-code", parameters["code"]);
+        }
+
+        [Fact]
+        public void AResultThatFailsToSerializeStillReachesTheCaller()
+        {
+            Log.Enabled = true;
+            try
+            {
+                var result = Log.Network.Execute(() => "Reports", () => "Create", null, () => new Unreadable());
+                Assert.Equal("report", result.Name);
+            }
+            finally
+            {
+                Log.Enabled = false;
+            }
         }
     }
 }
