@@ -196,11 +196,19 @@ namespace Rentevia.FileSystem.IO
             {
                 while (true)
                 {
-                    if (this.secFiles.Count == 0)
+                    bool isEmpty;
+                    lock (this.secFiles)
                     {
-                        // The event is reset before waiting, so the worker blocks until the next
-                        // DelayClose sets it again.
-                        this.waitStartWorkerThread.Reset();
+                        // The check and the reset are done under the lock DelayClose adds under,
+                        // so the worker blocks only until the next DelayClose sets it again.
+                        isEmpty = this.secFiles.Count == 0;
+                        if (isEmpty)
+                        {
+                            this.waitStartWorkerThread.Reset();
+                        }
+                    }
+                    if (isEmpty)
+                    {
                         this.waitStartWorkerThread.WaitOne();
                     }
 
