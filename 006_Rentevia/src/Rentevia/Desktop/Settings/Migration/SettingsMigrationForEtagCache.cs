@@ -21,7 +21,8 @@ namespace Rentevia.Desktop.Settings.Migration
 
 				// The stored value is loaded raw and unprotected here because it may still hold
 				// the EtagCache block that the typed settings no longer carry.
-				var serializedSetting = ProtectedData.Unprotect(SettingsStorage.Load("KeyServerSettings", false), true);
+				var protectedSetting = SettingsStorage.Load("KeyServerSettings", false);
+				var serializedSetting = ProtectedData.Unprotect(protectedSetting, true);
 
 				Log.Settings.Info($"Serialized Setting length: {serializedSetting?.Length}");
 
@@ -42,7 +43,15 @@ namespace Rentevia.Desktop.Settings.Migration
 				SettingsStorage.Remove("KeyServerSettings");
 				// Saving the current typed settings rewrites the value without EtagCache, which
 				// makes IsRequired false on later starts.
-				SettingsStorage.Save(keyServerSettings);
+				try
+				{
+					SettingsStorage.Save(keyServerSettings);
+				}
+				catch
+				{
+					SettingsStorage.Save("KeyServerSettings", protectedSetting, false);
+					throw;
+				}
 			}
 			catch (System.Exception e)
 			{
