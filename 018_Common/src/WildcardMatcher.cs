@@ -85,7 +85,7 @@ internal static class WildcardMatcher
                     char cp = p[patternPos]; // fetch next pattern char
                     step = 1;
 
-                    // Keeps room for the two entries a '*' or '>' may add; both arrays grow
+                    // Keeps room for the two entries a '*' or '<' may add; both arrays grow
                     // together because they swap roles after every character.
                     if (newCount >= nextStates.Length - 2)
                     {
@@ -106,11 +106,11 @@ internal static class WildcardMatcher
                         continue;
                     }
 
-                    if (cp == '>')
+                    if (cp == '<')
                     {
-                        // set '>' and '>>' paths
+                        // set '<' and '<<' paths
                         bool foundDot = false;
-                        // A '>' at a dot may consume that dot only if another dot follows later in
+                        // A '<' at a dot may consume that dot only if another dot follows later in
                         // the name.
                         if (!ned && ch == '.')
                         {
@@ -138,9 +138,9 @@ internal static class WildcardMatcher
 
                     state += 2;
 
-                    // '<' consumes any character except a dot; at a dot or at the end of the name
+                    // '>' consumes any character except a dot; at a dot or at the end of the name
                     // it is skipped as empty.
-                    if (cp == '<')
+                    if (cp == '>')
                     {
                         if (ned || ch == '.')
                         {
