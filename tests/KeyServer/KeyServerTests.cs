@@ -136,6 +136,22 @@ namespace Rentevia.Tests.KeyServer
         }
 
         [Fact]
+        public void AGroupForOthersOnlyTakesInTheUserButLeavesTheCallersList()
+        {
+            AddAccount("anna@example.invalid");
+            var benId = AddAccount("ben@example.invalid");
+            var users = Users(SignIn("anna@example.invalid").KeyServer);
+            users.CurrentUser.Unlock(users.CurrentUser.GetPassphraseKey(Passphrase), CancellationToken.None);
+
+            var keyHolders = new List<IKeyHolder> { users.GetKeyHolder("ben@example.invalid", CancellationToken.None) };
+            var group = users.CreateAdhocGroupForKeyHoldersIfRequired(keyHolders, CancellationToken.None);
+
+            Assert.Equal(new[] { users.CurrentUser.Id, benId }.OrderBy(i => i), group.Members.Select(m => m.KeyHolder.Id).OrderBy(i => i));
+            Assert.Equal(new[] { benId }, keyHolders.Select(k => k.Id));
+            Assert.Same(group, users.CreateAdhocGroupForKeyHoldersIfRequired(keyHolders, CancellationToken.None));
+        }
+
+        [Fact]
         public void AGroupsMemberIsRemovedAndTheGroupDeleted()
         {
             AddAccount("anna@example.invalid");
