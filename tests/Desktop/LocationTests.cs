@@ -24,6 +24,18 @@ namespace Rentevia.Tests.Desktop
         }
 
         [Fact]
+        public void APolicyPathsDosStarMatchesARunAndItsDosQuestionMarkOneCharacter()
+        {
+            // Windows sends "<" (DOS_STAR) and ">" (DOS_QM) in masks such as <.txt.
+            foreach (Func<string, string, bool> isMatch in new Func<string, string, bool>[] { Rentevia.Desktop.WildcardMatcher.IsMatch, global::WildcardMatcher.IsWildcardMatch })
+            {
+                Assert.True(isMatch("<.txt", "report.txt"));
+                Assert.True(isMatch("a>.txt", "ab.txt"));
+                Assert.False(isMatch("a>.txt", "abc.txt"));
+            }
+        }
+
+        [Fact]
         public void ACustomLocationIsAddedListedDisabledAndRemoved()
         {
             var manager = DesktopLocationManager.Instance;
