@@ -171,6 +171,32 @@ namespace Rentevia.Tests.Core
         }
 
         [Fact]
+        public void AFingerprintAnswerThatIsNoBooleanCountsAsAFailedAttempt()
+        {
+            var settings = DefaultRenteviaSettings.Instance.ProtectionSettings;
+            settings.Passcode = "2468";
+            settings.IsPasscodeProtectionEnabled = true;
+            var protection = ServicesHolder.ProtectionService;
+            try
+            {
+                ServicesHolder.LifecycleService.Report(LifecycleService.Event.Protect);
+                var failed = settings.FailedAttempts;
+
+                protection.Input(ReleaseRequest.InputResult("yes", ProtectionService.Method.Fingerprint));
+                for (var i = 0; i < 100 && settings.FailedAttempts == failed; i++)
+                    Thread.Sleep(50);
+                Assert.Equal(failed + 1, settings.FailedAttempts);
+
+                protection.Input(ReleaseRequest.InputResult("2468", ProtectionService.Method.Passcode));
+                Assert.Equal(ProtectionState.Released, protection.State.FirstAsync(s => s == ProtectionState.Released).Timeout(TimeSpan.FromSeconds(10)).Wait());
+            }
+            finally
+            {
+                settings.IsPasscodeProtectionEnabled = false;
+            }
+        }
+
+        [Fact]
         public void SettingsAreSavedAndLoadedBack()
         {
             var settings = DefaultRenteviaSettings.Instance;
