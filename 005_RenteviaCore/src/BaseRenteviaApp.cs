@@ -231,6 +231,7 @@ namespace Rentevia.Core
 
         public void Dispose()
         {
+            MobileLocationEventBus.Instance.AuthChanged -= OnLocationAuthChanged;
             Disposable.Dispose();
         }
     }
