@@ -196,6 +196,10 @@ namespace Rentevia.Core
             Exception exception = null;
             EventHandler<AuthChangedEventArgs> authChangedHandler = (s, e) =>
             {
+                if (!Equals(e.MobileLocation, mobileLocation))
+                {
+                    return;
+                }
                 exception = e.Error;
                 waitHandle.Set();
             };
