@@ -206,11 +206,19 @@ namespace Rentevia.Core.IO
             {
                 while (!tokenSource.IsCancellationRequested)
                 {
-                    // Count is read outside the lock. A file added just after the check is caught
-                    // by the Set in DelayClose, or by the next tick.
-                    if (openedFiles.Count == 0)
+                    // Count is read and the event reset under the lock DelayClose adds under, so
+                    // a file added after the check is caught by the Set in DelayClose.
+                    bool isEmpty;
+                    lock (openedFiles)
                     {
-                        runner.Reset();
+                        isEmpty = openedFiles.Count == 0;
+                        if (isEmpty)
+                        {
+                            runner.Reset();
+                        }
+                    }
+                    if (isEmpty)
+                    {
                         runner.WaitOne();
                     }
                     lock (openedFiles)
