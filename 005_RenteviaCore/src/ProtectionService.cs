@@ -56,7 +56,7 @@ namespace Rentevia.Core
                 .Do(SetLastProtectionMethod)
                 .Do(Protect)
                 .ObserveOn(TaskPoolScheduler.Default)
-                .Select(PasswordMatches)
+                .Select(PasswordMatchesOrRejected)
                 .Select(Result)
                 .Subscribe(_output);
 
@@ -202,6 +202,27 @@ namespace Rentevia.Core
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Password check that rejects input the check cannot read instead of throwing into the state stream.
+        /// </summary>
+        private bool PasswordMatchesOrRejected(ReleaseRequest s)
+        {
+            try
+            {
+                return PasswordMatches(s);
+            }
+            catch (FormatException ex)
+            {
+                Log.Protection.Error(nameof(PasswordMatches), ex);
+                return false;
+            }
+            catch (ArgumentException ex)
+            {
+                Log.Protection.Error(nameof(PasswordMatches), ex);
+                return false;
+            }
         }
 
         /// <summary>
