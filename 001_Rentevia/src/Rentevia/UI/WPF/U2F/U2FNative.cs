@@ -57,7 +57,12 @@ namespace Rentevia.UI.WPF.U2F
         }
 
         [DllImport("libu2f-host-0.dll", EntryPoint = "u2fh_strerror_name", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl)]
-        public static extern string ErrorStringName(int errorCode);
+        private static extern IntPtr ErrorStringNameInternal(int errorCode);
+
+        public static string ErrorStringName(int errorCode)
+        {
+            return Marshal.PtrToStringAnsi(ErrorStringNameInternal(errorCode));
+        }
 
         /// <summary>
         /// Discover U2F devices.
