@@ -66,6 +66,23 @@ namespace Rentevia.Tests.Drive
             Assert.Equal(@"D:\Dropbox\notes", converter.ToPhysicalPath(@"D:\Dropbox\notes").Absolute);
         }
 
+        [Fact]
+        public void ADrivePathWithItsLetterInTheOtherCaseIsOnTheDrive()
+        {
+            var driveLetter = DefaultRenteviaSettings.Instance.VolumeSettings.DriveLetter;
+            var path = ServicesHolder.PathConverterService.ToPathDescriptor(driveLetter.ToLowerInvariant() + @"\Dropbox\notes");
+            Assert.Equal(@"\Dropbox\notes", Assert.IsType<Rentevia.Desktop.VirtualPath>(path).Relative);
+        }
+
+        /// <summary>The mask of a directory listing on the drive: a star stands for any run of characters.</summary>
+        [Fact]
+        public void FileMasksWithAStarMatchTheNamesTheyStandFor()
+        {
+            Assert.Matches(FileSystemUtils.ConvertFileMaskToRegex("*.txt"), "notes.txt");
+            Assert.DoesNotMatch(FileSystemUtils.ConvertFileMaskToRegex("*.txt"), "notes.doc");
+            Assert.Matches(FileSystemUtils.ConvertFileMaskToRegex("note*"), "notes.txt");
+        }
+
         /// <summary>Adds a location, mounts the drive as the program does, runs the steps, and unmounts.</summary>
         private static void InMountedLocation(Action<string> steps)
         {
