@@ -40,5 +40,14 @@ namespace Rentevia.Tests.UI
                 settings.IsPasscodeProtectionEnabled = false;
             }
         }).GetAwaiter().GetResult();
+
+        [Fact]
+        public void AnEmptyPasscodeIsNotSet() => Task.Run(() =>
+        {
+            var passcode = new NewPasscodeViewModel();
+            Assert.False(passcode.SetPasscodeCommand.CanExecute());
+            passcode.NewPasscode.Value = passcode.ConfirmPasscode.Value = "";
+            Assert.False(passcode.SetPasscodeCommand.CanExecute());
+        }).GetAwaiter().GetResult();
     }
 }
