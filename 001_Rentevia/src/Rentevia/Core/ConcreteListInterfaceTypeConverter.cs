@@ -22,6 +22,11 @@ namespace Rentevia.Core
 
     public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
     {
+      if (reader.TokenType == JsonToken.Null)
+      {
+        return null;
+      }
+
       List<TConcrete> list = new List<TConcrete>();
       // Populating a List<TConcrete> gives the serializer a concrete type to create for each
       // element.
