@@ -436,6 +436,7 @@ namespace Rentevia.FileSystem.IO
                 Crypt(newPath, true, false, true);
                 var directoryInfo = new DirectoryInfo(oldPath);
                 directoryInfo.Delete(true);
+                newPath = Path;
             }
             else
             {
