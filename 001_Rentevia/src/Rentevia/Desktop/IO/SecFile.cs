@@ -1041,7 +1041,15 @@ namespace Rentevia.Desktop.IO
                         if (swapTempFile)
                         {
                             Stream.Close();
+                            lock (StaticListLock)
+                            {
+                                _files.Remove(this);
+                            }
                             Stream = OpenInternal(FullPath, FileMode.Open, Rights, Share, Flags, Attributes);
+                            lock (StaticListLock)
+                            {
+                                _files.Add(this);
+                            }
                         }
                     }
                 }
