@@ -9,6 +9,7 @@ using System.Threading;
 using Fenvivia.Common;
 using Fenvivia.Common.Http;
 using Fenvivia.Common.Storage.Declaration;
+using Fenvivia.Common.Serialization;
 using Newtonsoft.Json.Linq;
 using Rentevia.Core;
 using Rentevia.Core.KeyServer;
@@ -208,6 +209,38 @@ namespace Rentevia.Tests.KeyServer
             new KeyServerService().InvalidateKeyServer(keyServer, CancellationToken.None);
 
             Assert.ThrowsAny<KeyServerException>(() => keyServer.GetUser(false, CancellationToken.None));
+        }
+
+        /// <summary>An account's record as JSON gives it, the server's reply or the local key file.</summary>
+        private static Dictionary<string, object> Record(string email, bool localKeyServer) =>
+            JsonParser.Instance.ReadDictionary(JsonParser.Instance.WriteAsString(Accounts.Value[email].GetDictionaryRepresentation(localKeyServer)));
+
+        [Fact]
+        public void AUsersVerifiedFlagAndCustomDataAreReadFromItsRecord()
+        {
+            var record = Record("anna@example.invalid", true);
+            record["verified"] = true;
+            record["customData"] = "team-a";
+
+            var user = new KeyServerUser(record);
+
+            Assert.True(user.Verified);
+            Assert.Equal("team-a", user.CustomData);
+            Assert.Equal("team-a", user.GetDictionaryRepresentation(true)["customData"]);
+        }
+
+        [Fact]
+        public void ARefreshedUserWhoseKeyHasExpiredIsMergedIntoTheSignedInUser()
+        {
+            var record = Record("anna@example.invalid", false);
+            record["href"] = "https://keyserver.invalid/api/v1/users/anna";
+            var user = new User(new KeyServerUser(record), ServicesHolder.EncryptionService);
+            record["keyExpired"] = true;
+
+            user.Merge(new User(new KeyServerUser(record), ServicesHolder.EncryptionService), CancellationToken.None);
+
+            Assert.True(user.KeyExpired);
+            Assert.Null(user.EncryptedKeys);
         }
     }
 
