@@ -197,6 +197,11 @@ namespace Rentevia.FileSystem
 						testPath            = Path.Combine(testPath, filename);
 						currentVirtualPath  = Path.Combine(currentVirtualPath, relativeComponents[i]);
 					}
+					else
+					{
+						// case-sensitive: a last component without an exact match is taken as given
+						testPath = bcPath;
+					}
 				}
 				return testPath;
 			}
