@@ -122,9 +122,9 @@ namespace Rentevia.FileSystem.Filter
             {
                 // A real desktop.ini in the listing is replaced by the virtual one.
                 var overwriteRealDesktopIni = fileFound && IOUtils.IsDesktopIniFilename(fileName);
-                // Once the real entries run out, the virtual file is added, but only once per
-                // enumeration via the flag.
-                var addDesktopIni = (!fileFound && !context.ProcessedLocationDesktopIni);
+                // Once the real entries run out, the virtual file is added if it matches the mask,
+                // but only once per enumeration via the flag.
+                var addDesktopIni = (!fileFound && !context.ProcessedLocationDesktopIni && (context.IsFullMask || Regex.IsMatch("desktop.ini", context.RegexMask, RegexOptions.IgnoreCase)));
                 if (overwriteRealDesktopIni || addDesktopIni)
                 {
                     // check if we should add/overwrite desktop.ini
