@@ -280,6 +280,7 @@ namespace Rentevia.FileSystem
             if(!hasConietOnMobileLocation)
             {
                 DeleteMobileLocationForDesktopLocation(desktopLocation);
+                DeleteMobileLocation(mobileLocation.Id);
                 throw new WrongAccountLinkedException(GetDisplayName(desktopLocation.Provider.StorageType));
             }
             
