@@ -63,7 +63,7 @@ namespace Rentevia.Desktop.Locations
                 string[] splitted = line.Split(new char[] { '=' }, StringSplitOptions.RemoveEmptyEntries);
                 // Keys ending in "localpath" with exactly one '=' are folder entries; the key
                 // prefix also names the matching "paused" line.
-                if (splitted.Length == 2 && splitted.First().Trim().EndsWith(endMarkerName))
+                if (splitted.Length == 2 && splitted.First().Trim().EndsWith(endMarkerName, StringComparison.OrdinalIgnoreCase))
                 {
                     // Normalises slashes and the trailing part of the configured path before
                     // checking it.
@@ -81,7 +81,7 @@ namespace Rentevia.Desktop.Locations
                     {
                         result.Add(path);
 
-                        string pausePrefix = splitted.First().Replace(endMarkerName, "") + "paused";
+                        string pausePrefix = Regex.Replace(splitted.First(), endMarkerName, "", RegexOptions.IgnoreCase) + "paused";
                         // A line whose key equals the prefix plus "paused" and whose value is true counts as paused.
                         bool paused = lines.Any(l =>
                         {
