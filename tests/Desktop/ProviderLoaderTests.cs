@@ -68,6 +68,32 @@ namespace Rentevia.Tests.Desktop
         }
     
 
+        /// <summary>Under Mono the roaming application data folder is $XDG_CONFIG_HOME.</summary>
+        [Fact]
+        public void HiDriveFindsItsSyncFolderByADatabaseOnlyInTheRoamingProfile()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            var syncFolder = Directory.CreateDirectory(Path.Combine(folder, "HiDrive")).FullName;
+            var roaming = Directory.CreateDirectory(Path.Combine(folder, "roaming")).FullName;
+            using (var db = new SQLiteConnection(Path.Combine(Directory.CreateDirectory(Path.Combine(roaming, "Strato HiDrive", "Sync")).FullName, "HiDrive.sqlite")))
+            {
+                db.Execute("CREATE TABLE ProfileInfoV2 (DefaultPath TEXT)");
+                db.Execute("INSERT INTO ProfileInfoV2 VALUES (?)", syncFolder);
+            }
+            var loader = AbstractProviderLoader.GetProvider<HiDriveProviderLoader>();
+            var previous = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", roaming);
+            try
+            {
+                Assert.Equal(new[] { syncFolder }, WithLocalApplicationData(Path.Combine(folder, "local"), loader.GetPaths));
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", previous);
+                Directory.Delete(folder, true);
+            }
+        }
+
         [Fact]
         public void DropboxFindsItsFoldersAndWritableRootsInItsInfoFile()
         {
