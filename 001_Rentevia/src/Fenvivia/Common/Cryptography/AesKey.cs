@@ -22,13 +22,11 @@ namespace Fenvivia.Common.Cryptography
         [JsonIgnore]
         public byte[] Bytes { get; set; }
 
-        private byte[] _forEncryption;
         [JsonIgnore]
-        public byte[] ForEncryption => _forEncryption ?? (_forEncryption = CommonUtils.CopyByteArrayTo(Bytes, 0, KeyLength));
+        public byte[] ForEncryption => CommonUtils.CopyByteArrayTo(Bytes, 0, KeyLength);
 
-        private byte[] _forHashing;
         [JsonIgnore]
-        public byte[] ForHashing => _forHashing ?? (_forHashing = CommonUtils.CopyByteArrayTo(Bytes, KeyLength, KeyLength));
+        public byte[] ForHashing => CommonUtils.CopyByteArrayTo(Bytes, KeyLength, KeyLength);
 
         #region Constructor
         public AesKey()
@@ -73,7 +71,7 @@ namespace Fenvivia.Common.Cryptography
 
         public T DeepCopy<T>() where T : class
         {
-            // Shallow copy, so Bytes and the cached halves are the same arrays in the copy.
+            // Shallow copy, so Bytes is the same array in the copy.
             return (T)MemberwiseClone();
         }
     }
