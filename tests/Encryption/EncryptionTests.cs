@@ -98,5 +98,18 @@ namespace Rentevia.Tests.Encryption
             Assert.DoesNotContain("Report", encrypted);
             Assert.Equal("Report 2026.docx", _account.Service.DecodeName(encrypted, _account.User));
         }
+
+        [Fact]
+        public void AKeyGivenNewBytesAfterUseTakesBothHalvesFromThem()
+        {
+            var key = AesKey.Create();
+            Assert.Equal(key.Bytes.Take(32), key.ForEncryption);
+            Assert.Equal(key.Bytes.Skip(32), key.ForHashing);
+
+            key.Initialize(AesKey.DefaultKeySize);
+
+            Assert.Equal(key.Bytes.Take(32), key.ForEncryption);
+            Assert.Equal(key.Bytes.Skip(32), key.ForHashing);
+        }
     }
 }
