@@ -311,7 +311,7 @@ namespace Fenvivia.Common.IO
                     }
                 }
 
-                var dir = Path.GetDirectoryName(itemToInvalidate);
+                var dir = Path.GetDirectoryName(Path.GetUniformPath(itemToInvalidate));
 
                 Func<string, bool> pathsConditions = (key) => Path.GetUniformPath(key).StartsWith(dir);
                 FileSystemEntryInfoCache.Remove(pathsConditions);
