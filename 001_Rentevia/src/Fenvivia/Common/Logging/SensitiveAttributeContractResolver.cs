@@ -19,17 +19,17 @@ namespace Fenvivia.Common.Logging
 
             foreach (var property in properties.Where(p => p.UnderlyingName != null))
             {
-                // Declared properties on implemented interfaces are checked before the type's own,
-                // and only the first match's attributes are used; with none found the member keeps
-                // its default converter.
+                // Declared properties on implemented interfaces are checked before the declaration
+                // of the type that declares the member (the type itself or a base class), and the
+                // first attribute found is used; with none found the member keeps its default
+                // converter.
                 var attribute = objectType.GetTypeInfo()
                     .ImplementedInterfaces
                     .Select(i => i.GetTypeInfo().GetDeclaredProperty(property.UnderlyingName))
-                    .Concat(new[] { objectType.GetTypeInfo().GetDeclaredProperty(property.UnderlyingName) })
+                    .Concat(new[] { property.DeclaringType.GetTypeInfo().GetDeclaredProperty(property.UnderlyingName) })
                     .Where(x => x != null)
-                    .Select(x => x.GetCustomAttributes<SensitiveAttribute>(false))
-                    .FirstOrDefault()
-                    ?.FirstOrDefault(x => x != null);
+                    .SelectMany(x => x.GetCustomAttributes<SensitiveAttribute>(false))
+                    .FirstOrDefault(x => x != null);
 
                 if (attribute != null)
                 {
@@ -47,11 +47,10 @@ namespace Fenvivia.Common.Logging
                 var attribute = objectType.GetTypeInfo()
                     .ImplementedInterfaces
                     .Select(i => i.GetTypeInfo().GetDeclaredField(property.UnderlyingName))
-                    .Concat(new[] { objectType.GetTypeInfo().GetDeclaredField(property.UnderlyingName) })
+                    .Concat(new[] { property.DeclaringType.GetTypeInfo().GetDeclaredField(property.UnderlyingName) })
                     .Where(x => x != null)
-                    .Select(x => x.GetCustomAttributes<SensitiveAttribute>(false))
-                    .FirstOrDefault()
-                    ?.FirstOrDefault(x => x != null);
+                    .SelectMany(x => x.GetCustomAttributes<SensitiveAttribute>(false))
+                    .FirstOrDefault(x => x != null);
 
                 if (attribute != null)
                 {
