@@ -80,6 +80,26 @@ namespace Rentevia.Tests.Common.Cryptography
             Assert.Throws<InvalidMacException>(() => aes.DecryptAuthenticated(cipher));
         }
 
+        [Fact]
+        public void CfbCryptWritesTheLastPartialBlockAtTheOutputOffset()
+        {
+            var key = AesKey.Create();
+            var iv = Random.GetBytes(16);
+            var plain = Encoding.UTF8.GetBytes("twenty bytes of text");
+
+            var atZero = new byte[plain.Length];
+            var provider = CryptoServiceProviderFactory.Create(key, Fenvivia.Common.Cryptography.CipherMode.CFB, Fenvivia.Common.Cryptography.PaddingMode.None);
+            provider.Iv = iv;
+            Assert.Equal(plain.Length, provider.Crypt(plain, 0, atZero, 0, plain.Length, Fenvivia.Common.Cryptography.CryptoStreamMode.Write));
+
+            var atFive = new byte[plain.Length + 5];
+            provider = CryptoServiceProviderFactory.Create(key, Fenvivia.Common.Cryptography.CipherMode.CFB, Fenvivia.Common.Cryptography.PaddingMode.None);
+            provider.Iv = iv;
+            Assert.Equal(plain.Length, provider.Crypt(plain, 0, atFive, 5, plain.Length, Fenvivia.Common.Cryptography.CryptoStreamMode.Write));
+
+            Assert.Equal(Hex(atZero), Hex(atFive.Skip(5).ToArray()));
+        }
+
         private static string Hex(byte[] bytes) => string.Concat(bytes.Select(b => b.ToString("x2")));
     }
 }
