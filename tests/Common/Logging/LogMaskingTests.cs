@@ -24,6 +24,52 @@ namespace Rentevia.Tests.Common.Logging
             public string Broken => throw new InvalidOperationException("not readable");
         }
 
+        private interface ITokenHolder
+        {
+            string AccessToken { get; set; }
+        }
+
+        private class TokenHolder : ITokenHolder
+        {
+            [Sensitive]
+            public string AccessToken { get; set; }
+        }
+
+        private abstract class BaseAuthenticator
+        {
+            [Sensitive]
+            public string RefreshToken { get; set; }
+        }
+
+        private class DriveAuthenticator : BaseAuthenticator
+        {
+            public string Name { get; set; }
+        }
+
+        [Fact]
+        public void SensitiveValuesOfInterfaceAndBaseClassMembersDoNotReachTheLog()
+        {
+            var written = new StringWriter();
+            var listener = new TextWriterTraceListener(written);
+            Trace.Listeners.Add(listener);
+            Log.Enabled = true;
+            try
+            {
+                Log.Network.InfoWithData("tokens", new TokenHolder { AccessToken = "access-secret-1" });
+                Log.Network.InfoWithData("tokens", new DriveAuthenticator { Name = "drive-name", RefreshToken = "refresh-secret-2" });
+                listener.Flush();
+            }
+            finally
+            {
+                Log.Enabled = false;
+                Trace.Listeners.Remove(listener);
+            }
+
+            Assert.Contains("drive-name", written.ToString());
+            Assert.DoesNotContain("access-secret-1", written.ToString());
+            Assert.DoesNotContain("refresh-secret-2", written.ToString());
+        }
+
         [Fact]
         public void SensitiveValuesDoNotReachTheLog()
         {
