@@ -3,6 +3,7 @@ using System.Linq;
 using System.Threading;
 using Fenvivia.Common.Helpers;
 using Fenvivia.Common.Net45.Helpers;
+using Fenvivia.Common.Serialization;
 using Xunit;
 
 namespace Rentevia.Tests.Common
@@ -27,6 +28,15 @@ namespace Rentevia.Tests.Common
             Assert.Equal(7, TaskHelper.ExecuteOnNewTask(1000, token => 7));
             Assert.Throws<OperationCanceledException>(() => TaskHelper.ExecuteOnNewTask(50, token => token.WaitHandle.WaitOne(5000)));
             Assert.Throws<InvalidOperationException>(() => TaskHelper.ExecuteOnNewTask<int>(1000, token => throw new InvalidOperationException()));
+        }
+
+        [Fact]
+        public void JsonIntegersBeyondTheIntRangeKeepTheirValue()
+        {
+            var json = JsonParser.Instance.ReadDictionary("{\"size\": 4294967296, \"count\": 7}");
+
+            Assert.Equal(4294967296L, json["size"]);
+            Assert.Equal(7, json["count"]);
         }
     }
 }
