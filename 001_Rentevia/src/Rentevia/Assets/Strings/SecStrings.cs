@@ -433,7 +433,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs, 003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.cs, 003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_LearnMoreBcZeroKnowledgeProvider {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695596929), resourceCulture);
@@ -559,7 +559,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_MinimumLengthX {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695597417), resourceCulture);
@@ -597,7 +597,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_NoAccessToTheRequestedResource {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603759), resourceCulture);
@@ -845,7 +845,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_PressToBrowse {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603391), resourceCulture);
@@ -901,7 +901,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_ReenterPIN {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695603473), resourceCulture);
@@ -1075,7 +1075,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_SHA1Thumbprint_COLON {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695602679), resourceCulture);
@@ -1089,7 +1089,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.2.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromDescLearnMorePermissionMGMT.Designer.cs)
         public static string DESC_SignUpForBcAccountOnLocalKeyServer {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695602480), resourceCulture);

@@ -1,7 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.cs, 003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabPolicyRestriction.cs, 003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string Lab_RestrictionsOfALocalAccount {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695567503), resourceCulture);
@@ -213,7 +213,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_SelectItems {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695566094), resourceCulture);
@@ -407,7 +407,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_Shortly {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695564829), resourceCulture);
@@ -565,7 +565,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_SignIn {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565772), resourceCulture);
@@ -597,7 +597,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_Site {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695565626), resourceCulture);
@@ -773,7 +773,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_StarRenteviacom {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695564489), resourceCulture);
@@ -901,7 +901,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_SystemInstabilityDetected {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695570950), resourceCulture);
@@ -1017,7 +1017,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.5.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromLabSelectFiletype.Designer.cs)
         public static string LAB_TotalSpace_COLON {
             get {
                 return ResourceManager.GetString(ResourceKeyResolver.aof(1695571489), resourceCulture);

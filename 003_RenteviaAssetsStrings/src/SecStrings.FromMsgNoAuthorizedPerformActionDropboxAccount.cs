@@ -703,7 +703,7 @@ namespace Rentevia.Assets.Strings {
                 return l;
             }
         }
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgProvidedServerRespondedNoWebdavCompatible.Designer.cs)
         public static string MSG_ProvidedServerRespondedNoWebdavCompatible {
             get {
                 string l = ResourceManager.GetString(KeyDerivation.c(""), resourceCulture);

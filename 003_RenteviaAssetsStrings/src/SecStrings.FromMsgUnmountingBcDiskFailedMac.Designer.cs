@@ -651,7 +651,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.9.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgYouDontHaveAccessToThisItem.Designer.cs)
         /// <summary>
         ///   Looks up a localized string similar to You don&apos;t have access to this item..
         /// </summary>

@@ -1,7 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgCouldNotGetImageDataFromAsset.Designer.cs)
         public static string MSG_DownloadXBeforeRenaming {
             get {
                 string value = ResourceManager.GetString("MSG_DownloadXBeforeRenaming", resourceCulture);
@@ -507,7 +507,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgCouldNotGetImageDataFromAsset.Designer.cs)
         public static string MSG_FailedToMoveXRetry {
             get {
                 string value = ResourceManager.GetString("MSG_FailedToMoveXRetry", resourceCulture);
@@ -719,7 +719,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgCouldNotGetImageDataFromAsset.Designer.cs)
         public static string MSG_FilesXExistOnlyAsLinkCannotSaveEncryptInBc {
             get {
                 string value = ResourceManager.GetString("MSG_FilesXExistOnlyAsLinkCannotSaveEncryptInBc", resourceCulture);

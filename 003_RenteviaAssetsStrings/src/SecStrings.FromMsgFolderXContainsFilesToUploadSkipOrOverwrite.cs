@@ -2,7 +2,7 @@ using System.Resources;
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.7.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromMsgCouldNotGetImageDataFromAsset.Designer.cs)
         public static string MSG_FolderXContainsFilesToUploadSkipOrOverwrite {
             get {
                 return ResourceManager.GetString(KeyDerivation.Decode(""), resourceCulture);

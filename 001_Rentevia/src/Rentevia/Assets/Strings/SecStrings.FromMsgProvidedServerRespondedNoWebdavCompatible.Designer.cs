@@ -17,7 +17,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die The provided url could not be found. Please check the parameters and try again. ähnelt.
         /// </summary>
@@ -253,7 +253,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die The group owner cannot be removed from the group. ähnelt.
         /// </summary>
@@ -354,7 +354,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Please try again, possibly with a different Network or contact your Cloud administrator for support. ähnelt.
         /// </summary>
@@ -455,7 +455,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die You do not have permissions to share this item. Your administrator has disabled file sharing in your cloud provider. ähnelt.
         /// </summary>
@@ -628,7 +628,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Storage permission activated. ähnelt.
         /// </summary>
@@ -981,7 +981,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.8.Designer.cs, 003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgProvidedUrlNoFound.Designer.cs, 003_RenteviaAssetsStrings/src/SecStrings.FromMsgUnmountingBcDiskFailedMac.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die This operation is limited to {0} elements, proceed with {1} elements? ähnelt.
         /// </summary>
@@ -1595,7 +1595,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgUnmountingBcDiskFailedMac.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die We found {0} files with outdated format, continue to update these files? ähnelt.
         /// </summary>
@@ -1777,7 +1777,7 @@ namespace Rentevia.Assets.Strings {
             }
         }
         
-        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.9.Designer.cs)
+        #if false // left out: another copy is built (003_RenteviaAssetsStrings/src/SecStrings.FromMsgUnmountingBcDiskFailedMac.Designer.cs)
         /// <summary>
         ///   Sucht eine lokalisierte Zeichenfolge, die Parent folder &apos;{0}&apos; hides other items with the same encrypted name &apos;{1}&apos;, please click here to resolve this issue: {2} ähnelt.
         /// </summary>

@@ -1,7 +1,7 @@
 namespace Rentevia.Assets.Strings {
     public partial class SecStrings {
         
-        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.4.Designer.cs)
+        #if false // left out: another copy is built (001_Rentevia/src/Rentevia/Assets/Strings/SecStrings.FromLabNothingRecorded.Designer.cs)
         public static string LAB_PolicyRestriction {
             get {
                 string temp = ResourceManager.GetString("LAB_PolicyRestriction", resourceCulture);
