@@ -297,7 +297,7 @@ namespace Rentevia.Core.UserManagement
         {
             var migrations = new List<IUserManagementMigration>
             {
-                new MigrationBCWII663AesKeyCache(),
+                new AesKeyCacheMigration(),
                 new AnalyticsKeyMigration(),
             };
 

@@ -252,7 +252,7 @@ namespace Rentevia.Core.UserManagement
 		public void Migrate(IAesKey passphraseKey, CancellationToken cancellationToken)
 		{
 			List<IUserManagementMigration> list = new List<IUserManagementMigration>();
-			list.Add(new MigrationBCWII663AesKeyCache());
+			list.Add(new AesKeyCacheMigration());
 			List<IUserManagementMigration> list2 = list;
 			foreach (IUserManagementMigration item in list2)
 			{

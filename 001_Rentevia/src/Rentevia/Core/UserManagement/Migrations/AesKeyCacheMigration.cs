@@ -15,7 +15,7 @@ namespace Rentevia.Core.UserManagement.Migrations
     /// Migration that gives a user, and every group reachable through their memberships, a wrapping
     /// key with cached filename and membership keys, then uploads each change to the key server.
     /// </summary>
-    public class MigrationBCWII663AesKeyCache : IUserManagementMigration
+    public class AesKeyCacheMigration : IUserManagementMigration
     {
         private readonly IEncryptionService _encryptionService = ServicesHolder.EncryptionService;
 
