@@ -123,7 +123,6 @@ namespace Rentevia.KeyServer.Api
             PersistAuth = storePassword;
 
             // no longer oauth, but more simple
-            // see #42851
 
             var request = new RestRequest(OAuth.AUTH_RESOURCE, Method.POST);
             request.AddParameter(OAuth.GRANT_TYPE, OAuth.GRANT_TYPE_PASSWORD);
@@ -170,7 +169,6 @@ namespace Rentevia.KeyServer.Api
             PersistAuth = false;
 
             // no longer oauth, but more simple
-            // see #42851
 
             var request = new RestRequest(OAuth.AUTH_RESOURCE, Method.POST);
             request.AddParameter(OAuth.GRANT_TYPE, OAuth.GRANT_TYPE_CLIENT_CREDENTIALS);
@@ -581,7 +579,6 @@ namespace Rentevia.KeyServer.Api
                 return uri;
             }
 
-            // NOTE #47401
             // because of the issue to read the URL parameters of a request later on, we are doing it by ourselves
             // RestSharp version 105.2 changed the behaviour that at any request and not only for GETs and DELETEs,
             // the URL parameters are ignored and only used in the URL of the request.

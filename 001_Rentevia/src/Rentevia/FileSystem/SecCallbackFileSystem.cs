@@ -539,7 +539,7 @@ namespace Rentevia.FileSystem
             // driver are not passed on.
             var eventParams = new CbfsEventParams(Sender, OpCode.GetFileInfo, e.FileName);
 
-            // VLClc passes handleinfo = 1 but handleContext is zero, so doesnt work.... see DRV-497
+            // VLClc passes handleinfo = 1 but handleContext is zero, so doesnt work....
             var fileFound = false;
             var creationTime = new DateTime();
             var lastAccessTime = new DateTime();

@@ -113,7 +113,7 @@ namespace Rentevia.FileSystem
                 this.SecCbfs.Config($"CreateSearchShortcut = {this.settings.EnableWindowsSearch}");
                 this.SecCbfs.Config("RedirectVolumeInformationRequest=1");
 
-                //#1048 set named stream support
+                // set named stream support
                 var isSupported = Configuration.AlternateDataStreamSupport && DesktopLocationManager.Instance.SupportsNamedStreams;
                 this.SecCbfs.SetNamedStreamSupport(isSupported);
                 Log.Volume.Info("Set NamedStreamSupport to: " + isSupported);
@@ -133,7 +133,6 @@ namespace Rentevia.FileSystem
                 this.SecCbfs.MetadataCacheEnabled = false;
                 this.SecCbfs.NonExistentFilesCacheEnabled = false;
 
-                // #1058
                 var mountForAllUsersEnabled = this.settings.MountForAllUsersEnabled;
                 var mountInMountManagerEnabled = this.settings.MountInMountManagerEnabled;
                 // Storage type 3 with the shared-storage GUID is used only when the drive is both
@@ -262,7 +261,7 @@ namespace Rentevia.FileSystem
                 }
             }
 
-            // #693 verify we can actually access it after it was mounted
+            // verify we can actually access it after it was mounted
             if (!this.SecCbfs.StoragePresent)
             {
                 Log.Volume.Warn("SecCbfs was mounted but StoragePresent is false.");
@@ -291,7 +290,7 @@ namespace Rentevia.FileSystem
                 throw new VolumeMountFailedForCurrentUserException(e);
             }
 
-            // #1048: don't add mount point for elevated user if we're using the MountManager. Never the less we might want to notify any service for the broadcast.
+            // don't add mount point for elevated user if we're using the MountManager. Never the less we might want to notify any service for the broadcast.
             if (!this.settings.MountForAllUsersEnabled && !this.mountFlags.HasFlag(Utils.Cbfs.MountFlags.STGMP_MOUNT_MANAGER) && Utils.AuthIdHelper.HasElevatedUser())
             {
                 try
@@ -352,7 +351,7 @@ namespace Rentevia.FileSystem
 
                 try
                 {
-                    // #1055 let's always unmount it
+                    // let's always unmount it
                     if (this.SecCbfs.StorageType != 3 || this.SecCbfs.StorageCharacteristics == 16)
                     {
                         Log.Volume.Info("Unmounting media");
@@ -392,7 +391,7 @@ namespace Rentevia.FileSystem
             {
                 Log.Volume.Info("Creating storage");
 
-                // #1058: creating the storage will require us to call MountMedia() again because the new information which type of storate is used and where it is stored.
+                // creating the storage will require us to call MountMedia() again because the new information which type of storate is used and where it is stored.
                 try
 				{
                     this.SecCbfs.CreateStorage();
@@ -408,7 +407,7 @@ namespace Rentevia.FileSystem
 
                 try
                 {
-                    // #808 set callback timeout to max to avoid take shot at service to mount.
+                    // set callback timeout to max to avoid take shot at service to mount.
                     this.SecCbfs.MountMedia(Configuration.CallbackTimeout);
 
                     Log.Volume.Info("Successfuly mounted media...");
@@ -454,7 +453,7 @@ namespace Rentevia.FileSystem
 
                     Log.Volume.Warn("Volume was ejected. Trying to reconnect.");
 
-                    // do not unmount to not annoy the user with "drive still in used" messages #1087
+                    // do not unmount to not annoy the user with "drive still in used" messages
                     try
                     {
                         this.OpenStorageAndAddMountingPoint();
@@ -834,7 +833,7 @@ namespace Rentevia.FileSystem
             {
                 Fenvivia.Common.IO.Directory.Delete(physialPath, true, true);
 
-                // delete key file cache #BCW-812
+                // delete key file cache
                 CacheManager.GetInstance().ClearCacheIfNeeded();
 
                 // A removed directory is notified on its own path, while a removed file is
@@ -845,7 +844,7 @@ namespace Rentevia.FileSystem
             {
                 Fenvivia.Common.IO.File.Delete(physialPath, true);
 
-                // delete key file cache #BCW-812
+                // delete key file cache
                 CacheManager.GetInstance().ClearCacheIfNeeded();
 
                 this.SecCbfs.NotifyDirectoryChange(this.RemoveDriveLetter(Path.GetDirectoryName(absoluteVirtualPath)), Utils.Cbfs.CBNotifyFileAction.CBFS_NOTIFY_FLAG_REMOVED, true);
@@ -855,7 +854,7 @@ namespace Rentevia.FileSystem
         public void PrepareForDeletion(string phyiscalPathToDelete)
         {
             SecFileDelayedCloseHandler.Current.PerformClose(phyiscalPathToDelete, FileSystemRights.Read, FileShare.None);
-            // #BCW-853 decrypted file to delete remains open
+            // otherwise the decrypted file to delete remains open
             this.SecCbfs.CloseHandles(phyiscalPathToDelete);
         }
 
