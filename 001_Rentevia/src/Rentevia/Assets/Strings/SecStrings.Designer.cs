@@ -14,8 +14,6 @@ namespace Rentevia.Assets.Strings {
         
         private static global::System.Globalization.CultureInfo resourceCulture;
         
-        private static global::System.Globalization.CultureInfo apn => resourceCulture;
-        
         [global::System.Diagnostics.CodeAnalysis.SuppressMessageAttribute("Microsoft.Performance", "CA1811:AvoidUncalledPrivateCode")]
         internal SecStrings() {
         }

@@ -6,7 +6,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NothingRecorded {
             get {
-                return ResourceManager.GetString("LAB_NothingRecorded", apn);
+                return ResourceManager.GetString("LAB_NothingRecorded", resourceCulture);
             }
         }
         
@@ -15,7 +15,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NotSet {
             get {
-                return ResourceManager.GetString("LAB_NotSet", apn);
+                return ResourceManager.GetString("LAB_NotSet", resourceCulture);
             }
         }
         
@@ -24,7 +24,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NotSupported {
             get {
-                return ResourceManager.GetString("LAB_NotSupported", apn);
+                return ResourceManager.GetString("LAB_NotSupported", resourceCulture);
             }
         }
         
@@ -33,7 +33,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NoUpdateFound {
             get {
-                return ResourceManager.GetString("LAB_NoUpdateFound", apn);
+                return ResourceManager.GetString("LAB_NoUpdateFound", resourceCulture);
             }
         }
         
@@ -42,7 +42,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NoUploadsAvailable {
             get {
-                return ResourceManager.GetString("LAB_NoUploadsAvailable", apn);
+                return ResourceManager.GetString("LAB_NoUploadsAvailable", resourceCulture);
             }
         }
         
@@ -51,7 +51,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NoValidKeyFile {
             get {
-                return ResourceManager.GetString("LAB_NoValidKeyFile", apn);
+                return ResourceManager.GetString("LAB_NoValidKeyFile", resourceCulture);
             }
         }
         
@@ -60,7 +60,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_November {
             get {
-                return ResourceManager.GetString("LAB_November", apn);
+                return ResourceManager.GetString("LAB_November", resourceCulture);
             }
         }
         
@@ -69,7 +69,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_NowRateUs {
             get {
-                return ResourceManager.GetString("LAB_NowRateUs", apn);
+                return ResourceManager.GetString("LAB_NowRateUs", resourceCulture);
             }
         }
         
@@ -78,7 +78,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Numbers {
             get {
-                return ResourceManager.GetString("LAB_Numbers", apn);
+                return ResourceManager.GetString("LAB_Numbers", resourceCulture);
             }
         }
         
@@ -87,7 +87,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_October {
             get {
-                return ResourceManager.GetString("LAB_October", apn);
+                return ResourceManager.GetString("LAB_October", resourceCulture);
             }
         }
         
@@ -96,7 +96,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Of_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Of_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Of_LOWCASE", resourceCulture);
             }
         }
         
@@ -105,7 +105,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string Lab_OfflineAvailable {
             get {
-                return ResourceManager.GetString("Lab_OfflineAvailable", apn);
+                return ResourceManager.GetString("Lab_OfflineAvailable", resourceCulture);
             }
         }
         
@@ -114,7 +114,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OfflineFiles {
             get {
-                return ResourceManager.GetString("LAB_OfflineFiles", apn);
+                return ResourceManager.GetString("LAB_OfflineFiles", resourceCulture);
             }
         }
         
@@ -123,7 +123,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OfflineFileSynchronizationError {
             get {
-                return ResourceManager.GetString("LAB_OfflineFileSynchronizationError", apn);
+                return ResourceManager.GetString("LAB_OfflineFileSynchronizationError", resourceCulture);
             }
         }
         
@@ -132,7 +132,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OfflineFileSynchronizationIssues {
             get {
-                return ResourceManager.GetString("LAB_OfflineFileSynchronizationIssues", apn);
+                return ResourceManager.GetString("LAB_OfflineFileSynchronizationIssues", resourceCulture);
             }
         }
         
@@ -141,7 +141,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OfflineMode {
             get {
-                return ResourceManager.GetString("LAB_OfflineMode", apn);
+                return ResourceManager.GetString("LAB_OfflineMode", resourceCulture);
             }
         }
         
@@ -150,7 +150,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Ok {
             get {
-                return ResourceManager.GetString("LAB_Ok", apn);
+                return ResourceManager.GetString("LAB_Ok", resourceCulture);
             }
         }
         
@@ -159,7 +159,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Older {
             get {
-                return ResourceManager.GetString("LAB_Older", apn);
+                return ResourceManager.GetString("LAB_Older", resourceCulture);
             }
         }
         
@@ -168,7 +168,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OldestCreated {
             get {
-                return ResourceManager.GetString("LAB_OldestCreated", apn);
+                return ResourceManager.GetString("LAB_OldestCreated", resourceCulture);
             }
         }
         
@@ -177,7 +177,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OldestModified {
             get {
-                return ResourceManager.GetString("LAB_OldestModified", apn);
+                return ResourceManager.GetString("LAB_OldestModified", resourceCulture);
             }
         }
         
@@ -186,7 +186,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OldPassword_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_OldPassword_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_OldPassword_LOWCASE", resourceCulture);
             }
         }
         
@@ -195,7 +195,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OnDemandFiles {
             get {
-                return ResourceManager.GetString("LAB_OnDemandFiles", apn);
+                return ResourceManager.GetString("LAB_OnDemandFiles", resourceCulture);
             }
         }
         
@@ -204,7 +204,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OnDemandFolder {
             get {
-                return ResourceManager.GetString("LAB_OnDemandFolder", apn);
+                return ResourceManager.GetString("LAB_OnDemandFolder", resourceCulture);
             }
         }
         
@@ -213,7 +213,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OneDayBatteryEfficient {
             get {
-                return ResourceManager.GetString("LAB_OneDayBatteryEfficient", apn);
+                return ResourceManager.GetString("LAB_OneDayBatteryEfficient", resourceCulture);
             }
         }
         
@@ -222,7 +222,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OneHourMediumBattery {
             get {
-                return ResourceManager.GetString("LAB_OneHourMediumBattery", apn);
+                return ResourceManager.GetString("LAB_OneHourMediumBattery", resourceCulture);
             }
         }
         
@@ -231,7 +231,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OngoingUploads {
             get {
-                return ResourceManager.GetString("LAB_OngoingUploads", apn);
+                return ResourceManager.GetString("LAB_OngoingUploads", resourceCulture);
             }
         }
         
@@ -240,7 +240,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Open {
             get {
-                return ResourceManager.GetString("LAB_Open", apn);
+                return ResourceManager.GetString("LAB_Open", resourceCulture);
             }
         }
         
@@ -249,7 +249,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenBcC {
             get {
-                return ResourceManager.GetString("LAB_OpenBcC", apn);
+                return ResourceManager.GetString("LAB_OpenBcC", resourceCulture);
             }
         }
         
@@ -258,7 +258,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenBcDrive {
             get {
-                return ResourceManager.GetString("LAB_OpenBcDrive", apn);
+                return ResourceManager.GetString("LAB_OpenBcDrive", resourceCulture);
             }
         }
         
@@ -267,7 +267,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenRentevia {
             get {
-                return ResourceManager.GetString("LAB_OpenRentevia", apn);
+                return ResourceManager.GetString("LAB_OpenRentevia", resourceCulture);
             }
         }
         
@@ -276,7 +276,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenDotBcKeyFile {
             get {
-                return ResourceManager.GetString("LAB_OpenDotBcKeyFile", apn);
+                return ResourceManager.GetString("LAB_OpenDotBcKeyFile", resourceCulture);
             }
         }
         
@@ -285,7 +285,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Opened_PIPE_X {
             get {
-                return ResourceManager.GetString("LAB_Opened_PIPE_X", apn);
+                return ResourceManager.GetString("LAB_Opened_PIPE_X", resourceCulture);
             }
         }
         
@@ -294,7 +294,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenFile {
             get {
-                return ResourceManager.GetString("LAB_OpenFile", apn);
+                return ResourceManager.GetString("LAB_OpenFile", resourceCulture);
             }
         }
         
@@ -303,7 +303,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenFileX {
             get {
-                return ResourceManager.GetString("LAB_OpenFileX", apn);
+                return ResourceManager.GetString("LAB_OpenFileX", resourceCulture);
             }
         }
         
@@ -312,7 +312,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenInAnotherApp {
             get {
-                return ResourceManager.GetString("LAB_OpenInAnotherApp", apn);
+                return ResourceManager.GetString("LAB_OpenInAnotherApp", resourceCulture);
             }
         }
         
@@ -321,7 +321,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenIndexingOptions {
             get {
-                return ResourceManager.GetString("LAB_OpenIndexingOptions", apn);
+                return ResourceManager.GetString("LAB_OpenIndexingOptions", resourceCulture);
             }
         }
         
@@ -330,7 +330,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenKeyFile {
             get {
-                return ResourceManager.GetString("LAB_OpenKeyFile", apn);
+                return ResourceManager.GetString("LAB_OpenKeyFile", resourceCulture);
             }
         }
         
@@ -339,7 +339,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenLocation {
             get {
-                return ResourceManager.GetString("LAB_OpenLocation", apn);
+                return ResourceManager.GetString("LAB_OpenLocation", resourceCulture);
             }
         }
         
@@ -348,7 +348,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenPreferences {
             get {
-                return ResourceManager.GetString("LAB_OpenPreferences", apn);
+                return ResourceManager.GetString("LAB_OpenPreferences", resourceCulture);
             }
         }
         
@@ -357,7 +357,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenPrivacyPreferences_OSX {
             get {
-                return ResourceManager.GetString("LAB_OpenPrivacyPreferences_OSX", apn);
+                return ResourceManager.GetString("LAB_OpenPrivacyPreferences_OSX", resourceCulture);
             }
         }
         
@@ -366,7 +366,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenSecuritySettings {
             get {
-                return ResourceManager.GetString("LAB_OpenSecuritySettings", apn);
+                return ResourceManager.GetString("LAB_OpenSecuritySettings", resourceCulture);
             }
         }
         
@@ -375,7 +375,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenSourceLicenses {
             get {
-                return ResourceManager.GetString("LAB_OpenSourceLicenses", apn);
+                return ResourceManager.GetString("LAB_OpenSourceLicenses", resourceCulture);
             }
         }
         
@@ -384,7 +384,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OpenSystemPreferences_CAPS {
             get {
-                return ResourceManager.GetString("LAB_OpenSystemPreferences_CAPS", apn);
+                return ResourceManager.GetString("LAB_OpenSystemPreferences_CAPS", resourceCulture);
             }
         }
         
@@ -393,7 +393,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OperationCancelled {
             get {
-                return ResourceManager.GetString("LAB_OperationCancelled", apn);
+                return ResourceManager.GetString("LAB_OperationCancelled", resourceCulture);
             }
         }
         
@@ -402,7 +402,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OperationFailed {
             get {
-                return ResourceManager.GetString("LAB_OperationFailed", apn);
+                return ResourceManager.GetString("LAB_OperationFailed", resourceCulture);
             }
         }
         
@@ -411,7 +411,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OperationFailedPleaseRetryLater {
             get {
-                return ResourceManager.GetString("LAB_OperationFailedPleaseRetryLater", apn);
+                return ResourceManager.GetString("LAB_OperationFailedPleaseRetryLater", resourceCulture);
             }
         }
         
@@ -420,7 +420,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OperationNotSupportedByProviderX {
             get {
-                return ResourceManager.GetString("LAB_OperationNotSupportedByProviderX", apn);
+                return ResourceManager.GetString("LAB_OperationNotSupportedByProviderX", resourceCulture);
             }
         }
         
@@ -429,7 +429,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OperationSuccessfull {
             get {
-                return ResourceManager.GetString("LAB_OperationSuccessfull", apn);
+                return ResourceManager.GetString("LAB_OperationSuccessfull", resourceCulture);
             }
         }
         
@@ -438,7 +438,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Or_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Or_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Or_LOWCASE", resourceCulture);
             }
         }
         
@@ -447,7 +447,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OrUseADifferentMethod_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_OrUseADifferentMethod_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_OrUseADifferentMethod_LOWCASE", resourceCulture);
             }
         }
         
@@ -456,7 +456,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OSXFUSEApplications {
             get {
-                return ResourceManager.GetString("LAB_OSXFUSEApplications", apn);
+                return ResourceManager.GetString("LAB_OSXFUSEApplications", resourceCulture);
             }
         }
         
@@ -465,7 +465,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Other {
             get {
-                return ResourceManager.GetString("LAB_Other", apn);
+                return ResourceManager.GetString("LAB_Other", resourceCulture);
             }
         }
         
@@ -474,7 +474,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OtherApp {
             get {
-                return ResourceManager.GetString("LAB_OtherApp", apn);
+                return ResourceManager.GetString("LAB_OtherApp", resourceCulture);
             }
         }
         
@@ -483,7 +483,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OutdatedFileFormat {
             get {
-                return ResourceManager.GetString("LAB_OutdatedFileFormat", apn);
+                return ResourceManager.GetString("LAB_OutdatedFileFormat", resourceCulture);
             }
         }
         
@@ -492,7 +492,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Overwrite {
             get {
-                return ResourceManager.GetString("LAB_Overwrite", apn);
+                return ResourceManager.GetString("LAB_Overwrite", resourceCulture);
             }
         }
         
@@ -501,7 +501,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_OverwriteExisting {
             get {
-                return ResourceManager.GetString("LAB_OverwriteExisting", apn);
+                return ResourceManager.GetString("LAB_OverwriteExisting", resourceCulture);
             }
         }
         
@@ -510,7 +510,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PAC {
             get {
-                return ResourceManager.GetString("LAB_PAC", apn);
+                return ResourceManager.GetString("LAB_PAC", resourceCulture);
             }
         }
         
@@ -519,7 +519,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Pages {
             get {
-                return ResourceManager.GetString("LAB_Pages", apn);
+                return ResourceManager.GetString("LAB_Pages", resourceCulture);
             }
         }
         
@@ -528,7 +528,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ParentFolder {
             get {
-                return ResourceManager.GetString("LAB_ParentFolder", apn);
+                return ResourceManager.GetString("LAB_ParentFolder", resourceCulture);
             }
         }
         
@@ -537,7 +537,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PartiallyCompleted {
             get {
-                return ResourceManager.GetString("LAB_PartiallyCompleted", apn);
+                return ResourceManager.GetString("LAB_PartiallyCompleted", resourceCulture);
             }
         }
         
@@ -546,7 +546,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Password {
             get {
-                return ResourceManager.GetString("LAB_Password", apn);
+                return ResourceManager.GetString("LAB_Password", resourceCulture);
             }
         }
         
@@ -555,7 +555,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Password_COLON {
             get {
-                return ResourceManager.GetString("LAB_Password_COLON", apn);
+                return ResourceManager.GetString("LAB_Password_COLON", resourceCulture);
             }
         }
         
@@ -564,7 +564,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Password_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Password_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Password_LOWCASE", resourceCulture);
             }
         }
         
@@ -573,7 +573,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PasswordManager {
             get {
-                return ResourceManager.GetString("LAB_PasswordManager", apn);
+                return ResourceManager.GetString("LAB_PasswordManager", resourceCulture);
             }
         }
         
@@ -582,7 +582,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PasswordProtection {
             get {
-                return ResourceManager.GetString("LAB_PasswordProtection", apn);
+                return ResourceManager.GetString("LAB_PasswordProtection", resourceCulture);
             }
         }
         
@@ -591,7 +591,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PasswordProtectionMustBeDisabled {
             get {
-                return ResourceManager.GetString("LAB_PasswordProtectionMustBeDisabled", apn);
+                return ResourceManager.GetString("LAB_PasswordProtectionMustBeDisabled", resourceCulture);
             }
         }
         
@@ -600,7 +600,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PasswordProtectionMustBeEnabled {
             get {
-                return ResourceManager.GetString("LAB_PasswordProtectionMustBeEnabled", apn);
+                return ResourceManager.GetString("LAB_PasswordProtectionMustBeEnabled", resourceCulture);
             }
         }
         
@@ -609,7 +609,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Paste {
             get {
-                return ResourceManager.GetString("LAB_Paste", apn);
+                return ResourceManager.GetString("LAB_Paste", resourceCulture);
             }
         }
         
@@ -618,7 +618,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Path {
             get {
-                return ResourceManager.GetString("LAB_Path", apn);
+                return ResourceManager.GetString("LAB_Path", resourceCulture);
             }
         }
         
@@ -627,7 +627,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PathIsTooLong {
             get {
-                return ResourceManager.GetString("LAB_PathIsTooLong", apn);
+                return ResourceManager.GetString("LAB_PathIsTooLong", resourceCulture);
             }
         }
         
@@ -636,7 +636,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PathToLocation_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_PathToLocation_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_PathToLocation_LOWCASE", resourceCulture);
             }
         }
         
@@ -645,7 +645,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PDF {
             get {
-                return ResourceManager.GetString("LAB_PDF", apn);
+                return ResourceManager.GetString("LAB_PDF", resourceCulture);
             }
         }
         
@@ -654,7 +654,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PermissionDenied {
             get {
-                return ResourceManager.GetString("LAB_PermissionDenied", apn);
+                return ResourceManager.GetString("LAB_PermissionDenied", resourceCulture);
             }
         }
         
@@ -663,7 +663,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PermissionMGMT {
             get {
-                return ResourceManager.GetString("LAB_PermissionMGMT", apn);
+                return ResourceManager.GetString("LAB_PermissionMGMT", resourceCulture);
             }
         }
         
@@ -672,7 +672,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Permissions_COLON {
             get {
-                return ResourceManager.GetString("LAB_Permissions_COLON", apn);
+                return ResourceManager.GetString("LAB_Permissions_COLON", resourceCulture);
             }
         }
         
@@ -681,7 +681,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PermissionsDenied {
             get {
-                return ResourceManager.GetString("LAB_PermissionsDenied", apn);
+                return ResourceManager.GetString("LAB_PermissionsDenied", resourceCulture);
             }
         }
         
@@ -690,7 +690,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PermissionsGranted {
             get {
-                return ResourceManager.GetString("LAB_PermissionsGranted", apn);
+                return ResourceManager.GetString("LAB_PermissionsGranted", resourceCulture);
             }
         }
         
@@ -699,7 +699,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PermissionsModifiedMicrosoftTeams {
             get {
-                return ResourceManager.GetString("LAB_PermissionsModifiedMicrosoftTeams", apn);
+                return ResourceManager.GetString("LAB_PermissionsModifiedMicrosoftTeams", resourceCulture);
             }
         }
         
@@ -708,7 +708,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Personal {
             get {
-                return ResourceManager.GetString("LAB_Personal", apn);
+                return ResourceManager.GetString("LAB_Personal", resourceCulture);
             }
         }
         
@@ -717,7 +717,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Personal_Features {
             get {
-                return ResourceManager.GetString("LAB_Personal_Features", apn);
+                return ResourceManager.GetString("LAB_Personal_Features", resourceCulture);
             }
         }
         
@@ -726,7 +726,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PersonalPlanTitle {
             get {
-                return ResourceManager.GetString("LAB_PersonalPlanTitle", apn);
+                return ResourceManager.GetString("LAB_PersonalPlanTitle", resourceCulture);
             }
         }
         
@@ -735,7 +735,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PersonalPrice {
             get {
-                return ResourceManager.GetString("LAB_PersonalPrice", apn);
+                return ResourceManager.GetString("LAB_PersonalPrice", resourceCulture);
             }
         }
         
@@ -744,7 +744,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PerYear_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_PerYear_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_PerYear_LOWCASE", resourceCulture);
             }
         }
         
@@ -753,7 +753,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Photoshop {
             get {
-                return ResourceManager.GetString("LAB_Photoshop", apn);
+                return ResourceManager.GetString("LAB_Photoshop", resourceCulture);
             }
         }
         
@@ -762,7 +762,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Php_CAPS {
             get {
-                return ResourceManager.GetString("LAB_Php_CAPS", apn);
+                return ResourceManager.GetString("LAB_Php_CAPS", resourceCulture);
             }
         }
         
@@ -771,7 +771,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN {
             get {
-                return ResourceManager.GetString("LAB_PIN", apn);
+                return ResourceManager.GetString("LAB_PIN", resourceCulture);
             }
         }
         
@@ -780,7 +780,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_0 {
             get {
-                return ResourceManager.GetString("LAB_PIN_0", apn);
+                return ResourceManager.GetString("LAB_PIN_0", resourceCulture);
             }
         }
         
@@ -789,7 +789,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_1 {
             get {
-                return ResourceManager.GetString("LAB_PIN_1", apn);
+                return ResourceManager.GetString("LAB_PIN_1", resourceCulture);
             }
         }
         
@@ -798,7 +798,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_2 {
             get {
-                return ResourceManager.GetString("LAB_PIN_2", apn);
+                return ResourceManager.GetString("LAB_PIN_2", resourceCulture);
             }
         }
         
@@ -807,7 +807,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_3 {
             get {
-                return ResourceManager.GetString("LAB_PIN_3", apn);
+                return ResourceManager.GetString("LAB_PIN_3", resourceCulture);
             }
         }
         
@@ -816,7 +816,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_4 {
             get {
-                return ResourceManager.GetString("LAB_PIN_4", apn);
+                return ResourceManager.GetString("LAB_PIN_4", resourceCulture);
             }
         }
         
@@ -825,7 +825,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_5 {
             get {
-                return ResourceManager.GetString("LAB_PIN_5", apn);
+                return ResourceManager.GetString("LAB_PIN_5", resourceCulture);
             }
         }
         
@@ -834,7 +834,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_6 {
             get {
-                return ResourceManager.GetString("LAB_PIN_6", apn);
+                return ResourceManager.GetString("LAB_PIN_6", resourceCulture);
             }
         }
         
@@ -843,7 +843,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_7 {
             get {
-                return ResourceManager.GetString("LAB_PIN_7", apn);
+                return ResourceManager.GetString("LAB_PIN_7", resourceCulture);
             }
         }
         
@@ -852,7 +852,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_8 {
             get {
-                return ResourceManager.GetString("LAB_PIN_8", apn);
+                return ResourceManager.GetString("LAB_PIN_8", resourceCulture);
             }
         }
         
@@ -861,7 +861,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PIN_9 {
             get {
-                return ResourceManager.GetString("LAB_PIN_9", apn);
+                return ResourceManager.GetString("LAB_PIN_9", resourceCulture);
             }
         }
         
@@ -870,7 +870,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PINProtection {
             get {
-                return ResourceManager.GetString("LAB_PINProtection", apn);
+                return ResourceManager.GetString("LAB_PINProtection", resourceCulture);
             }
         }
         
@@ -879,7 +879,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Plaintext {
             get {
-                return ResourceManager.GetString("LAB_Plaintext", apn);
+                return ResourceManager.GetString("LAB_Plaintext", resourceCulture);
             }
         }
         
@@ -888,7 +888,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PlaintextAndMixedState {
             get {
-                return ResourceManager.GetString("LAB_PlaintextAndMixedState", apn);
+                return ResourceManager.GetString("LAB_PlaintextAndMixedState", resourceCulture);
             }
         }
         
@@ -897,7 +897,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PlaintextAndOnlineOnly {
             get {
-                return ResourceManager.GetString("LAB_PlaintextAndOnlineOnly", apn);
+                return ResourceManager.GetString("LAB_PlaintextAndOnlineOnly", resourceCulture);
             }
         }
         
@@ -906,7 +906,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PlaintextCache {
             get {
-                return ResourceManager.GetString("LAB_PlaintextCache", apn);
+                return ResourceManager.GetString("LAB_PlaintextCache", resourceCulture);
             }
         }
         
@@ -915,7 +915,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Plan {
             get {
-                return ResourceManager.GetString("LAB_Plan", apn);
+                return ResourceManager.GetString("LAB_Plan", resourceCulture);
             }
         }
         
@@ -924,7 +924,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Play {
             get {
-                return ResourceManager.GetString("LAB_Play", apn);
+                return ResourceManager.GetString("LAB_Play", resourceCulture);
             }
         }
         
@@ -933,7 +933,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PleaseEnterYourEgnyteDomain {
             get {
-                return ResourceManager.GetString("LAB_PleaseEnterYourEgnyteDomain", apn);
+                return ResourceManager.GetString("LAB_PleaseEnterYourEgnyteDomain", resourceCulture);
             }
         }
         
@@ -942,7 +942,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PleaseLogin {
             get {
-                return ResourceManager.GetString("LAB_PleaseLogin", apn);
+                return ResourceManager.GetString("LAB_PleaseLogin", resourceCulture);
             }
         }
         
@@ -951,7 +951,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PleaseProvideTheRequiredInformation {
             get {
-                return ResourceManager.GetString("LAB_PleaseProvideTheRequiredInformation", apn);
+                return ResourceManager.GetString("LAB_PleaseProvideTheRequiredInformation", resourceCulture);
             }
         }
         
@@ -960,7 +960,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PolicyRestriction {
             get {
-                return ResourceManager.GetString("LAB_PolicyRestriction", apn);
+                return ResourceManager.GetString("LAB_PolicyRestriction", resourceCulture);
             }
         }
         
@@ -969,7 +969,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Port {
             get {
-                return ResourceManager.GetString("LAB_Port", apn);
+                return ResourceManager.GetString("LAB_Port", resourceCulture);
             }
         }
         
@@ -978,7 +978,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Preferences {
             get {
-                return ResourceManager.GetString("LAB_Preferences", apn);
+                return ResourceManager.GetString("LAB_Preferences", resourceCulture);
             }
         }
         
@@ -987,7 +987,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Preparing {
             get {
-                return ResourceManager.GetString("LAB_Preparing", apn);
+                return ResourceManager.GetString("LAB_Preparing", resourceCulture);
             }
         }
         
@@ -996,7 +996,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PreviewFailed {
             get {
-                return ResourceManager.GetString("LAB_PreviewFailed", apn);
+                return ResourceManager.GetString("LAB_PreviewFailed", resourceCulture);
             }
         }
         
@@ -1005,7 +1005,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Priority {
             get {
-                return ResourceManager.GetString("LAB_Priority", apn);
+                return ResourceManager.GetString("LAB_Priority", resourceCulture);
             }
         }
         
@@ -1014,7 +1014,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Privacy {
             get {
-                return ResourceManager.GetString("LAB_Privacy", apn);
+                return ResourceManager.GetString("LAB_Privacy", resourceCulture);
             }
         }
         
@@ -1023,7 +1023,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PrivacyPolicy {
             get {
-                return ResourceManager.GetString("LAB_PrivacyPolicy", apn);
+                return ResourceManager.GetString("LAB_PrivacyPolicy", resourceCulture);
             }
         }
         
@@ -1032,7 +1032,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PrivateKey {
             get {
-                return ResourceManager.GetString("LAB_PrivateKey", apn);
+                return ResourceManager.GetString("LAB_PrivateKey", resourceCulture);
             }
         }
         
@@ -1041,7 +1041,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Process {
             get {
-                return ResourceManager.GetString("LAB_Process", apn);
+                return ResourceManager.GetString("LAB_Process", resourceCulture);
             }
         }
         
@@ -1050,7 +1050,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProcessingX {
             get {
-                return ResourceManager.GetString("LAB_ProcessingX", apn);
+                return ResourceManager.GetString("LAB_ProcessingX", resourceCulture);
             }
         }
         
@@ -1059,7 +1059,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProgramX {
             get {
-                return ResourceManager.GetString("LAB_ProgramX", apn);
+                return ResourceManager.GetString("LAB_ProgramX", resourceCulture);
             }
         }
         
@@ -1068,7 +1068,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProvidedNameHasNotSupportedSuffix {
             get {
-                return ResourceManager.GetString("LAB_ProvidedNameHasNotSupportedSuffix", apn);
+                return ResourceManager.GetString("LAB_ProvidedNameHasNotSupportedSuffix", resourceCulture);
             }
         }
         
@@ -1077,7 +1077,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Provider {
             get {
-                return ResourceManager.GetString("LAB_Provider", apn);
+                return ResourceManager.GetString("LAB_Provider", resourceCulture);
             }
         }
         
@@ -1086,7 +1086,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Amazon_CloudDrive {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Amazon_CloudDrive", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Amazon_CloudDrive", resourceCulture);
             }
         }
         
@@ -1095,7 +1095,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Amazon_S3 {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Amazon_S3", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Amazon_S3", resourceCulture);
             }
         }
         
@@ -1104,7 +1104,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Box {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Box", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Box", resourceCulture);
             }
         }
         
@@ -1113,7 +1113,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Provider_CAPS {
             get {
-                return ResourceManager.GetString("LAB_Provider_CAPS", apn);
+                return ResourceManager.GetString("LAB_Provider_CAPS", resourceCulture);
             }
         }
         
@@ -1122,7 +1122,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_CloudMe {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_CloudMe", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_CloudMe", resourceCulture);
             }
         }
         
@@ -1131,7 +1131,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_CloudSafe {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_CloudSafe", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_CloudSafe", resourceCulture);
             }
         }
         
@@ -1140,7 +1140,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Copy {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Copy", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Copy", resourceCulture);
             }
         }
         
@@ -1149,7 +1149,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Cubby {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Cubby", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Cubby", resourceCulture);
             }
         }
         
@@ -1158,7 +1158,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Dropbox {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Dropbox", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Dropbox", resourceCulture);
             }
         }
         
@@ -1167,7 +1167,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Egnyte {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Egnyte", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Egnyte", resourceCulture);
             }
         }
         
@@ -1176,7 +1176,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Filespots {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Filespots", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Filespots", resourceCulture);
             }
         }
         
@@ -1185,7 +1185,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_GDrive {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_GDrive", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_GDrive", resourceCulture);
             }
         }
         
@@ -1194,7 +1194,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_GMX {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_GMX", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_GMX", resourceCulture);
             }
         }
         
@@ -1203,7 +1203,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_GrauData {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_GrauData", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_GrauData", resourceCulture);
             }
         }
         
@@ -1212,7 +1212,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_HiDrive {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_HiDrive", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_HiDrive", resourceCulture);
             }
         }
         
@@ -1221,7 +1221,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_HubiC {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_HubiC", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_HubiC", resourceCulture);
             }
         }
         
@@ -1230,7 +1230,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Ionos {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Ionos", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Ionos", resourceCulture);
             }
         }
         
@@ -1239,7 +1239,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_LeitzCloud {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_LeitzCloud", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_LeitzCloud", resourceCulture);
             }
         }
         
@@ -1248,7 +1248,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Livedrive {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Livedrive", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Livedrive", resourceCulture);
             }
         }
         
@@ -1257,7 +1257,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Local {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Local", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Local", resourceCulture);
             }
         }
         
@@ -1266,7 +1266,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_LocalAdv {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_LocalAdv", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_LocalAdv", resourceCulture);
             }
         }
         
@@ -1275,7 +1275,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_MagentaCloud {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_MagentaCloud", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_MagentaCloud", resourceCulture);
             }
         }
         
@@ -1284,7 +1284,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Mailbox {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Mailbox", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Mailbox", resourceCulture);
             }
         }
         
@@ -1293,7 +1293,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_MailRuHotbox {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_MailRuHotbox", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_MailRuHotbox", resourceCulture);
             }
         }
         
@@ -1302,7 +1302,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Microsoft_Teams {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Microsoft_Teams", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Microsoft_Teams", resourceCulture);
             }
         }
         
@@ -1311,7 +1311,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_NetworkShare {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_NetworkShare", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_NetworkShare", resourceCulture);
             }
         }
         
@@ -1320,7 +1320,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Nextcloud {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Nextcloud", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Nextcloud", resourceCulture);
             }
         }
         
@@ -1329,7 +1329,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Nutstore {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Nutstore", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Nutstore", resourceCulture);
             }
         }
         
@@ -1338,7 +1338,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_OneDrive {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_OneDrive", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_OneDrive", resourceCulture);
             }
         }
         
@@ -1347,7 +1347,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_OneDriveBusiness {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_OneDriveBusiness", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_OneDriveBusiness", resourceCulture);
             }
         }
         
@@ -1356,7 +1356,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_OwnCloud {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_OwnCloud", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_OwnCloud", resourceCulture);
             }
         }
         
@@ -1365,7 +1365,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_PCloud {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_PCloud", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_PCloud", resourceCulture);
             }
         }
         
@@ -1374,7 +1374,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_PSMail {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_PSMail", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_PSMail", resourceCulture);
             }
         }
         
@@ -1383,7 +1383,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_SharePointOnline {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_SharePointOnline", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_SharePointOnline", resourceCulture);
             }
         }
         
@@ -1392,7 +1392,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Storegate {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Storegate", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Storegate", resourceCulture);
             }
         }
         
@@ -1401,7 +1401,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_SugarSync {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_SugarSync", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_SugarSync", resourceCulture);
             }
         }
         
@@ -1410,7 +1410,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Telekom {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Telekom", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Telekom", resourceCulture);
             }
         }
         
@@ -1419,7 +1419,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Wasabi {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Wasabi", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Wasabi", resourceCulture);
             }
         }
         
@@ -1428,7 +1428,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_WebDavAdv {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_WebDavAdv", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_WebDavAdv", resourceCulture);
             }
         }
         
@@ -1437,7 +1437,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_WebDe {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_WebDe", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_WebDe", resourceCulture);
             }
         }
         
@@ -1446,7 +1446,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_PROVIDER_Yandex {
             get {
-                return ResourceManager.GetString("LAB_PROVIDER_Yandex", apn);
+                return ResourceManager.GetString("LAB_PROVIDER_Yandex", resourceCulture);
             }
         }
         
@@ -1455,7 +1455,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProvidersForEveryone {
             get {
-                return ResourceManager.GetString("LAB_ProvidersForEveryone", apn);
+                return ResourceManager.GetString("LAB_ProvidersForEveryone", resourceCulture);
             }
         }
         
@@ -1464,7 +1464,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Proxy {
             get {
-                return ResourceManager.GetString("LAB_Proxy", apn);
+                return ResourceManager.GetString("LAB_Proxy", resourceCulture);
             }
         }
         
@@ -1473,7 +1473,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProxyActive {
             get {
-                return ResourceManager.GetString("LAB_ProxyActive", apn);
+                return ResourceManager.GetString("LAB_ProxyActive", resourceCulture);
             }
         }
         
@@ -1482,7 +1482,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProxyAutoDetect {
             get {
-                return ResourceManager.GetString("LAB_ProxyAutoDetect", apn);
+                return ResourceManager.GetString("LAB_ProxyAutoDetect", resourceCulture);
             }
         }
         
@@ -1491,7 +1491,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProxyConfigFile {
             get {
-                return ResourceManager.GetString("LAB_ProxyConfigFile", apn);
+                return ResourceManager.GetString("LAB_ProxyConfigFile", resourceCulture);
             }
         }
         
@@ -1502,7 +1502,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProxyConnectionFailedX {
             get {
-                return ResourceManager.GetString("LAB_ProxyConnectionFailedX", apn);
+                return ResourceManager.GetString("LAB_ProxyConnectionFailedX", resourceCulture);
             }
         }
         
@@ -1511,7 +1511,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ProxyInactive {
             get {
-                return ResourceManager.GetString("LAB_ProxyInactive", apn);
+                return ResourceManager.GetString("LAB_ProxyInactive", resourceCulture);
             }
         }
         
@@ -1520,7 +1520,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Python {
             get {
-                return ResourceManager.GetString("LAB_Python", apn);
+                return ResourceManager.GetString("LAB_Python", resourceCulture);
             }
         }
         
@@ -1529,7 +1529,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_QuestionsAndAnswers {
             get {
-                return ResourceManager.GetString("LAB_QuestionsAndAnswers", apn);
+                return ResourceManager.GetString("LAB_QuestionsAndAnswers", resourceCulture);
             }
         }
         
@@ -1538,7 +1538,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Queued {
             get {
-                return ResourceManager.GetString("LAB_Queued", apn);
+                return ResourceManager.GetString("LAB_Queued", resourceCulture);
             }
         }
         
@@ -1547,7 +1547,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Quit {
             get {
-                return ResourceManager.GetString("LAB_Quit", apn);
+                return ResourceManager.GetString("LAB_Quit", resourceCulture);
             }
         }
         
@@ -1556,7 +1556,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_QuitOrUninstallApplications {
             get {
-                return ResourceManager.GetString("LAB_QuitOrUninstallApplications", apn);
+                return ResourceManager.GetString("LAB_QuitOrUninstallApplications", resourceCulture);
             }
         }
         
@@ -1565,7 +1565,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Quota_COLON {
             get {
-                return ResourceManager.GetString("LAB_Quota_COLON", apn);
+                return ResourceManager.GetString("LAB_Quota_COLON", resourceCulture);
             }
         }
         
@@ -1574,7 +1574,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_QuotaUsed_COLON {
             get {
-                return ResourceManager.GetString("LAB_QuotaUsed_COLON", apn);
+                return ResourceManager.GetString("LAB_QuotaUsed_COLON", resourceCulture);
             }
         }
         
@@ -1583,7 +1583,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RateRentevia {
             get {
-                return ResourceManager.GetString("LAB_RateRentevia", apn);
+                return ResourceManager.GetString("LAB_RateRentevia", resourceCulture);
             }
         }
         
@@ -1592,7 +1592,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReadonlyDirectory {
             get {
-                return ResourceManager.GetString("LAB_ReadonlyDirectory", apn);
+                return ResourceManager.GetString("LAB_ReadonlyDirectory", resourceCulture);
             }
         }
         
@@ -1601,7 +1601,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReadyToStart {
             get {
-                return ResourceManager.GetString("LAB_ReadyToStart", apn);
+                return ResourceManager.GetString("LAB_ReadyToStart", resourceCulture);
             }
         }
         
@@ -1610,7 +1610,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Reauthenticate {
             get {
-                return ResourceManager.GetString("LAB_Reauthenticate", apn);
+                return ResourceManager.GetString("LAB_Reauthenticate", resourceCulture);
             }
         }
         
@@ -1619,7 +1619,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Reauthentication {
             get {
-                return ResourceManager.GetString("LAB_Reauthentication", apn);
+                return ResourceManager.GetString("LAB_Reauthentication", resourceCulture);
             }
         }
         
@@ -1628,7 +1628,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RebuildSpotlightIndex {
             get {
-                return ResourceManager.GetString("LAB_RebuildSpotlightIndex", apn);
+                return ResourceManager.GetString("LAB_RebuildSpotlightIndex", resourceCulture);
             }
         }
         
@@ -1637,7 +1637,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Recent {
             get {
-                return ResourceManager.GetString("LAB_Recent", apn);
+                return ResourceManager.GetString("LAB_Recent", resourceCulture);
             }
         }
         
@@ -1646,7 +1646,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Reconnect {
             get {
-                return ResourceManager.GetString("LAB_Reconnect", apn);
+                return ResourceManager.GetString("LAB_Reconnect", resourceCulture);
             }
         }
         
@@ -1655,7 +1655,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RecycleBinDisabled {
             get {
-                return ResourceManager.GetString("LAB_RecycleBinDisabled", apn);
+                return ResourceManager.GetString("LAB_RecycleBinDisabled", resourceCulture);
             }
         }
         
@@ -1664,7 +1664,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Refer {
             get {
-                return ResourceManager.GetString("LAB_Refer", apn);
+                return ResourceManager.GetString("LAB_Refer", resourceCulture);
             }
         }
         
@@ -1673,7 +1673,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReferRentevia {
             get {
-                return ResourceManager.GetString("LAB_ReferRentevia", apn);
+                return ResourceManager.GetString("LAB_ReferRentevia", resourceCulture);
             }
         }
         
@@ -1682,7 +1682,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Refresh {
             get {
-                return ResourceManager.GetString("LAB_Refresh", apn);
+                return ResourceManager.GetString("LAB_Refresh", resourceCulture);
             }
         }
         
@@ -1691,7 +1691,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Refresh_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Refresh_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Refresh_LOWCASE", resourceCulture);
             }
         }
         
@@ -1700,7 +1700,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Reload {
             get {
-                return ResourceManager.GetString("LAB_Reload", apn);
+                return ResourceManager.GetString("LAB_Reload", resourceCulture);
             }
         }
         
@@ -1709,7 +1709,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RememberPassword {
             get {
-                return ResourceManager.GetString("LAB_RememberPassword", apn);
+                return ResourceManager.GetString("LAB_RememberPassword", resourceCulture);
             }
         }
         
@@ -1718,7 +1718,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RememberYourPassword {
             get {
-                return ResourceManager.GetString("LAB_RememberYourPassword", apn);
+                return ResourceManager.GetString("LAB_RememberYourPassword", resourceCulture);
             }
         }
         
@@ -1727,7 +1727,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemountBcDrive {
             get {
-                return ResourceManager.GetString("LAB_RemountBcDrive", apn);
+                return ResourceManager.GetString("LAB_RemountBcDrive", resourceCulture);
             }
         }
         
@@ -1736,7 +1736,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemovableDevice {
             get {
-                return ResourceManager.GetString("LAB_RemovableDevice", apn);
+                return ResourceManager.GetString("LAB_RemovableDevice", resourceCulture);
             }
         }
         
@@ -1745,7 +1745,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemovableDisk {
             get {
-                return ResourceManager.GetString("LAB_RemovableDisk", apn);
+                return ResourceManager.GetString("LAB_RemovableDisk", resourceCulture);
             }
         }
         
@@ -1754,7 +1754,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Remove {
             get {
-                return ResourceManager.GetString("LAB_Remove", apn);
+                return ResourceManager.GetString("LAB_Remove", resourceCulture);
             }
         }
         
@@ -1763,7 +1763,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Remove_Favorites {
             get {
-                return ResourceManager.GetString("LAB_Remove_Favorites", apn);
+                return ResourceManager.GetString("LAB_Remove_Favorites", resourceCulture);
             }
         }
         
@@ -1772,7 +1772,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveAllFavorites {
             get {
-                return ResourceManager.GetString("LAB_RemoveAllFavorites", apn);
+                return ResourceManager.GetString("LAB_RemoveAllFavorites", resourceCulture);
             }
         }
         
@@ -1781,7 +1781,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveFromDevice {
             get {
-                return ResourceManager.GetString("LAB_RemoveFromDevice", apn);
+                return ResourceManager.GetString("LAB_RemoveFromDevice", resourceCulture);
             }
         }
         
@@ -1790,7 +1790,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveFromFavorites {
             get {
-                return ResourceManager.GetString("LAB_RemoveFromFavorites", apn);
+                return ResourceManager.GetString("LAB_RemoveFromFavorites", resourceCulture);
             }
         }
         
@@ -1799,7 +1799,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveLocation {
             get {
-                return ResourceManager.GetString("LAB_RemoveLocation", apn);
+                return ResourceManager.GetString("LAB_RemoveLocation", resourceCulture);
             }
         }
         
@@ -1808,7 +1808,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveMemberFromGroup {
             get {
-                return ResourceManager.GetString("LAB_RemoveMemberFromGroup", apn);
+                return ResourceManager.GetString("LAB_RemoveMemberFromGroup", resourceCulture);
             }
         }
         
@@ -1817,7 +1817,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemovePinUnlock {
             get {
-                return ResourceManager.GetString("LAB_RemovePinUnlock", apn);
+                return ResourceManager.GetString("LAB_RemovePinUnlock", resourceCulture);
             }
         }
         
@@ -1826,7 +1826,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveProvider {
             get {
-                return ResourceManager.GetString("LAB_RemoveProvider", apn);
+                return ResourceManager.GetString("LAB_RemoveProvider", resourceCulture);
             }
         }
         
@@ -1835,7 +1835,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RemoveXFromFavorites {
             get {
-                return ResourceManager.GetString("LAB_RemoveXFromFavorites", apn);
+                return ResourceManager.GetString("LAB_RemoveXFromFavorites", resourceCulture);
             }
         }
         
@@ -1844,7 +1844,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Rename {
             get {
-                return ResourceManager.GetString("LAB_Rename", apn);
+                return ResourceManager.GetString("LAB_Rename", resourceCulture);
             }
         }
         
@@ -1853,7 +1853,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenameFailed {
             get {
-                return ResourceManager.GetString("LAB_RenameFailed", apn);
+                return ResourceManager.GetString("LAB_RenameFailed", resourceCulture);
             }
         }
         
@@ -1862,7 +1862,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenameFile {
             get {
-                return ResourceManager.GetString("LAB_RenameFile", apn);
+                return ResourceManager.GetString("LAB_RenameFile", resourceCulture);
             }
         }
         
@@ -1871,7 +1871,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenameGroup {
             get {
-                return ResourceManager.GetString("LAB_RenameGroup", apn);
+                return ResourceManager.GetString("LAB_RenameGroup", resourceCulture);
             }
         }
         
@@ -1880,7 +1880,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenameItemXToY {
             get {
-                return ResourceManager.GetString("LAB_RenameItemXToY", apn);
+                return ResourceManager.GetString("LAB_RenameItemXToY", resourceCulture);
             }
         }
         
@@ -1889,7 +1889,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenameToX {
             get {
-                return ResourceManager.GetString("LAB_RenameToX", apn);
+                return ResourceManager.GetString("LAB_RenameToX", resourceCulture);
             }
         }
         
@@ -1900,7 +1900,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RenamingFailed {
             get {
-                return ResourceManager.GetString("LAB_RenamingFailed", apn);
+                return ResourceManager.GetString("LAB_RenamingFailed", resourceCulture);
             }
         }
         
@@ -1909,7 +1909,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Repair {
             get {
-                return ResourceManager.GetString("LAB_Repair", apn);
+                return ResourceManager.GetString("LAB_Repair", resourceCulture);
             }
         }
         
@@ -1918,7 +1918,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReparentBetweenStoragesNotSupported {
             get {
-                return ResourceManager.GetString("LAB_ReparentBetweenStoragesNotSupported", apn);
+                return ResourceManager.GetString("LAB_ReparentBetweenStoragesNotSupported", resourceCulture);
             }
         }
         
@@ -1927,7 +1927,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReplaceAllX {
             get {
-                return ResourceManager.GetString("LAB_ReplaceAllX", apn);
+                return ResourceManager.GetString("LAB_ReplaceAllX", resourceCulture);
             }
         }
         
@@ -1936,7 +1936,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ReplaceFile {
             get {
-                return ResourceManager.GetString("LAB_ReplaceFile", apn);
+                return ResourceManager.GetString("LAB_ReplaceFile", resourceCulture);
             }
         }
         
@@ -1945,7 +1945,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequestedProcessDoesntExist {
             get {
-                return ResourceManager.GetString("LAB_RequestedProcessDoesntExist", apn);
+                return ResourceManager.GetString("LAB_RequestedProcessDoesntExist", resourceCulture);
             }
         }
         
@@ -1954,7 +1954,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequestFeature {
             get {
-                return ResourceManager.GetString("LAB_RequestFeature", apn);
+                return ResourceManager.GetString("LAB_RequestFeature", resourceCulture);
             }
         }
         
@@ -1963,7 +1963,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Require {
             get {
-                return ResourceManager.GetString("LAB_Require", apn);
+                return ResourceManager.GetString("LAB_Require", resourceCulture);
             }
         }
         
@@ -1974,7 +1974,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequiredComponentCrashed {
             get {
-                return ResourceManager.GetString("LAB_RequiredComponentCrashed", apn);
+                return ResourceManager.GetString("LAB_RequiredComponentCrashed", resourceCulture);
             }
         }
         
@@ -1985,7 +1985,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequiredComponentMissing {
             get {
-                return ResourceManager.GetString("LAB_RequiredComponentMissing", apn);
+                return ResourceManager.GetString("LAB_RequiredComponentMissing", resourceCulture);
             }
         }
         
@@ -1996,7 +1996,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequiredComponentOutdated {
             get {
-                return ResourceManager.GetString("LAB_RequiredComponentOutdated", apn);
+                return ResourceManager.GetString("LAB_RequiredComponentOutdated", resourceCulture);
             }
         }
         
@@ -2005,7 +2005,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequireProtection {
             get {
-                return ResourceManager.GetString("LAB_RequireProtection", apn);
+                return ResourceManager.GetString("LAB_RequireProtection", resourceCulture);
             }
         }
         
@@ -2014,7 +2014,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequireTurnedOffBatteryOptimization {
             get {
-                return ResourceManager.GetString("LAB_RequireTurnedOffBatteryOptimization", apn);
+                return ResourceManager.GetString("LAB_RequireTurnedOffBatteryOptimization", resourceCulture);
             }
         }
         
@@ -2023,7 +2023,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RequireWifiConnection {
             get {
-                return ResourceManager.GetString("LAB_RequireWifiConnection", apn);
+                return ResourceManager.GetString("LAB_RequireWifiConnection", resourceCulture);
             }
         }
         
@@ -2032,7 +2032,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ResetApp {
             get {
-                return ResourceManager.GetString("LAB_ResetApp", apn);
+                return ResourceManager.GetString("LAB_ResetApp", resourceCulture);
             }
         }
         
@@ -2041,7 +2041,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ResetAppAfter3Attempts {
             get {
-                return ResourceManager.GetString("LAB_ResetAppAfter3Attempts", apn);
+                return ResourceManager.GetString("LAB_ResetAppAfter3Attempts", resourceCulture);
             }
         }
         
@@ -2050,7 +2050,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ResetBCToFactorySettings {
             get {
-                return ResourceManager.GetString("LAB_ResetBCToFactorySettings", apn);
+                return ResourceManager.GetString("LAB_ResetBCToFactorySettings", resourceCulture);
             }
         }
         
@@ -2059,7 +2059,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ResetCustomCertificates {
             get {
-                return ResourceManager.GetString("LAB_ResetCustomCertificates", apn);
+                return ResourceManager.GetString("LAB_ResetCustomCertificates", resourceCulture);
             }
         }
         
@@ -2068,7 +2068,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ResolveNameConflicts {
             get {
-                return ResourceManager.GetString("LAB_ResolveNameConflicts", apn);
+                return ResourceManager.GetString("LAB_ResolveNameConflicts", resourceCulture);
             }
         }
         
@@ -2077,7 +2077,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Responsible_to_manage_your_key {
             get {
-                return ResourceManager.GetString("LAB_Responsible_to_manage_your_key", apn);
+                return ResourceManager.GetString("LAB_Responsible_to_manage_your_key", resourceCulture);
             }
         }
         
@@ -2086,7 +2086,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RestartRentevia {
             get {
-                return ResourceManager.GetString("LAB_RestartRentevia", apn);
+                return ResourceManager.GetString("LAB_RestartRentevia", resourceCulture);
             }
         }
         
@@ -2095,7 +2095,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RestartComputerNow {
             get {
-                return ResourceManager.GetString("LAB_RestartComputerNow", apn);
+                return ResourceManager.GetString("LAB_RestartComputerNow", resourceCulture);
             }
         }
         
@@ -2104,7 +2104,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Restore {
             get {
-                return ResourceManager.GetString("LAB_Restore", apn);
+                return ResourceManager.GetString("LAB_Restore", resourceCulture);
             }
         }
         
@@ -2113,7 +2113,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Restriction {
             get {
-                return ResourceManager.GetString("LAB_Restriction", apn);
+                return ResourceManager.GetString("LAB_Restriction", resourceCulture);
             }
         }
         
@@ -2122,7 +2122,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RestrictionForFreeAccounts {
             get {
-                return ResourceManager.GetString("LAB_RestrictionForFreeAccounts", apn);
+                return ResourceManager.GetString("LAB_RestrictionForFreeAccounts", resourceCulture);
             }
         }
         
@@ -2131,7 +2131,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_RestrictionForPersonalAccounts {
             get {
-                return ResourceManager.GetString("LAB_RestrictionForPersonalAccounts", apn);
+                return ResourceManager.GetString("LAB_RestrictionForPersonalAccounts", resourceCulture);
             }
         }
     }

@@ -16,7 +16,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UploadPlain {
             get {
-                return ResourceManager.GetString("LAB_UploadPlain", apn);
+                return ResourceManager.GetString("LAB_UploadPlain", resourceCulture);
             }
         }
 
@@ -25,7 +25,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Uploads {
             get {
-                return ResourceManager.GetString("LAB_Uploads", apn);
+                return ResourceManager.GetString("LAB_Uploads", resourceCulture);
             }
         }
         
@@ -34,7 +34,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UploadTo {
             get {
-                return ResourceManager.GetString("LAB_UploadTo", apn);
+                return ResourceManager.GetString("LAB_UploadTo", resourceCulture);
             }
         }
         
@@ -43,7 +43,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UpToX {
             get {
-                return ResourceManager.GetString("LAB_UpToX", apn);
+                return ResourceManager.GetString("LAB_UpToX", resourceCulture);
             }
         }
         
@@ -52,7 +52,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_URL {
             get {
-                return ResourceManager.GetString("LAB_URL", apn);
+                return ResourceManager.GetString("LAB_URL", resourceCulture);
             }
         }
         
@@ -61,7 +61,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_URL_COLLON {
             get {
-                return ResourceManager.GetString("LAB_URL:", apn);
+                return ResourceManager.GetString("LAB_URL:", resourceCulture);
             }
         }
         
@@ -70,7 +70,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Use_Rentevia_on_any_device {
             get {
-                return ResourceManager.GetString("LAB_Use_Rentevia_on_any_device", apn);
+                return ResourceManager.GetString("LAB_Use_Rentevia_on_any_device", resourceCulture);
             }
         }
         
@@ -79,7 +79,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseCellularData {
             get {
-                return ResourceManager.GetString("LAB_UseCellularData", apn);
+                return ResourceManager.GetString("LAB_UseCellularData", resourceCulture);
             }
         }
         
@@ -88,7 +88,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseCertificateAndProceed {
             get {
-                return ResourceManager.GetString("LAB_UseCertificateAndProceed", apn);
+                return ResourceManager.GetString("LAB_UseCertificateAndProceed", resourceCulture);
             }
         }
         
@@ -97,7 +97,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseDevicePassword {
             get {
-                return ResourceManager.GetString("LAB_UseDevicePassword", apn);
+                return ResourceManager.GetString("LAB_UseDevicePassword", resourceCulture);
             }
         }
         
@@ -106,7 +106,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UsedSpace_COLON {
             get {
-                return ResourceManager.GetString("LAB_UsedSpace:", apn);
+                return ResourceManager.GetString("LAB_UsedSpace:", resourceCulture);
             }
         }
         
@@ -115,7 +115,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseExistingKeyFile {
             get {
-                return ResourceManager.GetString("LAB_UseExistingKeyFile", apn);
+                return ResourceManager.GetString("LAB_UseExistingKeyFile", resourceCulture);
             }
         }
         
@@ -124,7 +124,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseFilenameEncryption {
             get {
-                return ResourceManager.GetString("LAB_UseFilenameEncryption", apn);
+                return ResourceManager.GetString("LAB_UseFilenameEncryption", resourceCulture);
             }
         }
         
@@ -133,7 +133,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseFilePreview {
             get {
-                return ResourceManager.GetString("LAB_UseFilePreview", apn);
+                return ResourceManager.GetString("LAB_UseFilePreview", resourceCulture);
             }
         }
         
@@ -142,7 +142,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UsefulLinks {
             get {
-                return ResourceManager.GetString("LAB_UsefulLinks", apn);
+                return ResourceManager.GetString("LAB_UsefulLinks", resourceCulture);
             }
         }
         
@@ -151,7 +151,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UseOpeninFeatureAnotherAppUploadFile {
             get {
-                return ResourceManager.GetString("LAB_UseOpeninFeatureAnotherAppUploadFile", apn);
+                return ResourceManager.GetString("LAB_UseOpeninFeatureAnotherAppUploadFile", resourceCulture);
             }
         }
         
@@ -160,7 +160,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UserManual_PORTABLE {
             get {
-                return ResourceManager.GetString("LAB_UserManual_PORTABLE", apn);
+                return ResourceManager.GetString("LAB_UserManual_PORTABLE", resourceCulture);
             }
         }
         
@@ -169,7 +169,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Username {
             get {
-                return ResourceManager.GetString("LAB_Username", apn);
+                return ResourceManager.GetString("LAB_Username", resourceCulture);
             }
         }
         
@@ -178,7 +178,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Username_COLON {
             get {
-                return ResourceManager.GetString("LAB_Username:", apn);
+                return ResourceManager.GetString("LAB_Username:", resourceCulture);
             }
         }
         
@@ -187,7 +187,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UserNotFound {
             get {
-                return ResourceManager.GetString("LAB_UserNotFound", apn);
+                return ResourceManager.GetString("LAB_UserNotFound", resourceCulture);
             }
         }
         
@@ -196,7 +196,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UsersAndGroups {
             get {
-                return ResourceManager.GetString("LAB_UsersAndGroups", apn);
+                return ResourceManager.GetString("LAB_UsersAndGroups", resourceCulture);
             }
         }
         
@@ -205,7 +205,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_UserSettings {
             get {
-                return ResourceManager.GetString("LAB_UserSettings", apn);
+                return ResourceManager.GetString("LAB_UserSettings", resourceCulture);
             }
         }
         
@@ -214,7 +214,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Vector {
             get {
-                return ResourceManager.GetString("LAB_Vector", apn);
+                return ResourceManager.GetString("LAB_Vector", resourceCulture);
             }
         }
         
@@ -223,7 +223,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VerifyNow {
             get {
-                return ResourceManager.GetString("LAB_VerifyNow", apn);
+                return ResourceManager.GetString("LAB_VerifyNow", resourceCulture);
             }
         }
         
@@ -232,7 +232,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Version {
             get {
-                return ResourceManager.GetString("LAB_Version", apn);
+                return ResourceManager.GetString("LAB_Version", resourceCulture);
             }
         }
         
@@ -241,7 +241,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Version_COLON {
             get {
-                return ResourceManager.GetString("LAB_Version:", apn);
+                return ResourceManager.GetString("LAB_Version:", resourceCulture);
             }
         }
         
@@ -250,7 +250,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VersionInYourCloud {
             get {
-                return ResourceManager.GetString("LAB_VersionInYourCloud", apn);
+                return ResourceManager.GetString("LAB_VersionInYourCloud", resourceCulture);
             }
         }
         
@@ -259,7 +259,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VersionX {
             get {
-                return ResourceManager.GetString("LAB_VersionX", apn);
+                return ResourceManager.GetString("LAB_VersionX", resourceCulture);
             }
         }
         
@@ -268,7 +268,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VeryStrong {
             get {
-                return ResourceManager.GetString("LAB_VeryStrong", apn);
+                return ResourceManager.GetString("LAB_VeryStrong", resourceCulture);
             }
         }
         
@@ -277,7 +277,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VeryWeak {
             get {
-                return ResourceManager.GetString("LAB_VeryWeak", apn);
+                return ResourceManager.GetString("LAB_VeryWeak", resourceCulture);
             }
         }
         
@@ -286,7 +286,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Video {
             get {
-                return ResourceManager.GetString("LAB_Video", apn);
+                return ResourceManager.GetString("LAB_Video", resourceCulture);
             }
         }
         
@@ -295,7 +295,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ViewAsGrid {
             get {
-                return ResourceManager.GetString("LAB_ViewAsGrid", apn);
+                return ResourceManager.GetString("LAB_ViewAsGrid", resourceCulture);
             }
         }
         
@@ -304,7 +304,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_ViewAsList {
             get {
-                return ResourceManager.GetString("LAB_ViewAsList", apn);
+                return ResourceManager.GetString("LAB_ViewAsList", resourceCulture);
             }
         }
         
@@ -313,7 +313,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_VpnApplications {
             get {
-                return ResourceManager.GetString("LAB_VpnApplications", apn);
+                return ResourceManager.GetString("LAB_VpnApplications", resourceCulture);
             }
         }
         
@@ -322,7 +322,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WaitingForRestart {
             get {
-                return ResourceManager.GetString("LAB_WaitingForRestart", apn);
+                return ResourceManager.GetString("LAB_WaitingForRestart", resourceCulture);
             }
         }
         
@@ -331,7 +331,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WaitingForSync_THREEDOTS {
             get {
-                return ResourceManager.GetString("LAB_WaitingForSync_THREEDOTS", apn);
+                return ResourceManager.GetString("LAB_WaitingForSync_THREEDOTS", resourceCulture);
             }
         }
         
@@ -340,7 +340,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WantBcLocalAccountTransferExistingKeyFileMac_THREEDOTS {
             get {
-                return ResourceManager.GetString("LAB_WantBcLocalAccountTransferExistingKeyFileMac…", apn);
+                return ResourceManager.GetString("LAB_WantBcLocalAccountTransferExistingKeyFileMac…", resourceCulture);
             }
         }
         
@@ -349,7 +349,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Warning {
             get {
-                return ResourceManager.GetString("LAB_Warning", apn);
+                return ResourceManager.GetString("LAB_Warning", resourceCulture);
             }
         }
         
@@ -358,7 +358,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Weak {
             get {
-                return ResourceManager.GetString("LAB_Weak", apn);
+                return ResourceManager.GetString("LAB_Weak", resourceCulture);
             }
         }
         
@@ -367,7 +367,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Web {
             get {
-                return ResourceManager.GetString("LAB_Web", apn);
+                return ResourceManager.GetString("LAB_Web", resourceCulture);
             }
         }
         
@@ -376,7 +376,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Webdav {
             get {
-                return ResourceManager.GetString("LAB_Webdav", apn);
+                return ResourceManager.GetString("LAB_Webdav", resourceCulture);
             }
         }
         
@@ -385,7 +385,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WebFileNotSupported {
             get {
-                return ResourceManager.GetString("LAB_WebFileNotSupported", apn);
+                return ResourceManager.GetString("LAB_WebFileNotSupported", resourceCulture);
             }
         }
         
@@ -394,7 +394,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WebProxyServer {
             get {
-                return ResourceManager.GetString("LAB_WebProxyServer", apn);
+                return ResourceManager.GetString("LAB_WebProxyServer", resourceCulture);
             }
         }
         
@@ -403,7 +403,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Website {
             get {
-                return ResourceManager.GetString("LAB_Website", apn);
+                return ResourceManager.GetString("LAB_Website", resourceCulture);
             }
         }
         
@@ -412,7 +412,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Week_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Week_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Week_LOWCASE", resourceCulture);
             }
         }
         
@@ -421,7 +421,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Weeks_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Weeks_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Weeks_LOWCASE", resourceCulture);
             }
         }
         
@@ -430,7 +430,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Welcome {
             get {
-                return ResourceManager.GetString("LAB_Welcome", apn);
+                return ResourceManager.GetString("LAB_Welcome", resourceCulture);
             }
         }
         
@@ -439,7 +439,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WelcomeToBc {
             get {
-                return ResourceManager.GetString("LAB_WelcomeToBc", apn);
+                return ResourceManager.GetString("LAB_WelcomeToBc", resourceCulture);
             }
         }
         
@@ -448,7 +448,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WhatsNew {
             get {
-                return ResourceManager.GetString("LAB_WhatsNew", apn);
+                return ResourceManager.GetString("LAB_WhatsNew", resourceCulture);
             }
         }
         
@@ -457,7 +457,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WhenToUpload {
             get {
-                return ResourceManager.GetString("LAB_WhenToUpload", apn);
+                return ResourceManager.GetString("LAB_WhenToUpload", resourceCulture);
             }
         }
         
@@ -466,7 +466,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WhisplyDoesntSupportX {
             get {
-                return ResourceManager.GetString("LAB_WhisplyDoesntSupportX", apn);
+                return ResourceManager.GetString("LAB_WhisplyDoesntSupportX", resourceCulture);
             }
         }
         
@@ -475,7 +475,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Why {
             get {
-                return ResourceManager.GetString("LAB_Why", apn);
+                return ResourceManager.GetString("LAB_Why", resourceCulture);
             }
         }
         
@@ -484,7 +484,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WhyDoINeedBcAccount {
             get {
-                return ResourceManager.GetString("LAB_WhyDoINeedBcAccount", apn);
+                return ResourceManager.GetString("LAB_WhyDoINeedBcAccount", resourceCulture);
             }
         }
         
@@ -493,7 +493,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Wifi {
             get {
-                return ResourceManager.GetString("LAB_Wifi", apn);
+                return ResourceManager.GetString("LAB_Wifi", resourceCulture);
             }
         }
         
@@ -502,7 +502,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WifiOnly {
             get {
-                return ResourceManager.GetString("LAB_WifiOnly", apn);
+                return ResourceManager.GetString("LAB_WifiOnly", resourceCulture);
             }
         }
         
@@ -511,7 +511,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WifiOrDataPlan {
             get {
-                return ResourceManager.GetString("LAB_WifiOrDataPlan", apn);
+                return ResourceManager.GetString("LAB_WifiOrDataPlan", resourceCulture);
             }
         }
         
@@ -520,7 +520,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WifiOrDataPlanNoRoaming {
             get {
-                return ResourceManager.GetString("LAB_WifiOrDataPlanNoRoaming", apn);
+                return ResourceManager.GetString("LAB_WifiOrDataPlanNoRoaming", resourceCulture);
             }
         }
         
@@ -529,7 +529,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WindowAlwaysOnTop {
             get {
-                return ResourceManager.GetString("LAB_WindowAlwaysOnTop", apn);
+                return ResourceManager.GetString("LAB_WindowAlwaysOnTop", resourceCulture);
             }
         }
         
@@ -538,7 +538,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WithBasicFeatures {
             get {
-                return ResourceManager.GetString("LAB_WithBasicFeatures", apn);
+                return ResourceManager.GetString("LAB_WithBasicFeatures", resourceCulture);
             }
         }
         
@@ -547,7 +547,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WorkOffline {
             get {
-                return ResourceManager.GetString("LAB_WorkOffline", apn);
+                return ResourceManager.GetString("LAB_WorkOffline", resourceCulture);
             }
         }
         
@@ -556,7 +556,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_WrongXAccount {
             get {
-                return ResourceManager.GetString("LAB_WrongXAccount", apn);
+                return ResourceManager.GetString("LAB_WrongXAccount", resourceCulture);
             }
         }
         
@@ -565,7 +565,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XAndY_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_XAndY_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_XAndY_LOWCASE", resourceCulture);
             }
         }
         
@@ -574,7 +574,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XBit {
             get {
-                return ResourceManager.GetString("LAB_XBit", apn);
+                return ResourceManager.GetString("LAB_XBit", resourceCulture);
             }
         }
         
@@ -583,7 +583,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XByY {
             get {
-                return ResourceManager.GetString("LAB_XByY", apn);
+                return ResourceManager.GetString("LAB_XByY", resourceCulture);
             }
         }
         
@@ -592,7 +592,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XDetails {
             get {
-                return ResourceManager.GetString("LAB_XDetails", apn);
+                return ResourceManager.GetString("LAB_XDetails", resourceCulture);
             }
         }
         
@@ -601,7 +601,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XErrorY {
             get {
-                return ResourceManager.GetString("LAB_XErrorY", apn);
+                return ResourceManager.GetString("LAB_XErrorY", resourceCulture);
             }
         }
         
@@ -610,7 +610,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XFiles {
             get {
-                return ResourceManager.GetString("LAB_XFiles", apn);
+                return ResourceManager.GetString("LAB_XFiles", resourceCulture);
             }
         }
         
@@ -619,13 +619,13 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XFolders {
             get {
-                return ResourceManager.GetString("LAB_XFolders", apn);
+                return ResourceManager.GetString("LAB_XFolders", resourceCulture);
             }
         }
         
         public static string LAB_XIsBeingProcessed_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_XIsBeingProcessed_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_XIsBeingProcessed_LOWCASE", resourceCulture);
             }
         }
         
@@ -634,7 +634,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XIsNotRunning {
             get {
-                return ResourceManager.GetString("LAB_XIsNotRunning", apn);
+                return ResourceManager.GetString("LAB_XIsNotRunning", resourceCulture);
             }
         }
         
@@ -643,7 +643,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XItems {
             get {
-                return ResourceManager.GetString("LAB_XItems", apn);
+                return ResourceManager.GetString("LAB_XItems", resourceCulture);
             }
         }
         
@@ -652,7 +652,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Xml {
             get {
-                return ResourceManager.GetString("LAB_Xml", apn);
+                return ResourceManager.GetString("LAB_Xml", resourceCulture);
             }
         }
         
@@ -661,7 +661,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XReportedAccessDenied {
             get {
-                return ResourceManager.GetString("LAB_XReportedAccessDenied", apn);
+                return ResourceManager.GetString("LAB_XReportedAccessDenied", resourceCulture);
             }
         }
         
@@ -670,7 +670,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XToY_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_XToY_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_XToY_LOWCASE", resourceCulture);
             }
         }
         
@@ -679,7 +679,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_XXago {
             get {
-                return ResourceManager.GetString("LAB_XXago", apn);
+                return ResourceManager.GetString("LAB_XXago", resourceCulture);
             }
         }
         
@@ -688,7 +688,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Year_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Year_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Year_LOWCASE", resourceCulture);
             }
         }
         
@@ -697,7 +697,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Years_LOWCASE {
             get {
-                return ResourceManager.GetString("LAB_Years_LOWCASE", apn);
+                return ResourceManager.GetString("LAB_Years_LOWCASE", resourceCulture);
             }
         }
         
@@ -706,7 +706,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Yes {
             get {
-                return ResourceManager.GetString("LAB_Yes", apn);
+                return ResourceManager.GetString("LAB_Yes", resourceCulture);
             }
         }
         
@@ -715,7 +715,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_Yesterday {
             get {
-                return ResourceManager.GetString("LAB_Yesterday", apn);
+                return ResourceManager.GetString("LAB_Yesterday", resourceCulture);
             }
         }
         
@@ -724,7 +724,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_YouAreResponsibleToManageYourKeyFile {
             get {
-                return ResourceManager.GetString("LAB_YouAreResponsibleToManageYourKeyFile", apn);
+                return ResourceManager.GetString("LAB_YouAreResponsibleToManageYourKeyFile", resourceCulture);
             }
         }
         
@@ -733,7 +733,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_YouCannotConnectDevice {
             get {
-                return ResourceManager.GetString("LAB_YouCannotConnectDevice", apn);
+                return ResourceManager.GetString("LAB_YouCannotConnectDevice", resourceCulture);
             }
         }
         
@@ -742,7 +742,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_YouCannotRemoveTheOwner {
             get {
-                return ResourceManager.GetString("LAB_YouCannotRemoveTheOwner", apn);
+                return ResourceManager.GetString("LAB_YouCannotRemoveTheOwner", resourceCulture);
             }
         }
         
@@ -751,7 +751,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string LAB_YouCanUsOneOfTheseProviders_COLON {
             get {
-                return ResourceManager.GetString("LAB_YouCanUsOneOfTheseProviders:", apn);
+                return ResourceManager.GetString("LAB_YouCanUsOneOfTheseProviders:", resourceCulture);
             }
         }
         
@@ -760,7 +760,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccConnectedToMaxDeviceNumberUnlinkOthersOrUpgrade {
             get {
-                return ResourceManager.GetString("MSG_AccConnectedToMaxDeviceNumberUnlinkOthersOrUpgrade", apn);
+                return ResourceManager.GetString("MSG_AccConnectedToMaxDeviceNumberUnlinkOthersOrUpgrade", resourceCulture);
             }
         }
         
@@ -769,7 +769,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccessEncFilesIphoneOrIpadMustFirstIos {
             get {
-                return ResourceManager.GetString("MSG_AccessEncFilesIphoneOrIpadMustFirstIos", apn);
+                return ResourceManager.GetString("MSG_AccessEncFilesIphoneOrIpadMustFirstIos", resourceCulture);
             }
         }
         
@@ -778,7 +778,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ACCOUNT_NotVerified {
             get {
-                return ResourceManager.GetString("MSG_ACCOUNT_NotVerified", apn);
+                return ResourceManager.GetString("MSG_ACCOUNT_NotVerified", resourceCulture);
             }
         }
         
@@ -787,7 +787,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountAlreadyExists {
             get {
-                return ResourceManager.GetString("MSG_AccountAlreadyExists", apn);
+                return ResourceManager.GetString("MSG_AccountAlreadyExists", resourceCulture);
             }
         }
         
@@ -796,7 +796,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountDisabled {
             get {
-                return ResourceManager.GetString("MSG_AccountDisabled", apn);
+                return ResourceManager.GetString("MSG_AccountDisabled", resourceCulture);
             }
         }
         
@@ -805,7 +805,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountExpired {
             get {
-                return ResourceManager.GetString("MSG_AccountExpired", apn);
+                return ResourceManager.GetString("MSG_AccountExpired", resourceCulture);
             }
         }
         
@@ -814,7 +814,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountLocked {
             get {
-                return ResourceManager.GetString("MSG_AccountLocked", apn);
+                return ResourceManager.GetString("MSG_AccountLocked", resourceCulture);
             }
         }
         
@@ -823,7 +823,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountNotVerifiedCheckInboxConfirmEmail {
             get {
-                return ResourceManager.GetString("MSG_AccountNotVerifiedCheckInboxConfirmEmail", apn);
+                return ResourceManager.GetString("MSG_AccountNotVerifiedCheckInboxConfirmEmail", resourceCulture);
             }
         }
         
@@ -833,7 +833,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountNotVerifiedConfirmEmailAddress {
             get {
-                return ResourceManager.GetString("MSG_AccountNotVerifiedConfirmEmailAddress", apn);
+                return ResourceManager.GetString("MSG_AccountNotVerifiedConfirmEmailAddress", resourceCulture);
             }
         }
         
@@ -842,7 +842,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AccountSuccessfullyCreated {
             get {
-                return ResourceManager.GetString("MSG_AccountSuccessfullyCreated", apn);
+                return ResourceManager.GetString("MSG_AccountSuccessfullyCreated", resourceCulture);
             }
         }
         
@@ -851,7 +851,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ActionNoPerformedLocation {
             get {
-                return ResourceManager.GetString("MSG_ActionNoPerformedLocation", apn);
+                return ResourceManager.GetString("MSG_ActionNoPerformedLocation", resourceCulture);
             }
         }
         
@@ -861,7 +861,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AddBCDriveToWindowsSearchOpenOptionsSelectModifyAddDrive {
             get {
-                return ResourceManager.GetString("MSG_AddBCDriveToWindowsSearchOpenOptionsSelectModifyAddDrive", apn);
+                return ResourceManager.GetString("MSG_AddBCDriveToWindowsSearchOpenOptionsSelectModifyAddDrive", resourceCulture);
             }
         }
         
@@ -870,7 +870,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AddOneIcloudAccountTime {
             get {
-                return ResourceManager.GetString("MSG_AddOneIcloudAccountTime", apn);
+                return ResourceManager.GetString("MSG_AddOneIcloudAccountTime", resourceCulture);
             }
         }
         
@@ -879,7 +879,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AdministratorPrivilegesRequiredEnableMountAllUsers {
             get {
-                return ResourceManager.GetString("MSG_AdministratorPrivilegesRequiredEnableMountAllUsers", apn);
+                return ResourceManager.GetString("MSG_AdministratorPrivilegesRequiredEnableMountAllUsers", resourceCulture);
             }
         }
         
@@ -888,7 +888,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AesKeyNotBase64Encoded {
             get {
-                return ResourceManager.GetString("MSG_AesKeyNotBase64Encoded", apn);
+                return ResourceManager.GetString("MSG_AesKeyNotBase64Encoded", resourceCulture);
             }
         }
         
@@ -897,7 +897,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AgreeToTermsOfUse {
             get {
-                return ResourceManager.GetString("MSG_AgreeToTermsOfUse", apn);
+                return ResourceManager.GetString("MSG_AgreeToTermsOfUse", resourceCulture);
             }
         }
         
@@ -906,7 +906,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AllDriveLettersInUseReserved {
             get {
-                return ResourceManager.GetString("MSG_AllDriveLettersInUseReserved", apn);
+                return ResourceManager.GetString("MSG_AllDriveLettersInUseReserved", resourceCulture);
             }
         }
         
@@ -915,7 +915,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AllSelectedItemsWillDownloadedMadeLocallyAvailable {
             get {
-                return ResourceManager.GetString("MSG_AllSelectedItemsWillDownloadedMadeLocallyAvailable", apn);
+                return ResourceManager.GetString("MSG_AllSelectedItemsWillDownloadedMadeLocallyAvailable", resourceCulture);
             }
         }
         
@@ -924,7 +924,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AllUnsavedChangesPermissionsWillLost {
             get {
-                return ResourceManager.GetString("MSG_AllUnsavedChangesPermissionsWillLost", apn);
+                return ResourceManager.GetString("MSG_AllUnsavedChangesPermissionsWillLost", resourceCulture);
             }
         }
         
@@ -933,7 +933,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ALocationAlreadyExistsForThisPath {
             get {
-                return ResourceManager.GetString("MSG_ALocationAlreadyExistsForThisPath", apn);
+                return ResourceManager.GetString("MSG_ALocationAlreadyExistsForThisPath", resourceCulture);
             }
         }
         
@@ -942,7 +942,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AnItemWithTheNameXAlreadyExists {
             get {
-                return ResourceManager.GetString("MSG_AnItemWithTheNameXAlreadyExists", apn);
+                return ResourceManager.GetString("MSG_AnItemWithTheNameXAlreadyExists", resourceCulture);
             }
         }
         
@@ -955,7 +955,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AntiMalwareInstalledPreventingBCFromAlteringRegistry {
             get {
-                return ResourceManager.GetString("MSG_AntiMalwareInstalledPreventingBCFromAlteringRegistry", apn);
+                return ResourceManager.GetString("MSG_AntiMalwareInstalledPreventingBCFromAlteringRegistry", resourceCulture);
             }
         }
         
@@ -966,7 +966,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AppXRequiresBCAccess {
             get {
-                return ResourceManager.GetString("MSG_AppXRequiresBCAccess", apn);
+                return ResourceManager.GetString("MSG_AppXRequiresBCAccess", resourceCulture);
             }
         }
         
@@ -975,7 +975,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreCurrentlySignedInPleaseSignOutTryAgain {
             get {
-                return ResourceManager.GetString("MSG_AreCurrentlySignedInPleaseSignOutTryAgain", apn);
+                return ResourceManager.GetString("MSG_AreCurrentlySignedInPleaseSignOutTryAgain", resourceCulture);
             }
         }
         
@@ -984,7 +984,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreNotAuthenticatedYourStorageProvider {
             get {
-                return ResourceManager.GetString("MSG_AreNotAuthenticatedYourStorageProvider", apn);
+                return ResourceManager.GetString("MSG_AreNotAuthenticatedYourStorageProvider", resourceCulture);
             }
         }
         
@@ -993,7 +993,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureCancelImportBcUnableDecryptBccFiles {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureCancelImportBcUnableDecryptBccFiles", apn);
+                return ResourceManager.GetString("MSG_AreYouSureCancelImportBcUnableDecryptBccFiles", resourceCulture);
             }
         }
         
@@ -1002,7 +1002,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDecryptFileOrFolderHere {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDecryptFileOrFolderHere", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDecryptFileOrFolderHere", resourceCulture);
             }
         }
         
@@ -1011,7 +1011,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDecryptFileOrFolderNameHere {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDecryptFileOrFolderNameHere", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDecryptFileOrFolderNameHere", resourceCulture);
             }
         }
         
@@ -1020,7 +1020,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDeleteFileX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDeleteFileX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDeleteFileX", resourceCulture);
             }
         }
         
@@ -1029,7 +1029,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDeleteFolderX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDeleteFolderX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDeleteFolderX", resourceCulture);
             }
         }
         
@@ -1038,7 +1038,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDeleteGroupX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDeleteGroupX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDeleteGroupX", resourceCulture);
             }
         }
         
@@ -1047,7 +1047,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDeleteItems {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDeleteItems", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDeleteItems", resourceCulture);
             }
         }
         
@@ -1056,7 +1056,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureDisableX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureDisableX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureDisableX", resourceCulture);
             }
         }
         
@@ -1065,7 +1065,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureLeaveGroupX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureLeaveGroupX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureLeaveGroupX", resourceCulture);
             }
         }
         
@@ -1074,7 +1074,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureLockMasterKex {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureLockMasterKex", apn);
+                return ResourceManager.GetString("MSG_AreYouSureLockMasterKex", resourceCulture);
             }
         }
         
@@ -1083,7 +1083,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureMakeXOwnerOfX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureMakeXOwnerOfX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureMakeXOwnerOfX", resourceCulture);
             }
         }
         
@@ -1092,7 +1092,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureRemoveX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureRemoveX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureRemoveX", resourceCulture);
             }
         }
         
@@ -1101,7 +1101,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureRemoveXFromGroupX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureRemoveXFromGroupX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureRemoveXFromGroupX", resourceCulture);
             }
         }
         
@@ -1110,7 +1110,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureRevokeXAsOwnerOfX {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureRevokeXAsOwnerOfX", apn);
+                return ResourceManager.GetString("MSG_AreYouSureRevokeXAsOwnerOfX", resourceCulture);
             }
         }
         
@@ -1119,7 +1119,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureUnlink {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureUnlink", apn);
+                return ResourceManager.GetString("MSG_AreYouSureUnlink", resourceCulture);
             }
         }
         
@@ -1128,7 +1128,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AreYouSureYouWantToSignOut {
             get {
-                return ResourceManager.GetString("MSG_AreYouSureYouWantToSignOut", apn);
+                return ResourceManager.GetString("MSG_AreYouSureYouWantToSignOut", resourceCulture);
             }
         }
         
@@ -1137,7 +1137,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ASharedLinkDoesAlreadyExistForThisFile {
             get {
-                return ResourceManager.GetString("MSG_ASharedLinkDoesAlreadyExistForThisFile", apn);
+                return ResourceManager.GetString("MSG_ASharedLinkDoesAlreadyExistForThisFile", resourceCulture);
             }
         }
         
@@ -1146,7 +1146,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AtLeastTwoEntriesSameNameFoundInDirectory {
             get {
-                return ResourceManager.GetString("MSG_AtLeastTwoEntriesSameNameFoundInDirectory", apn);
+                return ResourceManager.GetString("MSG_AtLeastTwoEntriesSameNameFoundInDirectory", resourceCulture);
             }
         }
         
@@ -1155,7 +1155,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AuthenticatePressXToReconnectY {
             get {
-                return ResourceManager.GetString("MSG_AuthenticatePressXToReconnectY", apn);
+                return ResourceManager.GetString("MSG_AuthenticatePressXToReconnectY", resourceCulture);
             }
         }
         
@@ -1164,7 +1164,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_AuthSuccessfulTakesTimeUntilLocationEnabled {
             get {
-                return ResourceManager.GetString("MSG_AuthSuccessfulTakesTimeUntilLocationEnabled", apn);
+                return ResourceManager.GetString("MSG_AuthSuccessfulTakesTimeUntilLocationEnabled", resourceCulture);
             }
         }
         
@@ -1173,7 +1173,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BadRequest {
             get {
-                return ResourceManager.GetString("MSG_BadRequest", apn);
+                return ResourceManager.GetString("MSG_BadRequest", resourceCulture);
             }
         }
         
@@ -1182,7 +1182,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BadStorageProviderResponse {
             get {
-                return ResourceManager.GetString("MSG_BadStorageProviderResponse", apn);
+                return ResourceManager.GetString("MSG_BadStorageProviderResponse", resourceCulture);
             }
         }
         
@@ -1191,7 +1191,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcAccountBusinessLicenseRequiredGroupMembersX {
             get {
-                return ResourceManager.GetString("MSG_BcAccountBusinessLicenseRequiredGroupMembersX", apn);
+                return ResourceManager.GetString("MSG_BcAccountBusinessLicenseRequiredGroupMembersX", resourceCulture);
             }
         }
         
@@ -1200,7 +1200,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcAddsSmallIconMenuBarExtrasPreferences {
             get {
-                return ResourceManager.GetString("MSG_BcAddsSmallIconMenuBarExtrasPreferences", apn);
+                return ResourceManager.GetString("MSG_BcAddsSmallIconMenuBarExtrasPreferences", resourceCulture);
             }
         }
         
@@ -1209,7 +1209,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BCCannotMountDriverMightRequireRestart {
             get {
-                return ResourceManager.GetString("MSG_BCCannotMountDriverMightRequireRestart", apn);
+                return ResourceManager.GetString("MSG_BCCannotMountDriverMightRequireRestart", resourceCulture);
             }
         }
         
@@ -1218,7 +1218,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcCreatesVirtualFolderMacAccessFiles {
             get {
-                return ResourceManager.GetString("MSG_BcCreatesVirtualFolderMacAccessFiles", apn);
+                return ResourceManager.GetString("MSG_BcCreatesVirtualFolderMacAccessFiles", resourceCulture);
             }
         }
         
@@ -1227,7 +1227,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcDiskMustMountedEnableOrDisableSpotlight {
             get {
-                return ResourceManager.GetString("MSG_BcDiskMustMountedEnableOrDisableSpotlight", apn);
+                return ResourceManager.GetString("MSG_BcDiskMustMountedEnableOrDisableSpotlight", resourceCulture);
             }
         }
         
@@ -1236,7 +1236,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcDownMaintenance {
             get {
-                return ResourceManager.GetString("MSG_BcDownMaintenance", apn);
+                return ResourceManager.GetString("MSG_BcDownMaintenance", resourceCulture);
             }
         }
         
@@ -1245,7 +1245,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcDriveCouldNotBeMounted {
             get {
-                return ResourceManager.GetString("MSG_BcDriveCouldNotBeMounted", apn);
+                return ResourceManager.GetString("MSG_BcDriveCouldNotBeMounted", resourceCulture);
             }
         }
         
@@ -1254,7 +1254,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcDriveCouldNotBeMountedAllUsersMountManage {
             get {
-                return ResourceManager.GetString("MSG_BcDriveCouldNotBeMountedAllUsersMountManage", apn);
+                return ResourceManager.GetString("MSG_BcDriveCouldNotBeMountedAllUsersMountManage", resourceCulture);
             }
         }
         
@@ -1263,7 +1263,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcEncsDataDeviceBeforeSynchronizedCloud {
             get {
-                return ResourceManager.GetString("MSG_BcEncsDataDeviceBeforeSynchronizedCloud", apn);
+                return ResourceManager.GetString("MSG_BcEncsDataDeviceBeforeSynchronizedCloud", resourceCulture);
             }
         }
         
@@ -1272,7 +1272,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcFreeAccountOneProvider {
             get {
-                return ResourceManager.GetString("MSG_BcFreeAccountOneProvider", apn);
+                return ResourceManager.GetString("MSG_BcFreeAccountOneProvider", resourceCulture);
             }
         }
         
@@ -1281,7 +1281,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcLikeAccessCamera {
             get {
-                return ResourceManager.GetString("MSG_BcLikeAccessCamera", apn);
+                return ResourceManager.GetString("MSG_BcLikeAccessCamera", resourceCulture);
             }
         }
         
@@ -1290,7 +1290,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcMountDriveFailedDriveLetterInUse {
             get {
-                return ResourceManager.GetString("MSG_BcMountDriveFailedDriveLetterInUse", apn);
+                return ResourceManager.GetString("MSG_BcMountDriveFailedDriveLetterInUse", resourceCulture);
             }
         }
         
@@ -1299,7 +1299,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcMustMountedSpecialFlagsSoMountedAsLocal {
             get {
-                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoMountedAsLocal", apn);
+                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoMountedAsLocal", resourceCulture);
             }
         }
         
@@ -1308,7 +1308,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcMustMountedSpecialFlagsSoSpotlightIndex {
             get {
-                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoSpotlightIndex", apn);
+                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoSpotlightIndex", resourceCulture);
             }
         }
         
@@ -1317,7 +1317,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcMustMountedSpecialFlagsSoTrashUsed {
             get {
-                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoTrashUsed", apn);
+                return ResourceManager.GetString("MSG_BcMustMountedSpecialFlagsSoTrashUsed", resourceCulture);
             }
         }
         
@@ -1326,7 +1326,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcMustOpenCameraUpload {
             get {
-                return ResourceManager.GetString("MSG_BcMustOpenCameraUpload", apn);
+                return ResourceManager.GetString("MSG_BcMustOpenCameraUpload", resourceCulture);
             }
         }
         
@@ -1335,7 +1335,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BCNeedsTempAccessToWindowsRegistryToImproveBrowserCompatibility {
             get {
-                return ResourceManager.GetString("MSG_BCNeedsTempAccessToWindowsRegistryToImproveBrowserCompatibility", apn);
+                return ResourceManager.GetString("MSG_BCNeedsTempAccessToWindowsRegistryToImproveBrowserCompatibility", resourceCulture);
             }
         }
         
@@ -1344,7 +1344,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcNoCompatibleVirusbarriersRealtimeScanningFeature {
             get {
-                return ResourceManager.GetString("MSG_BcNoCompatibleVirusbarriersRealtimeScanningFeature", apn);
+                return ResourceManager.GetString("MSG_BcNoCompatibleVirusbarriersRealtimeScanningFeature", resourceCulture);
             }
         }
         
@@ -1353,7 +1353,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcOnlineAgain {
             get {
-                return ResourceManager.GetString("MSG_BcOnlineAgain", apn);
+                return ResourceManager.GetString("MSG_BcOnlineAgain", resourceCulture);
             }
         }
         
@@ -1362,7 +1362,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcRecievedDebugLog {
             get {
-                return ResourceManager.GetString("MSG_BcRecievedDebugLog", apn);
+                return ResourceManager.GetString("MSG_BcRecievedDebugLog", resourceCulture);
             }
         }
         
@@ -1371,7 +1371,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcRequiresAccessSecurelyTransferFilesWhisply {
             get {
-                return ResourceManager.GetString("MSG_BcRequiresAccessSecurelyTransferFilesWhisply", apn);
+                return ResourceManager.GetString("MSG_BcRequiresAccessSecurelyTransferFilesWhisply", resourceCulture);
             }
         }
         
@@ -1380,7 +1380,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcServerNotAvailable {
             get {
-                return ResourceManager.GetString("MSG_BcServerNotAvailable", apn);
+                return ResourceManager.GetString("MSG_BcServerNotAvailable", resourceCulture);
             }
         }
         
@@ -1389,7 +1389,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcUpdateAvailabe {
             get {
-                return ResourceManager.GetString("MSG_BcUpdateAvailabe", apn);
+                return ResourceManager.GetString("MSG_BcUpdateAvailabe", resourceCulture);
             }
         }
         
@@ -1398,7 +1398,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcUserLoginRequired {
             get {
-                return ResourceManager.GetString("MSG_BcUserLoginRequired", apn);
+                return ResourceManager.GetString("MSG_BcUserLoginRequired", resourceCulture);
             }
         }
         
@@ -1407,7 +1407,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BcVersionInvalidUpdateToLatestVersion {
             get {
-                return ResourceManager.GetString("MSG_BcVersionInvalidUpdateToLatestVersion", apn);
+                return ResourceManager.GetString("MSG_BcVersionInvalidUpdateToLatestVersion", resourceCulture);
             }
         }
         
@@ -1416,7 +1416,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BCWillStayOpenSoYouCanSaveData {
             get {
-                return ResourceManager.GetString("MSG_BCWillStayOpenSoYouCanSaveData", apn);
+                return ResourceManager.GetString("MSG_BCWillStayOpenSoYouCanSaveData", resourceCulture);
             }
         }
         
@@ -1425,7 +1425,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BecauseSkippedFilesDuringDecSoureDirNotDeleted {
             get {
-                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringDecSoureDirNotDeleted", apn);
+                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringDecSoureDirNotDeleted", resourceCulture);
             }
         }
         
@@ -1434,7 +1434,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BecauseSkippedFilesDuringEncExistingFileNoDeleted {
             get {
-                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringEncExistingFileNoDeleted", apn);
+                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringEncExistingFileNoDeleted", resourceCulture);
             }
         }
         
@@ -1443,7 +1443,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BecauseSkippedFilesDuringEncSoureDirNotDeleted {
             get {
-                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringEncSoureDirNotDeleted", apn);
+                return ResourceManager.GetString("MSG_BecauseSkippedFilesDuringEncSoureDirNotDeleted", resourceCulture);
             }
         }
         
@@ -1452,7 +1452,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BetaDecryptFolders {
             get {
-                return ResourceManager.GetString("MSG_BetaDecryptFolders", apn);
+                return ResourceManager.GetString("MSG_BetaDecryptFolders", resourceCulture);
             }
         }
         
@@ -1461,7 +1461,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BetaDownloadFolders {
             get {
-                return ResourceManager.GetString("MSG_BetaDownloadFolders", apn);
+                return ResourceManager.GetString("MSG_BetaDownloadFolders", resourceCulture);
             }
         }
         
@@ -1470,7 +1470,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BetaEncryptFolders {
             get {
-                return ResourceManager.GetString("MSG_BetaEncryptFolders", apn);
+                return ResourceManager.GetString("MSG_BetaEncryptFolders", resourceCulture);
             }
         }
         
@@ -1479,7 +1479,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BetaUploadFolders {
             get {
-                return ResourceManager.GetString("MSG_BetaUploadFolders", apn);
+                return ResourceManager.GetString("MSG_BetaUploadFolders", resourceCulture);
             }
         }
         
@@ -1488,7 +1488,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_RenteviaKextNotApproved {
             get {
-                return ResourceManager.GetString("MSG_RenteviaKextNotApproved", apn);
+                return ResourceManager.GetString("MSG_RenteviaKextNotApproved", resourceCulture);
             }
         }
         
@@ -1497,7 +1497,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_RenteviaRequiresAccessToRenteviaDrive {
             get {
-                return ResourceManager.GetString("MSG_RenteviaRequiresAccessToRenteviaDrive", apn);
+                return ResourceManager.GetString("MSG_RenteviaRequiresAccessToRenteviaDrive", resourceCulture);
             }
         }
         
@@ -1506,7 +1506,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_BrowseIntoXBeforeRenaming {
             get {
-                return ResourceManager.GetString("MSG_BrowseIntoXBeforeRenaming", apn);
+                return ResourceManager.GetString("MSG_BrowseIntoXBeforeRenaming", resourceCulture);
             }
         }
         
@@ -1515,7 +1515,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_browser_error_classic_folder_download_message {
             get {
-                return ResourceManager.GetString("MSG_browser_error_classic_folder_download_message", apn);
+                return ResourceManager.GetString("MSG_browser_error_classic_folder_download_message", resourceCulture);
             }
         }
         
@@ -1524,7 +1524,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_browser_error_classic_folder_open_message {
             get {
-                return ResourceManager.GetString("MSG_browser_error_classic_folder_open_message", apn);
+                return ResourceManager.GetString("MSG_browser_error_classic_folder_open_message", resourceCulture);
             }
         }
         
@@ -1533,7 +1533,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CameraUploadIssues {
             get {
-                return ResourceManager.GetString("MSG_CameraUploadIssues", apn);
+                return ResourceManager.GetString("MSG_CameraUploadIssues", resourceCulture);
             }
         }
         
@@ -1542,7 +1542,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CameraUploadNotIgnoringBatteryOptimizations {
             get {
-                return ResourceManager.GetString("MSG_CameraUploadNotIgnoringBatteryOptimizations", apn);
+                return ResourceManager.GetString("MSG_CameraUploadNotIgnoringBatteryOptimizations", resourceCulture);
             }
         }
         
@@ -1551,7 +1551,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CameraUploadRequiresAccessPhotos {
             get {
-                return ResourceManager.GetString("MSG_CameraUploadRequiresAccessPhotos", apn);
+                return ResourceManager.GetString("MSG_CameraUploadRequiresAccessPhotos", resourceCulture);
             }
         }
         
@@ -1560,7 +1560,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CameraUploadRequiresAccessToYourPhotos {
             get {
-                return ResourceManager.GetString("MSG_CameraUploadRequiresAccessToYourPhotos", apn);
+                return ResourceManager.GetString("MSG_CameraUploadRequiresAccessToYourPhotos", resourceCulture);
             }
         }
         
@@ -1569,7 +1569,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotAddItemsHere {
             get {
-                return ResourceManager.GetString("MSG_CannotAddItemsHere", apn);
+                return ResourceManager.GetString("MSG_CannotAddItemsHere", resourceCulture);
             }
         }
         
@@ -1578,7 +1578,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotBeEmptyProvidNrGreaterThan1 {
             get {
-                return ResourceManager.GetString("MSG_CannotBeEmptyProvidNrGreaterThan1", apn);
+                return ResourceManager.GetString("MSG_CannotBeEmptyProvidNrGreaterThan1", resourceCulture);
             }
         }
         
@@ -1587,7 +1587,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotChangeOptionDueToCompanyPolicy {
             get {
-                return ResourceManager.GetString("MSG_CannotChangeOptionDueToCompanyPolicy", apn);
+                return ResourceManager.GetString("MSG_CannotChangeOptionDueToCompanyPolicy", resourceCulture);
             }
         }
         
@@ -1596,7 +1596,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotCreateFolderInDriveRoot {
             get {
-                return ResourceManager.GetString("MSG_CannotCreateFolderInDriveRoot", apn);
+                return ResourceManager.GetString("MSG_CannotCreateFolderInDriveRoot", resourceCulture);
             }
         }
         
@@ -1605,7 +1605,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotDeleteFolder {
             get {
-                return ResourceManager.GetString("MSG_CannotDeleteFolder", apn);
+                return ResourceManager.GetString("MSG_CannotDeleteFolder", resourceCulture);
             }
         }
         
@@ -1614,7 +1614,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotMountBCDriveForCurrentUserAlreadyOccupied {
             get {
-                return ResourceManager.GetString("MSG_CannotMountBCDriveForCurrentUserAlreadyOccupied", apn);
+                return ResourceManager.GetString("MSG_CannotMountBCDriveForCurrentUserAlreadyOccupied", resourceCulture);
             }
         }
         
@@ -1623,7 +1623,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotPermanentlyDownloadFileMissingFunctionality {
             get {
-                return ResourceManager.GetString("MSG_CannotPermanentlyDownloadFileMissingFunctionality", apn);
+                return ResourceManager.GetString("MSG_CannotPermanentlyDownloadFileMissingFunctionality", resourceCulture);
             }
         }
         
@@ -1632,7 +1632,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotUseWhisplyDueCompanyPolicy {
             get {
-                return ResourceManager.GetString("MSG_CannotUseWhisplyDueCompanyPolicy", apn);
+                return ResourceManager.GetString("MSG_CannotUseWhisplyDueCompanyPolicy", resourceCulture);
             }
         }
         
@@ -1641,7 +1641,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CannotWriteToDriveRoot {
             get {
-                return ResourceManager.GetString("MSG_CannotWriteToDriveRoot", apn);
+                return ResourceManager.GetString("MSG_CannotWriteToDriveRoot", resourceCulture);
             }
         }
         
@@ -1650,7 +1650,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CantOpenInSelectedApp {
             get {
-                return ResourceManager.GetString("MSG_CantOpenInSelectedApp", apn);
+                return ResourceManager.GetString("MSG_CantOpenInSelectedApp", resourceCulture);
             }
         }
         
@@ -1659,7 +1659,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangeLanguageRestart {
             get {
-                return ResourceManager.GetString("MSG_ChangeLanguageRestart", apn);
+                return ResourceManager.GetString("MSG_ChangeLanguageRestart", resourceCulture);
             }
         }
         
@@ -1668,7 +1668,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangePasswordSuccess {
             get {
-                return ResourceManager.GetString("MSG_ChangePasswordSuccess", apn);
+                return ResourceManager.GetString("MSG_ChangePasswordSuccess", resourceCulture);
             }
         }
         
@@ -1677,7 +1677,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingDriveLetterDisabledByAdministrator {
             get {
-                return ResourceManager.GetString("MSG_ChangingDriveLetterDisabledByAdministrator", apn);
+                return ResourceManager.GetString("MSG_ChangingDriveLetterDisabledByAdministrator", resourceCulture);
             }
         }
         
@@ -1686,7 +1686,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingEmailFailed {
             get {
-                return ResourceManager.GetString("MSG_ChangingEmailFailed", apn);
+                return ResourceManager.GetString("MSG_ChangingEmailFailed", resourceCulture);
             }
         }
         
@@ -1695,7 +1695,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingFirstNameFailed {
             get {
-                return ResourceManager.GetString("MSG_ChangingFirstNameFailed", apn);
+                return ResourceManager.GetString("MSG_ChangingFirstNameFailed", resourceCulture);
             }
         }
         
@@ -1704,7 +1704,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingLanguageFailed {
             get {
-                return ResourceManager.GetString("MSG_ChangingLanguageFailed", apn);
+                return ResourceManager.GetString("MSG_ChangingLanguageFailed", resourceCulture);
             }
         }
         
@@ -1713,7 +1713,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingLastNameFailed {
             get {
-                return ResourceManager.GetString("MSG_ChangingLastNameFailed", apn);
+                return ResourceManager.GetString("MSG_ChangingLastNameFailed", resourceCulture);
             }
         }
         
@@ -1722,7 +1722,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingPasswordFailed {
             get {
-                return ResourceManager.GetString("MSG_ChangingPasswordFailed", apn);
+                return ResourceManager.GetString("MSG_ChangingPasswordFailed", resourceCulture);
             }
         }
         
@@ -1731,7 +1731,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChangingSettingRequiresRemountBcDisk {
             get {
-                return ResourceManager.GetString("MSG_ChangingSettingRequiresRemountBcDisk", apn);
+                return ResourceManager.GetString("MSG_ChangingSettingRequiresRemountBcDisk", resourceCulture);
             }
         }
         
@@ -1740,7 +1740,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CheckTheActivityTabToSeeWhatWentWrong {
             get {
-                return ResourceManager.GetString("MSG_CheckTheActivityTabToSeeWhatWentWrong", apn);
+                return ResourceManager.GetString("MSG_CheckTheActivityTabToSeeWhatWentWrong", resourceCulture);
             }
         }
         
@@ -1749,7 +1749,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ChooseFileOrFolderLocationWithinBcDisk {
             get {
-                return ResourceManager.GetString("MSG_ChooseFileOrFolderLocationWithinBcDisk", apn);
+                return ResourceManager.GetString("MSG_ChooseFileOrFolderLocationWithinBcDisk", resourceCulture);
             }
         }
         
@@ -1758,7 +1758,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickHereEditBcLocations {
             get {
-                return ResourceManager.GetString("MSG_ClickHereEditBcLocations", apn);
+                return ResourceManager.GetString("MSG_ClickHereEditBcLocations", resourceCulture);
             }
         }
         
@@ -1767,7 +1767,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickhereEditSettingsManageBcLocations {
             get {
-                return ResourceManager.GetString("MSG_ClickhereEditSettingsManageBcLocations", apn);
+                return ResourceManager.GetString("MSG_ClickhereEditSettingsManageBcLocations", resourceCulture);
             }
         }
         
@@ -1776,7 +1776,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickHereFixPermissions {
             get {
-                return ResourceManager.GetString("MSG_ClickHereFixPermissions", apn);
+                return ResourceManager.GetString("MSG_ClickHereFixPermissions", resourceCulture);
             }
         }
         
@@ -1785,7 +1785,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickHereForMoreInformation {
             get {
-                return ResourceManager.GetString("MSG_ClickHereForMoreInformation", apn);
+                return ResourceManager.GetString("MSG_ClickHereForMoreInformation", resourceCulture);
             }
         }
         
@@ -1794,7 +1794,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickHereToContactOurSupportForHelp {
             get {
-                return ResourceManager.GetString("MSG_ClickHereToContactOurSupportForHelp", apn);
+                return ResourceManager.GetString("MSG_ClickHereToContactOurSupportForHelp", resourceCulture);
             }
         }
         
@@ -1803,7 +1803,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickHereToUpdate {
             get {
-                return ResourceManager.GetString("MSG_ClickHereToUpdate", apn);
+                return ResourceManager.GetString("MSG_ClickHereToUpdate", resourceCulture);
             }
         }
         
@@ -1812,7 +1812,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickSaveToFixAnyInvalidPermissions {
             get {
-                return ResourceManager.GetString("MSG_ClickSaveToFixAnyInvalidPermissions", apn);
+                return ResourceManager.GetString("MSG_ClickSaveToFixAnyInvalidPermissions", resourceCulture);
             }
         }
         
@@ -1821,7 +1821,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickSeeCurrentPermissions {
             get {
-                return ResourceManager.GetString("MSG_ClickSeeCurrentPermissions", apn);
+                return ResourceManager.GetString("MSG_ClickSeeCurrentPermissions", resourceCulture);
             }
         }
         
@@ -1830,7 +1830,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickToGetNewVersion {
             get {
-                return ResourceManager.GetString("MSG_ClickToGetNewVersion", apn);
+                return ResourceManager.GetString("MSG_ClickToGetNewVersion", resourceCulture);
             }
         }
         
@@ -1839,7 +1839,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ClickToOpenOriginalLocation {
             get {
-                return ResourceManager.GetString("MSG_ClickToOpenOriginalLocation", apn);
+                return ResourceManager.GetString("MSG_ClickToOpenOriginalLocation", resourceCulture);
             }
         }
         
@@ -1848,7 +1848,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CloseFileAndTryAgain {
             get {
-                return ResourceManager.GetString("MSG_CloseFileAndTryAgain", apn);
+                return ResourceManager.GetString("MSG_CloseFileAndTryAgain", resourceCulture);
             }
         }
         
@@ -1857,7 +1857,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CloudStorageCapacityReached {
             get {
-                return ResourceManager.GetString("MSG_CloudStorageCapacityReached", apn);
+                return ResourceManager.GetString("MSG_CloudStorageCapacityReached", resourceCulture);
             }
         }
         
@@ -1866,7 +1866,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ConfirmPassword {
             get {
-                return ResourceManager.GetString("MSG_ConfirmPassword", apn);
+                return ResourceManager.GetString("MSG_ConfirmPassword", resourceCulture);
             }
         }
         
@@ -1875,7 +1875,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ConfirmPin {
             get {
-                return ResourceManager.GetString("MSG_ConfirmPin", apn);
+                return ResourceManager.GetString("MSG_ConfirmPin", resourceCulture);
             }
         }
         
@@ -1884,7 +1884,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ConfirmToResetApp {
             get {
-                return ResourceManager.GetString("MSG_ConfirmToResetApp", apn);
+                return ResourceManager.GetString("MSG_ConfirmToResetApp", resourceCulture);
             }
         }
         
@@ -1893,7 +1893,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_Conflict {
             get {
-                return ResourceManager.GetString("MSG_Conflict", apn);
+                return ResourceManager.GetString("MSG_Conflict", resourceCulture);
             }
         }
         
@@ -1902,7 +1902,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ConnectionClosedInvalidSSL {
             get {
-                return ResourceManager.GetString("MSG_ConnectionClosedInvalidSSL", apn);
+                return ResourceManager.GetString("MSG_ConnectionClosedInvalidSSL", resourceCulture);
             }
         }
         
@@ -1911,7 +1911,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_ContactSupportIfProblemPersists {
             get {
-                return ResourceManager.GetString("MSG_ContactSupportIfProblemPersists", apn);
+                return ResourceManager.GetString("MSG_ContactSupportIfProblemPersists", resourceCulture);
             }
         }
         
@@ -1920,7 +1920,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CopyFileAlreadyExists {
             get {
-                return ResourceManager.GetString("MSG_CopyFileAlreadyExists", apn);
+                return ResourceManager.GetString("MSG_CopyFileAlreadyExists", resourceCulture);
             }
         }
         
@@ -1929,7 +1929,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CopyFolderAlreadyExists {
             get {
-                return ResourceManager.GetString("MSG_CopyFolderAlreadyExists", apn);
+                return ResourceManager.GetString("MSG_CopyFolderAlreadyExists", resourceCulture);
             }
         }
         
@@ -1938,7 +1938,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CopyingIntoEncDirNotAllowed {
             get {
-                return ResourceManager.GetString("MSG_CopyingIntoEncDirNotAllowed", apn);
+                return ResourceManager.GetString("MSG_CopyingIntoEncDirNotAllowed", resourceCulture);
             }
         }
         
@@ -1947,7 +1947,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CopyingPlainFileToEncFolderNotPossible {
             get {
-                return ResourceManager.GetString("MSG_CopyingPlainFileToEncFolderNotPossible", apn);
+                return ResourceManager.GetString("MSG_CopyingPlainFileToEncFolderNotPossible", resourceCulture);
             }
         }
         
@@ -1956,7 +1956,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CopyMoveNotAllowed {
             get {
-                return ResourceManager.GetString("MSG_CopyMoveNotAllowed", apn);
+                return ResourceManager.GetString("MSG_CopyMoveNotAllowed", resourceCulture);
             }
         }
         
@@ -1965,7 +1965,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CouldNotCommunicateServerTryAgainLater {
             get {
-                return ResourceManager.GetString("MSG_CouldNotCommunicateServerTryAgainLater", apn);
+                return ResourceManager.GetString("MSG_CouldNotCommunicateServerTryAgainLater", resourceCulture);
             }
         }
         
@@ -1974,7 +1974,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CouldNotEncryptItem {
             get {
-                return ResourceManager.GetString("MSG_CouldNotEncryptItem", apn);
+                return ResourceManager.GetString("MSG_CouldNotEncryptItem", resourceCulture);
             }
         }
         
@@ -1983,7 +1983,7 @@ namespace Rentevia.Assets.Strings {
         /// </summary>
         public static string MSG_CouldNotGetConnectionPrivilegedHelper {
             get {
-                return ResourceManager.GetString("MSG_CouldNotGetConnectionPrivilegedHelper", apn);
+                return ResourceManager.GetString("MSG_CouldNotGetConnectionPrivilegedHelper", resourceCulture);
             }
         }
     }
