@@ -32,8 +32,8 @@ namespace Rentevia.UI.ViewModels
         public bool CanUsePassphraseProtection
         {
             // The backing field is true when the account is not SSO, as set in OnSettingsChanged.
-            get { return sso; }
-            set { Set(() => CanUsePassphraseProtection, ref sso, value); }
+            get { return canUsePassphraseProtection; }
+            set { Set(() => CanUsePassphraseProtection, ref canUsePassphraseProtection, value); }
         }
 
         public bool IsPassphraseProtectionEnabled
@@ -188,6 +188,6 @@ namespace Rentevia.UI.ViewModels
         private bool filenameEncryptionEnabled;
         private bool hideFilesAndFoldersWithUndecryptableNames;
         private bool freeAccount;
-        private bool sso;
+        private bool canUsePassphraseProtection;
     }
 }
