@@ -142,7 +142,7 @@ namespace Rentevia.FileSystem
                 var identity = System.Security.Principal.WindowsIdentity.GetCurrent();
                 if (identity == null)
                 {
-                    throw new InvalidOperationException(R.CUnableToGetPrincipal);
+                    throw new InvalidOperationException(ErrorMessages.UnableToGetPrincipal);
                 }
 
                 // check if logon user is administrator (elevated logon)
@@ -170,7 +170,7 @@ namespace Rentevia.FileSystem
                     if (!result)
                     {
                         var e = Marshal.GetExceptionForHR(Marshal.GetHRForLastWin32Error());
-                        throw new InvalidOperationException(R.CUnableToGetPrincipal, e);
+                        throw new InvalidOperationException(ErrorMessages.UnableToGetPrincipal, e);
                     }
 
                     var elevationType = (TokenElevationType)Marshal.ReadInt32(tokenInfo);
@@ -686,9 +686,9 @@ namespace Rentevia.FileSystem
             public static extern bool GetTokenInformation(IntPtr tokenHandle, TokenInformationClass tokenInformationClass, IntPtr tokenInformation, uint tokenInformationLength, out uint returnLength);
         }
 
-        private static class R
+        private static class ErrorMessages
         {
-            public const string CUnableToGetPrincipal = "Unable to get the principal of the current user.";
+            public const string UnableToGetPrincipal = "Unable to get the principal of the current user.";
         }
     }
 }
