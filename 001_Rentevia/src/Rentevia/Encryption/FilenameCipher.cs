@@ -215,8 +215,8 @@ namespace Rentevia.Encryption
 				{
 					message = provider.Decrypt(message);
 				}
-				Reverse(message);
-				DoTheOtherStuff(message);
+				UnshuffleBytes(message);
+				FlipBytes(message);
 
 				//Second phase...
 				try
@@ -228,12 +228,12 @@ namespace Rentevia.Encryption
 				{
 					message = provider.Decrypt(message);
 				}
-				Reverse(message);
+				UnshuffleBytes(message);
 
 				return message;
 			}
 
-			DoTheOtherStuffBackwards(message);
+			ShuffleBytes(message);
 
 			try
 			{
@@ -244,8 +244,8 @@ namespace Rentevia.Encryption
 			{
 				message = provider.Encrypt(message);
 			}
-			DoTheOtherStuff(message);
-			DoTheOtherStuffBackwards(message);
+			FlipBytes(message);
+			ShuffleBytes(message);
 			try
 			{
 				provider.Iv = HashUtils.SetIVec(keytail, ivPlusOne, key.ForEncryption);
@@ -257,7 +257,7 @@ namespace Rentevia.Encryption
 			}
 		}
 
-		private void DoTheOtherStuff(byte[] message)
+		private void FlipBytes(byte[] message)
 		{
 			var right = new byte[64];
 			var tmp = 0;
@@ -276,7 +276,7 @@ namespace Rentevia.Encryption
 			}
 		}
 
-		private void DoTheOtherStuffBackwards(byte[] message)
+		private void ShuffleBytes(byte[] message)
 		{
 			for (var i = 0; i < message.Length - 1; i++)
 			{
@@ -284,7 +284,7 @@ namespace Rentevia.Encryption
 			}
 		}
 
-		private void Reverse(byte[] message)
+		private void UnshuffleBytes(byte[] message)
 		{
 			for (var i = message.Length - 1; i > 0; i--)
 			{
