@@ -93,8 +93,8 @@ namespace Rentevia.UI.WPF
 
         #region SignOutAndExit
 
-        private bool _app_is_Terminating_TMP;
-        private static readonly object _app_is_Terminating_TMP_lock = new();
+        private bool _isTerminating;
+        private static readonly object _isTerminatingLock = new();
 
         #endregion
 
@@ -1035,15 +1035,15 @@ namespace Rentevia.UI.WPF
         {
             // Guards against running Exit twice, for example from both the reset-failure and
             // completion paths of SignOutAndExit.
-            lock (_app_is_Terminating_TMP_lock)
+            lock (_isTerminatingLock)
             {
-                if (_app_is_Terminating_TMP)
+                if (_isTerminating)
                 {
                     return;
                 }
                 else
                 {
-                    _app_is_Terminating_TMP = true;
+                    _isTerminating = true;
                 }
 
                 // With any dialog still open, exit is refused: the dialogs are closed and the flag
@@ -1051,7 +1051,7 @@ namespace Rentevia.UI.WPF
                 if (_dialogs.Count > 0)
                 {
                     DispatcherHelper.CheckBeginInvokeOnUI(CantExitWithDialogsOpen);
-                    _app_is_Terminating_TMP = false;
+                    _isTerminating = false;
                     return;
                 }
             }
