@@ -13,13 +13,13 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Authentication.Dialogs
         /// Holds the subscriptions that copy both password inputs into the view model; cleared
         /// whenever a new view model arrives.
         /// </summary>
-        private readonly CompositeDisposable cleanbin;
+        private readonly CompositeDisposable passwordSubscriptions;
 
 		public EnterPasswordDialog()
 		{
 			InitializeComponent();
             DataContextChanged += OnDataContextChanged;
-            cleanbin = new CompositeDisposable();
+            passwordSubscriptions = new CompositeDisposable();
         }
 
         private void OnDataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
@@ -28,11 +28,11 @@ namespace Rentevia.UI.WPF.BCApp.Pages.Authentication.Dialogs
             if (!(e.NewValue is EnterPasswordDialogViewModel viewModel)) { return; }
 
             // Drop the previous view model's subscriptions so typing feeds only the current one.
-            cleanbin?.Clear();
+            passwordSubscriptions?.Clear();
             // Both boxes write the same view model property, so whichever box is visible keeps it
             // up to date.
-            cleanbin.Add(Observable.FromEventPattern<RoutedEventHandler, RoutedEventArgs>(m => Password.PasswordChanged += m, m => Password.PasswordChanged -= m).Select(p => Password.Password).Subscribe(q => viewModel.Password.Value = q));
-            cleanbin.Add(Observable.FromEventPattern<TextChangedEventHandler, TextChangedEventArgs>(m => PasswordTextBox.TextChanged += m, m => PasswordTextBox.TextChanged -= m).Select(p => PasswordTextBox.Text).Subscribe(q => viewModel.Password.Value = q));
+            passwordSubscriptions.Add(Observable.FromEventPattern<RoutedEventHandler, RoutedEventArgs>(m => Password.PasswordChanged += m, m => Password.PasswordChanged -= m).Select(p => Password.Password).Subscribe(q => viewModel.Password.Value = q));
+            passwordSubscriptions.Add(Observable.FromEventPattern<TextChangedEventHandler, TextChangedEventArgs>(m => PasswordTextBox.TextChanged += m, m => PasswordTextBox.TextChanged -= m).Select(p => PasswordTextBox.Text).Subscribe(q => viewModel.Password.Value = q));
         }
 
         private void OnPasswordVisibiliyToggled(object sender, RoutedEventArgs e)
