@@ -64,7 +64,7 @@ namespace Rentevia.UI.WPF.Views.Common.Controls
         /// </summary>
         private void SetColors(SolidColorBrush bg)
         {
-            var fg = this.GetBorW(bg);
+            var fg = this.GetContrastingBlackOrWhite(bg);
 
             CurrentWindow.SetCurrentValue(ForegroundProperty, fg);
             CloseButton.SetCurrentValue(Control.ForegroundProperty, fg);
@@ -78,7 +78,7 @@ namespace Rentevia.UI.WPF.Views.Common.Controls
         /// example, white (255) gives 255 - 255 = 0 &lt; 105, so black. Pure red gives 0.299 * 255
         /// ≈ 76, and 255 - 76 = 179, so white.
         /// </summary>
-        private SolidColorBrush GetBorW(SolidColorBrush bg)
+        private SolidColorBrush GetContrastingBlackOrWhite(SolidColorBrush bg)
         {
             var threshold = 105; // range 0-255
 
