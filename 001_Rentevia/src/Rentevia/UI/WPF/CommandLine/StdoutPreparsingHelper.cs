@@ -3,8 +3,8 @@ using System.IO;
 using System.Linq;
 using Rentevia.Core.Annotations;
 using ManyConsole;
-using IConsoleCommand = ManyConsole.IConsoleCommand<Rentevia.UI.WPF.CommandLine.StdoutPreparsingHelper.SdtOutResult , ManyConsole.DefaultCommandSettings>;
-using ConsoleCommandDispatcher = ManyConsole.ConsoleCommandDispatcher<Rentevia.UI.WPF.CommandLine.StdoutPreparsingHelper.SdtOutResult, ManyConsole.DefaultCommandSettings>;
+using IConsoleCommand = ManyConsole.IConsoleCommand<Rentevia.UI.WPF.CommandLine.StdoutPreparsingHelper.StdOutResult , ManyConsole.DefaultCommandSettings>;
+using ConsoleCommandDispatcher = ManyConsole.ConsoleCommandDispatcher<Rentevia.UI.WPF.CommandLine.StdoutPreparsingHelper.StdOutResult, ManyConsole.DefaultCommandSettings>;
 
 namespace Rentevia.UI.WPF.CommandLine
 {
@@ -12,13 +12,13 @@ namespace Rentevia.UI.WPF.CommandLine
 	/// This class is used to pre-parse the stdout option of the command
 	/// This is needed because the writers for logging need to be set up correctly
 	/// </summary>
-	class StdoutPreparsingHelper : ConsoleCommand<StdoutPreparsingHelper.SdtOutResult, DefaultCommandSettings>
+	class StdoutPreparsingHelper : ConsoleCommand<StdoutPreparsingHelper.StdOutResult, DefaultCommandSettings>
 	{
-		private readonly SdtOutResult _result;
+		private readonly StdOutResult _result;
 
 		public StdoutPreparsingHelper()
 		{
-			_result = new SdtOutResult();
+			_result = new StdOutResult();
 
 			// The command name is prepended to the args in TryParseStdOut so the dispatcher always
 			// selects this command.
@@ -29,7 +29,7 @@ namespace Rentevia.UI.WPF.CommandLine
 			AllowsAnyAdditionalArguments("");
 		}
 
-		public override SdtOutResult Run(string[] remainingArguments, ref DefaultCommandSettings settings)
+		public override StdOutResult Run(string[] remainingArguments, ref DefaultCommandSettings settings)
 		{
 			return _result;
 		}
@@ -71,7 +71,7 @@ namespace Rentevia.UI.WPF.CommandLine
 			return true;
 		}
 
-		internal class SdtOutResult : ICommandResult
+		internal class StdOutResult : ICommandResult
 		{
 			public int ExitCode { get; set; }
 
