@@ -267,23 +267,23 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         /// </summary>
         public override void CopyFile(string id, string targetParentId, CancellationToken cancellationToken)
         {
-            string id_2 = adaptUrlOnTrailingSlashExtension(id);
+            string adaptedId = adaptUrlOnTrailingSlashExtension(id);
 
-            string targetParentId_2 = adaptUrlOnTrailingSlashExtension(targetParentId);
+            string adaptedTargetParentId = adaptUrlOnTrailingSlashExtension(targetParentId);
 
-            if (!targetParentId_2.EndsWith("/"))
-                targetParentId_2 += "/";
+            if (!adaptedTargetParentId.EndsWith("/"))
+                adaptedTargetParentId += "/";
 
             // The copy keeps the source's own name under the target parent.
-            String fileName2 = getLastSignificantPathComponent(id_2);
+            String fileName2 = getLastSignificantPathComponent(adaptedId);
 
-            string destination = targetParentId_2 + fileName2;
+            string destination = adaptedTargetParentId + fileName2;
 
             // default try - neither dest nor source encoded
 
             try
             {
-                HttpRequest request = new HttpRequest(HttpMethod.COPY, id_2);
+                HttpRequest request = new HttpRequest(HttpMethod.COPY, adaptedId);
 
                 request.AddHeader("Destination", destination);
 
@@ -297,9 +297,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                 try
                 {
-                    destination = targetParentId_2 + HttpUtils.UrlEncode(fileName2);
+                    destination = adaptedTargetParentId + HttpUtils.UrlEncode(fileName2);
 
-                    HttpRequest request = new HttpRequest(HttpMethod.COPY, id_2);
+                    HttpRequest request = new HttpRequest(HttpMethod.COPY, adaptedId);
 
                     request.AddHeader("Destination", destination);
 
@@ -313,9 +313,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                     try
                     {
-                        destination = HttpUtils.UrlEncode(targetParentId_2 + fileName2);
+                        destination = HttpUtils.UrlEncode(adaptedTargetParentId + fileName2);
 
-                        HttpRequest request = new HttpRequest(HttpMethod.COPY, id_2);
+                        HttpRequest request = new HttpRequest(HttpMethod.COPY, adaptedId);
 
                         request.AddHeader("Destination", destination);
 
@@ -329,9 +329,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                         try
                         {
-                            destination = targetParentId_2 + fileName2;
+                            destination = adaptedTargetParentId + fileName2;
 
-                            HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(id_2));
+                            HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(adaptedId));
 
                             request.AddHeader("Destination", destination);
 
@@ -345,9 +345,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                             try
                             {
-                                destination = targetParentId_2 + HttpUtils.UrlEncode(fileName2);
+                                destination = adaptedTargetParentId + HttpUtils.UrlEncode(fileName2);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -359,9 +359,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                             {
                                 // 6th try, url encoded source & completely url encoded destination
 
-                                destination = HttpUtils.UrlEncode(targetParentId_2 + fileName2);
+                                destination = HttpUtils.UrlEncode(adaptedTargetParentId + fileName2);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.COPY, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -389,22 +389,22 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         /// </summary>
         public override void MoveFile(string id, string targetParentId, CancellationToken cancellationToken)
         {
-            string id_2 = adaptUrlOnTrailingSlashExtension(id);
+            string adaptedId = adaptUrlOnTrailingSlashExtension(id);
 
-            string targetParentId_2 = adaptUrlOnTrailingSlashExtension(targetParentId);
+            string adaptedTargetParentId = adaptUrlOnTrailingSlashExtension(targetParentId);
 
-            if (!targetParentId_2.EndsWith("/"))
-                targetParentId_2 += "/";
+            if (!adaptedTargetParentId.EndsWith("/"))
+                adaptedTargetParentId += "/";
 
-            String fileName2 = getLastSignificantPathComponent(id_2);
+            String fileName2 = getLastSignificantPathComponent(adaptedId);
 
-            string destination = targetParentId_2 + fileName2;
+            string destination = adaptedTargetParentId + fileName2;
 
             // default try - neither dest nor source encoded
 
             try
             {
-                HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                 request.AddHeader("Destination", destination);
 
@@ -418,9 +418,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                 try
                 {
-                    destination = targetParentId_2 + HttpUtils.UrlEncode(fileName2);
+                    destination = adaptedTargetParentId + HttpUtils.UrlEncode(fileName2);
 
-                    HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                    HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                     request.AddHeader("Destination", destination);
 
@@ -434,9 +434,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                     try
                     {
-                        destination = HttpUtils.UrlEncode(targetParentId_2 + fileName2);
+                        destination = HttpUtils.UrlEncode(adaptedTargetParentId + fileName2);
 
-                        HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                        HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                         request.AddHeader("Destination", destination);
 
@@ -450,9 +450,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                         try
                         {
-                            destination = targetParentId_2 + fileName2;
+                            destination = adaptedTargetParentId + fileName2;
 
-                            HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                            HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                             request.AddHeader("Destination", destination);
 
@@ -466,9 +466,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                             try
                             {
-                                destination = targetParentId_2 + HttpUtils.UrlEncode(fileName2);
+                                destination = adaptedTargetParentId + HttpUtils.UrlEncode(fileName2);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -480,9 +480,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                             {
                                 // finally try with url encoded source & completely url encoded destination
 
-                                destination = HttpUtils.UrlEncode(targetParentId_2 + fileName2);
+                                destination = HttpUtils.UrlEncode(adaptedTargetParentId + fileName2);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -507,7 +507,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         /// </summary>
         public override void RenameFile(string id, string name, CancellationToken cancellationToken)
         {
-            string id_2 = adaptUrlOnTrailingSlashExtension(id);
+            string adaptedId = adaptUrlOnTrailingSlashExtension(id);
 
             string destination2 = adaptUrlOnTrailingSlashExtension(getParentId(id));
 
@@ -520,7 +520,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
             try
             {
-                HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                 request.AddHeader("Destination", destination);
 
@@ -536,7 +536,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                 {
                     destination = destination2 + HttpUtils.UrlEncode(name);
 
-                    HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                    HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                     request.AddHeader("Destination", destination);
 
@@ -552,7 +552,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                     {
                         destination = HttpUtils.UrlEncode(destination2 + name);
 
-                        HttpRequest request = new HttpRequest(HttpMethod.MOVE, id_2);
+                        HttpRequest request = new HttpRequest(HttpMethod.MOVE, adaptedId);
 
                         request.AddHeader("Destination", destination);
 
@@ -568,7 +568,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                         {
                             destination = destination2 + name;
 
-                            HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                            HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                             request.AddHeader("Destination", destination);
 
@@ -584,7 +584,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                             {
                                 destination = destination2 + HttpUtils.UrlEncode(name);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -598,7 +598,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
                                 destination = HttpUtils.UrlEncode(destination2 + name);
 
-                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(id_2));
+                                HttpRequest request = new HttpRequest(HttpMethod.MOVE, HttpUtils.UrlEncode(adaptedId));
 
                                 request.AddHeader("Destination", destination);
 
@@ -622,13 +622,13 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         /// </summary>
         public override void DeleteFile(string id, CancellationToken cancellationToken)
         {
-            string id_2 = adaptUrlOnTrailingSlashExtension(id);
+            string adaptedId = adaptUrlOnTrailingSlashExtension(id);
 
             // default try - id not encoded
 
             try
             {
-                HttpRequest request = new HttpRequest(HttpMethod.DELETE, id_2);
+                HttpRequest request = new HttpRequest(HttpMethod.DELETE, adaptedId);
 
                 Authenticator.AddAuthorization(request);
 
@@ -638,7 +638,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
             {
                 // 2nd try, url encoded id
 
-                HttpRequest request = new HttpRequest(HttpMethod.DELETE, HttpUtils.UrlEncode(id_2));
+                HttpRequest request = new HttpRequest(HttpMethod.DELETE, HttpUtils.UrlEncode(adaptedId));
 
                 Authenticator.AddAuthorization(request);
 
@@ -730,7 +730,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         {
             // preapre parent id to query
 
-            string parentId_2 = adaptUrlOnTrailingSlashExtension(parentId);
+            string adaptedParentId = adaptUrlOnTrailingSlashExtension(parentId);
 
             // query
 
@@ -740,7 +740,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
             {
                 // default try
 
-                HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, parentId_2);
+                HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, adaptedParentId);
 
                 request.Content = new StringContent(
                                     "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
@@ -758,7 +758,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
             {
                 // 2nd try with url encoded id
 
-                HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, HttpUtils.UrlEncode(parentId_2));
+                HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, HttpUtils.UrlEncode(adaptedParentId));
 
                 request.Content = new StringContent(
                                     "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
@@ -1021,9 +1021,9 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         /// </summary>
         internal void copyRecursive(String id, String targetParentId, CancellationToken cancellationToken)
         {
-            string id_2 = adaptUrlOnTrailingSlashExtension(id);
+            string adaptedId = adaptUrlOnTrailingSlashExtension(id);
 
-            string newName = getLastSignificantPathComponent(id_2);
+            string newName = getLastSignificantPathComponent(adaptedId);
 
             // The returned id is the URL form the server accepted, so children are copied into
             // that exact location.
@@ -1031,7 +1031,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
 
             // query
 
-            HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, id_2);
+            HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, adaptedId);
 
             String contentString =
                                 "<?xml version=\"1.0\" encoding=\"UTF-8\"?>" +
@@ -1055,7 +1055,7 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
             {
                 // second try with url encoded id
 
-                request = new HttpRequest(HttpMethod.PROPFIND, HttpUtils.UrlEncode(id_2));
+                request = new HttpRequest(HttpMethod.PROPFIND, HttpUtils.UrlEncode(adaptedId));
 
                 request.Content = new StringContent(contentString);
 
