@@ -63,14 +63,14 @@ namespace Rentevia.Core.States.Core
             var completionEvent = new ManualResetEvent(false);
             var value = default(T);
 
-            state.CompletionHandler = (value2) =>
+            state.CompletionHandler = (answer) =>
             {
-                if (value2.Canceled)
+                if (answer.Canceled)
                 {
                     cancellationTokenSource.Cancel();
                 }
 
-                value = value2;
+                value = answer;
                 completionEvent.Set();
             };
 
