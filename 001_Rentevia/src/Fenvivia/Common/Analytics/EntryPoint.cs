@@ -22,7 +22,7 @@ namespace Fenvivia.Common.Analytics
         private readonly Func<bool> _didUserEnableAnalytics;
         public Task Runner;
         private CancellationTokenSource _pauseCts;
-        private IReceiver<Activity> _rec;
+        private IReceiver<Activity> _receiver;
 
         /// <summary>
         /// Private so that Create is the only way in, which guarantees the loop is started.
@@ -51,14 +51,14 @@ namespace Fenvivia.Common.Analytics
             {
                 if (pipeChainFactory == null)
                 {
-                    _rec = null;
+                    _receiver = null;
                     Pause();
                     return;
                 }
 
-                _rec = pipeChainFactory.CreatePipeChain();
+                _receiver = pipeChainFactory.CreatePipeChain();
                 // An Error status is thrown as an exception inside whatever code raises the event.
-                _rec.DataProcessedEventHandler += (sender, data) =>
+                _receiver.DataProcessedEventHandler += (sender, data) =>
                 {
                     if (data.StatusCode == AnalyticsStatusCode.Error)
                         throw new Exception(data.Message);
@@ -121,7 +121,7 @@ namespace Fenvivia.Common.Analytics
                     _cToken.ThrowIfCancellationRequested();
                     lock (_swapSync)
                     {
-                        _rec?.Receive(activity);
+                        _receiver?.Receive(activity);
                     }
                 }
             }
@@ -142,7 +142,7 @@ namespace Fenvivia.Common.Analytics
                             return;
                         lock (_swapSync)
                         {
-                            _rec?.Receive(activity);
+                            _receiver?.Receive(activity);
                         }
                     }
                 }

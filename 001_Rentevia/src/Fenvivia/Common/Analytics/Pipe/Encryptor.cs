@@ -13,13 +13,13 @@ namespace Fenvivia.Common.Analytics.Pipe
     /// </summary>
     public class Encryptor<T> : AbstractMiddleWare<T, T>
     {
-        private readonly ISecAesCryptoServiceProvider _cSp;
+        private readonly ISecAesCryptoServiceProvider _cryptoService;
         private readonly IAesKey _key;
 
         public Encryptor(IReceiver<T> nextReceiver, IAesKey key) : base(nextReceiver)
         {
             _key = key;
-            _cSp = CryptoServiceProviderFactory.Create(_key, CipherMode.CBC, PaddingMode.PKCS7);
+            _cryptoService = CryptoServiceProviderFactory.Create(_key, CipherMode.CBC, PaddingMode.PKCS7);
         }
 
         public override void Receive(T obj)
@@ -43,11 +43,11 @@ namespace Fenvivia.Common.Analytics.Pipe
         private string Encrypt(string str)
         {
             var buffer = Encoding.UTF8.GetBytes(str);
-            _cSp.Iv = CreateHmacKey(buffer);
-            var cipheredData = _cSp.EncryptAuthenticated(buffer);
+            _cryptoService.Iv = CreateHmacKey(buffer);
+            var cipheredData = _cryptoService.EncryptAuthenticated(buffer);
             // The IV goes in front of the ciphertext so it can be decrypted; the whole result is
             // Base64.
-            return Convert.ToBase64String(CommonUtils.Combine(_cSp.Iv, cipheredData));
+            return Convert.ToBase64String(CommonUtils.Combine(_cryptoService.Iv, cipheredData));
         }
 
         private void EncryptActivity(object obj)

@@ -15,7 +15,7 @@ namespace Fenvivia.Common.Analytics.Pipe
         private int _delayInSeconds;
         private int _maxDelay = (int) Math.Pow(2, 7);
         private bool _isOkToSend = true;
-        private CancellationToken _ctk;
+        private CancellationToken _cancellationToken;
 
         public ExponentialBackoff(IReceiver<T> nextReceiver, CancellationToken cancellationToken) : base(nextReceiver)
         {
@@ -27,7 +27,7 @@ namespace Fenvivia.Common.Analytics.Pipe
                 {
                     if (DelayInSeconds >= MaxDelay) DelayInSeconds = MaxDelay;
                     _isOkToSend = false;
-                    Task.Factory.StartNew(ExecCounter, _ctk);
+                    Task.Factory.StartNew(ExecCounter, _cancellationToken);
                 }
                 else
                 {
@@ -35,7 +35,7 @@ namespace Fenvivia.Common.Analytics.Pipe
                     DelayInSeconds = 2;
                 }
             };
-            _ctk = cancellationToken;
+            _cancellationToken = cancellationToken;
         }
 
         public int DelayInSeconds
@@ -63,7 +63,7 @@ namespace Fenvivia.Common.Analytics.Pipe
             Log.Analytics.Info($"Error on request. Try again after {DelayInSeconds} second(s)", null);
             // Returns early if cancelled. The delay doubles only after the wait, so the next
             // TryAgainLater waits longer.
-            WaitHandle.WaitAny(new[] {_ctk.WaitHandle}, TimeSpan.FromSeconds(DelayInSeconds));
+            WaitHandle.WaitAny(new[] {_cancellationToken.WaitHandle}, TimeSpan.FromSeconds(DelayInSeconds));
             _isOkToSend = true;
             DelayInSeconds *= 2;
         }
