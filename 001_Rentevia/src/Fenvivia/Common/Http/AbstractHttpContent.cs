@@ -89,15 +89,15 @@ namespace Fenvivia.Common.Http
 
         private static HttpContent AddHttpHeaders(HttpContent httpContent, Dictionary<string, string> httpHeaders)
         {
-            foreach (KeyValuePair<string, string> kvk in httpHeaders)
+            foreach (KeyValuePair<string, string> header in httpHeaders)
             {
                 // Replace rather than append, so a default header set by the content type is
                 // overwritten instead of getting a second value.
-                if (httpContent.Headers.Contains(kvk.Key))
+                if (httpContent.Headers.Contains(header.Key))
                 {
-                    httpContent.Headers.Remove(kvk.Key);
+                    httpContent.Headers.Remove(header.Key);
                 }
-                httpContent.Headers.Add(kvk.Key, kvk.Value);
+                httpContent.Headers.Add(header.Key, header.Value);
             }
             return httpContent;
         }
