@@ -1,5 +1,5 @@
 // Stands in for the package System.Data.HashFunction.MurmurHash (not served): the factory, the
-// configuration and the hash value that HashUtils2 calls. The hashing itself is handed on to the
+// configuration and the hash value that HashUtilsImpl calls. The hashing itself is handed on to the
 // served package HashDepot (MurmurHash3, x64 variant, 128 bits).
 using System;
 

@@ -32,7 +32,7 @@ namespace Fenvivia.Common
 			CryptoServiceProviderFactory.Implementation = new CryptoServiceProviderFactoryImpl();
 			RSAUtils.Implementation = new RsaParameterConverter();
 			Cryptography.Random.Implementation = new SecureRandomSource();
-			HashUtils.Implementation = new HashUtils2();
+			HashUtils.Implementation = new HashUtilsImpl();
 			Helpers.AsyncHelpers.Implementation = new SyncAsyncRunner();
 			DispatcherHelper.Implementation = new WpfDispatcherHelper();
 			ProtectedData.Implementation = new DpapiProtector();

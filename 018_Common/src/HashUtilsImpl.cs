@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using Rentevia.Core.Annotations;
 using Fenvivia.Common.Cryptography;
 
-internal sealed class HashUtils2 : AbstractHashUtils
+internal sealed class HashUtilsImpl : AbstractHashUtils
 {
     /// <summary>
     /// The seed is part of the output. If it or the 128-bit size changes, every stored fast hash
