@@ -251,10 +251,9 @@ namespace Rentevia.Core.UserManagement
 		/// </summary>
 		public void Migrate(IAesKey passphraseKey, CancellationToken cancellationToken)
 		{
-			List<IUserManagementMigration> list = new List<IUserManagementMigration>();
-			list.Add(new AesKeyCacheMigration());
-			List<IUserManagementMigration> list2 = list;
-			foreach (IUserManagementMigration item in list2)
+			List<IUserManagementMigration> migrations = new List<IUserManagementMigration>();
+			migrations.Add(new AesKeyCacheMigration());
+			foreach (IUserManagementMigration item in migrations)
 			{
 				if (item.IsMigrationRequired(CurrentUser))
 				{
