@@ -139,12 +139,9 @@ namespace Rentevia.UI.SecToolkit
         /// </summary>
         private void Validate(string text, bool forceUpdateIcon)
         {
-            // this object is effectively immutable, so we cache it to avoid race conditions
-            var text2 = text;
-
             if (_watermark != null)
             {
-                _watermark.Visibility = string.IsNullOrEmpty(text2) ? Visibility.Visible : Visibility.Collapsed;
+                _watermark.Visibility = string.IsNullOrEmpty(text) ? Visibility.Visible : Visibility.Collapsed;
             }
 
             var validateText = _validateText;
@@ -161,7 +158,7 @@ namespace Rentevia.UI.SecToolkit
                 return;
             }
             
-            var args = new SecTextBoxValidationEventArgs(text2);
+            var args = new SecTextBoxValidationEventArgs(text);
 
             validateText(this, args);
             validationHost.OnValidate(args, forceUpdateIcon);
