@@ -86,16 +86,13 @@ namespace Rentevia.Core
 		/// </summary>
 		private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)
 		{
-			bool flag;
 			if (e.PropertyName == this.GetPropertyName((() => EnableRecycleBin)) && EnableRecycleBin)
 			{
-				MountForAllUsersEnabled = (flag = (MountInMountManagerEnabled = EnableRecycleBin));
-				MountAsFixedEnabled = flag;
+				MountAsFixedEnabled = MountForAllUsersEnabled = MountInMountManagerEnabled = EnableRecycleBin;
 			}
 			if (e.PropertyName == this.GetPropertyName((() => EnableWindowsSearch)) && EnableWindowsSearch)
 			{
-				MountForAllUsersEnabled = (flag = (MountInMountManagerEnabled = EnableWindowsSearch));
-				MountAsFixedEnabled = flag;
+				MountAsFixedEnabled = MountForAllUsersEnabled = MountInMountManagerEnabled = EnableWindowsSearch;
 			}
 			if (e.PropertyName == this.GetPropertyName((() => MountAsFixedEnabled)) && !MountAsFixedEnabled && (EnableRecycleBin || EnableWindowsSearch))
 			{
