@@ -34,12 +34,10 @@ namespace Rentevia.Common.Extensions
 		{
 			// Matches are copied to a list first, since removing from coll while enumerating it
 			// would throw.
-			List<T> list = (from item in coll
-				where condition(item)
-				select item).ToList<T>();
-			foreach (T item2 in list)
+			List<T> list = coll.Where(item => condition(item)).ToList();
+			foreach (T item in list)
 			{
-				coll.Remove(item2);
+				coll.Remove(item);
 			}
 			return coll;
 		}
