@@ -114,7 +114,7 @@ namespace Rentevia.Core
             Passcode = null;
             Passphrase = null;
             PassphraseSalt = null;
-            PassphraseKdfIterations = 5000;
+            PassphraseKdfIterations = ProtectionService.DEFAULT_PASSPHRASE_KDF_ITERATIONS;
             // Uses local time, not UTC.
             ProtectionTime = DateTime.Now;
             ProtectionDelay = ProtectionService.Delay.TwoSeconds;
@@ -131,7 +131,7 @@ namespace Rentevia.Core
         {
             Passphrase = null;
             PassphraseSalt = null;
-            PassphraseKdfIterations = 5000;
+            PassphraseKdfIterations = ProtectionService.DEFAULT_PASSPHRASE_KDF_ITERATIONS;
             IsPassphraseProtectionEnabled = false;
             IsSSO = false;
         }

@@ -137,7 +137,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                                 var salt = this._encryptionService.CreateProtectionSalt();
                                 // The iteration count is stored with the hash. Changing this value
                                 // only affects hashes created from now on.
-                                var iterations = 5000;
+                                var iterations = ProtectionService.DEFAULT_PASSPHRASE_KDF_ITERATIONS;
                                 var hash = this._encryptionService.GetProtectionHash(options.ConfirmPassword, salt, iterations);
                                 protectionSettings.SetPassphrase(hash, Convert.ToBase64String(salt), iterations);
                                 _renteviaSettings.ProtectionSettings.IsPassphraseProtectionEnabled = false;
