@@ -57,7 +57,7 @@ namespace Rentevia.Core
 
 		private void Init(bool determineDriveLetter)
 		{
-			BlockSize = 4096;
+			BlockSize = Defaults.BlockSize;
 			// Takes the last entry of the list, so AES256 is the default.
 			EncryptionAlgorithm = "AES128|AES256".Split('|').Select((string a) => (EncryptionAlgorithm)a).ToList().Last();
 			HideDotFilesAndFolders = true;
