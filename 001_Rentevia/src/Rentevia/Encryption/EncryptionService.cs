@@ -125,7 +125,7 @@ namespace Rentevia.Encryption
 
 		public int GetMinHeaderLength()
 		{
-			return 4096;
+			return Header.MinHeaderLength;
 		}
 
 		public IAesKey GetAesKey(byte[] keyBytes)

@@ -53,7 +53,7 @@ namespace Rentevia.Desktop.BulkOperation
             {
                 // A header length such as 4096 or 8192 passes; 4100 has remainder 4 and marks the
                 // file for later handling.
-                if (Header.Get(id, filestream, true).GetLength() % 4096 != 0)
+                if (Header.Get(id, filestream, true).GetLength() % Header.MinHeaderLength != 0)
                 {
                     throw new RequiresFutureHandling();
                 }
