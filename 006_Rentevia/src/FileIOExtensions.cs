@@ -15,7 +15,7 @@ internal static class FileIOExtensions
         {
             // True only if every bit of each flag is set; an empty flags list returns true, and a
             // zero flag always matches.
-            result = result && ((int)attributes & (int)flag) == (int)flag; 
+            result = result && (attributes & flag) == flag; 
         }
         return result;
     }
@@ -27,7 +27,7 @@ internal static class FileIOExtensions
     {
         foreach (var flag in flags)
         {
-            attributes = (FileAttributes)((int)attributes | (int)flag);    
+            attributes |= flag;    
         }
         return attributes;
     }
@@ -40,7 +40,7 @@ internal static class FileIOExtensions
         foreach (var flag in flags)
         {
             // Clearing a flag already absent leaves attributes unchanged.
-            attributes = (FileAttributes)((int)attributes & ~(int)flag);
+            attributes &= ~flag;
         }
 
         return attributes;
