@@ -259,11 +259,11 @@ namespace Fenvivia.Common.IO
             if (filename == null)
                 return null;
 
-            int num;
-            if ((num = filename.LastIndexOf('.')) == -1)
+            int dotIndex = filename.LastIndexOf('.');
+            if (dotIndex == -1)
                 return filename;
 
-            return filename.Substring(0, num);
+            return filename.Substring(0, dotIndex);
         }
 
         // Returns the last portion of a file path(e.g. absolute or relative path).
@@ -295,10 +295,10 @@ namespace Fenvivia.Common.IO
             if (path == null)
                 return null;
 
-            int num;
-            if ((num = path.LastIndexOf('.')) == -1)
+            int dotIndex = path.LastIndexOf('.');
+            if (dotIndex == -1)
                 return path;
-            return path.Substring(0, num);
+            return path.Substring(0, dotIndex);
         }
 
         // Returns the directory name for a given path
