@@ -47,7 +47,7 @@ namespace Rentevia.Tests.Common.Logging
         }
 
         [Fact]
-        public void SensitiveValuesOfInterfaceAndBaseClassMembersDoNotReachTheLog()
+        public void SensitiveValuesDoNotReachTheLog()
         {
             var written = new StringWriter();
             var listener = new TextWriterTraceListener(written);
@@ -55,6 +55,8 @@ namespace Rentevia.Tests.Common.Logging
             Log.Enabled = true;
             try
             {
+                Log.Network.InfoWithData("sign-in", new SignInData { Email = "alice@example.com", Password = "correct horse battery" });
+                // Sensitive members declared on an interface or a base class.
                 Log.Network.InfoWithData("tokens", new TokenHolder { AccessToken = "access-secret-1" });
                 Log.Network.InfoWithData("tokens", new DriveAuthenticator { Name = "drive-name", RefreshToken = "refresh-secret-2" });
                 listener.Flush();
@@ -65,31 +67,11 @@ namespace Rentevia.Tests.Common.Logging
                 Trace.Listeners.Remove(listener);
             }
 
+            Assert.Contains("alice@example.com", written.ToString());
+            Assert.DoesNotContain("correct horse battery", written.ToString());
             Assert.Contains("drive-name", written.ToString());
             Assert.DoesNotContain("access-secret-1", written.ToString());
             Assert.DoesNotContain("refresh-secret-2", written.ToString());
-        }
-
-        [Fact]
-        public void SensitiveValuesDoNotReachTheLog()
-        {
-            var written = new StringWriter();
-            var listener = new TextWriterTraceListener(written);
-            Trace.Listeners.Add(listener);
-            Log.Enabled = true;
-            try
-            {
-                Log.Network.InfoWithData("sign-in", new SignInData { Email = "alice@example.com", Password = "correct horse battery" });
-                listener.Flush();
-            }
-            finally
-            {
-                Log.Enabled = false;
-                Trace.Listeners.Remove(listener);
-            }
-
-            Assert.Contains("alice@example.com", written.ToString());
-            Assert.DoesNotContain("correct horse battery", written.ToString());
             Assert.DoesNotContain("correct horse battery", "correct horse battery".ToObfuscatedString());
 
             var parameters = Log.Obfuscate(new Dictionary<string, string> { { "code", "4/0AX4XfWh-one-time-code" }, { "state", "settings" } }, new[] { "code" });
