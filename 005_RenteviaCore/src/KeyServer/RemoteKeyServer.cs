@@ -29,6 +29,12 @@ namespace Rentevia.Core.KeyServer
         private readonly object _getUserAccessLock;
         private readonly RenteviaAuthenticator _authenticator;
 
+        /// <summary>
+        /// The user that TriggerRefreshUser fetched and no RefreshUser has returned yet: its fetch
+        /// takes in the server's new client state, so RefreshUser then finds nothing changed.
+        /// </summary>
+        private KeyServerUser _triggeredUser;
+
         #endregion
 
         #region Constructor
@@ -154,12 +160,16 @@ namespace Rentevia.Core.KeyServer
             {
                 try
                 {
-                    // Returns null when no refresh is needed, so callers must treat null as
-                    // "nothing changed".
+                    // When no refresh is needed, returns the user a TriggerRefreshUser fetched
+                    // meanwhile, else null, which callers must treat as "nothing changed".
                     var refreshRequired = _authenticator.Operator.IsRefreshUserRequired(cancellationToken);
 
                     if (!refreshRequired)
-                        return null;
+                    {
+                        var triggeredUser = _triggeredUser;
+                        _triggeredUser = null;
+                        return triggeredUser;
+                    }
 
                     // Checked inside the try, so a cancellation is rethrown by HandleExceptions as
                     // it is.
@@ -172,6 +182,7 @@ namespace Rentevia.Core.KeyServer
                 }
 
                 // get new keys from key server
+                _triggeredUser = null;
                 return GetUser(KeyServerObjectOwnership.Self, false, cancellationToken);
             }
         }
@@ -557,7 +568,10 @@ namespace Rentevia.Core.KeyServer
                 {
                     // The default token cannot be cancelled, so this refresh always runs to
                     // completion or fails.
-                    this.GetUser(false, default(CancellationToken));
+                    lock (_getUserAccessLock)
+                    {
+                        _triggeredUser = this.GetUser(false, default(CancellationToken));
+                    }
                 }
                 catch (Exception e)
                 {
