@@ -69,9 +69,9 @@ public sealed class ProcessRunner : ConsoleOperation
     {
         try
         {
-            // Send errors are swallowed, so polling continues even when the app pipe cannot be
-            // reached.
-            SingletonPipeClient.GetInstance().Send(Signals.Create(Signal.Cancel));
+            // Asks the app whether the operation still runs. Send errors are swallowed, so polling
+            // continues even when the app pipe cannot be reached.
+            SingletonPipeClient.GetInstance().Send(Signals.Create(Signal.CheckIsBusy));
         }
         catch
         {

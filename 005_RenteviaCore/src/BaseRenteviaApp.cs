@@ -174,7 +174,7 @@ namespace Rentevia.Core
                 {
                     if (e.Type != AuthEventType.Succeeded)
                     {
-                        error = e.Error;
+                        error = e.Type == AuthEventType.Cancelled ? new OperationCanceledException() : e.Error;
                     }
                     manualReset.Set();
                 }

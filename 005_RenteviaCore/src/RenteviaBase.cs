@@ -200,7 +200,7 @@ namespace Rentevia.Core
                 {
                     return;
                 }
-                exception = e.Error;
+                exception = e.Type == AuthEventType.Cancelled ? new OperationCanceledException() : e.Error;
                 waitHandle.Set();
             };
 

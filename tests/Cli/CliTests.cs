@@ -140,6 +140,14 @@ namespace Rentevia.Tests.Cli
                     Assert.Equal(0, RunCli($"account --filename_encryption_settings={value}").ExitCode);
                     Assert.Contains(answer, RunCli("account --get_filename_encryption").Output);
                 }
+
+                // Remembering the passphrase turns its protection on; forgetting it, off.
+                var protection = DefaultRenteviaSettings.Instance.ProtectionSettings;
+                foreach (var remember in new[] { true, false })
+                {
+                    Assert.Equal(0, RunCli($"account --remember_passphrase={remember} --key=first-passphrase").ExitCode);
+                    Assert.Equal(remember, protection.IsPassphraseProtectionEnabled);
+                }
             }
             finally
             {

@@ -76,7 +76,10 @@ namespace Rentevia.Tests.Common.Http
         {
             var request = new HttpRequest(HttpMethod.GET, _url + "?page=2&name=a%20b%26c");
             Assert.Equal("a b&c", request.Parameters["name"]);
-            Assert.Contains("&name=a%20b%26c", request.UrlWithParameter());
+            Assert.Equal("2", request.Parameters["page"]);
+            Assert.Contains("/settings?page=2&name=a%20b%26c", request.UrlWithParameter());
+            // A sign-in's redirect carries its token in the fragment.
+            Assert.Equal("t1", HttpUtils.UrlToParameterDictionary(_url + "#access_token=t1&expires_in=3600", true)["access_token"]);
         }
 
         [Fact]

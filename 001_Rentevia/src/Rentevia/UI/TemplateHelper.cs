@@ -12,5 +12,7 @@ namespace Rentevia.UI
         public const string TemplateElementTextBox = "PART_TextBox";
 
         public const string TemplateElementPasswordBox = "PART_PasswordBox";
+
+        public const string TemplateElementDialog = "PART_Dialog";
     }
 }

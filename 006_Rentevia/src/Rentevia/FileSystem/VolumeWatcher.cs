@@ -161,12 +161,9 @@ namespace Rentevia.FileSystem
         {
             lock (_queueLock) _queue.Enqueue(new QueueArgs(DateTime.Now, watcher, e, isDirectory));
 
-            // The worker is only signalled when it is blocked in WaitOne. If it is running, it
-            // dequeues the new item on its next loop pass, so no event is lost.
-            if (_workerThread.ThreadState == (ThreadState.WaitSleepJoin | ThreadState.Background))
-            {
-                _waitHandle.Set();
-            }
+            // The worker is always signalled: it may have found the queue empty and not yet be
+            // blocked in WaitOne. A signal that finds it running only costs one more loop pass.
+            _waitHandle.Set();
         }
 
         public void OnDirectoryChanged(object source, FileSystemEventArgs e)

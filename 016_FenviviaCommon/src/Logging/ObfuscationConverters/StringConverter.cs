@@ -112,9 +112,9 @@ namespace Fenvivia.Common.Logging.ObfuscationConverters
 
 
 
-			// The text is left visible only if it contains every configured keyword; with an empty
-			// keyword list, All is true and every string passes.
-			if ((obfuscationType & ObfuscationType.KeywordBased) == ObfuscationType.KeywordBased && Obfuscation.ObfuscationWhitelistConfig.All(localToObfuscate.Contains))
+			// The text is left visible only if it contains none of the configured keywords; with an
+			// empty keyword list every string passes.
+			if ((obfuscationType & ObfuscationType.KeywordBased) == ObfuscationType.KeywordBased && Obfuscation.ObfuscationWhitelistConfig.All(keyword => !localToObfuscate.Contains(keyword)))
 
 			{
 

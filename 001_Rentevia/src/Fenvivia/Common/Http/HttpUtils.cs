@@ -115,9 +115,11 @@ namespace Fenvivia.Common.Http
         public static Dictionary<string, string> UrlToParameterDictionary(string uri, bool includeFragmentParameters = false)
         {
             // The optional prefix skips scheme, host and path up to the last slash so only
-            // name=value pairs are captured; pairs with an empty name or value are not matched.
+            // name=value pairs are captured; a name stops at '?' and '#', so the page before the
+            // query and the fragment's prefix stay out of it. Pairs with an empty name or value are
+            // not matched.
             var regex = new Regex(
-                @"(?:^https?://.*/)?[?&]?(?<name>[^&=]+)=(?<value>[^&=]+)");
+                @"(?:^https?://.*/)?[?&]?(?<name>[^&=?#]+)=(?<value>[^&=]+)");
 
             // Only the first '#' separates the fragment; any further '#' segments are ignored
             // because only Skip(1).First() is used.

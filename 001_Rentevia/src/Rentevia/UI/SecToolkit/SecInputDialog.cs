@@ -41,10 +41,10 @@ namespace Rentevia.UI.SecToolkit
 		public static readonly DependencyProperty InputScopeProperty;
 
 		/// <summary>
-		/// Assigned nowhere in the shown code, so the null checks in the validation handlers decide
-		/// whether the primary button is touched.
+		/// The dialog frame of the template, found in OnApplyTemplate; without one the validation
+		/// handlers leave the primary button alone.
 		/// </summary>
-		private readonly SecDialogBase dialog;
+		private SecDialogBase dialog;
 		private SecTextBox textInputBox;
 		private SecPasswordBox passwordInputBox;
 
@@ -236,6 +236,8 @@ namespace Rentevia.UI.SecToolkit
 		public override void OnApplyTemplate()
 		{
 			base.OnApplyTemplate();
+
+			this.dialog = this.GetTemplateChild(UI.TemplateHelper.TemplateElementDialog) as SecDialogBase;
 
 			// Both parts are looked up, so a template may carry the text box, the password box or
 			// both; a missing part is skipped.

@@ -11,7 +11,7 @@ namespace Rentevia.UI.SecToolkit
     /// </summary>
     public class SecPasswordStrengthIndicator : Control
     {
-        public static readonly DependencyProperty PasswordBoxProperty = DependencyProperty.Register(nameof(PasswordBox), typeof (SecPasswordBox), typeof (SecPasswordStrengthIndicator), new PropertyMetadata(default(PropertyChangedCallback)));
+        public static readonly DependencyProperty PasswordBoxProperty = DependencyProperty.Register(nameof(PasswordBox), typeof (SecPasswordBox), typeof (SecPasswordStrengthIndicator), new PropertyMetadata(null, OnPasswordBoxChanged));
 
         static SecPasswordStrengthIndicator()
         {
@@ -22,24 +22,27 @@ namespace Rentevia.UI.SecToolkit
         {
             get { return (SecPasswordBox) GetValue(PasswordBoxProperty); }
             // WPF bindings and XAML set the dependency property directly and skip this setter, so
-            // the handler is attached only when PasswordBox is assigned from code.
-            set
+            // the handler is attached in OnPasswordBoxChanged, which every change runs.
+            set { SetValue(PasswordBoxProperty, value); }
+        }
+
+        private static void OnPasswordBoxChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            var indicator = (SecPasswordStrengthIndicator) d;
+            // Unhook the old box first so a replaced box no longer drives this meter or keeps
+            // it alive through its event.
+            var oldPasswordBox = (SecPasswordBox) e.OldValue;
+
+            if (oldPasswordBox != null)
             {
-                // Unhook the old box first so a replaced box no longer drives this meter or keeps
-                // it alive through its event.
-                var oldPasswordBox = (SecPasswordBox) GetValue(PasswordBoxProperty);
+                oldPasswordBox.PasswordChanged -= indicator.OnPasswordChanged;
+            }
 
-                if (oldPasswordBox != null)
-                {
-                    oldPasswordBox.PasswordChanged -= OnPasswordChanged;
-                }
+            var value = (SecPasswordBox) e.NewValue;
 
-                SetValue(PasswordBoxProperty, value);
-
-                if (value != null)
-                {
-                    value.PasswordChanged += OnPasswordChanged;
-                }
+            if (value != null)
+            {
+                value.PasswordChanged += indicator.OnPasswordChanged;
             }
         }
 

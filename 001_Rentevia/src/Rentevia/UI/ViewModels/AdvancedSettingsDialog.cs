@@ -10,5 +10,6 @@ namespace Rentevia.UI.ViewModels
         ConfirmEnableRecycleBin,
         ConfirmDisableRecycleBin,
         ConfirmEnableWindowsSearch,
+        ConfirmDisableWindowsSearch,
     }
 }

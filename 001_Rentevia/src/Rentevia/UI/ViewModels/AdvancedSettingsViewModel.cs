@@ -133,7 +133,7 @@ namespace Rentevia.UI.ViewModels
 
         private void ToggleWindowsSearch(bool enable)
         {
-            this.ShowDialogCommand.Execute(enable ? nameof(AdvancedSettingsDialog.ConfirmEnableWindowsSearch) : nameof(AdvancedSettingsDialog.ConfirmEnableRecycleBin));
+            this.ShowDialogCommand.Execute(enable ? nameof(AdvancedSettingsDialog.ConfirmEnableWindowsSearch) : nameof(AdvancedSettingsDialog.ConfirmDisableWindowsSearch));
         }
 
         private void OnPropertyChanged(object sender, PropertyChangedEventArgs e)

@@ -169,7 +169,7 @@ namespace Rentevia.UI.ViewModels
             // so First() is that member.
             var groupMemberName = SelectedGroup.SelectedGroupMembers.First().DisplayName;
             var groupMembership = SelectedGroup.SelectedGroupMembers.First().Model; //<- first one is intentionally, there should always be only one element
-            await AsyncDialogAction.Run(this, token => UserManagementService.SetGroupMembershipType(groupMembership, GroupMembershipType.MEMBER, token), SecStrings.MSG_RevokingXAsOwnerOfXFailed, string.Format(SecStrings.MSG_RevokingXAsOwnerOfXFailed, groupMemberName, SelectedGroup.DisplayName));
+            await AsyncDialogAction.Run(this, token => UserManagementService.SetGroupMembershipType(groupMembership, GroupMembershipType.MEMBER, token), SecStrings.MSG_RevokingXAsOwnerOfXFailed, string.Format(SecStrings.MSG_SuccessfullyRevokedXAsOwnerOfX, groupMemberName, SelectedGroup.DisplayName));
         }
 
         private async void GrantOwnershipOfSelectedGroupToSelectedMembers()

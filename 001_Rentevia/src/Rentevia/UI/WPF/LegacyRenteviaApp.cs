@@ -1587,11 +1587,11 @@ namespace Rentevia.UI.WPF
                     .Select(vp => (vp.Item1.Provider, vp.Item2))
                     .ToList();
 
-            // This takes the first entry whose provider is non-null, so any located path at all
-            // sends the user to the "not supported" dialog. The tuple default of an empty list
-            // yields a null Item1, which is the only way to reach the bulk download below.
+            // The first provider that cannot download on demand sends the user to the "not
+            // supported" dialog; when there is none, the tuple default yields a null Item1 and the
+            // bulk download below starts.
             AbstractProviderLoader firstUnsupportedProviderLoader = providerWithVirtualPaths
-                .FirstOrDefault(p => p.provider != null)
+                .FirstOrDefault(p => p.provider != null && !p.provider.DownloadOnDemandFilesSupported)
                 .Item1;
             if (firstUnsupportedProviderLoader != null)
             {

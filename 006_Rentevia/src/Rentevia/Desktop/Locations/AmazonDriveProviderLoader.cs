@@ -16,7 +16,7 @@ namespace Rentevia.Desktop.Locations
         /// <summary>
         /// Matches only an upper-case GUID wrapped in braces; lower-case hex digits never match.
         /// </summary>
-        private static readonly Regex Guid = new Regex(@"\{[0-9A-F]{8}-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{12}\}");
+        private static readonly Regex Guid = new Regex(@"\{[0-9A-F]{8}-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{4}-[0-9A-F]{12}\}");
 
         public override Identifier Ids => ProviderIds.AmazonDrive;
 
@@ -42,9 +42,9 @@ namespace Rentevia.Desktop.Locations
                     return null;
                 }
 
-                // Only the first entry whose name matches the GUID pattern is used; any later
+                // Only the first file whose name matches the GUID pattern is used; any later
                 // matches are ignored.
-                var indexFile = Directory.GetFileSystemEntryInfos(appDataPath, false).Where(i => Guid.IsMatch(i.FileName)).FirstOrDefault(i => i.IsDirectory)?.FullPath;
+                var indexFile = Directory.GetFileSystemEntryInfos(appDataPath, false).Where(i => Guid.IsMatch(i.FileName)).FirstOrDefault(i => !i.IsDirectory)?.FullPath;
                 if (!File.Exists(indexFile))
                 {
                     Log.Settings.Warn($"no index file found for '{Name}'");

@@ -56,7 +56,7 @@ namespace Fenvivia.Common.Storage.Implementation.Box
         private string description;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
-        private int size;
+        private long size;
 
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
         private ItemCollection pathCollection;
@@ -187,13 +187,11 @@ namespace Fenvivia.Common.Storage.Implementation.Box
         }
 
         /// <summary>
-        /// Size is an int, so a byte count above int.MaxValue (2147483647, just under 2 GiB) cannot
-        /// be held here, and Json.NET raises an error while reading the response instead of storing
-        /// a wrapped value. When the field is absent, the value stays 0, which is indistinguishable
-        /// from an empty file.
+        /// Size is a long, so files of 2 GiB and more are held too. When the field is absent, the
+        /// value stays 0, which is indistinguishable from an empty file.
         /// </summary>
         [JsonProperty("size")]
-        public int Size
+        public long Size
         {
             get { return size; }
             set { size = value; }

@@ -97,8 +97,8 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
         {
             try
             {
-                // The scheme and port checks run only when a thumbprint is given; without one the
-                // address goes straight to the request.
+                // The scheme and port checks and the pinning run only when a thumbprint is given;
+                // without one the address goes straight to the request.
                 if (certificateThumbprint != null)
                 {
                     UriBuilder uriBuilder = new UriBuilder(baseUrl);
@@ -135,6 +135,10 @@ namespace Fenvivia.Common.Storage.Implementation.WebDAV
                     {
                         return false;
                     }
+
+                    // The server's certificate must hold the thumbprint, as for the operator's
+                    // requests; the request's host carries the port when it is not the default.
+                    SSLVerifierHelper.Implementation.AddSSLVerifier(new SSLVerifier(new[] { uriBuilder.Host, uriBuilder.Host + ":" + port }, new[] { certificateThumbprint }));
                 }
 
                 HttpRequest request = new HttpRequest(HttpMethod.PROPFIND, baseUrl);

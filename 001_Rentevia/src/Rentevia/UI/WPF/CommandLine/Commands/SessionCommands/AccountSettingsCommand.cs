@@ -140,7 +140,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                                 var iterations = ProtectionService.DEFAULT_PASSPHRASE_KDF_ITERATIONS;
                                 var hash = this._encryptionService.GetProtectionHash(options.ConfirmPassword, salt, iterations);
                                 protectionSettings.SetPassphrase(hash, Convert.ToBase64String(salt), iterations);
-                                _renteviaSettings.ProtectionSettings.IsPassphraseProtectionEnabled = false;
+                                _renteviaSettings.ProtectionSettings.IsPassphraseProtectionEnabled = true;
                             }
 
                             Console.WriteLine(CLIAnswers.Password_Settings_Change_Success);
@@ -149,7 +149,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
                         {
                             using (new IndeterminateDisposableProgress(this.Console))
                             {
-                                _renteviaSettings.ProtectionSettings.IsPassphraseProtectionEnabled = true;
+                                _renteviaSettings.ProtectionSettings.IsPassphraseProtectionEnabled = false;
                             }
 
                             Console.WriteLine(CLIAnswers.Password_Settings_Change_Success_Turned_Off);
