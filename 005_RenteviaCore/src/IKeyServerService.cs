@@ -11,11 +11,11 @@ namespace Rentevia.Core
         /// With tryOffline a cached or local server may be returned instead of a network
         /// connection.
         /// </summary>
-        IKeyServer GetKeyServer(UserCredentials userCredentials, IKeyServerSettings settings, bool tryOffline);
+        KeyServer.IKeyServer GetKeyServer(UserCredentials userCredentials, IKeyServerSettings settings, bool tryOffline);
         /// <summary>
         /// Account creation without a network connection, backed by the given key file.
         /// </summary>
         LocalKeyServer GetKeyServerForLocalAccountCreation(string localKeyFilePath);
-        void InvalidateKeyServer(IKeyServer keyServer, CancellationToken cancellationToken);
+        void InvalidateKeyServer(KeyServer.IKeyServer keyServer, CancellationToken cancellationToken);
     }
 }

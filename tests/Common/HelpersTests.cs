@@ -20,6 +20,8 @@ namespace Rentevia.Tests.Common
             Assert.Single(lines.Select(line => line.Length).Distinct());
             Assert.Contains("+ admin                 true  +", lines);
             Assert.Contains("(null)", lines[4]);
+            // The default format aligns the name left and the value right.
+            Assert.Contains("name".PadRight(45) + "value".PadLeft(24), new ListBuilder().Add("name", "value").Evaluate());
         }
 
         [Fact]

@@ -31,8 +31,9 @@ namespace Rentevia.KeyServer.Api
             : base(restClientFactory, baseUrl, clientId, clientSecret, authDetails)
         {
             // The callback is added to the process-wide ServicePointManager, so it applies to
-            // every HTTPS connection in the process, and each new instance adds one more handler
-            // without ever removing it.
+            // every HTTPS connection in the process. It is static and taken off before it is
+            // added, so any number of instances leave one handler that holds none of them.
+            ServicePointManager.ServerCertificateValidationCallback -= ServerCertificateValidationCallback;
             ServicePointManager.ServerCertificateValidationCallback += ServerCertificateValidationCallback;
         }
 
@@ -40,7 +41,7 @@ namespace Rentevia.KeyServer.Api
         /// A certificate is accepted only when the platform reports no policy errors and at least
         /// one chain element matches a pinned thumbprint; either failure rejects the connection.
         /// </summary>
-        private bool ServerCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
+        private static bool ServerCertificateValidationCallback(object sender, X509Certificate certificate, X509Chain chain, SslPolicyErrors sslPolicyErrors)
         {
             // Any policy error rejects the connection before the pin check, so a pinned
             // certificate cannot override a broken chain.
@@ -63,18 +64,17 @@ namespace Rentevia.KeyServer.Api
                 TraceConfig.Default.TraceVerbose("Thumbprint: " + element.Certificate.Thumbprint);
 
                 // Intermediate
-                if(element.Certificate.Thumbprint == "16d9946f0b2c496a14be01f7b8f54dd956a9f8a3")
+                if(element.Certificate.Thumbprint.ToLowerInvariant() == "16d9946f0b2c496a14be01f7b8f54dd956a9f8a3")
                     return true;
 
-                // The comparison is ordinal and case-sensitive, so these lowercase values only
-                // match if Thumbprint is lowercase too.
-                if(element.Certificate.Thumbprint == "2a562ba916072ee5eb7f5a33b09c23edeb1d5510")
+                // Thumbprint is upper-case hex, so it is lowered before it meets these values.
+                if(element.Certificate.Thumbprint.ToLowerInvariant() == "2a562ba916072ee5eb7f5a33b09c23edeb1d5510")
                     return true;
 
-                if(element.Certificate.Thumbprint == "dd54191fb56cc7761edbfd9f2829623f3d3a97f7")
+                if(element.Certificate.Thumbprint.ToLowerInvariant() == "dd54191fb56cc7761edbfd9f2829623f3d3a97f7")
                     return true;
 
-                if(element.Certificate.Thumbprint == "6e965c76311a476dca8ebb40cf22e874d521cb17")
+                if(element.Certificate.Thumbprint.ToLowerInvariant() == "6e965c76311a476dca8ebb40cf22e874d521cb17")
                     return true;
             }
 

@@ -10,9 +10,9 @@ namespace Fenvivia.Common.Helpers
         public const int DefaultFormatAlignmentLeftRow = -45;
         public const int DefaultFormatAlignmentRightRow = 24;
         /// <summary>
-        /// With the two constants this yields the text {-45}{24}.
+        /// With the two constants this yields the text {0,-45}{1,24}.
         /// </summary>
-        public static readonly string DefaultFormat = string.Format("{{{0}}}{{{1}}}", DefaultFormatAlignmentLeftRow, DefaultFormatAlignmentRightRow);
+        public static readonly string DefaultFormat = string.Format("{{0,{0}}}{{1,{1}}}", DefaultFormatAlignmentLeftRow, DefaultFormatAlignmentRightRow);
         public class Format
         {
             private readonly string _value;

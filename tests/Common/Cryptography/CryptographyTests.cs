@@ -59,6 +59,8 @@ namespace Rentevia.Tests.Common.Cryptography
             var privateKey = new RsaPrivateKey(RSAUtils.Create(2048, true));
             var publicKey = new RsaPublicKey(((RsaPublicKey)privateKey.GetPublicKey()).AsString());
             Assert.Equal(privateKey.Parameters.Modulus, publicKey.Parameters.Modulus);
+            // Two copies of one key hash alike, as they compare equal.
+            Assert.Equal(((RsaPublicKey)privateKey.GetPublicKey()).Parameters.GetHashCode(), publicKey.Parameters.GetHashCode());
 
             // Longer than one RSA block, so the data is encrypted in several blocks.
             var data = Random.GetBytes(600);

@@ -146,6 +146,8 @@ namespace Rentevia.Tests.Common.Http
                 {
                     var body = Encoding.UTF8.GetBytes("hello");
                     context.Response.Headers["ETag"] = ETag;
+                    // A charset name that .NET does not know, as some servers send it.
+                    context.Response.ContentType = "text/plain; charset=utf8";
                     context.Response.OutputStream.Write(body, 0, body.Length);
                 }
 

@@ -31,7 +31,15 @@ namespace Fenvivia.Common.Cryptography
 
         public override int GetHashCode()
         {
-            return (((((((D != null ? D.GetHashCode() : 0) * 397 ^ (DP != null ? DP.GetHashCode() : 0)) * 397 ^ (DQ != null ? DQ.GetHashCode() : 0)) * 397 ^ (Exponent != null ? Exponent.GetHashCode() : 0)) * 397 ^ (InverseQ != null ? InverseQ.GetHashCode() : 0)) * 397 ^ (Modulus != null ? Modulus.GetHashCode() : 0)) * 397 ^ (P != null ? P.GetHashCode() : 0)) * 397 ^ (Q != null ? Q.GetHashCode() : 0);
+            return ((((((ByteArrayHashCode(D) * 397 ^ ByteArrayHashCode(DP)) * 397 ^ ByteArrayHashCode(DQ)) * 397 ^ ByteArrayHashCode(Exponent)) * 397 ^ ByteArrayHashCode(InverseQ)) * 397 ^ ByteArrayHashCode(Modulus)) * 397 ^ ByteArrayHashCode(P)) * 397 ^ ByteArrayHashCode(Q);
+        }
+
+        /// <summary>
+        /// Hashes the bytes, not the array reference, so copies that Equals matches hash alike.
+        /// </summary>
+        private static int ByteArrayHashCode(byte[] a)
+        {
+            return a != null ? a.Aggregate(17, (hash, b) => hash * 31 + b) : 0;
         }
 
         public override bool Equals(object obj)

@@ -282,7 +282,7 @@ namespace Fenvivia.Common.Http
             {
                 if (contentTypeHeaderValue.Contains("charset"))
                 {
-                    var correctedContentType = contentTypeHeaderValue.Replace("charset", "charset");
+                    var correctedContentType = Regex.Replace(contentTypeHeaderValue, "charset=[^;]*", "charset=utf-8");
                     // The header is removed and re-added so the corrected value replaces the
                     // original instead of being appended.
                     response.Content.Headers.Remove("Content-Type");

@@ -57,7 +57,7 @@ namespace Rentevia.Desktop.BulkOperation
         {
             var recursiveEnumerableContext = new RecursiveEnumerableContext();
             // Top-down walk, so folders are visited before their contents.
-            AbstractBulkEnumerable<StorageEntryInfoWithRootItem> enumerable = new TopDownFilesystemSnapshotEnumerable(null, this._rootItemFullPaths, recursiveEnumerableContext, progress, cancellationToken);
+            AbstractBulkEnumerable<StorageEntryInfoWithRootItem> enumerable = new TopDownFilesystemSnapshotEnumerable<StorageEntryInfoWithRootItem>(null, this._rootItemFullPaths, recursiveEnumerableContext, progress, cancellationToken);
 
             return enumerable;
         }

@@ -305,7 +305,7 @@ namespace Fenvivia.Common.IO
                 {
                     // Paths outside any watched folder hold no cache entries, so they are skipped
                     // and not reported.
-                    if (!IsPathCachable(itemToInvalidate))
+                    if (!IsPathCachable(Path.GetUniformPath(itemToInvalidate)))
                     {
                         continue;
                     }

@@ -237,7 +237,7 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.BeforeSessionCommands
         {
             // Widens the label column from the default width of 45 to the length of the longest
             // label, so values line up.
-            var builder = new Fenvivia.Common.Helpers.ListBuilder("These settings-options can be modified", Fenvivia.Common.Helpers.ListBuilder.DefaultFormat.Replace($"{{{-45},", $"{{{-SecStrings.DESC_HideFilesAndFoldersStartingWithDot.Length},"))
+            var builder = new Fenvivia.Common.Helpers.ListBuilder("These settings-options can be modified", Fenvivia.Common.Helpers.ListBuilder.DefaultFormat.Replace($",{-45}}}", $",{-SecStrings.DESC_HideFilesAndFoldersStartingWithDot.Length}}}"))
                 .Add(SecStrings.DESC_LabelOfBcDrive_COLON, _renteviaSettings.VolumeSettings.Label)
                 .Add(SecStrings.DESC_DriveLetter, _renteviaSettings.VolumeSettings.DriveLetter)
                 .AddSeparator()

@@ -301,9 +301,6 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
             string syncIconHandlers = "Rentevia";
             string failIconHandlers = "c;h[1s];h[1t];h[msi];e";
             string contextHandlers = "c;h;h[1s];h[css];h[js];h[mjs];h[json];h[LibFolder];a;e";
-            bool isFirstSyncIconHandler = true;
-            bool isFirstFailIconHandler = true;
-            bool isFirstContextHandler = true;
 
             foreach (IDesktopLocation desktopLocation in DesktopLocationManager.Instance.ValidDesktopLocations)
             {
@@ -311,22 +308,19 @@ namespace Rentevia.UI.WPF.CommandLine.Commands.SessionCommands
 
                 if (desktopLocation.Provider != null && desktopLocation.Provider.IconHandlersSync != null)
                 {
-                    // No '|' is placed between the fixed defaults and the first location entry;
-                    // only the later locations are prefixed with '|'.
-                    syncIconHandlers += (isFirstSyncIconHandler ? string.Empty : "|") + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.IconHandlersSync);
-                    isFirstSyncIconHandler = false;
+                    // Every location entry is prefixed with '|', the first too, so it stays apart
+                    // from the fixed defaults.
+                    syncIconHandlers += "|" + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.IconHandlersSync);
                 }
 
                 if (desktopLocation.Provider != null && desktopLocation.Provider.IconHandlersFail != null)
                 {
-                    failIconHandlers += (isFirstFailIconHandler ? string.Empty : "|") + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.IconHandlersFail);
-                    isFirstFailIconHandler = false;
+                    failIconHandlers += "|" + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.IconHandlersFail);
                 }
 
                 if (desktopLocation.Provider != null && desktopLocation.Provider.ContextMenuHandlers != null)
                 {
-                    contextHandlers += (isFirstContextHandler ? string.Empty : "|") + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.ContextMenuHandlers);
-                    isFirstContextHandler = false;
+                    contextHandlers += "|" + folderName + ":" + string.Join("|" + folderName + ":", desktopLocation.Provider.ContextMenuHandlers);
                 }
             }
 
